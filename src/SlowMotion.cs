@@ -1,0 +1,6 @@
+/// <summary>
+/// Perk carrying only the unlock state it inherits from BasicPerk.
+/// </summary>
+public class SlowMotion : BasicPerk
+{
+}

@@ -1,0 +1,12 @@
+/*
+ * Declares SpoonController, a Tool subclass that adds no members.
+ */
+using Game.KitchenServices;
+using UnityEngine;
+using WIUtils;
+using BehaviorDesigner.Runtime;
+
+public class SpoonController : Tool
+{
+
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Marker perk; all state and saving come from BasicPerk.
+/// </summary>
+public class ThermalVision : BasicPerk
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Perk defining nothing beyond the unlock state from BasicPerk.
+/// </summary>
+public class UnbreakablePlates : BasicPerk
+{
+}
