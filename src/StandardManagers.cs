@@ -7,7 +7,6 @@
  * coroutine from running twice while the clock keeps reporting the end hour.
  */
 using CS.GUI;
-using CS.NAudioDev;
 using DG.Tweening;
 using Rewired;
 using System;
@@ -21,9 +20,6 @@ using CS.GUI.ScreenUI;
 using CS.GUI.TV;
 using DarkTonic.MasterAudio;
 using UnityEngine;
-using Game.Coroutines;
-using Game.SaveLoad;
-using Game.Services;
 using LanleTix;
 using Debug = UnityEngine.Debug;
 using Object = System.Object;
@@ -129,7 +125,7 @@ public class StandardDayFlowManager : DayFlowManager
         // The first time the menu is offered before its introduction, a save entry under
         // introSaveKey is written; it is removed again further down if the player goes to a
         // contest instead.
-        if (!menuService.wasAlreadyIntroduced && fadeOutTute)
+        if (fadeOutTute && !menuService.wasAlreadyIntroduced)
         {
             Game.SaveLoadManager.Save(introSaveKey, string.Empty);
         }

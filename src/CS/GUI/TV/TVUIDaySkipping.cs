@@ -70,7 +70,7 @@ namespace CS.GUI.TV
 
         public void SkipFirstPhase()
         {
-            if (Game.CurrentClassicGameService.StandardTime.GetCurrentDayTime == DayTimeType.Prep)
+            if (Game.CurrentClassicGameService.StandardTime.GetCurrentDayTime == DayTimeType.Preparation)
             {
                 Game.CurrentClassicGameService.StandardTime.SkipToNextDayPhase();
                 Hide();
@@ -90,7 +90,7 @@ namespace CS.GUI.TV
         {
             btnSkipTime.onClick.RemoveAllListeners();
             
-            if (Game.CurrentClassicGameService.StandardTime.GetCurrentDayTime == DayTimeType.Prep)
+            if (Game.CurrentClassicGameService.StandardTime.GetCurrentDayTime == DayTimeType.Preparation)
             {
                 btnSkipTime.onClick.AddListener(SkipFirstPhase);
                 text.text = "time_skip_prep";

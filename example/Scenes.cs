@@ -1,0 +1,248 @@
+/*
+ * The scenes the game loads by name. "Boot" holds what lives across scenes and starts the standard
+ * (career) kitchen as the game-modes menu's play does; "Kitchen" is the standard kitchen.
+ */
+using System.Collections.Generic;
+using CS.CookingSchool;
+using CS.GUI;
+using CS.GUI.Common;
+using CS.GUI.Elements;
+using CS.GUI.ScreenUI;
+using CS.GUI.TV;
+using RecipeMenu;
+using TMPro;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using static SceneBuilding;
+
+public static class Scenes
+{
+    public const string Boot = "Boot";
+    public const string Kitchen = "Kitchen";
+
+    public static void Register()
+    {
+        SceneManager.RegisterScene(Boot, BuildBoot);
+        SceneManager.RegisterScene(Kitchen, BuildKitchen);
+    }
+
+    private static void BuildBoot()
+    {
+        GameObject root = Object("GameManager", null, false);
+        root.AddComponent<GameManager>().configurations = BuildConfigurations();
+        root.AddComponent<MusicManager>();
+        root.AddComponent<AchievementsManager>();
+        root.AddComponent<PhotoModeEffects>();
+        root.SetActive(true);
+
+        // The menu's play button: the standard career in the standard kitchen.
+        Add<StartCareer>("Menu");
+    }
+
+    private class StartCareer : MonoBehaviour
+    {
+        private void Start()
+        {
+            GameManager.Me.StartBaseCareer(Kitchen);
+        }
+    }
+
+    private static Configurations BuildConfigurations()
+    {
+        var products = ScriptableObject.CreateInstance<ProductsConfiguration>();
+        products.UnlockedAtStartProductsIDs = new List<int> { 1, 2 };
+        products.connections = new List<ProductsConfiguration.Connection>
+        {
+            new ProductsConfiguration.Connection { productId = 3, connectedIds = new List<int> { 4 } },
+        };
+
+        var common = ScriptableObject.CreateInstance<CommonConfiguration>();
+        common.Products = products;
+
+        var configurations = ScriptableObject.CreateInstance<Configurations>();
+        configurations.Common = common;
+        return configurations;
+    }
+
+    private static void BuildKitchen()
+    {
+        // Built inactive and woken at the end, so every component wakes with its values set.
+        Transform root = Object("Kitchen", null, false).transform;
+
+        var constants = Add<Constants>("Constants", root);
+        constants.dayPhases = new List<Constants.DayPhase>
+        {
+            new Constants.DayPhase { type = DayTimeType.Preparation, startHour = 8 },
+            new Constants.DayPhase { type = DayTimeType.Serve, startHour = 12 },
+            new Constants.DayPhase { type = DayTimeType.Clean, startHour = 20 },
+            new Constants.DayPhase { type = DayTimeType.EndDay, startHour = 22 },
+        };
+        constants.fameLevels = new List<FameInfo>
+        {
+            new FameInfo { level = 0, minFame = 0 },
+            new FameInfo { level = 1, minFame = 100 },
+            new FameInfo { level = 2, minFame = 300 },
+        };
+        constants.contestExperience = new List<int> { 300, 200, 100 };
+
+        Add<PlayerStats>("PlayerStats", root);
+        Add<EventsManager>("EventsManager", root);
+        Add<ActionsManager>("ActionsManager", root);
+        Add<ScreenGUI>("ScreenGUI", root);
+        Add<CookSchoolManager>("CookSchool", root, false);
+        Add<FirstPlayTutorial>("FirstPlayTutorial", root, false);
+
+        var recipes = Add<RecipesManager>("RecipesManager", root);
+        recipes.knownRecipes = new List<Recipe>
+        {
+            new Recipe { ID = 1, neededProducts = new List<int> { 1, 5 } },
+            new Recipe { ID = 2, neededProducts = new List<int> { 2, 3 } },
+        };
+
+        Add<Player>("Player", root);
+        var camera = Add<Camera>("Camera", root);
+        camera.tag = "MainCamera";
+        Add<FpsCamera>("FpsCamera", root).normalCamera = camera;
+
+        var kitchenServices = Add<KitchenServices>("KitchenServices", root);
+        kitchenServices.Set("kitchenInput", Add<KitchenInput>("KitchenInput", kitchenServices.transform));
+        kitchenServices.Set("stands", Add<Stands>("Stands", kitchenServices.transform));
+
+        BuildProducts(root);
+
+        GameObject service = Object("ClassicGameService", root);
+        var products = service.AddComponent<StandardProductsManager>();
+        products.additionalStartingProducts = new List<ProductGroup> { ProductGroupOf(6) };
+        service.AddComponent<ClassicGameService>()
+            .Set("time", service.AddComponent<StandardTimeManager>())
+            .Set("dayFlow", service.AddComponent<StandardDayFlowManager>())
+            .Set("products", products)
+            .Set("menuService", service.AddComponent<MenuService>());
+
+        BuildGUI(root);
+        BuildTV(root);
+
+        root.gameObject.SetActive(true);
+    }
+
+    private static readonly Dictionary<int, ProductGroup> productGroups = new Dictionary<int, ProductGroup>();
+
+    private static ProductGroup ProductGroupOf(int id)
+    {
+        if (!productGroups.TryGetValue(id, out ProductGroup group) || group == null)
+        {
+            group = ScriptableObject.CreateInstance<ProductGroup>();
+            group.id = id;
+            group.name = "product_" + id;
+            productGroups[id] = group;
+        }
+
+        return group;
+    }
+
+    private static void BuildProducts(Transform root)
+    {
+        Transform shelf = Object("Shelf", root).transform;
+        for (int id = 1; id <= 6; id++)
+        {
+            Add<Product>("product_" + id, shelf).group = ProductGroupOf(id);
+        }
+    }
+
+    private static Button AddButton(string name, Transform parent)
+    {
+        return Add<Button>(name, parent);
+    }
+
+    private static T Window<T>(string name, Transform parent) where T : GUIConfirmWindow
+    {
+        var window = Add<T>(name, parent, false);
+        window.Set("confirmButton", AddButton("Confirm", window.transform));
+        return window;
+    }
+
+    private static void BuildGUI(Transform root)
+    {
+        var gui = Add<GUIKitchen>("GUIKitchen", root);
+        gui.gameObject.AddComponent<Canvas>();
+        Transform canvas = gui.transform;
+
+        gui.contestSummary = Window<GUIContestSummary>("ContestSummary", canvas);
+        gui.contestSummary
+            .Set("placeText", Add<Text>("Place", gui.contestSummary.transform))
+            .Set("scoreText", Add<Text>("Score", gui.contestSummary.transform))
+            .Set("experienceText", Add<Text>("Experience", gui.contestSummary.transform));
+        gui.daySummary = Window<GUIDaySummary>("DaySummary", canvas);
+        gui.daySummary
+            .Set("dayText", Add<Text>("Day", gui.daySummary.transform))
+            .Set("experienceText", Add<Text>("Experience", gui.daySummary.transform));
+        gui.experienceController = Window<GUIExperienceController>("ExperienceSummary", canvas);
+        gui.dayend = Window<GUIDayEnd>("DayEnd", canvas);
+
+        gui.menuSelection = Add<GUIMenuSelection>("MenuSelection", canvas, false);
+        gui.menuSelection
+            .Set("attendContestButton", AddButton("AttendContest", gui.menuSelection.transform))
+            .Set("pickMenuButton", AddButton("PickMenu", gui.menuSelection.transform));
+
+        gui.intercom = Add<Intercom>("Intercom", canvas);
+        gui.intercom.Set("messageText", Add<Text>("Message", gui.intercom.transform));
+
+        gui.fader = Add<CanvasGroup>("Fader", canvas, false);
+        gui.fader.alpha = 0f;
+        gui.dayEndBackground = Object("DayEndBackground", canvas, false);
+    }
+
+    private static void BuildTV(Transform root)
+    {
+        GameObject tvObject = Object("TV", root);
+        tvObject.transform.position = new Vector3(0f, 1.5f, 1f);
+        tvObject.AddComponent<Canvas>();
+        tvObject.AddComponent<GraphicRaycaster>();
+        var tv = tvObject.AddComponent<TVUI>();
+        Transform t = tvObject.transform;
+
+        tv.Sprites = new TVUI.SpritesBase();
+        Transform Point(string name, Vector3 localPosition)
+        {
+            Transform point = Object(name, t).transform;
+            point.localPosition = localPosition;
+            return point;
+        }
+
+        tv.Set("top", Point("Top", new Vector3(0f, 0.3f, 0f)))
+            .Set("bottom", Point("Bottom", new Vector3(0f, -0.3f, 0f)))
+            .Set("topForward", Point("TopForward", new Vector3(0f, 0.3f, -0.1f)))
+            .Set("left", Point("Left", new Vector3(-0.5f, 0f, 0f)))
+            .Set("locker", Object("Locker", t, false))
+            .Set("desktop", Object("Desktop", t));
+        tv.cursorSprite = Object("Cursor", t, false).transform;
+
+        tv.orders = Add<TVUIOrdersChoice>("Orders", t);
+        GameObject iconPrefab = Object("OrderIcon", tv.orders.transform, false);
+        iconPrefab.AddComponent<Image>();
+        tv.orders
+            .Set("tv", tv)
+            .Set("orderIconPrefab", iconPrefab)
+            .Set("content", Object("Content", tv.orders.transform).transform)
+            .Set("perksPanel", Object("PerksPanel", tv.orders.transform));
+
+        tv.recipeInfo = Add<TVUIRecipeInfo>("RecipeInfo", t, false);
+        tv.recipeInfo.Set("recipeName", Add<AutoLocalizedText>("Name", tv.recipeInfo.transform));
+
+        tv.daySkipPanel = Add<TVUIDaySkipping>("DaySkipping", t);
+        Transform skip = tv.daySkipPanel.transform;
+        var viewport = Add<RectTransform>("RecipesViewport", t);
+        viewport.sizeDelta = new Vector2(400f, 300f);
+        tv.daySkipPanel
+            .Set("tv", tv)
+            .Set("panel", Object("Panel", skip, false))
+            .Set("btnSkipTime", AddButton("SkipTime", skip))
+            .Set("text", Add<AutoLocalizedText>("Text", skip))
+            .Set("time", Add<TextMeshProUGUI>("Time", skip))
+            .Set("tvBottomBar", Object("BottomBar", skip, false))
+            .Set("pinRecipesHint", Object("PinRecipesHint", skip, false))
+            .Set("recipesViewport", viewport)
+            .Set("viewportHeightOffset", 60);
+    }
+}

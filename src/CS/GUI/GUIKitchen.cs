@@ -1,0 +1,29 @@
+/*
+ * The kitchen's screen: holds the game windows of the running kitchen and the screen-wide fader.
+ */
+using CS.GUI.Common;
+using CS.GUI.Elements;
+using UnityEngine;
+
+namespace CS.GUI
+{
+    public class GUIKitchen : Singleton<GUIKitchen>
+    {
+        public GUIContestSummary contestSummary;
+        public GUIDaySummary daySummary;
+        public GUIExperienceController experienceController;
+        public GUIDayEnd dayend;
+        public GUIMenuSelection menuSelection;
+        public Intercom intercom;
+
+        public CanvasGroup fader;
+        public GameObject dayEndBackground;
+
+        public bool PauseMenuBlocked { get; private set; }
+
+        public void BlockPauseMenu(bool block)
+        {
+            PauseMenuBlocked = block;
+        }
+    }
+}

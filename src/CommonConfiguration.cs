@@ -1,0 +1,9 @@
+/*
+ * The configuration shared by every kitchen.
+ */
+using UnityEngine;
+
+public class CommonConfiguration : ScriptableObject
+{
+    public ProductsConfiguration Products;
+}

@@ -1,0 +1,9 @@
+/*
+ * The game's configuration assets, as the game manager points at them.
+ */
+using UnityEngine;
+
+public class Configurations : ScriptableObject
+{
+    public CommonConfiguration Common;
+}

@@ -1,0 +1,65 @@
+/*
+ * The game's tuning values as the kitchen scene sets them: the day phases' start hours, the fame
+ * levels, the share of fame kept on a drop and the experience per contest place.
+ */
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+public class Constants : Singleton<Constants>
+{
+    [Serializable]
+    public class DayPhase
+    {
+        public DayTimeType type;
+        public int startHour;
+    }
+
+    public List<DayPhase> dayPhases = new List<DayPhase>();
+    public List<FameInfo> fameLevels = new List<FameInfo>();
+
+    [Range(0, 1)]
+    public float FameLostPercentage = 0.5f;
+
+    /// <summary>Experience for the first, second, third … place of a contest.</summary>
+    public List<int> contestExperience = new List<int>();
+
+    public int GetDayTypeTimeHour(DayTimeType type)
+    {
+        return dayPhases.First(p => p.type == type).startHour;
+    }
+
+    public float GetDayTypeTimeDurationInHours(DayTimeType type)
+    {
+        int start = GetDayTypeTimeHour(type);
+        int end = dayPhases.Where(p => p.startHour > start).Select(p => p.startHour).DefaultIfEmpty(24).Min();
+        return end - start;
+    }
+
+    /// <summary>
+    /// The phase whose start hour is the latest one at or before the hour; before the first phase,
+    /// the day counts as preparation.
+    /// </summary>
+    public DayTimeType GetDayPhaseOfTime(float hour)
+    {
+        DayPhase phase = dayPhases.Where(p => p.startHour <= hour).OrderBy(p => p.startHour).LastOrDefault();
+        return phase != null ? phase.type : DayTimeType.Preparation;
+    }
+
+    public FameInfo GetFameLevelInfo(int level)
+    {
+        return fameLevels.FirstOrDefault(f => f.level == level) ?? fameLevels.Last();
+    }
+
+    /// <summary>The highest fame level whose minimum the fame reaches.</summary>
+    public FameInfo GetFameLevelOfFame(int fame)
+    {
+        return fameLevels.Where(f => f.minFame <= fame).OrderBy(f => f.minFame).LastOrDefault() ?? fameLevels.First();
+    }
+
+    public int GetContestExperince(int place)
+    {
+        return place >= 1 && place <= contestExperience.Count ? contestExperience[place - 1] : 0;
+    }
+}

@@ -1,0 +1,39 @@
+/*
+ * The game's texts by key, read from the English table that ships with the game
+ * (Localization/English.txt: one "key<TAB>text" a line). A key the table lacks is its own text.
+ */
+using System.Collections.Generic;
+using System.IO;
+
+public static class Localization
+{
+    private static Dictionary<string, string> table;
+
+    public static string Get(string key)
+    {
+        if (table == null)
+        {
+            Load();
+        }
+
+        return key != null && table.TryGetValue(key, out var text) ? text : key;
+    }
+
+    private static void Load()
+    {
+        table = new Dictionary<string, string>();
+        using (Stream stream = typeof(Localization).Assembly.GetManifestResourceStream("Localization.English.txt"))
+        using (var reader = new StreamReader(stream))
+        {
+            string line;
+            while ((line = reader.ReadLine()) != null)
+            {
+                int tab = line.IndexOf('\t');
+                if (tab > 0)
+                {
+                    table[line.Substring(0, tab)] = line.Substring(tab + 1).Replace("\\n", "\n");
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,9 @@
+/*
+ * The photo mode's camera.
+ */
+using UnityEngine;
+
+public class PhotoCamera : MonoBehaviour
+{
+    public bool CameraEnabled;
+}

@@ -1,0 +1,16 @@
+/*
+ * The player in the kitchen. Outside the cooking school every action is the player's; in school
+ * only the ones taught so far.
+ */
+using System.Collections.Generic;
+using CS.CookingSchool;
+
+public class Player : Singleton<Player>
+{
+    public List<PlayerActionAbility> schoolAbilities = new List<PlayerActionAbility>();
+
+    public bool HasAbilityForSchool(PlayerActionAbility ability)
+    {
+        return !CookSchoolManager.Active || schoolAbilities.Contains(ability);
+    }
+}

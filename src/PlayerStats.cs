@@ -1,0 +1,99 @@
+/*
+ * The player's progress: fame and its level, the milestones reached, and the history of the days
+ * played. The running day gathers its summary until NextDay closes it.
+ */
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class PlayerStats : Singleton<PlayerStats>
+{
+    public enum Milestones
+    {
+        FirstStarEarned,
+        DirtyKitchenAtEndDay,
+    }
+
+    public enum ExperienceType
+    {
+        Dish,
+        Daily,
+        Quest,
+        Event,
+        Fame,
+        Contest,
+    }
+
+    /// <summary>What one day brought: its number, its experience by source and its contest.</summary>
+    [Serializable]
+    public class DayHistory
+    {
+        public int dayNum;
+        public Dictionary<ExperienceType, int> dailyExp = new Dictionary<ExperienceType, int>();
+        public int contestScore;
+        public int contestPlace;
+    }
+
+    public int fame;
+    public int fameLevel;
+    public bool jurorToAppear;
+
+    public List<DayHistory> dayHistory = new List<DayHistory>();
+    public DayHistory currentDay = new DayHistory { dayNum = 1 };
+
+    private readonly HashSet<Milestones> milestones = new HashSet<Milestones>();
+
+    public DayHistory SecondToLastDay => dayHistory.Count >= 2 ? dayHistory[dayHistory.Count - 2] : null;
+
+    public bool CheckMilestone(Milestones milestone)
+    {
+        return milestones.Contains(milestone);
+    }
+
+    public void AchieveMilestone(Milestones milestone)
+    {
+        milestones.Add(milestone);
+    }
+
+    /// <summary>Changes fame by the amount, never below zero, and gives the fame level it now reaches.</summary>
+    public FameInfo ChangeFame(int amount)
+    {
+        fame = Mathf.Max(0, fame + amount);
+        return Constants.Me.GetFameLevelOfFame(fame);
+    }
+
+    /// <summary>
+    /// Sets the fame level; a lower level is taken only when allowed, and an announced change goes
+    /// out as the FameLevelChanged event.
+    /// </summary>
+    public void ChangeFameLevel(FameInfo fameInfo, bool allowLower, bool announce)
+    {
+        if (fameInfo.level == fameLevel || (fameInfo.level < fameLevel && !allowLower))
+        {
+            return;
+        }
+
+        fameLevel = fameInfo.level;
+
+        if (announce)
+        {
+            Singleton<EventsManager>.Me.InvokeEvent("FameLevelChanged", 0f, false);
+        }
+    }
+
+    /// <summary>Closes the running day into the history, opens the next one and returns the closed one.</summary>
+    public DayHistory NextDay()
+    {
+        DayHistory finished = currentDay;
+        dayHistory.Add(finished);
+        currentDay = new DayHistory { dayNum = finished.dayNum + 1 };
+        return finished;
+    }
+
+    public int GetContestScore(int dayNum, out int place)
+    {
+        DayHistory day = dayHistory.Find(d => d.dayNum == dayNum);
+        place = day?.contestPlace ?? 0;
+        return day?.contestScore ?? 0;
+    }
+}

@@ -1,0 +1,39 @@
+using System;
+using CS.GUI;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Starts the game as the program does, on a clean engine, and runs its frames.
+/// </summary>
+public static class KitchenRun
+{
+    public static void Start()
+    {
+        Engine.Reset();
+        Scenes.Register();
+        SceneManager.LoadScene(Scenes.Boot);
+        Engine.Step(0.1f);
+        Engine.Step(0.1f);
+    }
+
+    public static StandardTimeManager Clock => Game.CurrentClassicGameService.StandardTime;
+
+    /// <summary>Runs frames until the condition holds, confirming end-of-day windows when asked.</summary>
+    public static void RunUntil(Func<bool> condition, bool confirmWindows = true, int maxFrames = 20000)
+    {
+        for (int frame = 0; frame < maxFrames && !condition(); frame++)
+        {
+            Engine.Step(0.1f);
+            if (confirmWindows)
+            {
+                Program.ConfirmOpenWindows();
+            }
+        }
+
+        Assert.True(condition(), "the condition was not reached");
+    }
+}
