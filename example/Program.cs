@@ -36,7 +36,7 @@ public static class Program
             {
                 var time = Game.CurrentClassicGameService.StandardTime;
                 Debug.Log($"Day {PlayerStats.Me.currentDay.dayNum} started at {time.Hour:D2}:{time.Minute:D2} ({time.GetCurrentDayTime})");
-                return 0;
+                return Engine.Exceptions.Count == 0 ? 0 : 1;
             }
         }
 

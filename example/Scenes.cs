@@ -3,6 +3,7 @@
  * (career) kitchen as the game-modes menu's play does; "Kitchen" is the standard kitchen.
  */
 using System.Collections.Generic;
+using Cardboards;
 using CS.CookingSchool;
 using CS.GUI;
 using CS.GUI.Common;
@@ -94,11 +95,22 @@ public static class Scenes
         Add<FirstPlayTutorial>("FirstPlayTutorial", root, false);
 
         var recipes = Add<RecipesManager>("RecipesManager", root);
-        recipes.knownRecipes = new List<Recipe>
-        {
-            new Recipe { ID = 1, neededProducts = new List<int> { 1, 5 } },
-            new Recipe { ID = 2, neededProducts = new List<int> { 2, 3 } },
-        };
+        recipes.knownRecipes = new List<Recipe> { RecipeAsset(1, 0, 1, 5), RecipeAsset(2, 0, 2, 3), RecipeAsset(3, 0, 1, 2) };
+
+        BuildSkillSystem(root);
+        Add<IconsBank>("IconsBank", root)
+            .Set("temperatureIcon", new List<TemperatureIcon>
+            {
+                new TemperatureIcon { minTemperature = -50f, maxTemperature = 10f, icon = new Sprite("icon_cold") },
+                new TemperatureIcon { minTemperature = 10f, maxTemperature = 50f, icon = new Sprite("icon_warm") },
+                new TemperatureIcon { minTemperature = 50f, maxTemperature = 300f, icon = new Sprite("icon_hot") },
+            })
+            .Set("productTypeIcon", new List<ProductTypeIcon>
+            {
+                new ProductTypeIcon { ProductType = DishProductType.Liquid, icon = new Sprite("icon_liquid") },
+                new ProductTypeIcon { ProductType = DishProductType.Spice, icon = new Sprite("icon_spice") },
+            });
+        Add<TextIconsBank>("TextIconsBank", root);
 
         Add<Player>("Player", root);
         var camera = Add<Camera>("Camera", root);
@@ -124,6 +136,56 @@ public static class Scenes
         BuildTV(root);
 
         root.gameObject.SetActive(true);
+    }
+
+    public static Recipe RecipeAsset(int id, int workloadIntensity, params int[] neededProducts)
+    {
+        var recipe = ScriptableObject.CreateInstance<Recipe>();
+        recipe.name = "recipe_" + id;
+        recipe.ID = id;
+        recipe.WorkloadIntensity = workloadIntensity;
+        recipe.neededProducts = new List<int>(neededProducts);
+        return recipe;
+    }
+
+    /// <summary>
+    /// Every perk and skill, as the skill system's asset holds them: skills cost 1, 2 and 3 points
+    /// and give 10, 20 and 30 percent, the slower-getting ones 1.25, 1.5 and 2 times.
+    /// </summary>
+    private static void BuildSkillSystem(Transform root)
+    {
+        var skillSystem = Add<SkillSystem>("SkillSystem", root);
+        var perkTypes = new[]
+        {
+            typeof(BetterCashGrantsFromRecipes), typeof(BetterCookingPointGrantsFromRecipes), typeof(BetterDailyQuestRewards),
+            typeof(BetterDecorationPrices), typeof(BetterExpReward), typeof(BetterFameOnStrike), typeof(BetterFameRewards),
+            typeof(BetterLiquidPrices), typeof(BetterProductPrices), typeof(BetterRecipePrices), typeof(BetterRepairPrices),
+            typeof(BetterSpicePrices), typeof(BetterTips), typeof(FasterRepairs), typeof(LighterEventScoreJudgment),
+            typeof(LighterTasteJudgment), typeof(LongerCleaningPhaseTime), typeof(LongerOvertime),
+            typeof(LongerPreparationPhaseTime), typeof(LongerRecipeTime), typeof(SlowerGettingBurnt), typeof(SlowerGettingCold),
+            typeof(SlowerStandsDestruction), typeof(SmallerFameLost),
+            typeof(BusyDay), typeof(Contacts), typeof(HeatProofGloves), typeof(LongRange), typeof(ManagersTrust), typeof(QuickSteps),
+            typeof(Refund), typeof(SlowMotion), typeof(SteadyHand), typeof(ThermalVision), typeof(UnbreakableBottles),
+            typeof(UnbreakablePlates), typeof(DishAnalyzerPerk), typeof(RerollPerk), typeof(ResetDishTimePerk),
+            typeof(TimeEnhancerPerk), typeof(MultiplePerDayPerk),
+        };
+
+        for (int id = 0; id < perkTypes.Length; id++)
+        {
+            var perk = (BasicPerk)Object(perkTypes[id].Name, skillSystem.transform).AddComponent(perkTypes[id]);
+            perk.ID = id;
+            if (perk is BasicSkill skill)
+            {
+                skill.SkillPointsCost = new List<float> { 1f, 2f, 3f };
+                skill.MainValues = perk is SlowerGettingBurnt || perk is SlowerGettingCold
+                    ? new List<float> { 1f, 1.25f, 1.5f, 2f }
+                    : perk is BetterExpReward ? new List<float> { 0f, 12f, 14f, 16f } : new List<float> { 0f, 0.1f, 0.2f, 0.3f };
+            }
+            else if (perk is MultiplePerDayPerk)
+            {
+                perk.Set("maxUsesPerDay", 3);
+            }
+        }
     }
 
     private static readonly Dictionary<int, ProductGroup> productGroups = new Dictionary<int, ProductGroup>();
@@ -184,6 +246,11 @@ public static class Scenes
         gui.menuSelection
             .Set("attendContestButton", AddButton("AttendContest", gui.menuSelection.transform))
             .Set("pickMenuButton", AddButton("PickMenu", gui.menuSelection.transform));
+
+        gui.dishAnalyzerWindow = Window<GUIDishAnalyzerWindow>("DishAnalyzer", canvas);
+        gui.dishAnalyzerWindow
+            .Set("recipeName", Add<AutoLocalizedText>("Name", gui.dishAnalyzerWindow.transform))
+            .Set("products", Add<Text>("Products", gui.dishAnalyzerWindow.transform));
 
         gui.intercom = Add<Intercom>("Intercom", canvas);
         gui.intercom.Set("messageText", Add<Text>("Message", gui.intercom.transform));

@@ -1,5 +1,5 @@
 /*
- * Counts the player's achievement events and reports each to the gaming platform.
+ * Counts the player's achievement events.
  */
 using System.Collections.Generic;
 
@@ -8,14 +8,16 @@ public class AchievementsManager : Singleton<AchievementsManager>
     public enum Action
     {
         NoRefundDay,
+        SpendSP,
     }
 
     private readonly Dictionary<Action, int> counts = new Dictionary<Action, int>();
 
     public int GetCount(Action action) => counts.TryGetValue(action, out int count) ? count : 0;
 
-    public void ExecuteEvent(Action action)
+    /// <summary>Counts the event once, or by the amount it comes with.</summary>
+    public void ExecuteEvent(Action action, object amount = null)
     {
-        counts[action] = GetCount(action) + 1;
+        counts[action] = GetCount(action) + (amount is int value ? value : 1);
     }
 }

@@ -22,6 +22,12 @@ public class Constants : Singleton<Constants>
     [Range(0, 1)]
     public float FameLostPercentage = 0.5f;
 
+    public int RecipesExperiencePerStar = 10;
+
+    /// <summary>The stars a dish needs to keep a strike going, and the strike that earns more fame.</summary>
+    public int MinimalStarCountForStrike = 4;
+    public int MinimalStrikeCounterForAddFame = 3;
+
     /// <summary>Experience for the first, second, third … place of a contest.</summary>
     public List<int> contestExperience = new List<int>();
 

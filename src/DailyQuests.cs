@@ -1,8 +1,10 @@
 /*
- * The standard kitchen's daily quests: the quests done by the end of the day pay their experience.
+ * The standard kitchen's daily quests: the quests done by the end of the day pay their experience,
+ * raised by the player's daily-quest skill.
  */
 using System;
 using System.Collections.Generic;
+using UnityEngine;
 
 public class DailyQuests
 {
@@ -23,7 +25,8 @@ public class DailyQuests
             if (quest.done)
             {
                 PlayerStats.Me.currentDay.dailyExp.TryGetValue(PlayerStats.ExperienceType.Quest, out int experience);
-                PlayerStats.Me.currentDay.dailyExp[PlayerStats.ExperienceType.Quest] = experience + quest.experience;
+                float multiplier = SkillSystem.GetSkill<BetterDailyQuestRewards>()?.GetMultipler() ?? 1f;
+                PlayerStats.Me.currentDay.dailyExp[PlayerStats.ExperienceType.Quest] = experience + Mathf.RoundToInt(quest.experience * multiplier);
             }
         }
     }

@@ -3,6 +3,7 @@
  * offered for tomorrow becomes today's contest when the next day starts.
  */
 using System;
+using System.Collections.Generic;
 using CS.GUI;
 using CS.GUI.Elements;
 using UnityEngine;
@@ -13,6 +14,9 @@ public class EventsManager : Singleton<EventsManager>
     public Contest contestToTrigger;
 
     public bool ContestDay { get; private set; }
+
+    /// <summary>The running day's events that are tied to an order, such as a special guest's.</summary>
+    public List<RecipeEvent> recipeEvents = new List<RecipeEvent>();
 
     /// <summary>Raised with each named event as it goes off (name, whether the menu is on).</summary>
     public event Action<string, bool> EventInvoked;
@@ -32,6 +36,17 @@ public class EventsManager : Singleton<EventsManager>
     {
         ContestDay = contestToTrigger != null;
         contestToTrigger = null;
+    }
+
+    public RecipeEvent GetRecipeEvent(Recipe recipe)
+    {
+        return recipeEvents.Find(e => e.recipe == recipe);
+    }
+
+    /// <summary>Makes the order the fame juror's.</summary>
+    public void SetJurorRecipe(RecipesManager.RecipeStart recipeStart)
+    {
+        recipeStart.recipe.IsJurorRecipe = true;
     }
 
     public void CreateIntercomCustomEvent(string textKey, Intercom.Speaker speaker, Intercom.Attitude attitude, string[] args, bool important = false)

@@ -26,6 +26,8 @@ public static class Game
 
     public static GameInput Input { get; } = new GameInput();
 
+    public static SceneLoader SceneLoader { get; } = new SceneLoader();
+
     /// <summary>Runs coroutines that outlive any one scene.</summary>
     public static CoroutinesService Coroutines
     {

@@ -9,6 +9,14 @@ public class Player : Singleton<Player>
 {
     public List<PlayerActionAbility> schoolAbilities = new List<PlayerActionAbility>();
 
+    /// <summary>Whether the player runs rather than walks.</summary>
+    public bool IsRunning;
+
+    public void ClearIsRuning()
+    {
+        IsRunning = false;
+    }
+
     public bool HasAbilityForSchool(PlayerActionAbility ability)
     {
         return !CookSchoolManager.Active || schoolAbilities.Contains(ability);

@@ -1,15 +1,20 @@
 /*
- * A dish the kitchen can be ordered: its id, the products it needs and how an order of it is
- * shown. The recipes the player knows are templates; each order is a copy of one.
+ * A dish the kitchen can be ordered: its id, the products it needs, how much work it is and how
+ * long a customer waits for it. The recipes the player knows are templates; each order is a copy
+ * of one whose timer runs while it is served.
  */
-using System;
 using System.Collections.Generic;
+using UnityEngine;
 
-[Serializable]
-public class Recipe
+public class Recipe : ScriptableObject
 {
     public int ID;
     public List<int> neededProducts = new List<int>();
+    public int WorkloadIntensity;
+    public int UnlockFame;
+
+    /// <summary>Seconds a customer waits for the dish before the order runs out.</summary>
+    public float timeInSeconds = 180f;
 
     /// <summary>Changes asked for on this order; a pinned template has none.</summary>
     public List<string> recipeModifiers;
@@ -17,15 +22,35 @@ public class Recipe
     /// <summary>Whether the player is told when this order is discarded.</summary>
     public bool ShouldDiscardNotification = true;
 
+    /// <summary>Whether this order is the fame juror's.</summary>
+    public bool IsJurorRecipe;
+
+    public float EstimatedTime { get; private set; }
+    public float currentTime;
+
+    public float RemainingTime => EstimatedTime - currentTime;
+
     public List<int> GetRecipeNeededProducts()
     {
         return neededProducts;
     }
 
+    /// <summary>A new order of this recipe, its timer set to the wait time the player's skills allow.</summary>
     public Recipe CreateOrder()
     {
-        var order = (Recipe)MemberwiseClone();
-        order.recipeModifiers = recipeModifiers == null ? null : new List<string>(recipeModifiers);
+        Recipe order = Instantiate(this);
+        order.EstimatedTime = timeInSeconds * (SkillSystem.GetSkill<LongerRecipeTime>()?.GetMultipler() ?? 1f);
+        order.currentTime = 0f;
         return order;
+    }
+
+    public void ResetTime()
+    {
+        currentTime = 0f;
+    }
+
+    public void AddTime(float seconds)
+    {
+        currentTime -= seconds;
     }
 }

@@ -4,11 +4,18 @@
  * interval, up to the most the kitchen takes at once.
  */
 using System.Collections.Generic;
+using System.Linq;
 using CS.GUI.TV;
 using UnityEngine;
 
 public class RecipesManager : TemporalSingleton<RecipesManager>
 {
+    /// <summary>A freshly drawn order.</summary>
+    public class RecipeStart
+    {
+        public Recipe recipe;
+    }
+
     public List<Recipe> knownRecipes = new List<Recipe>();
     public List<int> pinnedRecipeTemplates = new List<int>();
     public List<Recipe> currentRecipes = new List<Recipe>();
@@ -23,9 +30,17 @@ public class RecipesManager : TemporalSingleton<RecipesManager>
 
     private void Update()
     {
-        if (!active || disallowRecipeTrigger || knownRecipes.Count == 0
-            || Game.CurrentClassicGameService?.StandardTime.GetCurrentDayTime != DayTimeType.Serve
-            || currentRecipes.Count >= maxOrders || Time.time < nextOrderTime)
+        if (!active || Game.CurrentClassicGameService?.StandardTime.GetCurrentDayTime != DayTimeType.Serve)
+        {
+            return;
+        }
+
+        foreach (Recipe order in currentRecipes)
+        {
+            order.currentTime += Time.deltaTime;
+        }
+
+        if (disallowRecipeTrigger || knownRecipes.Count == 0 || currentRecipes.Count >= maxOrders || Time.time < nextOrderTime)
         {
             return;
         }
@@ -38,6 +53,40 @@ public class RecipesManager : TemporalSingleton<RecipesManager>
     {
         currentRecipes.Add(order);
         TVUI.CreateOrder(order);
+    }
+
+    /// <summary>
+    /// Draws a new order of a known recipe that the fame level allows, of the given workload; null
+    /// when no recipe fits.
+    /// </summary>
+    public RecipeStart TryDrawRecipe(FameInfo fameInfo, int workloadIntensity)
+    {
+        List<Recipe> fitting = knownRecipes.Where(r => r.UnlockFame <= fameInfo.level && r.WorkloadIntensity == workloadIntensity).ToList();
+        return fitting.Count == 0 ? null : new RecipeStart { recipe = fitting[Random.Range(0, fitting.Count)].CreateOrder() };
+    }
+
+    /// <summary>Puts the new order in the old one's place, on the TV too.</summary>
+    public void SwitchRecipes(RecipeStart newRecipe, Recipe oldRecipe)
+    {
+        int index = currentRecipes.IndexOf(oldRecipe);
+        if (index < 0)
+        {
+            return;
+        }
+
+        currentRecipes[index] = newRecipe.recipe;
+        TVUI.RemoveOrder(oldRecipe);
+        TVUI.CreateOrder(newRecipe.recipe);
+    }
+
+    public void ResetRecipeTime(Recipe recipe)
+    {
+        recipe.ResetTime();
+    }
+
+    public void AddTimeToCurrentRecipes(float seconds)
+    {
+        currentRecipes.ForEach(r => r.AddTime(seconds));
     }
 
     /// <summary>Closes the day's orders and takes no new ones until the next day allows them.</summary>

@@ -1,23 +1,8 @@
-/*
- * A component that is the one instance of its type: it registers itself as Me when it wakes and
- * lets go of it when it is destroyed.
- */
 using UnityEngine;
 
-public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
+/// <summary>
+/// The game's singleton under its short name; see LanleTix.Singleton.
+/// </summary>
+public class Singleton<T> : LanleTix.Singleton<T> where T : MonoBehaviour
 {
-    public static T Me { get; private set; }
-
-    protected virtual void Awake()
-    {
-        Me = this as T;
-    }
-
-    protected virtual void OnDestroy()
-    {
-        if (Me == this)
-        {
-            Me = null;
-        }
-    }
 }

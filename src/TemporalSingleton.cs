@@ -1,8 +1,8 @@
-/*
- * A singleton that lives only as long as the scene that holds it (the kitchen's managers).
- */
 using UnityEngine;
 
-public class TemporalSingleton<T> : Singleton<T> where T : MonoBehaviour
+/// <summary>
+/// The game's scene-bound singleton under its short name; see LanleTix.TemporalSingleton.
+/// </summary>
+public class TemporalSingleton<T> : LanleTix.TemporalSingleton<T> where T : MonoBehaviour
 {
 }

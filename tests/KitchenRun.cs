@@ -14,6 +14,7 @@ public static class KitchenRun
     public static void Start()
     {
         Engine.Reset();
+        Engine.RethrowExceptions = true;
         Scenes.Register();
         SceneManager.LoadScene(Scenes.Boot);
         Engine.Step(0.1f);

@@ -97,7 +97,7 @@ public class StandardDayCycleTests
         menu.Set("menuEnabled", true);
         for (int id = 10; id < 15; id++)
         {
-            TemporalSingleton<RecipesManager>.Me.knownRecipes.Add(new Recipe { ID = id });
+            TemporalSingleton<RecipesManager>.Me.knownRecipes.Add(Scenes.RecipeAsset(id, 0));
         }
         menu.wasAlreadyIntroduced = true;
 

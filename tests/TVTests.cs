@@ -14,7 +14,7 @@ public class TVTests
         TVUI tv = TVUI.GetTVs()[0];
         Engine.Step(0.1f);
 
-        TemporalSingleton<RecipesManager>.Me.StartRecipe(new Recipe { ID = 1 });
+        TemporalSingleton<RecipesManager>.Me.StartRecipe(Scenes.RecipeAsset(1, 0));
         Assert.Equal(1, tv.orders.Count);
 
         GameObject panel = tv.daySkipPanel.transform.Find("Panel").gameObject;

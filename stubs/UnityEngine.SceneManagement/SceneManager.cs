@@ -143,8 +143,7 @@ namespace UnityEngine.SceneManagement
             if (mode == LoadSceneMode.Single || s_Active.m_Handle == 0) s_Active = scene;
             var prevBuilding = s_Building;
             s_Building = scene;
-            try { s_Builders[name](); }
-            catch (Exception e) { Engine.Report(e); }
+            try { Engine.Build(s_Builders[name]); }
             finally { s_Building = prevBuilding; }
             Time.MarkLevelLoad();
             if (old != s_Active) activeSceneChanged?.Invoke(old, s_Active);

@@ -35,7 +35,7 @@ namespace UnityEngine
         public static void LogError(object message, Object context) => Write(LogType.Error, message);
         public static void LogErrorFormat(string format, params object[] args) => Write(LogType.Error, string.Format(format, args));
         public static void LogErrorFormat(Object context, string format, params object[] args) => Write(LogType.Error, string.Format(format, args));
-        public static void LogException(Exception e) => Write(LogType.Exception, e?.GetType().Name + ": " + e?.Message, e);
+        public static void LogException(Exception e) => Write(LogType.Exception, e?.ToString() ?? "null exception", e);
         public static void LogException(Exception e, Object context) => LogException(e);
         public static void LogAssertion(object message) => Write(LogType.Assert, message);
         public static void Assert(bool condition) { if (!condition) Write(LogType.Assert, "Assertion failed"); }

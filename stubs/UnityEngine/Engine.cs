@@ -20,6 +20,7 @@ namespace UnityEngine
         static readonly List<Exception> s_Exceptions = new List<Exception>();
         [ThreadStatic] internal static GameObject s_Constructing;
         static bool s_InStep;
+        internal static int s_Defer;
 
         // Exceptions thrown by game code called from the engine (lifecycle, coroutines, invokes, UI events).
         // Unity logs them and goes on; so does this, and keeps them here for the host. Cleared by Reset.
@@ -73,6 +74,7 @@ namespace UnityEngine
             s_Invokes.Clear();
             s_Exceptions.Clear();
             s_InStep = false;
+            s_Defer = 0;
             SceneManager.ResetState();
             Time.ResetState();
             PlayerPrefs.DeleteAll();
@@ -87,6 +89,21 @@ namespace UnityEngine
             DarkTonic.MasterAudio.MasterAudio.ResetState();
             BC.GamingPlatforms.GamingPlatformManager.ResetState();
         }
+
+        // Runs code that builds objects (as a scene file would hold them) with Awake/OnEnable held back until
+        // it returns, then wakes every object in the scene as Unity does after loading: components can be
+        // added and their fields wired before any of them runs. SceneManager runs scene builders this way.
+        public static void Build(Action build)
+        {
+            s_Defer++;
+            try { build(); }
+            catch (Exception e) { Report(e); }
+            finally { s_Defer--; }
+            if (s_Defer == 0)
+                foreach (var go in s_GameObjects.ToArray())
+                    if (!go.m_Destroyed && go.transform.m_Parent == null && !go.m_IsAsset) Activate(go);
+        }
+        public static bool IsBuilding => s_Defer > 0;
 
         // A prefab: a GameObject that lives outside the scene (never active, never found, no lifecycle)
         // and serves as the original for Object.Instantiate.
@@ -149,13 +166,7 @@ namespace UnityEngine
             try { return m.Invoke(target, BindingFlags.DoNotWrapExceptions, null, args, null); }
             catch (Exception e) { Report(e); return null; }
         }
-        internal static bool CallByName(MonoBehaviour mb, string name, object arg)
-        {
-            var m = FindMethod(mb.GetType(), name, arg != null) ?? (arg != null ? FindMethod(mb.GetType(), name, false) : null);
-            if (m == null) return false;
-            Call(mb, m, m.GetParameters().Length == 1 ? new[] { arg } : null);
-            return true;
-        }
+        internal static void CallByName(MonoBehaviour mb, string name) => Call(mb, FindMethod(mb.GetType(), name, false));
         // Hands an exception from game code to the log (and to the host if RethrowExceptions is set).
         public static void Report(Exception e)
         {
@@ -200,7 +211,7 @@ namespace UnityEngine
 
         internal static void AwakeAndEnable(MonoBehaviour mb)
         {
-            if (mb.m_Destroyed || !mb.m_GameObject.activeInHierarchy) return;
+            if (s_Defer > 0 || mb.m_Destroyed || !mb.m_GameObject.activeInHierarchy) return;
             if (!mb.m_Awoken)
             {
                 mb.m_Awoken = true;
@@ -221,7 +232,7 @@ namespace UnityEngine
         }
         internal static void Activate(GameObject go)
         {
-            if (!go.activeInHierarchy) return;
+            if (s_Defer > 0 || !go.activeInHierarchy) return;
             foreach (var c in go.m_Components.ToArray())
                 if (c is MonoBehaviour mb && !mb.m_Destroyed && go.activeInHierarchy) AwakeAndEnable(mb);
             foreach (var child in go.transform.m_Children.ToArray())
@@ -369,7 +380,7 @@ namespace UnityEngine
                 if (i.owner.m_Destroyed) { s_Invokes.Remove(i); continue; }
                 if (!s_Invokes.Contains(i) || i.time > Time.s_Time) continue;
                 if (i.repeat > 0f) i.time += i.repeat; else s_Invokes.Remove(i);
-                CallByName(i.owner, i.method, null);
+                CallByName(i.owner, i.method);
             }
         }
 

@@ -85,11 +85,6 @@ namespace UnityEngine
             foreach (var c in m_Components) if (!c.m_Destroyed && type.IsInstanceOfType(c)) return c;
             return null;
         }
-        public Component GetComponent(string type)
-        {
-            foreach (var c in m_Components) if (!c.m_Destroyed && c.GetType().Name == type) return c;
-            return null;
-        }
         public bool TryGetComponent<T>(out T component) { component = GetComponent<T>(); return component != null; }
         public bool TryGetComponent(Type type, out Component component) { component = GetComponent(type); return component != null; }
         public T[] GetComponents<T>() { var l = new List<T>(); GetComponents(l); return l.ToArray(); }
@@ -166,40 +161,20 @@ namespace UnityEngine
             return l.ToArray();
         }
 
-        public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-        public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-        public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
-        {
-            bool found = false;
-            foreach (var c in m_Components.ToArray())
-                if (c is MonoBehaviour mb && !mb.m_Destroyed) found |= Engine.CallByName(mb, methodName, value);
-            if (!found && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError($"SendMessage {methodName} has no receiver!");
-        }
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            foreach (var mb in GetComponentsInChildren<MonoBehaviour>()) Engine.CallByName(mb, methodName, value);
-        }
-
         public static GameObject Find(string name)
         {
             if (name == null) return null;
-            if (name.Contains("/"))
+            int slash = name.IndexOf('/', 1);
+            string first = name.TrimStart('/');
+            if (slash > 0) first = name.Substring(0, slash).TrimStart('/');
+            foreach (var go in Engine.s_GameObjects.ToArray())
             {
-                string p = name.TrimStart('/');
-                int i = p.IndexOf('/');
-                string first = i < 0 ? p : p.Substring(0, i);
-                foreach (var go in Engine.s_GameObjects.ToArray())
-                    if (go.transform.m_Parent == null && go.name == first && go.activeInHierarchy)
-                    {
-                        if (i < 0) return go;
-                        var t = go.transform.Find(p.Substring(i + 1));
-                        if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
-                    }
-                return null;
+                if (go.m_Destroyed || go.name != first || !go.activeInHierarchy) continue;
+                if (slash < 0) return go;
+                if (go.transform.m_Parent != null) continue;
+                var t = go.transform.Find(name.Substring(slash + 1));
+                if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
             }
-            foreach (var go in Engine.s_GameObjects) if (!go.m_Destroyed && go.name == name && go.activeInHierarchy) return go;
             return null;
         }
         public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
@@ -210,19 +185,6 @@ namespace UnityEngine
         }
         public static GameObject[] FindGameObjectsWithTag(string tag) =>
             Engine.s_GameObjects.FindAll(go => !go.m_Destroyed && go.tag == tag && go.activeInHierarchy).ToArray();
-
-        public static GameObject CreatePrimitive(PrimitiveType type)
-        {
-            var go = new GameObject(type.ToString());
-            go.AddComponent<MeshFilter>();
-            go.AddComponent<MeshRenderer>();
-            if (type == PrimitiveType.Sphere) go.AddComponent<SphereCollider>();
-            else if (type == PrimitiveType.Capsule) go.AddComponent<CapsuleCollider>();
-            else go.AddComponent<BoxCollider>();
-            return go;
-        }
     }
 
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-    public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
 }

@@ -80,7 +80,7 @@ namespace UnityEngine
             {
                 if (s_DataPath == null)
                 {
-                    s_DataPath = Path.Combine(Path.GetTempPath(), "unity-standin-" + Environment.ProcessId);
+                    s_DataPath = DefaultPath;
                     Directory.CreateDirectory(s_DataPath);
                 }
                 return s_DataPath;
@@ -101,7 +101,17 @@ namespace UnityEngine
             quitting?.Invoke();
         }
         public static void OpenURL(string url) => Debug.Log("Application.OpenURL: " + url);
-        internal static void ResetState() { HasQuit = false; isFocused = true; targetFrameRate = -1; }
+        internal static void ResetState()
+        {
+            HasQuit = false; isFocused = true; targetFrameRate = -1;
+            // Empties the default temporary data folder (never one the host set).
+            if (s_DataPath != null && s_DataPath == DefaultPath && Directory.Exists(s_DataPath))
+            {
+                foreach (var f in Directory.GetFiles(s_DataPath)) File.Delete(f);
+                foreach (var d in Directory.GetDirectories(s_DataPath)) Directory.Delete(d, true);
+            }
+        }
+        static string DefaultPath => Path.Combine(Path.GetTempPath(), "unity-standin-" + Environment.ProcessId);
     }
 
     public struct Resolution

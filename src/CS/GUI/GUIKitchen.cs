@@ -15,6 +15,7 @@ namespace CS.GUI
         public GUIDayEnd dayend;
         public GUIMenuSelection menuSelection;
         public Intercom intercom;
+        public GUIDishAnalyzerWindow dishAnalyzerWindow;
 
         public CanvasGroup fader;
         public GameObject dayEndBackground;

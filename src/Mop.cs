@@ -1,0 +1,9 @@
+/*
+ * The kitchen's mop; while the player works with it, other quick moves wait.
+ */
+using UnityEngine;
+
+public class Mop : MonoBehaviour
+{
+    public static bool IsActive;
+}
