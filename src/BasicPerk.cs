@@ -84,7 +84,7 @@ public abstract class BasicPerk : MonoBehaviour
 
   public virtual BasicPerk.BasicPerkSaveCell GetSaveCell()
   {
-    return new BasicPerk.BasicPerkSaveCell();
+    return new BasicPerk.BasicPerkSaveCell() { ID = this.ID, IsUnlock = this.IsUnlock };
   }
 
   public virtual string GetDescription() => Localization.Get(this.LocalizationDescriptionKey);

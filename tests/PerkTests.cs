@@ -1,0 +1,93 @@
+using System.Collections.Generic;
+using BC.GamingPlatforms;
+using CS.GUI;
+using UnityEngine;
+using Xunit;
+
+public class PerkTests
+{
+    [Fact]
+    public void UnlockRaisesTheEventOnceAndTheSaveCellRestoresTheLivePerk()
+    {
+        KitchenRun.Start();
+        var perk = SkillSystem.GetPerk<ThermalVision>();
+        int unlocks = 0;
+        perk.OnPerkUnlock += () => unlocks++;
+
+        perk.Unlock();
+        perk.Unlock();
+
+        Assert.Equal(1, unlocks);
+        Assert.True(GamingPlatformManager.StatsAchievements.IsAchievementUnlocked("PERK_BUY"));
+        Assert.Equal("Thermal vision", perk.name);
+        BasicPerk.BasicPerkSaveCell cell = perk.GetSaveCell();
+        perk.ForceSetUnlock(false);
+        cell.AfterLoad();
+        Assert.True(perk.IsUnlock);
+    }
+
+    [Fact]
+    public void HeatProofGlovesAreOnInTheBakingKitchen()
+    {
+        KitchenRun.Start();
+        var gloves = SkillSystem.GetPerk<HeatProofGloves>();
+        Assert.False(gloves.IsUnlock);
+        GameManager.Me.GameState = GameState.Baking;
+        Assert.True(gloves.IsUnlock);
+    }
+
+    [Fact]
+    public void DailyPerksActOnTheirRecipeAndAreUsableAgainTheNextDay()
+    {
+        KitchenRun.Start();
+        var recipes = TemporalSingleton<RecipesManager>.Me;
+        // An order of a recipe the kitchen no longer offers, so that a reroll always brings another.
+        Recipe order = Scenes.RecipeAsset(9, 0).CreateOrder();
+        recipes.StartRecipe(order);
+        order.currentTime = 100f;
+        var reset = SkillSystem.GetPerk<ResetDishTimePerk>();
+        var enhancer = SkillSystem.GetPerk<TimeEnhancerPerk>();
+        var reroll = SkillSystem.GetPerk<RerollPerk>();
+
+        reset.Execute(order);
+        Assert.Equal((100f, false), (order.currentTime, reset.WasUsed));
+
+        reset.ForceSetUnlock(true);
+        enhancer.ForceSetUnlock(true);
+        reroll.ForceSetUnlock(true);
+        reset.Execute(order);
+        enhancer.Execute();
+        Assert.Equal(order.EstimatedTime + 60f, order.RemainingTime);
+        reroll.Execute(order);
+        Assert.NotEqual(order.ID, recipes.currentRecipes[0].ID);
+        Assert.Equal(1, GamingPlatformManager.StatsAchievements.GetStat("REROLLS"));
+
+        SkillSystem.GetPerk<DishAnalyzerPerk>().Execute(recipes.currentRecipes[0]);
+        Assert.True(GUIKitchen.Me.dishAnalyzerWindow.gameObject.activeSelf);
+
+        var multiple = SkillSystem.GetPerk<MultiplePerDayPerk>();
+        multiple.ForceSetUnlock(true);
+        Assert.Equal(new[] { true, true, true, false }, new[] { multiple.Use(), multiple.Use(), multiple.Use(), multiple.Use() });
+        BasicPerk.BasicPerkSaveCell saved = reset.GetSaveCell();
+
+        Game.CurrentGameService.DayFlow.EndDay();
+        KitchenRun.RunUntil(() => KitchenRun.Clock.timeRunning);
+
+        Assert.False(reset.WasUsed);
+        Assert.Equal(3, multiple.UsageLeft);
+        saved.AfterLoad();
+        Assert.True(reset.WasUsed);
+    }
+
+    [Fact]
+    public void TheIconsBankFindsIconsByRangeAndTypeOrGivesNone()
+    {
+        KitchenRun.Start();
+        var bank = Singleton<IconsBank>.Me;
+
+        Assert.Equal("icon_hot", bank.GetTemperatureIcon(50f).icon.name);
+        Assert.Null(bank.GetTemperatureIcon(300f));
+        Assert.Equal("icon_liquid", bank.GetProductTypeIcon(Cardboards.DishProductType.Liquid).icon.name);
+        Assert.Null(bank.GetProductTypeIcon(Cardboards.DishProductType.Solid));
+    }
+}
