@@ -2,83 +2,76 @@
 using System;
 using System.Collections.Generic;
 
-namespace UnityEngine.Events
+namespace UnityEngine.Events;
+
+public delegate void UnityAction();
+public delegate void UnityAction<T0>(T0 arg0);
+public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
+public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
+public delegate void UnityAction<T0, T1, T2, T3>(T0 arg0, T1 arg1, T2 arg2, T3 arg3);
+
+[Serializable]
+public abstract class UnityEventBase
 {
-    public delegate void UnityAction();
-    public delegate void UnityAction<T0>(T0 arg0);
-    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
-    public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
-    public delegate void UnityAction<T0, T1, T2, T3>(T0 arg0, T1 arg1, T2 arg2, T3 arg3);
+    internal List<Delegate> m_Listeners = new List<Delegate>();
 
-    public enum PersistentListenerMode { EventDefined, Void, Object, Int, Float, String, Bool }
-    public enum UnityEventCallState { Off, EditorAndRuntime, RuntimeOnly }
-
-    [Serializable]
-    public abstract class UnityEventBase
+    protected void AddDelegate(Delegate d) { if (d != null) m_Listeners.Add(d); }
+    protected void RemoveDelegate(Delegate d)
     {
-        internal List<Delegate> m_Listeners = new List<Delegate>();
+        int i = m_Listeners.FindIndex(x => Equals(x, d));
+        if (i >= 0) m_Listeners.RemoveAt(i);
+    }
+    public void RemoveAllListeners() => m_Listeners.Clear();
+    public int GetPersistentEventCount() => 0;
+    // Listener count, for the host and tests.
+    public int ListenerCount => m_Listeners.Count;
 
-        protected void AddDelegate(Delegate d) { if (d != null) m_Listeners.Add(d); }
-        protected void RemoveDelegate(Delegate d)
+    protected void InvokeAll(Action<Delegate> call)
+    {
+        foreach (var d in m_Listeners.ToArray())
         {
-            int i = m_Listeners.FindIndex(x => Equals(x, d));
-            if (i >= 0) m_Listeners.RemoveAt(i);
-        }
-        public void RemoveAllListeners() => m_Listeners.Clear();
-        public int GetPersistentEventCount() => 0;
-        public string GetPersistentMethodName(int index) => "";
-        public Object GetPersistentTarget(int index) => null;
-        public void SetPersistentListenerState(int index, UnityEventCallState state) { }
-        // Listener count, for the host and tests.
-        public int ListenerCount => m_Listeners.Count;
-
-        protected void InvokeAll(Action<Delegate> call)
-        {
-            foreach (var d in m_Listeners.ToArray())
-            {
-                try { call(d); }
-                catch (Exception e) { Engine.Report(e); }
-            }
+            try { call(d); }
+            catch (Exception e) { Engine.Report(e); }
         }
     }
+}
 
-    [Serializable]
-    public class UnityEvent : UnityEventBase
-    {
-        public void AddListener(UnityAction call) => AddDelegate(call);
-        public void RemoveListener(UnityAction call) => RemoveDelegate(call);
-        public void Invoke() => InvokeAll(d => ((UnityAction)d)());
-    }
+[Serializable]
+public class UnityEvent : UnityEventBase
+{
+    public void AddListener(UnityAction call) => AddDelegate(call);
+    public void RemoveListener(UnityAction call) => RemoveDelegate(call);
+    public void Invoke() => InvokeAll(d => ((UnityAction)d)());
+}
 
-    [Serializable]
-    public class UnityEvent<T0> : UnityEventBase
-    {
-        public void AddListener(UnityAction<T0> call) => AddDelegate(call);
-        public void RemoveListener(UnityAction<T0> call) => RemoveDelegate(call);
-        public void Invoke(T0 arg0) => InvokeAll(d => ((UnityAction<T0>)d)(arg0));
-    }
+[Serializable]
+public class UnityEvent<T0> : UnityEventBase
+{
+    public void AddListener(UnityAction<T0> call) => AddDelegate(call);
+    public void RemoveListener(UnityAction<T0> call) => RemoveDelegate(call);
+    public void Invoke(T0 arg0) => InvokeAll(d => ((UnityAction<T0>)d)(arg0));
+}
 
-    [Serializable]
-    public class UnityEvent<T0, T1> : UnityEventBase
-    {
-        public void AddListener(UnityAction<T0, T1> call) => AddDelegate(call);
-        public void RemoveListener(UnityAction<T0, T1> call) => RemoveDelegate(call);
-        public void Invoke(T0 arg0, T1 arg1) => InvokeAll(d => ((UnityAction<T0, T1>)d)(arg0, arg1));
-    }
+[Serializable]
+public class UnityEvent<T0, T1> : UnityEventBase
+{
+    public void AddListener(UnityAction<T0, T1> call) => AddDelegate(call);
+    public void RemoveListener(UnityAction<T0, T1> call) => RemoveDelegate(call);
+    public void Invoke(T0 arg0, T1 arg1) => InvokeAll(d => ((UnityAction<T0, T1>)d)(arg0, arg1));
+}
 
-    [Serializable]
-    public class UnityEvent<T0, T1, T2> : UnityEventBase
-    {
-        public void AddListener(UnityAction<T0, T1, T2> call) => AddDelegate(call);
-        public void RemoveListener(UnityAction<T0, T1, T2> call) => RemoveDelegate(call);
-        public void Invoke(T0 arg0, T1 arg1, T2 arg2) => InvokeAll(d => ((UnityAction<T0, T1, T2>)d)(arg0, arg1, arg2));
-    }
+[Serializable]
+public class UnityEvent<T0, T1, T2> : UnityEventBase
+{
+    public void AddListener(UnityAction<T0, T1, T2> call) => AddDelegate(call);
+    public void RemoveListener(UnityAction<T0, T1, T2> call) => RemoveDelegate(call);
+    public void Invoke(T0 arg0, T1 arg1, T2 arg2) => InvokeAll(d => ((UnityAction<T0, T1, T2>)d)(arg0, arg1, arg2));
+}
 
-    [Serializable]
-    public class UnityEvent<T0, T1, T2, T3> : UnityEventBase
-    {
-        public void AddListener(UnityAction<T0, T1, T2, T3> call) => AddDelegate(call);
-        public void RemoveListener(UnityAction<T0, T1, T2, T3> call) => RemoveDelegate(call);
-        public void Invoke(T0 arg0, T1 arg1, T2 arg2, T3 arg3) => InvokeAll(d => ((UnityAction<T0, T1, T2, T3>)d)(arg0, arg1, arg2, arg3));
-    }
+[Serializable]
+public class UnityEvent<T0, T1, T2, T3> : UnityEventBase
+{
+    public void AddListener(UnityAction<T0, T1, T2, T3> call) => AddDelegate(call);
+    public void RemoveListener(UnityAction<T0, T1, T2, T3> call) => RemoveDelegate(call);
+    public void Invoke(T0 arg0, T1 arg1, T2 arg2, T3 arg3) => InvokeAll(d => ((UnityAction<T0, T1, T2, T3>)d)(arg0, arg1, arg2, arg3));
 }

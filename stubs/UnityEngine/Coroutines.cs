@@ -3,146 +3,127 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 
-namespace UnityEngine
+namespace UnityEngine;
+
+public class YieldInstruction { }
+
+public sealed class Coroutine : YieldInstruction
 {
-    public class YieldInstruction { }
+    enum Wait { NextFrame, Seconds, EndOfFrame, Coroutine }
 
-    public sealed class Coroutine : YieldInstruction
+    internal readonly MonoBehaviour m_Owner;
+    internal readonly IEnumerator m_Root;
+    internal string m_MethodName;
+    internal bool m_Done;
+    readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
+    readonly List<Coroutine> m_Waiters = new List<Coroutine>();
+    Wait m_Wait;
+    int m_ResumeFrame;
+    double m_ResumeTime;
+
+    internal Coroutine(MonoBehaviour owner, IEnumerator root)
     {
-        enum Wait { NextFrame, Seconds, EndOfFrame, Coroutine, Async }
+        m_Owner = owner;
+        m_Root = root;
+        m_Stack.Push(root);
+    }
 
-        internal readonly MonoBehaviour m_Owner;
-        internal readonly IEnumerator m_Root;
-        internal string m_MethodName;
-        internal bool m_Done;
-        readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
-        readonly List<Coroutine> m_Waiters = new List<Coroutine>();
-        Wait m_Wait;
-        int m_ResumeFrame;
-        double m_ResumeTime;
-        AsyncOperation m_Op;
-
-        internal Coroutine(MonoBehaviour owner, IEnumerator root)
+    internal bool ReadyToResume(bool endOfFrame)
+    {
+        switch (m_Wait)
         {
-            m_Owner = owner;
-            m_Root = root;
-            m_Stack.Push(root);
+            case Wait.EndOfFrame: return endOfFrame;
+            case Wait.NextFrame: return !endOfFrame && Time.frameCount >= m_ResumeFrame;
+            case Wait.Seconds: return !endOfFrame && Time.frameCount >= m_ResumeFrame && Time.s_Time >= m_ResumeTime;
+            default: return false;
         }
+    }
 
-        internal bool ReadyToResume(bool endOfFrame)
+    internal void Advance()
+    {
+        while (!m_Done)
         {
-            switch (m_Wait)
-            {
-                case Wait.EndOfFrame: return endOfFrame;
-                case Wait.NextFrame: return !endOfFrame && Time.frameCount >= m_ResumeFrame;
-                case Wait.Seconds: return !endOfFrame && Time.frameCount >= m_ResumeFrame && Time.s_Time >= m_ResumeTime;
-                case Wait.Async: return !endOfFrame && (m_Op == null || m_Op.isDone);
-                default: return false;
-            }
-        }
-
-        internal void Advance()
-        {
-            while (!m_Done)
-            {
-                if (m_Stack.Count == 0) { Finish(); return; }
-                var top = m_Stack.Peek();
-                bool moved;
-                try { moved = top.MoveNext(); }
-                catch (Exception e) { Finish(); Engine.Report(e); return; }
-                if (m_Done) return;
-                if (!moved) { m_Stack.Pop(); continue; }
-                m_ResumeFrame = Time.frameCount + 1;
-                switch (top.Current)
-                {
-                    case null: m_Wait = Wait.NextFrame; return;
-                    case WaitForSeconds w: m_Wait = Wait.Seconds; m_ResumeTime = Time.s_Time + w.m_Seconds; return;
-                    case WaitForEndOfFrame _: m_Wait = Wait.EndOfFrame; return;
-                    case Coroutine c:
-                        if (c.m_Done) continue;
-                        m_Wait = Wait.Coroutine;
-                        c.m_Waiters.Add(this);
-                        return;
-                    case AsyncOperation op:
-                        if (op.isDone) continue;
-                        m_Wait = Wait.Async; m_Op = op;
-                        return;
-                    case IEnumerator nested: m_Stack.Push(nested); continue;
-                    default: m_Wait = Wait.NextFrame; return;
-                }
-            }
-        }
-
-        void Finish()
-        {
+            if (m_Stack.Count == 0) { Finish(); return; }
+            var top = m_Stack.Peek();
+            bool moved;
+            try { moved = top.MoveNext(); }
+            catch (Exception e) { Finish(); Engine.Report(e); return; }
             if (m_Done) return;
-            m_Done = true;
-            Engine.s_Coroutines.Remove(this);
-            var waiters = m_Waiters.ToArray();
-            m_Waiters.Clear();
-            foreach (var w in waiters)
-                if (!w.m_Done && w.m_Wait == Wait.Coroutine) { w.m_Wait = Wait.NextFrame; w.Advance(); }
-        }
-
-        internal void Stop()
-        {
-            m_Stack.Clear();
-            Finish();
-        }
-    }
-
-    public sealed class WaitForSeconds : YieldInstruction
-    {
-        internal readonly float m_Seconds;
-        public WaitForSeconds(float seconds) { m_Seconds = seconds; }
-    }
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
-
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current => null;
-        public bool MoveNext() => keepWaiting;
-        public virtual void Reset() { }
-    }
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> m_Predicate;
-        public WaitUntil(Func<bool> predicate) { m_Predicate = predicate; }
-        public override bool keepWaiting => !m_Predicate();
-    }
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> m_Predicate;
-        public WaitWhile(Func<bool> predicate) { m_Predicate = predicate; }
-        public override bool keepWaiting => m_Predicate();
-    }
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        double m_End = -1;
-        public float waitTime { get; set; }
-        public WaitForSecondsRealtime(float time) { waitTime = time; }
-        public override bool keepWaiting
-        {
-            get
+            if (!moved) { m_Stack.Pop(); continue; }
+            m_ResumeFrame = Time.frameCount + 1;
+            switch (top.Current)
             {
-                if (m_End < 0) m_End = Time.s_Realtime + waitTime;
-                if (Time.s_Realtime < m_End) return true;
-                m_End = -1;
-                return false;
+                case null: m_Wait = Wait.NextFrame; return;
+                case WaitForSeconds w: m_Wait = Wait.Seconds; m_ResumeTime = Time.s_Time + w.m_Seconds; return;
+                case WaitForEndOfFrame _: m_Wait = Wait.EndOfFrame; return;
+                case Coroutine c:
+                    if (c.m_Done) continue;
+                    m_Wait = Wait.Coroutine;
+                    c.m_Waiters.Add(this);
+                    return;
+                case IEnumerator nested: m_Stack.Push(nested); continue;
+                default: m_Wait = Wait.NextFrame; return;
             }
         }
     }
 
-    public class AsyncOperation : YieldInstruction
+    void Finish()
     {
-        internal bool m_Done;
-        public bool isDone => m_Done;
-        public float progress => m_Done ? 1f : 0f;
-        public int priority { get; set; }
-        public bool allowSceneActivation { get; set; } = true;
-        public event Action<AsyncOperation> completed;
-        internal void Complete() { m_Done = true; completed?.Invoke(this); }
+        if (m_Done) return;
+        m_Done = true;
+        Engine.s_Coroutines.Remove(this);
+        var waiters = m_Waiters.ToArray();
+        m_Waiters.Clear();
+        foreach (var w in waiters)
+            if (!w.m_Done && w.m_Wait == Wait.Coroutine) { w.m_Wait = Wait.NextFrame; w.Advance(); }
+    }
+
+    internal void Stop()
+    {
+        m_Stack.Clear();
+        Finish();
+    }
+}
+
+public sealed class WaitForSeconds : YieldInstruction
+{
+    internal readonly float m_Seconds;
+    public WaitForSeconds(float seconds) { m_Seconds = seconds; }
+}
+public sealed class WaitForEndOfFrame : YieldInstruction { }
+
+public abstract class CustomYieldInstruction : IEnumerator
+{
+    public abstract bool keepWaiting { get; }
+    public object Current => null;
+    public bool MoveNext() => keepWaiting;
+    public virtual void Reset() { }
+}
+public sealed class WaitUntil : CustomYieldInstruction
+{
+    readonly Func<bool> m_Predicate;
+    public WaitUntil(Func<bool> predicate) { m_Predicate = predicate; }
+    public override bool keepWaiting => !m_Predicate();
+}
+public sealed class WaitWhile : CustomYieldInstruction
+{
+    readonly Func<bool> m_Predicate;
+    public WaitWhile(Func<bool> predicate) { m_Predicate = predicate; }
+    public override bool keepWaiting => m_Predicate();
+}
+public class WaitForSecondsRealtime : CustomYieldInstruction
+{
+    double m_End = -1;
+    public float waitTime { get; set; }
+    public WaitForSecondsRealtime(float time) { waitTime = time; }
+    public override bool keepWaiting
+    {
+        get
+        {
+            if (m_End < 0) m_End = Time.s_Realtime + waitTime;
+            if (Time.s_Realtime < m_End) return true;
+            m_End = -1;
+            return false;
+        }
     }
 }

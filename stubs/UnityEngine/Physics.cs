@@ -3,93 +3,92 @@
 using System;
 using System.Collections.Generic;
 
-namespace UnityEngine
+namespace UnityEngine;
+
+public enum QueryTriggerInteraction { UseGlobal, Ignore, Collide }
+public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
+
+public class Collider : Component
 {
-    public enum QueryTriggerInteraction { UseGlobal, Ignore, Collide }
-    public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
+    public bool enabled { get; set; } = true;
+    public bool isTrigger { get; set; }
+    public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>(true);
+    public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
+}
+public class BoxCollider : Collider
+{
+    public Vector3 center { get; set; }
+    public Vector3 size { get; set; } = Vector3.one;
+    public override Bounds bounds => new Bounds(transform.TransformPoint(center), Vector3.Scale(size, transform.lossyScale));
+}
 
-    public class Collider : Component
+public class Rigidbody : Component
+{
+    public Vector3 velocity { get; set; }
+    public Vector3 angularVelocity { get; set; }
+    public float mass { get; set; } = 1f;
+    public bool useGravity { get; set; } = true;
+    public bool isKinematic { get; set; }
+    public Vector3 position { get => transform.position; set => transform.position = value; }
+    public Quaternion rotation { get => transform.rotation; set => transform.rotation = value; }
+    public void MovePosition(Vector3 p) => transform.position = p;
+    public void MoveRotation(Quaternion r) => transform.rotation = r;
+    public void AddForce(Vector3 f, ForceMode mode = ForceMode.Force)
     {
-        public bool enabled { get; set; } = true;
-        public bool isTrigger { get; set; }
-        public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>(true);
-        public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
+        if (isKinematic) return;
+        velocity += mode == ForceMode.Impulse ? f / mass : mode == ForceMode.VelocityChange ? f : f * Time.fixedDeltaTime / (mode == ForceMode.Force ? mass : 1f);
     }
-    public class BoxCollider : Collider
-    {
-        public Vector3 center { get; set; }
-        public Vector3 size { get; set; } = Vector3.one;
-        public override Bounds bounds => new Bounds(transform.TransformPoint(center), Vector3.Scale(size, transform.lossyScale));
-    }
+    public void AddForceAtPosition(Vector3 f, Vector3 p, ForceMode mode = ForceMode.Force) => AddForce(f, mode);
+}
 
-    public class Rigidbody : Component
-    {
-        public Vector3 velocity { get; set; }
-        public Vector3 angularVelocity { get; set; }
-        public float mass { get; set; } = 1f;
-        public bool useGravity { get; set; } = true;
-        public bool isKinematic { get; set; }
-        public Vector3 position { get => transform.position; set => transform.position = value; }
-        public Quaternion rotation { get => transform.rotation; set => transform.rotation = value; }
-        public void MovePosition(Vector3 p) => transform.position = p;
-        public void MoveRotation(Quaternion r) => transform.rotation = r;
-        public void AddForce(Vector3 f, ForceMode mode = ForceMode.Force)
-        {
-            if (isKinematic) return;
-            velocity += mode == ForceMode.Impulse ? f / mass : mode == ForceMode.VelocityChange ? f : f * Time.fixedDeltaTime / (mode == ForceMode.Force ? mass : 1f);
-        }
-        public void AddForceAtPosition(Vector3 f, Vector3 p, ForceMode mode = ForceMode.Force) => AddForce(f, mode);
-    }
+public struct ContactPoint
+{
+    public Vector3 point { get; set; }
+    public Vector3 normal { get; set; }
+}
+public class Collision
+{
+    public Collider collider { get; set; }
+    public GameObject gameObject => collider != null ? collider.gameObject : null;
+    public Transform transform => collider != null ? collider.transform : null;
+    public Vector3 relativeVelocity { get; set; }
+    public ContactPoint[] contacts { get; set; } = new ContactPoint[0];
+}
 
-    public struct ContactPoint
-    {
-        public Vector3 point { get; set; }
-        public Vector3 normal { get; set; }
-    }
-    public class Collision
-    {
-        public Collider collider { get; set; }
-        public GameObject gameObject => collider != null ? collider.gameObject : null;
-        public Transform transform => collider != null ? collider.transform : null;
-        public Vector3 relativeVelocity { get; set; }
-        public ContactPoint[] contacts { get; set; } = new ContactPoint[0];
-    }
+public static class Physics
+{
+    public const int DefaultRaycastLayers = -5;
+    public static bool Raycast(Ray ray, out RaycastHit hit) { hit = default; return false; }
+    public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) { hit = default; return false; }
+    public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) { hit = default; return false; }
+    public static RaycastHit[] BoxCastAll(Vector3 center, Vector3 halfExtents, Vector3 direction) => new RaycastHit[0];
+    public static RaycastHit[] BoxCastAll(Vector3 center, Vector3 halfExtents, Vector3 direction, Quaternion orientation, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => new RaycastHit[0];
+    public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = -1, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => new Collider[0];
+}
 
-    public static class Physics
+[Serializable]
+public struct LayerMask
+{
+    static readonly List<string> s_Names = new List<string> { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "" };
+    int m_Mask;
+    public int value { get => m_Mask; set => m_Mask = value; }
+    public static implicit operator int(LayerMask m) => m.m_Mask;
+    public static implicit operator LayerMask(int i) => new LayerMask { m_Mask = i };
+    // Unknown names get the next free layer (from 8 up), so a name maps to the same layer for the whole run.
+    public static int NameToLayer(string name)
     {
-        public const int DefaultRaycastLayers = -5;
-        public static bool Raycast(Ray ray, out RaycastHit hit) { hit = default; return false; }
-        public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) { hit = default; return false; }
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) { hit = default; return false; }
-        public static RaycastHit[] BoxCastAll(Vector3 center, Vector3 halfExtents, Vector3 direction) => new RaycastHit[0];
-        public static RaycastHit[] BoxCastAll(Vector3 center, Vector3 halfExtents, Vector3 direction, Quaternion orientation, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => new RaycastHit[0];
-        public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = -1, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => new Collider[0];
+        if (string.IsNullOrEmpty(name)) return -1;
+        int i = s_Names.IndexOf(name);
+        if (i >= 0) return i;
+        if (s_Names.Count >= 32) return -1;
+        s_Names.Add(name);
+        return s_Names.Count - 1;
     }
-
-    [Serializable]
-    public struct LayerMask
+    public static string LayerToName(int layer) => layer >= 0 && layer < s_Names.Count ? s_Names[layer] : "";
+    public static int GetMask(params string[] names)
     {
-        static readonly List<string> s_Names = new List<string> { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "" };
-        int m_Mask;
-        public int value { get => m_Mask; set => m_Mask = value; }
-        public static implicit operator int(LayerMask m) => m.m_Mask;
-        public static implicit operator LayerMask(int i) => new LayerMask { m_Mask = i };
-        // Unknown names get the next free layer (from 8 up), so a name maps to the same layer for the whole run.
-        public static int NameToLayer(string name)
-        {
-            if (string.IsNullOrEmpty(name)) return -1;
-            int i = s_Names.IndexOf(name);
-            if (i >= 0) return i;
-            if (s_Names.Count >= 32) return -1;
-            s_Names.Add(name);
-            return s_Names.Count - 1;
-        }
-        public static string LayerToName(int layer) => layer >= 0 && layer < s_Names.Count ? s_Names[layer] : "";
-        public static int GetMask(params string[] names)
-        {
-            int m = 0;
-            foreach (var n in names) { int l = NameToLayer(n); if (l >= 0) m |= 1 << l; }
-            return m;
-        }
+        int m = 0;
+        foreach (var n in names) { int l = NameToLayer(n); if (l >= 0) m |= 1 << l; }
+        return m;
     }
 }

@@ -3,236 +3,215 @@
 using System;
 using System.Collections.Generic;
 
-namespace UnityEngine
+namespace UnityEngine;
+
+public class Renderer : Component
 {
-    public class Renderer : Component
+    Material[] m_Materials = new Material[0];
+    MaterialPropertyBlock m_Block;
+    public bool enabled { get; set; } = true;
+    public int sortingOrder { get; set; }
+    public Bounds bounds { get; set; }
+    public Material sharedMaterial { get => m_Materials.Length > 0 ? m_Materials[0] : null; set { if (m_Materials.Length == 0) m_Materials = new Material[1]; m_Materials[0] = value; } }
+    public Material[] sharedMaterials { get => (Material[])m_Materials.Clone(); set => m_Materials = (Material[])(value ?? new Material[0]).Clone(); }
+    public Material material
     {
-        Material[] m_Materials = new Material[0];
-        MaterialPropertyBlock m_Block;
-        public bool enabled { get; set; } = true;
-        public bool isVisible => enabled && gameObject.activeInHierarchy;
-        public int sortingOrder { get; set; }
-        public Bounds bounds { get; set; }
-        public Material sharedMaterial { get => m_Materials.Length > 0 ? m_Materials[0] : null; set { if (m_Materials.Length == 0) m_Materials = new Material[1]; m_Materials[0] = value; } }
-        public Material[] sharedMaterials { get => (Material[])m_Materials.Clone(); set => m_Materials = (Material[])(value ?? new Material[0]).Clone(); }
-        public Material material
+        get
         {
-            get
-            {
-                if (m_Materials.Length == 0) m_Materials = new Material[1];
-                return m_Materials[0] ??= new Material(Shader.Find("Standard"));
-            }
-            set => sharedMaterial = value;
+            if (m_Materials.Length == 0) m_Materials = new Material[1];
+            return m_Materials[0] ??= new Material(Shader.Find("Standard"));
         }
-        public Material[] materials { get => sharedMaterials; set => sharedMaterials = value; }
-        public void SetPropertyBlock(MaterialPropertyBlock block) => m_Block = block;
-        public void GetPropertyBlock(MaterialPropertyBlock dest) { dest.Clear(); if (m_Block != null) dest.CopyFrom(m_Block); }
+        set => sharedMaterial = value;
     }
-    public class MeshRenderer : Renderer { }
-    public class SpriteRenderer : Renderer
-    {
-        public Sprite sprite { get; set; }
-        public Color color { get; set; } = Color.white;
-    }
-    public class MeshFilter : Component
-    {
-        public Mesh sharedMesh { get; set; }
-        public Mesh mesh { get => sharedMesh ??= new Mesh(); set => sharedMesh = value; }
-    }
-    public class Mesh : Object
-    {
-        public Vector3[] vertices { get; set; } = new Vector3[0];
-        public int[] triangles { get; set; } = new int[0];
-        public Bounds bounds { get; set; }
-    }
+    public Material[] materials { get => sharedMaterials; set => sharedMaterials = value; }
+    public void SetPropertyBlock(MaterialPropertyBlock block) => m_Block = block;
+    public void GetPropertyBlock(MaterialPropertyBlock dest) { dest.Clear(); if (m_Block != null) dest.CopyFrom(m_Block); }
+}
+public class MeshRenderer : Renderer { }
+public class SpriteRenderer : Renderer
+{
+    public Sprite sprite { get; set; }
+    public Color color { get; set; } = Color.white;
+}
+public class MeshFilter : Component
+{
+    public Mesh sharedMesh { get; set; }
+    public Mesh mesh { get => sharedMesh ??= new Mesh(); set => sharedMesh = value; }
+}
+public class Mesh : Object
+{
+    public Vector3[] vertices { get; set; } = new Vector3[0];
+    public int[] triangles { get; set; } = new int[0];
+    public Bounds bounds { get; set; }
+}
 
-    public class Shader : Object
+public class Shader : Object
+{
+    static readonly List<string> s_Names = new List<string>();
+    static readonly Dictionary<string, Shader> s_Shaders = new Dictionary<string, Shader>();
+    Shader(string name) { this.name = name; }
+    public static Shader Find(string name)
     {
-        static readonly List<string> s_Names = new List<string>();
-        static readonly Dictionary<string, Shader> s_Shaders = new Dictionary<string, Shader>();
-        Shader(string name) { this.name = name; }
-        public static Shader Find(string name)
-        {
-            if (name == null) return null;
-            if (!s_Shaders.TryGetValue(name, out var s)) s_Shaders[name] = s = new Shader(name);
-            return s;
-        }
-        public static int PropertyToID(string name)
-        {
-            int i = s_Names.IndexOf(name);
-            if (i < 0) { s_Names.Add(name); i = s_Names.Count - 1; }
-            return i + 1;
-        }
-        internal static string IdToName(int id) => id > 0 && id <= s_Names.Count ? s_Names[id - 1] : "#" + id;
+        if (name == null) return null;
+        if (!s_Shaders.TryGetValue(name, out var s)) s_Shaders[name] = s = new Shader(name);
+        return s;
     }
+    public static int PropertyToID(string name)
+    {
+        int i = s_Names.IndexOf(name);
+        if (i < 0) { s_Names.Add(name); i = s_Names.Count - 1; }
+        return i + 1;
+    }
+    internal static string IdToName(int id) => id > 0 && id <= s_Names.Count ? s_Names[id - 1] : "#" + id;
+}
 
-    // Shader properties by name (an id from Shader.PropertyToID maps back to its name).
-    public class Material : Object
+// Shader properties by name (an id from Shader.PropertyToID maps back to its name).
+public class Material : Object
+{
+    Dictionary<string, object> m_Props = new Dictionary<string, object>();
+    public Material(Shader shader) { this.shader = shader; name = shader != null ? shader.name : ""; }
+    public Material(Material source) { CopyPropertiesFromMaterial(source); shader = source.shader; name = source.name; }
+    internal override Object ShallowCopy()
     {
-        Dictionary<string, object> m_Props = new Dictionary<string, object>();
-        HashSet<string> m_Keywords = new HashSet<string>();
-        public Material(Shader shader) { this.shader = shader; name = shader != null ? shader.name : ""; }
-        public Material(Material source) { CopyPropertiesFromMaterial(source); shader = source.shader; name = source.name; }
-        internal override Object ShallowCopy()
-        {
-            var m = (Material)base.ShallowCopy();
-            m.CopyPropertiesFromMaterial(this);
-            return m;
-        }
-        public Shader shader { get; set; }
-        public int renderQueue { get; set; } = -1;
-        public bool enableInstancing { get; set; }
-        public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
-        public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
+        var m = (Material)base.ShallowCopy();
+        m.CopyPropertiesFromMaterial(this);
+        return m;
+    }
+    public Shader shader { get; set; }
+    public int renderQueue { get; set; } = -1;
+    public bool enableInstancing { get; set; }
+    public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
+    public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
 
-        T Get<T>(string n, T def) => m_Props.TryGetValue(n, out var v) && v is T t ? t : def;
-        public bool HasProperty(string n) => m_Props.ContainsKey(n);
-        public bool HasProperty(int id) => HasProperty(Shader.IdToName(id));
-        public void SetFloat(string n, float v) => m_Props[n] = v;
-        public void SetFloat(int id, float v) => SetFloat(Shader.IdToName(id), v);
-        public float GetFloat(string n) => Get(n, 0f);
-        public float GetFloat(int id) => GetFloat(Shader.IdToName(id));
-        public void SetInt(string n, int v) => m_Props[n] = (float)v;
-        public int GetInt(string n) => (int)Get(n, 0f);
-        public void SetColor(string n, Color v) => m_Props[n] = v;
-        public void SetColor(int id, Color v) => SetColor(Shader.IdToName(id), v);
-        public Color GetColor(string n) => Get(n, n == "_Color" ? Color.white : default(Color));
-        public Color GetColor(int id) => GetColor(Shader.IdToName(id));
-        public void SetVector(string n, Vector4 v) => m_Props[n] = v;
-        public Vector4 GetVector(string n) => Get(n, default(Vector4));
-        public void SetTexture(string n, Texture v) => m_Props[n] = v;
-        public Texture GetTexture(string n) => Get<Texture>(n, null);
-        public void EnableKeyword(string k) => m_Keywords.Add(k);
-        public void DisableKeyword(string k) => m_Keywords.Remove(k);
-        public bool IsKeywordEnabled(string k) => m_Keywords.Contains(k);
-        public void CopyPropertiesFromMaterial(Material m)
-        {
-            m_Props = new Dictionary<string, object>(m.m_Props);
-            m_Keywords = new HashSet<string>(m.m_Keywords);
-        }
-    }
-
-    public sealed class MaterialPropertyBlock
+    T Get<T>(string n, T def) => m_Props.TryGetValue(n, out var v) && v is T t ? t : def;
+    public bool HasProperty(string n) => m_Props.ContainsKey(n);
+    public bool HasProperty(int id) => HasProperty(Shader.IdToName(id));
+    public void SetFloat(string n, float v) => m_Props[n] = v;
+    public void SetFloat(int id, float v) => SetFloat(Shader.IdToName(id), v);
+    public float GetFloat(string n) => Get(n, 0f);
+    public float GetFloat(int id) => GetFloat(Shader.IdToName(id));
+    public void SetColor(string n, Color v) => m_Props[n] = v;
+    public void SetColor(int id, Color v) => SetColor(Shader.IdToName(id), v);
+    public Color GetColor(string n) => Get(n, n == "_Color" ? Color.white : default(Color));
+    public Color GetColor(int id) => GetColor(Shader.IdToName(id));
+    public void SetTexture(string n, Texture v) => m_Props[n] = v;
+    public Texture GetTexture(string n) => Get<Texture>(n, null);
+    public void CopyPropertiesFromMaterial(Material m)
     {
-        readonly Dictionary<string, object> m_Props = new Dictionary<string, object>();
-        public bool isEmpty => m_Props.Count == 0;
-        public void Clear() => m_Props.Clear();
-        internal void CopyFrom(MaterialPropertyBlock b) { foreach (var kv in b.m_Props) m_Props[kv.Key] = kv.Value; }
-        public void SetFloat(string n, float v) => m_Props[n] = v;
-        public void SetFloat(int id, float v) => SetFloat(Shader.IdToName(id), v);
-        public float GetFloat(string n) => m_Props.TryGetValue(n, out var v) && v is float f ? f : 0f;
-        public void SetColor(string n, Color v) => m_Props[n] = v;
-        public void SetColor(int id, Color v) => SetColor(Shader.IdToName(id), v);
-        public Color GetColor(string n) => m_Props.TryGetValue(n, out var v) && v is Color c ? c : default;
-        public Color GetColor(int id) => GetColor(Shader.IdToName(id));
-    }
-
-    public class Texture : Object
-    {
-        public virtual int width { get; set; }
-        public virtual int height { get; set; }
-    }
-    public class Texture2D : Texture
-    {
-        Color[] m_Pixels;
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
-        Color[] Pixels => m_Pixels ??= new Color[Math.Max(0, width * height)];
-        public Color GetPixel(int x, int y) => x >= 0 && y >= 0 && x < width && y < height ? Pixels[y * width + x] : Color.clear;
-        public void SetPixel(int x, int y, Color c) { if (x >= 0 && y >= 0 && x < width && y < height) Pixels[y * width + x] = c; }
-        public void Apply() { }
-        public byte[] EncodeToPNG() => new byte[0];
-    }
-    public class RenderTexture : Texture
-    {
-        public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; }
-        public bool enableRandomWrite { get; set; }
-        public static RenderTexture active { get; set; }
-        public bool Create() => true;
-        public void Release() { }
-    }
-
-    public class Sprite : Object
-    {
-        // Public constructor for the host: a placeholder sprite of 100x100 pixels.
-        public Sprite(string name) : this(name, null, new Rect(0f, 0f, 100f, 100f), new Vector2(0.5f, 0.5f), 100f) { }
-        Sprite(string name, Texture2D texture, Rect rect, Vector2 pivot, float ppu)
-        {
-            this.name = name ?? "";
-            this.texture = texture;
-            this.rect = rect;
-            this.pivot = new Vector2(rect.width * pivot.x, rect.height * pivot.y);
-            pixelsPerUnit = ppu;
-        }
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100f) => new Sprite("", texture, rect, pivot, pixelsPerUnit);
-        public Texture2D texture { get; }
-        public Rect rect { get; }
-        public Vector2 pivot { get; }
-        public float pixelsPerUnit { get; }
-        public Bounds bounds => new Bounds(new Vector3((rect.width / 2f - pivot.x) / pixelsPerUnit, (rect.height / 2f - pivot.y) / pixelsPerUnit, 0f),
-            new Vector3(rect.width / pixelsPerUnit, rect.height / pixelsPerUnit, 0.2f));
-    }
-
-    public class TextAsset : Object
-    {
-        public TextAsset() : this("") { }
-        public TextAsset(string text) { this.text = text ?? ""; }
-        public string text { get; }
-        public byte[] bytes => System.Text.Encoding.UTF8.GetBytes(text);
-        public override string ToString() => text;
-    }
-    public class Font : Object { }
-
-    public static class Graphics
-    {
-        public static void DrawMesh(Mesh mesh, Matrix4x4 matrix, Material material, int layer) { }
-        public static void DrawMesh(Mesh mesh, Matrix4x4 matrix, Material material, int layer, Camera camera, int submeshIndex, MaterialPropertyBlock properties) { }
-    }
-
-    // Compute shaders run nothing here: a buffer gives back what was set on it (zeros otherwise).
-    public class ComputeShader : Object
-    {
-        readonly List<string> m_Kernels = new List<string>();
-        public int FindKernel(string name) { int i = m_Kernels.IndexOf(name); if (i < 0) { m_Kernels.Add(name); i = m_Kernels.Count - 1; } return i; }
-        public void SetInt(string name, int v) { }
-        public void SetFloat(string name, float v) { }
-        public void SetTexture(int kernel, string name, Texture t) { }
-        public void SetBuffer(int kernel, string name, ComputeBuffer b) { }
-        public void Dispatch(int kernel, int x, int y, int z) { }
-    }
-    public class ComputeBuffer : IDisposable
-    {
-        Array m_Data;
-        public ComputeBuffer(int count, int stride) { this.count = count; this.stride = stride; }
-        public int count { get; }
-        public int stride { get; }
-        public void SetData(Array data) => m_Data = (Array)data.Clone();
-        public void GetData(Array data) { if (m_Data != null) Array.Copy(m_Data, data, Math.Min(m_Data.Length, data.Length)); }
-        public void Release() => m_Data = null;
-        public void Dispose() => Release();
-    }
-
-    // Immediate-mode GUI: OnGUI is never called by the stand-in, so these draw nothing.
-    public sealed class GUILayoutOption { internal GUILayoutOption() { } }
-    public static class GUILayout
-    {
-        public static GUILayoutOption Width(float w) => new GUILayoutOption();
-        public static GUILayoutOption ExpandWidth(bool e) => new GUILayoutOption();
-        public static GUILayoutOption ExpandHeight(bool e) => new GUILayoutOption();
-        public static void BeginHorizontal(string style, params GUILayoutOption[] options) { }
-        public static void EndHorizontal() { }
-        public static void BeginVertical(params GUILayoutOption[] options) { }
-        public static void EndVertical() { }
-        public static void Label(string text, params GUILayoutOption[] options) { }
-    }
-
-    public interface ISerializationCallbackReceiver
-    {
-        void OnBeforeSerialize();
-        void OnAfterDeserialize();
+        m_Props = new Dictionary<string, object>(m.m_Props);
     }
 }
 
-namespace UnityEngine.Rendering
+public sealed class MaterialPropertyBlock
 {
-    public enum ShadowCastingMode { Off, On, TwoSided, ShadowsOnly }
+    readonly Dictionary<string, object> m_Props = new Dictionary<string, object>();
+    public bool isEmpty => m_Props.Count == 0;
+    public void Clear() => m_Props.Clear();
+    internal void CopyFrom(MaterialPropertyBlock b) { foreach (var kv in b.m_Props) m_Props[kv.Key] = kv.Value; }
+    public void SetFloat(string n, float v) => m_Props[n] = v;
+    public void SetFloat(int id, float v) => SetFloat(Shader.IdToName(id), v);
+    public float GetFloat(string n) => m_Props.TryGetValue(n, out var v) && v is float f ? f : 0f;
+    public void SetColor(string n, Color v) => m_Props[n] = v;
+    public void SetColor(int id, Color v) => SetColor(Shader.IdToName(id), v);
+    public Color GetColor(string n) => m_Props.TryGetValue(n, out var v) && v is Color c ? c : default;
+    public Color GetColor(int id) => GetColor(Shader.IdToName(id));
+}
+
+public class Texture : Object
+{
+    public virtual int width { get; set; }
+    public virtual int height { get; set; }
+}
+public class Texture2D : Texture
+{
+    public Texture2D(int width, int height) { this.width = width; this.height = height; }
+    public void Apply() { }
+    public byte[] EncodeToPNG() => new byte[0];
+}
+public class RenderTexture : Texture
+{
+    public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; }
+    public bool enableRandomWrite { get; set; }
+    public bool Create() => true;
+    public void Release() { }
+}
+
+public class Sprite : Object
+{
+    // Public constructor for the host: a placeholder sprite of 100x100 pixels.
+    public Sprite(string name) : this(name, null, new Rect(0f, 0f, 100f, 100f), new Vector2(0.5f, 0.5f), 100f) { }
+    Sprite(string name, Texture2D texture, Rect rect, Vector2 pivot, float ppu)
+    {
+        this.name = name ?? "";
+        this.texture = texture;
+        this.rect = rect;
+        this.pivot = new Vector2(rect.width * pivot.x, rect.height * pivot.y);
+        pixelsPerUnit = ppu;
+    }
+    public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100f) => new Sprite("", texture, rect, pivot, pixelsPerUnit);
+    public Texture2D texture { get; }
+    public Rect rect { get; }
+    public Vector2 pivot { get; }
+    public float pixelsPerUnit { get; }
+    public Bounds bounds => new Bounds(new Vector3((rect.width / 2f - pivot.x) / pixelsPerUnit, (rect.height / 2f - pivot.y) / pixelsPerUnit, 0f),
+        new Vector3(rect.width / pixelsPerUnit, rect.height / pixelsPerUnit, 0.2f));
+}
+
+public class TextAsset : Object
+{
+    public TextAsset() : this("") { }
+    public TextAsset(string text) { this.text = text ?? ""; }
+    public string text { get; }
+    public byte[] bytes => System.Text.Encoding.UTF8.GetBytes(text);
+    public override string ToString() => text;
+}
+public class Font : Object { }
+
+public static class Graphics
+{
+    public static void DrawMesh(Mesh mesh, Matrix4x4 matrix, Material material, int layer) { }
+    public static void DrawMesh(Mesh mesh, Matrix4x4 matrix, Material material, int layer, Camera camera, int submeshIndex, MaterialPropertyBlock properties) { }
+}
+
+// Compute shaders run nothing here: a buffer gives back what was set on it (zeros otherwise).
+public class ComputeShader : Object
+{
+    readonly List<string> m_Kernels = new List<string>();
+    public int FindKernel(string name) { int i = m_Kernels.IndexOf(name); if (i < 0) { m_Kernels.Add(name); i = m_Kernels.Count - 1; } return i; }
+    public void SetInt(string name, int v) { }
+    public void SetFloat(string name, float v) { }
+    public void SetTexture(int kernel, string name, Texture t) { }
+    public void SetBuffer(int kernel, string name, ComputeBuffer b) { }
+    public void Dispatch(int kernel, int x, int y, int z) { }
+}
+public class ComputeBuffer : IDisposable
+{
+    Array m_Data;
+    public ComputeBuffer(int count, int stride) { this.count = count; this.stride = stride; }
+    public int count { get; }
+    public int stride { get; }
+    public void SetData(Array data) => m_Data = (Array)data.Clone();
+    public void GetData(Array data) { if (m_Data != null) Array.Copy(m_Data, data, Math.Min(m_Data.Length, data.Length)); }
+    public void Release() => m_Data = null;
+    public void Dispose() => Release();
+}
+
+// Immediate-mode GUI: OnGUI is never called by the stand-in, so these draw nothing.
+public sealed class GUILayoutOption { internal GUILayoutOption() { } }
+public static class GUILayout
+{
+    public static GUILayoutOption Width(float w) => new GUILayoutOption();
+    public static GUILayoutOption ExpandWidth(bool e) => new GUILayoutOption();
+    public static GUILayoutOption ExpandHeight(bool e) => new GUILayoutOption();
+    public static void BeginHorizontal(string style, params GUILayoutOption[] options) { }
+    public static void EndHorizontal() { }
+    public static void BeginVertical(params GUILayoutOption[] options) { }
+    public static void EndVertical() { }
+    public static void Label(string text, params GUILayoutOption[] options) { }
+}
+
+public interface ISerializationCallbackReceiver
+{
+    void OnBeforeSerialize();
+    void OnAfterDeserialize();
 }

@@ -2,143 +2,113 @@
 using System;
 using System.IO;
 
-namespace UnityEngine
+namespace UnityEngine;
+
+public static class Time
 {
-    public static class Time
+    internal static double s_Time, s_Unscaled, s_Realtime, s_LevelLoad;
+    static float s_TimeScale = 1f;
+
+    public static float time => (float)s_Time;
+    public static float deltaTime { get; private set; }
+    public static float unscaledTime => (float)s_Unscaled;
+    public static float unscaledDeltaTime { get; private set; }
+    public static float realtimeSinceStartup => (float)s_Realtime;
+    public static float timeSinceLevelLoad => (float)(s_Time - s_LevelLoad);
+    public static float fixedDeltaTime { get; set; } = 0.02f;
+    // Unity clamps deltaTime to this (default 1/3 s); here the default is no clamp, so Step(dt) advances exactly dt.
+    public static float maximumDeltaTime { get; set; } = float.PositiveInfinity;
+    public static int frameCount { get; private set; }
+    public static float timeScale
     {
-        internal static double s_Time, s_Unscaled, s_Realtime, s_LevelLoad;
-        static float s_TimeScale = 1f;
-
-        public static float time => (float)s_Time;
-        public static float deltaTime { get; private set; }
-        public static float unscaledTime => (float)s_Unscaled;
-        public static float unscaledDeltaTime { get; private set; }
-        public static float realtimeSinceStartup => (float)s_Realtime;
-        public static double realtimeSinceStartupAsDouble => s_Realtime;
-        public static double timeAsDouble => s_Time;
-        public static float timeSinceLevelLoad => (float)(s_Time - s_LevelLoad);
-        public static float smoothDeltaTime => deltaTime;
-        public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float fixedUnscaledDeltaTime => fixedDeltaTime;
-        public static float fixedTime => (float)s_Time;
-        // Unity clamps deltaTime to this (default 1/3 s); here the default is no clamp, so Step(dt) advances exactly dt.
-        public static float maximumDeltaTime { get; set; } = float.PositiveInfinity;
-        public static int frameCount { get; private set; }
-        public static float timeScale
-        {
-            get => s_TimeScale;
-            set => s_TimeScale = value < 0f ? 0f : value;
-        }
-
-        internal static void Advance(float dt)
-        {
-            if (dt < 0f) dt = 0f;
-            frameCount++;
-            unscaledDeltaTime = dt;
-            s_Unscaled += dt;
-            s_Realtime += dt;
-            deltaTime = Math.Min(dt, maximumDeltaTime) * s_TimeScale;
-            s_Time += deltaTime;
-        }
-        internal static void MarkLevelLoad() => s_LevelLoad = s_Time;
-        internal static void ResetState()
-        {
-            s_Time = s_Unscaled = s_Realtime = s_LevelLoad = 0;
-            deltaTime = unscaledDeltaTime = 0f;
-            frameCount = 0;
-            s_TimeScale = 1f;
-            fixedDeltaTime = 0.02f;
-            maximumDeltaTime = float.PositiveInfinity;
-        }
+        get => s_TimeScale;
+        set => s_TimeScale = value < 0f ? 0f : value;
     }
 
-    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16, PS4 = 25, XboxOne = 27, Switch = 32, GameCoreXboxSeries = 36, GameCoreXboxOne = 37, PS5 = 38 }
-    public enum SystemLanguage { Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian, Faroese, Finnish, French, German, Greek, Hebrew, Hungarian, Icelandic, Indonesian, Italian, Japanese, Korean, Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian, Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown }
-    public enum CursorLockMode { None, Locked, Confined }
-    public enum FullScreenMode { ExclusiveFullScreen, FullScreenWindow, MaximizedWindow, Windowed }
-
-    public static class Application
+    internal static void Advance(float dt)
     {
-        static string s_DataPath;
-        public static bool isPlaying => true;
-        public static bool isEditor => false;
-        public static bool isFocused { get; set; } = true;
-        public static bool isBatchMode => true;
-        public static bool runInBackground { get; set; }
-        public static RuntimePlatform platform { get; set; } = RuntimePlatform.WindowsPlayer;
-        public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
-        public static string version { get; set; } = "1.0";
-        public static string productName { get; set; } = "Game";
-        public static string companyName { get; set; } = "Company";
-        public static string identifier { get; set; } = "com.company.game";
-        public static string unityVersion => "2019.4.0f1";
-        public static int targetFrameRate { get; set; } = -1;
-        public static bool HasQuit { get; private set; }
-        public static string persistentDataPath
+        if (dt < 0f) dt = 0f;
+        frameCount++;
+        unscaledDeltaTime = dt;
+        s_Unscaled += dt;
+        s_Realtime += dt;
+        deltaTime = Math.Min(dt, maximumDeltaTime) * s_TimeScale;
+        s_Time += deltaTime;
+    }
+    internal static void MarkLevelLoad() => s_LevelLoad = s_Time;
+    internal static void ResetState()
+    {
+        s_Time = s_Unscaled = s_Realtime = s_LevelLoad = 0;
+        deltaTime = unscaledDeltaTime = 0f;
+        frameCount = 0;
+        s_TimeScale = 1f;
+        fixedDeltaTime = 0.02f;
+        maximumDeltaTime = float.PositiveInfinity;
+    }
+}
+
+public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16, PS4 = 25, XboxOne = 27, Switch = 32, GameCoreXboxSeries = 36, GameCoreXboxOne = 37, PS5 = 38 }
+public enum SystemLanguage { Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian, Faroese, Finnish, French, German, Greek, Hebrew, Hungarian, Icelandic, Indonesian, Italian, Japanese, Korean, Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian, Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown }
+public enum CursorLockMode { None, Locked, Confined }
+
+public static class Application
+{
+    static string s_DataPath;
+    public static bool isPlaying => true;
+    public static bool isEditor => false;
+    public static bool isFocused { get; set; } = true;
+    public static RuntimePlatform platform { get; set; } = RuntimePlatform.WindowsPlayer;
+    public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
+    public static string version { get; set; } = "1.0";
+    public static string productName { get; set; } = "Game";
+    public static int targetFrameRate { get; set; } = -1;
+    public static bool HasQuit { get; private set; }
+    public static string persistentDataPath
+    {
+        get
         {
-            get
+            if (s_DataPath == null)
             {
-                if (s_DataPath == null)
-                {
-                    s_DataPath = DefaultPath;
-                    Directory.CreateDirectory(s_DataPath);
-                }
-                return s_DataPath;
+                s_DataPath = DefaultPath;
+                Directory.CreateDirectory(s_DataPath);
             }
-            set { s_DataPath = value; if (value != null) Directory.CreateDirectory(value); }
+            return s_DataPath;
         }
-        public static string dataPath => persistentDataPath;
-        public static string streamingAssetsPath => Path.Combine(persistentDataPath, "StreamingAssets");
-        public static string temporaryCachePath => persistentDataPath;
-        public static event Action quitting;
-        public static event Action<bool> focusChanged;
-        public static void Quit() => Quit(0);
-        public static void Quit(int exitCode)
+        set { s_DataPath = value; if (value != null) Directory.CreateDirectory(value); }
+    }
+    public static event Action quitting;
+    public static void Quit() => Quit(0);
+    public static void Quit(int exitCode)
+    {
+        if (HasQuit) return;
+        HasQuit = true;
+        Engine.ApplicationQuit();
+        quitting?.Invoke();
+    }
+    public static void OpenURL(string url) => Debug.Log("Application.OpenURL: " + url);
+    internal static void ResetState()
+    {
+        HasQuit = false; isFocused = true; targetFrameRate = -1;
+        // Empties the default temporary data folder (never one the host set).
+        if (s_DataPath != null && s_DataPath == DefaultPath && Directory.Exists(s_DataPath))
         {
-            if (HasQuit) return;
-            HasQuit = true;
-            Engine.ApplicationQuit();
-            quitting?.Invoke();
+            foreach (var f in Directory.GetFiles(s_DataPath)) File.Delete(f);
+            foreach (var d in Directory.GetDirectories(s_DataPath)) Directory.Delete(d, true);
         }
-        public static void OpenURL(string url) => Debug.Log("Application.OpenURL: " + url);
-        internal static void ResetState()
-        {
-            HasQuit = false; isFocused = true; targetFrameRate = -1;
-            // Empties the default temporary data folder (never one the host set).
-            if (s_DataPath != null && s_DataPath == DefaultPath && Directory.Exists(s_DataPath))
-            {
-                foreach (var f in Directory.GetFiles(s_DataPath)) File.Delete(f);
-                foreach (var d in Directory.GetDirectories(s_DataPath)) Directory.Delete(d, true);
-            }
-        }
-        static string DefaultPath => Path.Combine(Path.GetTempPath(), "unity-standin-" + Environment.ProcessId);
     }
+    static string DefaultPath => Path.Combine(Path.GetTempPath(), "unity-standin-" + Environment.ProcessId);
+}
 
-    public struct Resolution
-    {
-        public int width { get; set; }
-        public int height { get; set; }
-        public int refreshRate { get; set; }
-        public override string ToString() => $"{width} x {height} @ {refreshRate}Hz";
-    }
+public static class Screen
+{
+    public static int width { get; set; } = 1920;
+    public static int height { get; set; } = 1080;
+    public static bool fullScreen { get; set; } = true;
+    internal static void ResetState() { width = 1920; height = 1080; fullScreen = true; }
+}
 
-    public static class Screen
-    {
-        public static int width { get; set; } = 1920;
-        public static int height { get; set; } = 1080;
-        public static float dpi { get; set; } = 96f;
-        public static bool fullScreen { get; set; } = true;
-        public static FullScreenMode fullScreenMode { get; set; } = FullScreenMode.FullScreenWindow;
-        public static Resolution currentResolution => new Resolution { width = width, height = height, refreshRate = 60 };
-        public static Resolution[] resolutions => new[] { currentResolution };
-        public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
-        public static void SetResolution(int w, int h, FullScreenMode mode) { width = w; height = h; fullScreenMode = mode; }
-        internal static void ResetState() { width = 1920; height = 1080; fullScreen = true; }
-    }
-
-    public static class Cursor
-    {
-        public static bool visible { get; set; } = true;
-        public static CursorLockMode lockState { get; set; }
-    }
+public static class Cursor
+{
+    public static bool visible { get; set; } = true;
+    public static CursorLockMode lockState { get; set; }
 }
