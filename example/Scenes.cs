@@ -17,7 +17,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using static SceneBuilding;
 
-public static class Scenes
+public static partial class Scenes
 {
     public const string Boot = "Boot";
     public const string Kitchen = "Kitchen";
@@ -30,8 +30,10 @@ public static class Scenes
 
     private static void BuildBoot()
     {
+        DefineInputActions();
         GameObject root = Object("GameManager", null, false);
         root.AddComponent<GameManager>().configurations = BuildConfigurations();
+        root.AddComponent<Initialization>();
         root.AddComponent<MusicManager>();
         root.AddComponent<AchievementsManager>();
         root.AddComponent<PhotoModeEffects>();
@@ -60,6 +62,7 @@ public static class Scenes
 
         var common = ScriptableObject.CreateInstance<CommonConfiguration>();
         common.Products = products;
+        common.InputManager = BuildInputConfiguration();
 
         var configurations = ScriptableObject.CreateInstance<Configurations>();
         configurations.Common = common;
@@ -254,6 +257,9 @@ public static class Scenes
 
         gui.intercom = Add<Intercom>("Intercom", canvas);
         gui.intercom.Set("messageText", Add<Text>("Message", gui.intercom.transform));
+
+        BuildTutorial(gui);
+        BuildSettingsAndPopups(gui);
 
         gui.fader = Add<CanvasGroup>("Fader", canvas, false);
         gui.fader.alpha = 0f;

@@ -6,4 +6,5 @@ using UnityEngine;
 public class CommonConfiguration : ScriptableObject
 {
     public ProductsConfiguration Products;
+    public InputManagerConfiguration InputManager;
 }

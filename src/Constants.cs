@@ -4,11 +4,32 @@
  */
 using System;
 using System.Collections.Generic;
+using System.IO;
+using CS.Settings.INI;
 using System.Linq;
 using UnityEngine;
 
 public class Constants : Singleton<Constants>
 {
+    private static IniFile defaultSettings;
+
+    /// <summary>The settings a new player starts with (Settings/DefaultSettings.ini).</summary>
+    public static IniFile DefaultSettings
+    {
+        get
+        {
+            if (defaultSettings == null)
+            {
+                using (var reader = new StreamReader(typeof(Constants).Assembly.GetManifestResourceStream("Settings.DefaultSettings.ini")))
+                {
+                    defaultSettings = IniFile.Parse(reader.ReadToEnd());
+                }
+            }
+
+            return defaultSettings;
+        }
+    }
+
     [Serializable]
     public class DayPhase
     {

@@ -7,9 +7,24 @@ using UnityEngine;
 
 public class CoroutinesService : MonoBehaviour
 {
-    public Coroutine StartWaitForSeconds(float seconds, Action action)
+    public Coroutine StartWaitForSeconds(Action action, float seconds)
     {
         return StartCoroutine(WaitForSeconds(seconds, action));
+    }
+
+    public Coroutine StartWaitForFrames(int frames, Action action)
+    {
+        return StartCoroutine(WaitForFrames(frames, action));
+    }
+
+    private static IEnumerator WaitForFrames(int frames, Action action)
+    {
+        for (int i = 0; i < frames; i++)
+        {
+            yield return null;
+        }
+
+        action();
     }
 
     private static IEnumerator WaitForSeconds(float seconds, Action action)

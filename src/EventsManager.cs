@@ -25,7 +25,7 @@ public class EventsManager : Singleton<EventsManager>
     {
         if (delay > 0f)
         {
-            Game.Coroutines.StartWaitForSeconds(delay, () => EventInvoked?.Invoke(eventName, menuEnabled));
+            Game.Coroutines.StartWaitForSeconds(() => EventInvoked?.Invoke(eventName, menuEnabled), delay);
             return;
         }
 

@@ -24,7 +24,7 @@ public static class Game
 
     public static AssetBundles AssetBundles { get; } = new AssetBundles();
 
-    public static GameInput Input { get; } = new GameInput();
+    public static InputManager Input { get; } = new InputManager();
 
     public static SceneLoader SceneLoader { get; } = new SceneLoader();
 

@@ -56,7 +56,7 @@ public class InputAxis
 		currentRawValue = Game.Input.PlayerInput.GetAxisRaw(InputActionName);
 	}
 
-	public bool GetButton(AxisRange axisContribution, bool showLabel, string labelLocID = "")
+	public bool GetButton(AxisRange axisContribution, bool showLabel = false, string labelLocID = "")
 	{
 		bool result = false;
 		switch (axisContribution)
@@ -81,7 +81,7 @@ public class InputAxis
 		return result;
 	}
 
-	public bool GetButtonDown(AxisRange axisContribution, bool showLabel, string labelLocID = "")
+	public bool GetButtonDown(AxisRange axisContribution, bool showLabel = false, string labelLocID = "")
 	{
 		bool result = false;
 
@@ -108,7 +108,7 @@ public class InputAxis
 		return result;
 	}
 
-	public bool GetButtonUp(AxisRange axisContribution, bool showLabel, string labelLocID = "")
+	public bool GetButtonUp(AxisRange axisContribution, bool showLabel = false, string labelLocID = "")
 	{
 		bool result = false;
 
@@ -135,7 +135,7 @@ public class InputAxis
 		return result;
 	}
 
-	public float GetAxis(bool showLabel, string labelLocID = "")
+	public float GetAxis(bool showLabel = false, string labelLocID = "")
 	{
 		// Mouse sensitivity applies only when the axis was built with the flag. Inversion is
 		// applied after the hint check, so it never changes whether the hint shows as active.
@@ -147,7 +147,7 @@ public class InputAxis
 		return isInverted ? -result : result;
 	}
 
-	public float GetAxisRaw(bool showLabel, string labelLocID = "")
+	public float GetAxisRaw(bool showLabel = false, string labelLocID = "")
 	{
 		if (showLabel)
 			Game.Input.Icons.ShowUIForAction(InputActionName, labelLocID, currentRawValue != 0);

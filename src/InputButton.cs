@@ -42,7 +42,7 @@ public class InputButton
 		getButtonUp = Game.Input.PlayerInput.GetButtonUp(ActionName);
 	}
 
-	public bool GetButton(bool showLabel, string labelLocID = "")
+	public bool GetButton(bool showLabel = false, string labelLocID = "")
 	{
 		if (showLabel)
 			Game.Input.Icons.ShowUIForAction(ActionName, labelLocID, getButton);
@@ -54,7 +54,7 @@ public class InputButton
 	/// The hint is driven by the held state rather than the down edge, so it appears active for as
 	/// long as the button is held.
 	/// </summary>
-	public bool GetButtonDown(bool showLabel, string labelLocID = "")
+	public bool GetButtonDown(bool showLabel = false, string labelLocID = "")
 	{
         if (showLabel)
             Game.Input.Icons.ShowUIForAction(ActionName, labelLocID, getButton);
@@ -62,7 +62,7 @@ public class InputButton
         return getButtonDown;
 	}
 
-	public bool GetButtonUp(bool showLabel, string labelLocID = "")
+	public bool GetButtonUp(bool showLabel = false, string labelLocID = "")
 	{
 		if (showLabel)
             Game.Input.Icons.ShowUIForAction(ActionName, labelLocID, getButton);

@@ -329,7 +329,7 @@ public class InputManager : Initialization.IInitializable
 	/// Always Rewired player 0; every map, controller and behaviour query in this class goes
 	/// through this single player.
 	/// </summary>
-	public Player PlayerInput
+	public Rewired.Player PlayerInput
 	{
 		get
 		{

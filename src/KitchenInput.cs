@@ -7,6 +7,9 @@ using UnityEngine;
 public class KitchenInput : MonoBehaviour
 {
     public bool PlayerMovementEnabled = true;
+
+    /// <summary>The player's mouse sensitivity for looking about.</summary>
+    public float mouseSensitivity = 1f;
     public PhotoCamera PhotoCamera;
 
     public bool ClickEnabled { get; private set; } = true;

@@ -13,6 +13,14 @@ public class MusicManager : Singleton<MusicManager>
 
     private readonly HashSet<MusicMode> muted = new HashSet<MusicMode>();
 
+    /// <summary>The music volume the player has set.</summary>
+    public float Volume { get; private set; } = 1f;
+
+    public void UpdateVolume(float volume)
+    {
+        Volume = volume;
+    }
+
     public bool IsMuted(MusicMode mode) => muted.Contains(mode);
 
     public void InstantMute(MusicMode mode)

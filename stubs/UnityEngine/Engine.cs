@@ -84,6 +84,8 @@ public static class Engine
         EventSystems.EventSystem.ResetState();
         DarkTonic.MasterAudio.MasterAudio.ResetState();
         BC.GamingPlatforms.GamingPlatformManager.ResetState();
+        Rewired.ReInput.Reset();
+        XInputDotNetPure.GamePad.ResetState();
     }
 
     // Runs code that builds objects (as a scene file would hold them) with Awake/OnEnable held back until

@@ -3,6 +3,7 @@
  */
 using CS.GUI.Common;
 using CS.GUI.Elements;
+using CS.GUI.Popups;
 using UnityEngine;
 
 namespace CS.GUI
@@ -16,11 +17,16 @@ namespace CS.GUI
         public GUIMenuSelection menuSelection;
         public Intercom intercom;
         public GUIDishAnalyzerWindow dishAnalyzerWindow;
+        public GUITutorial tutorial;
+        public GUIPopup defaultPopup;
 
         public CanvasGroup fader;
         public GameObject dayEndBackground;
 
         public bool PauseMenuBlocked { get; private set; }
+
+        /// <summary>The side panels (hints and the like) stay hidden while photo mode is on.</summary>
+        public bool SideMenusShouldBeHidden => Game.KitchenServices?.KitchenInput.PhotoCamera?.CameraEnabled ?? false;
 
         public void BlockPauseMenu(bool block)
         {

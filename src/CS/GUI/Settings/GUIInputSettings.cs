@@ -48,7 +48,7 @@ namespace CS.GUI.Settings
         /// </summary>
         private int selectedControllerId;
         private const string uiCategory = "UI";
-        private Player player { get { return Game.Input.PlayerInput; } }
+        private Rewired.Player player { get { return Game.Input.PlayerInput; } }
         /// <summary>
         /// Looked up on every access. RedrawUI and OnInputFieldClicked treat null as "nothing to
         /// bind".

@@ -1,0 +1,33 @@
+/*
+ * Keeps the item a pad has selected in view by scrolling the list to it.
+ */
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+namespace CS.GUI.Settings
+{
+    [System.Serializable]
+    public class GUIJoystickScrollViewUpdater
+    {
+        [SerializeField] private ScrollRect scrollRect;
+
+        /// <summary>Scrolls to the selected one of the items, with a pad (or always when told so).</summary>
+        public void Update(IEnumerable<GameObject> items, bool evenWithoutJoystick)
+        {
+            if (!Game.Input.JoystickControl && !evenWithoutJoystick || EventSystem.current == null)
+            {
+                return;
+            }
+
+            List<GameObject> list = items.ToList();
+            int index = list.IndexOf(EventSystem.current.currentSelectedGameObject);
+            if (index >= 0 && list.Count > 1)
+            {
+                scrollRect.verticalNormalizedPosition = 1f - (float)index / (list.Count - 1);
+            }
+        }
+    }
+}
