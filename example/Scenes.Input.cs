@@ -91,7 +91,7 @@ public static partial class Scenes
             ("Vertical Movement", "keyCode=\"W\" axisContribution=\"Positive\""),
             ("Vertical Movement", "keyCode=\"S\" axisContribution=\"Negative\"")));
         configuration.DefaultKeyboardMaps.Add(Map("Kitchen", "AZERTY",
-            ("Accept", "keyCode=\"E\""), ("Throw", "keyCode=\"A\"")));
+            ("Accept", "keyCode=\"E\""), ("Throw", "keyCode=\"Z\"")));
         configuration.DefaultMouseMaps.Add(Map("Kitchen", "Default",
             ("Left Click", "elementIdentifierId=\"3\""), ("Right Click", "elementIdentifierId=\"4\"")));
         configuration.XoneJoystickMaps.Add(Map("Kitchen", "Default",

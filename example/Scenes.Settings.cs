@@ -57,9 +57,9 @@ public static partial class Scenes
     {
         gui.defaultPopup = Popup<GUIPopup>("DefaultPopup", gui.transform);
         TextInputPopup<GUITextInputPopup>("TextInputPopup", gui.transform);
-        TextInputPopup<GUITextInputWithImagePopup>("TextInputWithImagePopup", gui.transform)
-            .Set("image", Add<Image>("Image", gui.transform))
-            .Set("counter", Add<Text>("Counter", gui.transform));
+        GUITextInputPopup imagePopup = TextInputPopup<GUITextInputWithImagePopup>("TextInputWithImagePopup", gui.transform);
+        imagePopup.Set("image", Add<Image>("Image", imagePopup.transform))
+            .Set("counter", Add<Text>("Counter", imagePopup.transform));
         TextInputPopup<GUINewSaveNamePopup>("NewSaveNamePopup", gui.transform);
 
         var settings = Add<GUISettings>("Settings", gui.transform, false);

@@ -90,6 +90,7 @@ public static partial class Scenes
         };
         constants.contestExperience = new List<int> { 300, 200, 100 };
 
+        Add<UnityEngine.EventSystems.EventSystem>("EventSystem", root);
         Add<PlayerStats>("PlayerStats", root);
         Add<EventsManager>("EventsManager", root);
         Add<ActionsManager>("ActionsManager", root);

@@ -1,0 +1,78 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using CS.GUI;
+using Rewired;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class InputTests
+{
+    [Fact]
+    public void ActionsCacheTheirStateEachFrameAndAControllerSwitchIsReported()
+    {
+        KitchenRun.Start();
+        var changes = new List<ControllerType>();
+        Game.Input.OnControllerChanged += changes.Add;
+
+        UnityEngine.Input.SetKey(KeyCode.E, true);
+        UnityEngine.Input.SetKey(KeyCode.D, true);
+        Engine.Step(0.1f);
+        Assert.True(Game.Input.Accept.GetButtonDown());
+        Assert.Equal(1f, Game.Input.MoveHorizontal.GetAxis());
+        Engine.Step(0.1f);
+        Assert.Equal((false, true), (Game.Input.Accept.GetButtonDown(), Game.Input.Accept.GetButton()));
+
+        Joystick pad = ReInput.AddJoystick("XInput Gamepad 1", new Guid(Scenes.XOneGuid));
+        pad.SetButton("A", true);
+        Engine.Step(0.1f);
+
+        Assert.Equal(new[] { ControllerType.Joystick }, changes);
+        Assert.True(Game.Input.JoystickControl);
+        Assert.Equal(InputLibrary.XOneController, Game.Input.GetInputLibrary());
+        // The first switch to a pad installs the pad's default maps.
+        Assert.Equal("A", Game.Input.GetMapForAction(ControllerType.Joystick, "Accept").ElementMapsWithAction("Accept").Single().elementIdentifierName);
+    }
+
+    [Fact]
+    public void AQueryWithALabelShowsItsHintWithTheKeysIcon()
+    {
+        KitchenRun.Start();
+
+        Game.Input.Accept.GetButton(true, "tut_accept");
+        Engine.Step(0.1f);
+
+        GUIInputTutorial hint = GUIKitchen.Me.tutorial.GetComponentInChildren<GUIInputTutorial>();
+        Assert.Equal("key_e", hint.transform.Find("Icon").GetComponent<Image>().sprite.name);
+        Assert.Equal("tut_accept", hint.transform.Find("Label").GetComponent<Text>().text);
+    }
+
+    [Fact]
+    public void TheFirstLaunchRebuildsTheMapsAndLaterLaunchesRestoreTheSavedOnes()
+    {
+        KitchenRun.Start();
+        ControllerMap kitchen = Game.Input.GetMapForAction(ControllerType.Keyboard, "Accept");
+        kitchen.DeleteElementMap(kitchen.ElementMapsWithAction("Accept").Single().id);
+        ReInput.userDataStore.Save();
+
+        Game.Input.Initialize(null);
+        Assert.Empty(Game.Input.GetMapForAction(ControllerType.Keyboard, "Accept").ElementMapsWithAction("Accept"));
+
+        PlayerPrefs.SetInt("RewiredInputInitialized_v20", 1);
+        Game.Input.Initialize(null);
+        Assert.Single(Game.Input.GetMapForAction(ControllerType.Keyboard, "Accept").ElementMapsWithAction("Accept"));
+    }
+
+    [Fact]
+    public void TheAssetDictionariesAreRebuiltFromTheirListsAfterLoading()
+    {
+        var actions = new ActionMapDictionary().Set("list", new List<ActionMapCategory> { new ActionMapCategory { ActionName = "Accept", CategoryName = "Kitchen" } });
+        actions.OnAfterDeserialize();
+        var icons = new InputIconsDictionary().Set("inputIcons", new List<InputIcon> { new InputIcon { keyName = "E" }, new InputIcon { keyName = "E" } });
+        icons.OnAfterDeserialize();
+
+        Assert.Equal("Kitchen", actions["Accept"]);
+        Assert.Equal(new[] { "E" }, icons.Keys.ToArray());
+    }
+}
