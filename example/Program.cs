@@ -44,9 +44,13 @@ public static class Program
         return 1;
     }
 
-    /// <summary>Presses the button of every end-of-day window that waits for the player.</summary>
+    /// <summary>
+    /// Answers every end-of-day window that waits for the player: confirms the summaries, picks the
+    /// menu, unlocks the first recipe offered and goes on from the experience summary (its key).
+    /// </summary>
     public static void ConfirmOpenWindows()
     {
+        UnityEngine.Input.SetKey(KeyCode.F, false);
         if (GUIKitchen.Me == null)
         {
             return;
@@ -54,10 +58,17 @@ public static class Program
 
         foreach (Button button in GUIKitchen.Me.GetComponentsInChildren<Button>())
         {
-            if (button.name == "Confirm" || button.name == "PickMenu")
+            if (button.name == "Confirm" || button.name == "PickMenu" || button.name == "Unlock")
             {
                 button.onClick.Invoke();
+                break;
             }
+        }
+
+        CanvasGroup next = GUIKitchen.Me.GetComponentInChildren<GuiExperienceSummary>()?.transform.Find("Next").GetComponent<CanvasGroup>();
+        if (next != null && next.interactable)
+        {
+            UnityEngine.Input.SetKey(KeyCode.F, true);
         }
     }
 }

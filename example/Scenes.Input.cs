@@ -28,6 +28,7 @@ public static partial class Scenes
         ("Cancel", InputActionType.Button, "Kitchen"),
         ("Menu", InputActionType.Button, "Kitchen"),
         ("Throw", InputActionType.Button, "Kitchen"),
+        ("Special Action", InputActionType.Button, "Kitchen"),
     };
 
     /// <summary>The input library's manager object: what the game's actions are.</summary>
@@ -86,7 +87,7 @@ public static partial class Scenes
             ("UIHorizontal", "keyCode=\"RightArrow\""), ("UIVertical", "keyCode=\"UpArrow\"")));
         configuration.DefaultKeyboardMaps.Add(Map("Kitchen", "QWERTY",
             ("Accept", "keyCode=\"E\""), ("Cancel", "keyCode=\"Escape\""), ("Menu", "keyCode=\"Tab\""),
-            ("Throw", "keyCode=\"Q\""), ("Horizontal Movement", "keyCode=\"D\" axisContribution=\"Positive\""),
+            ("Throw", "keyCode=\"Q\""), ("Special Action", "keyCode=\"F\""), ("Horizontal Movement", "keyCode=\"D\" axisContribution=\"Positive\""),
             ("Horizontal Movement", "keyCode=\"A\" axisContribution=\"Negative\""),
             ("Vertical Movement", "keyCode=\"W\" axisContribution=\"Positive\""),
             ("Vertical Movement", "keyCode=\"S\" axisContribution=\"Negative\"")));

@@ -89,6 +89,13 @@ public static partial class Scenes
             new FameInfo { level = 2, minFame = 300 },
         };
         constants.contestExperience = new List<int> { 300, 200, 100 };
+        constants.ExperienceLevelsThreshold = new List<Constants.ExperienceLevel>
+        {
+            new Constants.ExperienceLevel { Level = 0, LevelMinExp = 0 },
+            new Constants.ExperienceLevel { Level = 1, LevelMinExp = 100 },
+            new Constants.ExperienceLevel { Level = 2, LevelMinExp = 300, UnlockDecoration = true },
+            new Constants.ExperienceLevel { Level = 3, LevelMinExp = 600 },
+        };
 
         Add<UnityEngine.EventSystems.EventSystem>("EventSystem", root);
         Add<PlayerStats>("PlayerStats", root);
@@ -100,6 +107,7 @@ public static partial class Scenes
 
         var recipes = Add<RecipesManager>("RecipesManager", root);
         recipes.knownRecipes = new List<Recipe> { RecipeAsset(1, 0, 1, 5), RecipeAsset(2, 0, 2, 3), RecipeAsset(3, 0, 1, 2) };
+        recipes.lockedRecipes = new List<Recipe> { RecipeAsset(4, 1, 4, 6), RecipeAsset(5, 1, 2, 6) };
 
         BuildSkillSystem(root);
         Add<IconsBank>("IconsBank", root)
@@ -121,7 +129,7 @@ public static partial class Scenes
         camera.tag = "MainCamera";
         Add<FpsCamera>("FpsCamera", root).normalCamera = camera;
 
-        var kitchenServices = Add<KitchenServices>("KitchenServices", root);
+        var kitchenServices = Add<KitchenServicesComponent>("KitchenServices", root);
         kitchenServices.Set("kitchenInput", Add<KitchenInput>("KitchenInput", kitchenServices.transform));
         kitchenServices.Set("stands", Add<Stands>("Stands", kitchenServices.transform));
 
@@ -232,6 +240,8 @@ public static partial class Scenes
     {
         var gui = Add<GUIKitchen>("GUIKitchen", root);
         gui.gameObject.AddComponent<Canvas>();
+        gui.gameObject.AddComponent<GraphicRaycaster>();
+        BuildWindows(gui, root);
         Transform canvas = gui.transform;
 
         gui.contestSummary = Window<GUIContestSummary>("ContestSummary", canvas);
@@ -243,7 +253,6 @@ public static partial class Scenes
         gui.daySummary
             .Set("dayText", Add<Text>("Day", gui.daySummary.transform))
             .Set("experienceText", Add<Text>("Experience", gui.daySummary.transform));
-        gui.experienceController = Window<GUIExperienceController>("ExperienceSummary", canvas);
         gui.dayend = Window<GUIDayEnd>("DayEnd", canvas);
 
         gui.menuSelection = Add<GUIMenuSelection>("MenuSelection", canvas, false);
@@ -276,7 +285,17 @@ public static partial class Scenes
         var tv = tvObject.AddComponent<TVUI>();
         Transform t = tvObject.transform;
 
-        tv.Sprites = new TVUI.SpritesBase();
+        tv.Sprites = new TVUI.SpritesBase
+        {
+            standardBackground = new Sprite("tv_background"), highlightedBackground = new Sprite("tv_background_highlighted"),
+            modifiedStandardBackground = new Sprite("tv_background_modified"), modifiedHighlightedBackground = new Sprite("tv_background_modified_highlighted"),
+            standardMask = new Sprite("tv_mask"), modifiedMask = new Sprite("tv_mask_modified"),
+            green = new Sprite("bar_green"), yellow = new Sprite("bar_yellow"), orange = new Sprite("bar_orange"), subzero = new Sprite("bar_subzero"),
+            iconRibbons = new TVUI.SpritesBase.RibbonsBase
+            {
+                green = new Sprite("ribbon_green"), yellow = new Sprite("ribbon_yellow"), orange = new Sprite("ribbon_orange"), subzero = new Sprite("ribbon_subzero"),
+            },
+        };
         Transform Point(string name, Vector3 localPosition)
         {
             Transform point = Object(name, t).transform;
@@ -293,8 +312,7 @@ public static partial class Scenes
         tv.cursorSprite = Object("Cursor", t, false).transform;
 
         tv.orders = Add<TVUIOrdersChoice>("Orders", t);
-        GameObject iconPrefab = Object("OrderIcon", tv.orders.transform, false);
-        iconPrefab.AddComponent<Image>();
+        TVUIOrderIcon iconPrefab = BuildOrderIconPrefab(Object("IconContent", t).transform);
         tv.orders
             .Set("tv", tv)
             .Set("orderIconPrefab", iconPrefab)

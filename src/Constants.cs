@@ -45,6 +45,20 @@ public class Constants : Singleton<Constants>
 
     public int RecipesExperiencePerStar = 10;
 
+    /// <summary>An experience level: the experience it starts at, and whether it unlocks a decoration.</summary>
+    [Serializable]
+    public class ExperienceLevel
+    {
+        public int Level;
+        public int LevelMinExp;
+        public bool UnlockDecoration;
+    }
+
+    public List<ExperienceLevel> ExperienceLevelsThreshold = new List<ExperienceLevel>();
+
+    /// <summary>How many recipes the end of a day offers at most.</summary>
+    public int MaxRecipesCountInUnlockRecipeAtEndDayManager = 3;
+
     /// <summary>The stars a dish needs to keep a strike going, and the strike that earns more fame.</summary>
     public int MinimalStarCountForStrike = 4;
     public int MinimalStrikeCounterForAddFame = 3;

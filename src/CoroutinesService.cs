@@ -12,6 +12,17 @@ public class CoroutinesService : MonoBehaviour
         return StartCoroutine(WaitForSeconds(seconds, action));
     }
 
+    public Coroutine StartWaitForEndOfFrame(Action action)
+    {
+        return StartCoroutine(WaitForEndOfFrame(action));
+    }
+
+    private static IEnumerator WaitForEndOfFrame(Action action)
+    {
+        yield return new WaitForEndOfFrame();
+        action();
+    }
+
     public Coroutine StartWaitForFrames(int frames, Action action)
     {
         return StartCoroutine(WaitForFrames(frames, action));

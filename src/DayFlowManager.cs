@@ -65,8 +65,13 @@ public abstract class DayFlowManager : MonoBehaviour
         yield return null;
     }
 
+    /// <summary>The kitchen's timers stop and go back to zero.</summary>
     protected void ProcessTimersAtEndOfDay()
     {
+        foreach (KitchenTimer timer in FindObjectsOfType<KitchenTimer>())
+        {
+            timer.ResetTimer();
+        }
     }
 
     protected void ProcessInfiniteProductsAtEndOfDay()

@@ -14,7 +14,7 @@ public static class Game
 
     public static ClassicGameService CurrentClassicGameService => CurrentGameService as ClassicGameService;
 
-    public static KitchenServices KitchenServices => Services.GetService<KitchenServices>();
+    public static KitchenServicesComponent KitchenServices => Services.GetService<KitchenServicesComponent>();
 
     public static Configurations Configurations => GameManager.Me.configurations;
 

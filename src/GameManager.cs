@@ -14,6 +14,9 @@ public class GameManager : Singleton<GameManager>
 
     public bool IsMenu => GameState == GameState.Menu;
 
+    /// <summary>Whether a kitchen is being played.</summary>
+    public static bool DuringGame => Me != null && !Me.IsMenu;
+
     private float timeScaleBeforePause = 1f;
 
     protected override void Awake()

@@ -14,6 +14,24 @@ public class KitchenInput : MonoBehaviour
 
     public bool ClickEnabled { get; private set; } = true;
 
+    public bool CursorLocked
+    {
+        get => Cursor.lockState == CursorLockMode.Locked;
+        set => Cursor.lockState = value ? CursorLockMode.Locked : CursorLockMode.None;
+    }
+
+    public bool CursorVisible
+    {
+        get => Cursor.visible;
+        set => Cursor.visible = value;
+    }
+
+    public void SetCursor(bool locked, bool visible)
+    {
+        CursorLocked = locked;
+        CursorVisible = visible;
+    }
+
     public void DisableClick()
     {
         ClickEnabled = false;

@@ -4,4 +4,5 @@
 public class PhotoModeEffects : Singleton<PhotoModeEffects>
 {
     public bool BlockPhotomode;
+    public bool PhotoModeEnabled;
 }

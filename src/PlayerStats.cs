@@ -4,6 +4,7 @@
  */
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 public class PlayerStats : Singleton<PlayerStats>
@@ -16,7 +17,7 @@ public class PlayerStats : Singleton<PlayerStats>
 
     public enum ExperienceType
     {
-        Dish,
+        Dish_Stars,
         Daily,
         Quest,
         Event,
@@ -24,11 +25,15 @@ public class PlayerStats : Singleton<PlayerStats>
         Contest,
     }
 
-    /// <summary>What one day brought: its number, its experience by source and its contest.</summary>
+    /// <summary>
+    /// What one day brought: its number, the player's experience level as it began, its experience
+    /// by source and its contest.
+    /// </summary>
     [Serializable]
     public class DayHistory
     {
         public int dayNum;
+        public int playerExperienceLevel;
         public Dictionary<ExperienceType, int> dailyExp = new Dictionary<ExperienceType, int>();
         public int contestScore;
         public int contestPlace;
@@ -37,6 +42,10 @@ public class PlayerStats : Singleton<PlayerStats>
     public int fame;
     public int fameLevel;
     public bool jurorToAppear;
+
+    /// <summary>All the experience earned, and the level it reaches.</summary>
+    public int experience;
+    public int expLevel;
 
     public List<DayHistory> dayHistory = new List<DayHistory>();
     public DayHistory currentDay = new DayHistory { dayNum = 1 };
@@ -81,12 +90,23 @@ public class PlayerStats : Singleton<PlayerStats>
         }
     }
 
-    /// <summary>Closes the running day into the history, opens the next one and returns the closed one.</summary>
+    /// <summary>
+    /// Closes the running day into the history, opens the next one and returns the closed one. The
+    /// day's experience is added to the player's; each level it reaches gives skill points.
+    /// </summary>
     public DayHistory NextDay()
     {
         DayHistory finished = currentDay;
         dayHistory.Add(finished);
-        currentDay = new DayHistory { dayNum = finished.dayNum + 1 };
+        experience += finished.dailyExp.Values.Sum();
+        int newLevel = Constants.Me.ExperienceLevelsThreshold.Where(l => l.LevelMinExp <= experience).Select(l => l.Level).DefaultIfEmpty(expLevel).Max();
+        if (newLevel > expLevel && SkillSystem.Me != null)
+        {
+            SkillSystem.Me.SkillPoints += (newLevel - expLevel) * SkillSystem.Me.SkillPointsRewardOnSkip;
+        }
+
+        expLevel = Mathf.Max(expLevel, newLevel);
+        currentDay = new DayHistory { dayNum = finished.dayNum + 1, playerExperienceLevel = expLevel };
         return finished;
     }
 

@@ -12,6 +12,10 @@ public class Recipe : ScriptableObject
     public List<int> neededProducts = new List<int>();
     public int WorkloadIntensity;
     public int UnlockFame;
+    public Sprite image;
+
+    /// <summary>Whether the player may cancel an order of this recipe.</summary>
+    public bool IsCancelable = true;
 
     /// <summary>Seconds a customer waits for the dish before the order runs out.</summary>
     public float timeInSeconds = 180f;
@@ -29,6 +33,13 @@ public class Recipe : ScriptableObject
     public float currentTime;
 
     public float RemainingTime => EstimatedTime - currentTime;
+
+    /// <summary>Seconds as minutes and seconds, e.g. 75 as "1:15" and -5 as "-0:05".</summary>
+    public static string TimeToMinuteString(float seconds)
+    {
+        int whole = Mathf.CeilToInt(Mathf.Abs(seconds));
+        return (seconds < 0 ? "-" : "") + (whole / 60) + ":" + (whole % 60).ToString("00");
+    }
 
     public List<int> GetRecipeNeededProducts()
     {

@@ -17,6 +17,9 @@ public class RecipesManager : TemporalSingleton<RecipesManager>
     }
 
     public List<Recipe> knownRecipes = new List<Recipe>();
+
+    /// <summary>The recipes the player does not know yet.</summary>
+    public List<Recipe> lockedRecipes = new List<Recipe>();
     public List<int> pinnedRecipeTemplates = new List<int>();
     public List<Recipe> currentRecipes = new List<Recipe>();
 

@@ -7,11 +7,21 @@ using System.Linq;
 public class SkillSystem : TemporalSingleton<SkillSystem>
 {
     public int SkillPoints;
+    public int PerkPoints;
+
+    /// <summary>The skill points each new experience level gives.</summary>
+    public int SkillPointsRewardOnSkip = 1;
 
     private List<BasicPerk> perks;
 
     /// <summary>Every perk and skill under the skill system, inactive ones too.</summary>
     public List<BasicPerk> Perks => perks ?? (perks = GetComponentsInChildren<BasicPerk>(true).ToList());
+
+    /// <summary>The skills that can still be upgraded at the player's fame level.</summary>
+    public List<BasicSkill> GetAllAccessibleSkills()
+    {
+        return Perks.OfType<BasicSkill>().Where(s => s.UpgradeLevel < 3 && PlayerStats.Me.fameLevel >= s.MinimalFameLevel).ToList();
+    }
 
     public static BasicPerk GetPerk(int id)
     {

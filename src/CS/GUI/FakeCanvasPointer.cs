@@ -42,7 +42,18 @@ namespace CS.GUI
             }
         }
 
-        public void OnDisable()
+        /// <summary>
+        /// Scrolls the scrollbar with the pad's vertical stick and/or d-pad, at the speed given as
+        /// scrollbar lengths per second.
+        /// </summary>
+        public static void ControlVerticalScroll(Scrollbar scrollbar, float speed, bool withStick, bool withDpad)
+        {
+            float direction = (withStick ? Game.Input.UIVertical.GetAxis() : 0f)
+                              + (withDpad ? (Game.Input.DPadUp.GetButton() ? 1f : 0f) - (Game.Input.DPadDown.GetButton() ? 1f : 0f) : 0f);
+            scrollbar.value = Mathf.Clamp01(scrollbar.value + Mathf.Clamp(direction, -1f, 1f) * speed * Time.unscaledDeltaTime);
+        }
+
+                public void OnDisable()
         {
             Exit(new PointerEventData(EventSystem.current));
         }

@@ -16,7 +16,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
-using Game;
+using static Game;
 
 namespace CS.GUI
 {

@@ -177,7 +177,7 @@ namespace CS.GUI
         // Walks the types recorded by Register and calls Deregister for each.
         foreach(HintorialType t in registered)
         {
-            Singleton<Hintorial>.Me.Deregister(t, OpenWindow);
+            Singleton<Hintorial>.Me.Deregister(t, ReceiveArgs);
         }
     }
 

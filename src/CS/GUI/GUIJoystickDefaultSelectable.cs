@@ -2,7 +2,7 @@
  * Every frame, asks GUISelectionUtils to select the assigned default element for joystick use;
  * defaultElement must be set.
  */
-using Game;
+using static Game;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

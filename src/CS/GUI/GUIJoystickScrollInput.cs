@@ -2,7 +2,7 @@
  * Each frame, forwards vertical stick and/or d-pad scrolling to a scrollbar through
  * FakeCanvasPointer.
  */
-using Game;
+using static Game;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

@@ -19,14 +19,38 @@ namespace CS.GUI
         public GUIDishAnalyzerWindow dishAnalyzerWindow;
         public GUITutorial tutorial;
         public GUIPopup defaultPopup;
+        public GUIHintorialWindow hintorialWindow;
+        public GUITimer timerWindow;
 
         public CanvasGroup fader;
         public GameObject dayEndBackground;
+
+        /// <summary>The screen height the layout is made for, and the width it takes at the screen's shape.</summary>
+        public float referenceHeight = 1080f;
+        public float actualWidth => referenceHeight * Screen.width / Screen.height;
 
         public bool PauseMenuBlocked { get; private set; }
 
         /// <summary>The side panels (hints and the like) stay hidden while photo mode is on.</summary>
         public bool SideMenusShouldBeHidden => Game.KitchenServices?.KitchenInput.PhotoCamera?.CameraEnabled ?? false;
+
+        /// <summary>A rect's position in layout units, measured from the screen's top left.</summary>
+        public Vector2 GetScaledPositionOfRect(RectTransform rect)
+        {
+            float scale = referenceHeight / Screen.height;
+            return new Vector2(rect.position.x * scale, (rect.position.y - Screen.height) * scale);
+        }
+
+        public void SetScaledPositionOfRect(RectTransform rect, Vector2 scaledPosition)
+        {
+            float scale = Screen.height / referenceHeight;
+            rect.position = new Vector3(scaledPosition.x * scale, scaledPosition.y * scale + Screen.height, rect.position.z);
+        }
+
+        private void Start()
+        {
+            hintorialWindow.Init();
+        }
 
         public void BlockPauseMenu(bool block)
         {

@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using CS.GUI;
-using CS.Cutscenes;
 
 namespace CS.GUI
 {

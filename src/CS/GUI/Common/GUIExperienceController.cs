@@ -1,15 +1,45 @@
 /*
- * Leads the player through the experience flow at the end of the day; Ended once confirmed.
+ * Leads the player through the end of the day's experience: the experience summary, then the
+ * recipes offered for unlocking when there are any. Ended once the last of them is closed.
  */
+using UnityEngine;
+
 namespace CS.GUI.Common
 {
-    public class GUIExperienceController : GUIConfirmWindow
+    public class GUIExperienceController : MonoBehaviour
     {
-        public bool Ended => Accepted;
+        [SerializeField] private GuiExperienceSummary experienceSummary;
+        [SerializeField] private GUIUnlockRecipeAtEndDayManager unlockRecipes;
+
+        public bool Ended { get; private set; } = true;
 
         public void ShowFlow()
         {
-            Open();
+            Ended = false;
+            experienceSummary.WindowClosed -= OfferRecipes;
+            experienceSummary.WindowClosed += OfferRecipes;
+            experienceSummary.OpenWindow();
+        }
+
+        private void OfferRecipes()
+        {
+            experienceSummary.WindowClosed -= OfferRecipes;
+            UnlockRecipeAtEndDayManager offers = TemporalSingleton<UnlockRecipeAtEndDayManager>.Me;
+            if (!offers.ShouldShowWindow())
+            {
+                Ended = true;
+                return;
+            }
+
+            unlockRecipes.WindowClosed -= End;
+            unlockRecipes.WindowClosed += End;
+            unlockRecipes.OpenWindow(offers.GetRecipesToOffer());
+        }
+
+        private void End()
+        {
+            unlockRecipes.WindowClosed -= End;
+            Ended = true;
         }
     }
 }

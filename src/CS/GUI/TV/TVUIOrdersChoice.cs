@@ -1,5 +1,6 @@
 /*
- * The TV's grid of orders: an icon for each order of the day and each pinned recipe, and the
+ * The TV's grid of orders: an icon (with its bar and background) for each order of the day and
+ * each pinned recipe, and the
  * perks panel that shares the bottom of the screen with the time-skip panel.
  */
 using System.Collections.Generic;
@@ -10,19 +11,22 @@ namespace CS.GUI.TV
     public class TVUIOrdersChoice : MonoBehaviour
     {
         [SerializeField] private TVUI tv;
-        [SerializeField] private GameObject orderIconPrefab;
+        [SerializeField] private TVUIOrderIcon orderIconPrefab;
         [SerializeField] private Transform content;
         [SerializeField] private GameObject perksPanel;
         [SerializeField] private List<GameObject> perkWindows = new List<GameObject>();
 
-        private readonly Dictionary<Recipe, GameObject> icons = new Dictionary<Recipe, GameObject>();
+        private readonly Dictionary<Recipe, TVUIOrderIcon> icons = new Dictionary<Recipe, TVUIOrderIcon>();
 
         public TVUI TV => tv;
         public int Count => icons.Count;
 
         public void CreateOrder(Recipe recipe)
         {
-            icons[recipe] = Instantiate(orderIconPrefab, content);
+            TVUIOrderIcon icon = Instantiate(orderIconPrefab, content);
+            icon.gameObject.SetActive(true);
+            icon.SetData(recipe, this);
+            icons[recipe] = icon;
         }
 
         /// <summary>A pinned recipe goes before the orders.</summary>
@@ -34,21 +38,27 @@ namespace CS.GUI.TV
 
         public void RemoveOrder(Recipe recipe)
         {
-            if (icons.TryGetValue(recipe, out GameObject icon))
+            if (icons.TryGetValue(recipe, out TVUIOrderIcon icon))
             {
                 icons.Remove(recipe);
-                Destroy(icon);
+                Destroy(icon.gameObject);
             }
         }
 
         public void ClearOrders()
         {
-            foreach (GameObject icon in icons.Values)
+            foreach (TVUIOrderIcon icon in icons.Values)
             {
-                Destroy(icon);
+                Destroy(icon.gameObject);
             }
 
             icons.Clear();
+        }
+
+        /// <summary>A click on an order shows its recipe on the TV.</summary>
+        public void ReactToClick(TVUIOrderIcon icon)
+        {
+            tv.ShowRecipeInfo(icon.recipe);
         }
 
         public void DeactivatePerkWindows()

@@ -4,7 +4,7 @@
  */
 using UnityEngine;
 
-public class KitchenServices : MonoBehaviour
+public class KitchenServicesComponent : MonoBehaviour
 {
     [SerializeField] private KitchenInput kitchenInput;
     [SerializeField] private Stands stands;

@@ -1,0 +1,11 @@
+namespace CS.GUI
+{
+    /// <summary>
+    /// A window that records the frames in which it last opened and closed.
+    /// </summary>
+    public interface IFrameCountingWindow
+    {
+        int OpeningFrameNumber { get; }
+        int ClosingFrameNumber { get; }
+    }
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+namespace CS.GUI.TV
+{
+    /// <summary>
+    /// Something the TV shows for an order.
+    /// </summary>
+    public interface ITVDisplayable
+    {
+        GUIContentMover GetContentMover();
+        Transform GetTransform();
+        Recipe GetRecipe();
+    }
+}
