@@ -29,6 +29,8 @@ public static partial class Scenes
         ("Menu", InputActionType.Button, "Kitchen"),
         ("Throw", InputActionType.Button, "Kitchen"),
         ("Special Action", InputActionType.Button, "Kitchen"),
+        ("Look (horizontal)", InputActionType.Axis, "Kitchen"),
+        ("Look (vertical)", InputActionType.Axis, "Kitchen"),
     };
 
     /// <summary>The input library's manager object: what the game's actions are.</summary>
@@ -94,7 +96,10 @@ public static partial class Scenes
         configuration.DefaultKeyboardMaps.Add(Map("Kitchen", "AZERTY",
             ("Accept", "keyCode=\"E\""), ("Throw", "keyCode=\"Z\"")));
         configuration.DefaultMouseMaps.Add(Map("Kitchen", "Default",
-            ("Left Click", "elementIdentifierId=\"3\""), ("Right Click", "elementIdentifierId=\"4\"")));
+            ("Left Click", "elementIdentifierId=\"3\""), ("Right Click", "elementIdentifierId=\"4\""),
+            ("Look (horizontal)", "elementIdentifierId=\"0\""), ("Look (vertical)", "elementIdentifierId=\"1\"")));
+        configuration.XoneJoystickMaps.Add(Map("UI", "Default",
+            ("UISubmit", "elementName=\"A\""), ("UICancel", "elementName=\"B\""), ("UIVertical", "elementName=\"Left Stick Y\"")));
         configuration.XoneJoystickMaps.Add(Map("Kitchen", "Default",
             ("Accept", "elementName=\"A\""), ("Cancel", "elementName=\"B\""), ("Menu", "elementName=\"Start\"")));
         return configuration;

@@ -17,6 +17,7 @@ public static partial class Scenes
     {
         var button = Add<TextButton>(name, parent);
         button.Set("label", Add<Text>("Label", button.transform));
+        button.gameObject.AddComponent<GUISounds>();
         return button;
     }
 
@@ -94,6 +95,10 @@ public static partial class Scenes
         }
 
         var scrollTracker = new GUIJoystickScrollViewUpdater().Set("scrollRect", scroll);
+        scroll.verticalScrollbar = Add<Scrollbar>("Scrollbar", page);
+        Add<GUIJoystickScrollInput>("PadScroll", page).Set("controlledScrollbar", scroll.verticalScrollbar).Set("controlledWithDpad", true);
+        Add<GUIJoystickDefaultSelectable>("PadSelection", page).Set("defaultElement", page.GetComponentInChildren<TextButton>(true));
+        Add<GUIJoystickCursorBlocker>("PadCursorBlocker", window).Set("blockingImage", Add<Image>("Blocker", window));
         input.Set("noJoystickInfo", Object("NoJoystick", page, false))
             .Set("layoutDropdown", Add<Dropdown>("Layout", page))
             .Set("scrollTracker", scrollTracker)

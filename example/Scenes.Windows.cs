@@ -65,6 +65,7 @@ public static partial class Scenes
         var summary = Add<GuiExperienceSummary>("ExperienceSummary", gui.transform, false);
         summary.fadeInTime = 0.5f;
         summary.FadeIn = summary.FadeOut = true;
+        summary.blockInput = true;
         Transform s = summary.transform;
         var barLeft = Add<RectTransform>("BarLeft", s);
         var barRight = Add<RectTransform>("BarRight", s);
@@ -94,6 +95,7 @@ public static partial class Scenes
         summary.Set("tmpNextBtn", nextLabel);
 
         var unlock = Add<GUIUnlockRecipeAtEndDayManager>("UnlockRecipe", gui.transform, false);
+        unlock.blockInput = true;
         Transform u = unlock.transform;
         var cursor = Add<GUIVirtualCursor>("VirtualCursor", u);
         unlock.Set("virtualCursor", cursor).Set("graphicRaycaster", gui.GetComponent<GraphicRaycaster>());
@@ -114,6 +116,7 @@ public static partial class Scenes
 
         var hints = Add<GUIHintorialWindow>("HintorialWindow", gui.transform, false);
         gui.hintorialWindow = hints;
+        hints.blockInput = true;
         var hintImage = Add<Image>("Image", hints.transform);
         hintImage.gameObject.AddComponent<LayoutElement>().preferredWidth = 300f;
         hints.Set("rekt", hints.gameObject.AddComponent<RectTransform>())
@@ -124,6 +127,7 @@ public static partial class Scenes
 
         var timerWindow = Add<GUITimer>("Timer", gui.transform, false);
         gui.timerWindow = timerWindow;
+        timerWindow.blockInput = true;
         timerWindow.Set("minutesText", Add<TextMeshProUGUI>("Minutes", timerWindow.transform))
             .Set("secondsText", Add<TextMeshProUGUI>("Seconds", timerWindow.transform))
             .Set("arrowsParentObject", Object("Arrows", timerWindow.transform))

@@ -1,0 +1,135 @@
+using System;
+using CS.GUI;
+using DarkTonic.MasterAudio;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Xunit;
+
+public class CursorTests
+{
+    private class EnterProbe : MonoBehaviour, IPointerEnterHandler
+    {
+        public bool entered;
+
+        public void OnPointerEnter(PointerEventData eventData) => entered = true;
+    }
+
+    private static Rewired.Joystick Pad() => Rewired.ReInput.AddJoystick("XInput Gamepad 1", new Guid(Scenes.XOneGuid));
+
+    [Fact]
+    public void TheVirtualCursorMovesWithTheLookAxesWithinTheScreenAndFeedsThePointer()
+    {
+        KitchenRun.Start();
+        var target = SceneBuilding.Add<Image>("Target", GUIKitchen.Me.transform);
+        target.rectTransform.anchorMin = Vector2.zero;
+        target.rectTransform.anchorMax = Vector2.one;
+        var probe = target.gameObject.AddComponent<EnterProbe>();
+        var cursor = SceneBuilding.Add<RectTransform>("Cursor", GUIKitchen.Me.transform).gameObject.AddComponent<GUIVirtualCursor>();
+        bool locked = false;
+        cursor.Init(GUIKitchen.Me.GetComponent<GraphicRaycaster>(), () => locked);
+        Engine.Step(0.1f);
+        cursor.ShowAtCenter();
+        UnityEngine.Input.SetAxis("Mouse X", 1000f);
+        Engine.Step(0.1f);
+        Vector2 start = cursor.Rect.anchoredPosition;
+
+        // The cursor moves 0.005 of the look axis a frame.
+        Engine.Step(0.1f);
+        Vector2 center = start;
+        Assert.Equal(center.x + 5f, cursor.Rect.anchoredPosition.x, 3);
+        Assert.True(probe.entered);
+
+        locked = true;
+        Engine.Step(0.1f);
+        Assert.Equal(center.x + 5f, cursor.Rect.anchoredPosition.x, 3);
+
+        locked = false;
+        UnityEngine.Input.SetAxis("Mouse X", 1e9f);
+        Engine.Step(0.1f);
+        Assert.Equal(GUIKitchen.Me.actualWidth - 20f, cursor.Rect.anchoredPosition.x, 3);
+    }
+
+    [Fact]
+    public void TheWorldSpaceCursorStaysWithinItsResolution()
+    {
+        KitchenRun.Start();
+        WorldSpaceVirtualCursor cursor = null;
+        Engine.Build(() =>
+        {
+            cursor = SceneBuilding.Add<RectTransform>("Cursor", GUIKitchen.Me.transform).gameObject.AddComponent<WorldSpaceVirtualCursor>();
+            cursor.Set("cursorImageTransform", SceneBuilding.Object("Image", cursor.transform).transform);
+        });
+        cursor.Init(GUIKitchen.Me.GetComponent<GraphicRaycaster>(), () => new Vector2(400f, 300f));
+        Engine.Step(0.1f);
+        cursor.ResetToCenter();
+
+        UnityEngine.Input.SetAxis("Mouse Y", 10f);
+        Engine.Step(0.1f);
+        Assert.Equal(new Vector2(200f, -75f), cursor.Rect.anchoredPosition);
+        UnityEngine.Input.SetAxis("Mouse Y", 1000f);
+        Engine.Step(0.1f);
+        Assert.Equal(0f, cursor.Rect.anchoredPosition.y);
+    }
+
+    [Fact]
+    public void PadHelpersScrollSelectAndBlockOnlyUnderAPad()
+    {
+        KitchenRun.Start();
+        Transform gui = GUIKitchen.Me.transform;
+        Scrollbar scrollbar = null;
+        Button defaultButton = null;
+        Image blocker = null;
+        Engine.Build(() =>
+        {
+            scrollbar = SceneBuilding.Add<Scrollbar>("Scrollbar", gui);
+            defaultButton = SceneBuilding.Add<Button>("Default", gui);
+            blocker = SceneBuilding.Add<Image>("Blocker", gui);
+            SceneBuilding.Add<GUIJoystickScrollInput>("Scroll", gui).Set("controlledScrollbar", scrollbar);
+            SceneBuilding.Add<GUIJoystickDefaultSelectable>("Select", gui).Set("defaultElement", defaultButton);
+            SceneBuilding.Add<GUIJoystickCursorBlocker>("Block", gui).Set("blockingImage", blocker);
+        });
+        Engine.Step(0.1f);
+        Assert.Null(EventSystem.current.currentSelectedGameObject);
+        Assert.False(blocker.enabled);
+
+        Rewired.Joystick pad = Pad();
+        pad.SetAxis("Left Stick Y", 1f);
+        Engine.Step(0.1f);
+        Engine.Step(0.1f);
+        Engine.Step(0.1f);
+
+        Assert.True(blocker.enabled);
+        Assert.Equal(defaultButton.gameObject, EventSystem.current.currentSelectedGameObject);
+        Assert.True(scrollbar.value > 0f);
+    }
+
+    [Fact]
+    public void ASubmitPlaysTheClickAndTheZeroKeyTogglesTheMainMenuOnlyOutsideAGame()
+    {
+        KitchenRun.Start();
+        var sounds = SceneBuilding.Add<GUISounds>("Sounds", GUIKitchen.Me.transform);
+        ExecuteEvents.Execute(sounds.gameObject, new BaseEventData(EventSystem.current), ExecuteEvents.submitHandler);
+        Assert.Contains(MasterAudio.Played, p => p.Name == "UIClick");
+
+        Canvas canvas = null;
+        Engine.Build(() =>
+        {
+            var menu = SceneBuilding.Add<GUIMenu>("Menu");
+            menu.MainMenuUI = SceneBuilding.Add<GUIMainMenu>("MainMenu", menu.transform);
+            canvas = menu.MainMenuUI.gameObject.AddComponent<Canvas>();
+            SceneBuilding.Add<GUIToggleOnOff>("Toggle", menu.transform).Set("_loadGUI", SceneBuilding.Object("Load", menu.transform, false));
+        });
+        Engine.Step(0.1f);
+
+        UnityEngine.Input.SetKey(KeyCode.Alpha0, true);
+        Engine.Step(0.1f);
+        Assert.True(canvas.enabled);
+        GameManager.Me.GameState = GameState.Menu;
+        UnityEngine.Input.SetKey(KeyCode.Alpha0, false);
+        Engine.Step(0.1f);
+        UnityEngine.Input.SetKey(KeyCode.Alpha0, true);
+        Engine.Step(0.1f);
+        Assert.False(canvas.enabled);
+    }
+}
