@@ -30,6 +30,10 @@ public abstract class DayFlowManager : MonoBehaviour
         DayEnded?.Invoke();
     }
 
+    // The kitchen objects that the steps below without a body act on (the box of stuff, the tool
+    // strategies, the player's stand, infinite products, switches, microwaves, phones, perks with an
+    // end-of-day effect and objects the player moved) are not part of this code yet; each step
+    // stays empty until its objects join.
     protected IEnumerator CloseBoxOfStuff()
     {
         yield break;
