@@ -1,6 +1,6 @@
 /*
- * The start: plays the engine's part. It loads the first scene, which starts the standard
- * kitchen, runs the frame loop through a whole day and its end-of-day windows (confirming each as
+ * The start: plays the engine's part. It loads the first scene, which opens the main menu; the
+ * career's play button there starts the standard kitchen. It runs the frame loop through a whole day and its end-of-day windows (confirming each as
  * a player would) into the next day's start, printing the game's log, and exits.
  */
 using System;
@@ -30,6 +30,7 @@ public static class Program
         for (int frame = 0; frame < 72000; frame++)
         {
             Engine.Step(FrameSeconds);
+            PlayFromMenu();
             ConfirmOpenWindows();
 
             if (PlayerStats.Me != null && PlayerStats.Me.currentDay.dayNum == 2 && Game.CurrentGameService.Time.timeRunning)
@@ -42,6 +43,15 @@ public static class Program
 
         Debug.LogError("The next day did not start.");
         return 1;
+    }
+
+    /// <summary>In the main menu, presses the play button of the game mode shown (the career).</summary>
+    public static void PlayFromMenu()
+    {
+        if (GUIMenu.Me != null && GUIMenu.Me.GameModesUI.CurrentGameMode != null)
+        {
+            GUIMenu.Me.GameModesUI.CurrentGameMode.transform.Find("Play").GetComponent<Button>().onClick.Invoke();
+        }
     }
 
     /// <summary>

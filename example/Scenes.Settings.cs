@@ -64,6 +64,7 @@ public static partial class Scenes
         TextInputPopup<GUINewSaveNamePopup>("NewSaveNamePopup", gui.transform);
 
         var settings = Add<GUISettings>("Settings", gui.transform, false);
+        gui.GUISettings = settings;
         Transform window = settings.transform;
         var resetPopup = Popup<GUIDismissablePopup>("ResetPopup", window);
         resetPopup.Set("dismissToggle", Add<Toggle>("DontAskAgain", resetPopup.transform));

@@ -25,6 +25,7 @@ public static partial class Scenes
     public static void Register()
     {
         SceneManager.RegisterScene(Boot, BuildBoot);
+        SceneManager.RegisterScene(GameManager.MenuScene, BuildMenu);
         SceneManager.RegisterScene(Kitchen, BuildKitchen);
     }
 
@@ -39,15 +40,15 @@ public static partial class Scenes
         root.AddComponent<PhotoModeEffects>();
         root.SetActive(true);
 
-        // The menu's play button: the standard career in the standard kitchen.
-        Add<StartCareer>("Menu");
+        Add<OpenMenu>("Start");
     }
 
-    private class StartCareer : MonoBehaviour
+    /// <summary>Once the game is set up, the main menu opens.</summary>
+    private class OpenMenu : MonoBehaviour
     {
         private void Start()
         {
-            GameManager.Me.StartBaseCareer(Kitchen);
+            GameManager.Me.QuitToMenu(null);
         }
     }
 
@@ -270,6 +271,7 @@ public static partial class Scenes
 
         BuildTutorial(gui);
         BuildSettingsAndPopups(gui);
+        BuildPauseMenu(gui);
 
         gui.fader = Add<CanvasGroup>("Fader", canvas, false);
         gui.fader.alpha = 0f;

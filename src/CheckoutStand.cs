@@ -4,4 +4,7 @@
 public class CheckoutStand : Singleton<CheckoutStand>
 {
     public bool isActive;
+
+    /// <summary>Whether a customer is paying right now.</summary>
+    public bool DuringCheckout;
 }

@@ -23,6 +23,11 @@ public class CoroutinesService : MonoBehaviour
         action();
     }
 
+    public Coroutine StartWaitForNextFrame(Action action)
+    {
+        return StartWaitForFrames(1, action);
+    }
+
     public Coroutine StartWaitForFrames(int frames, Action action)
     {
         return StartCoroutine(WaitForFrames(frames, action));

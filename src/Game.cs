@@ -2,6 +2,7 @@
  * The game's static hub: the registered services, the running game mode's service, the kitchen's
  * services, coroutines, saving and the configurations.
  */
+using Shelter;
 using UnityEngine;
 
 public static class Game
@@ -14,6 +15,8 @@ public static class Game
 
     public static ClassicGameService CurrentClassicGameService => CurrentGameService as ClassicGameService;
 
+    public static ShelterGameService CurrentShelterGameService => CurrentGameService as ShelterGameService;
+
     public static KitchenServicesComponent KitchenServices => Services.GetService<KitchenServicesComponent>();
 
     public static Configurations Configurations => GameManager.Me.configurations;
@@ -23,6 +26,8 @@ public static class Game
     public static Saves Saves { get; } = new Saves();
 
     public static AssetBundles AssetBundles { get; } = new AssetBundles();
+
+    public static UIFacade UIFacade { get; } = new UIFacade();
 
     public static InputManager Input { get; } = new InputManager();
 

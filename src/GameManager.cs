@@ -1,7 +1,9 @@
 /*
  * Holds the game's mode and pause state and starts a kitchen by loading its scene.
  */
+using System;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.SceneManagement;
 
 public class GameManager : Singleton<GameManager>
@@ -9,6 +11,9 @@ public class GameManager : Singleton<GameManager>
     public GameState GameState = GameState.Menu;
 
     public Configurations configurations;
+
+    /// <summary>The main menu's scene.</summary>
+    public const string MenuScene = "Menu";
 
     public static bool Paused { get; private set; }
 
@@ -27,8 +32,76 @@ public class GameManager : Singleton<GameManager>
 
     public void StartBaseCareer(string kitchenId, int levelStart = 0, int difficulty = -1, bool startTutorial = false, bool fadeOut = true, bool newGame = true)
     {
-        GameState = GameState.Career;
-        SceneManager.LoadScene(kitchenId);
+        StartGame(GameState.Career, kitchenId);
+    }
+
+    public void StartFoodNetwork(string kitchenId, int timeInMinutes, int starsTarget, bool useClassicRecipes, bool tutorial, bool fadeOut)
+    {
+        StartGame(GameState.FoodNetwork, kitchenId);
+    }
+
+    public void StartChristmasDinner(string kitchenId, ChristmasDinnerData data, bool fadeOut)
+    {
+        StartGame(GameState.ChristmasDinner, kitchenId);
+    }
+
+    public void StartBaking(string kitchenId, bool tutorialActive, bool fadeOut)
+    {
+        StartGame(GameState.Baking, kitchenId);
+    }
+
+    public void StartPizza(string kitchenId, bool tutorialActive, bool fadeOut)
+    {
+        StartGame(GameState.Pizza, kitchenId);
+    }
+
+    public void StartShelter(string kitchenId, bool tutorialActive, bool fastDeliveryActive, bool fadeOut, bool newGame)
+    {
+        StartGame(GameState.Shelter, kitchenId);
+    }
+
+    public void StartBaseSandbox(string kitchenId, Action onLoaded, bool fadeOut)
+    {
+        StartGame(GameState.Sandbox, kitchenId, onLoaded);
+    }
+
+    public void StartBakingSandbox(string kitchenId, Action onLoaded, bool fadeOut)
+    {
+        StartGame(GameState.BakingSandbox, kitchenId, onLoaded);
+    }
+
+    public void StartPizzaSandbox(string kitchenId, Action onLoaded, bool fadeOut)
+    {
+        StartGame(GameState.PizzaSandbox, kitchenId, onLoaded);
+    }
+
+    public void StartShelterSandbox(string kitchenId, bool fadeOut)
+    {
+        StartGame(GameState.ShelterSandbox, kitchenId);
+    }
+
+    /// <summary>Leaves the kitchen for the main menu.</summary>
+    public void QuitToMenu(Action onComplete)
+    {
+        StartGame(GameState.Menu, MenuScene, onComplete);
+    }
+
+    /// <summary>Sets the mode and loads its scene; the callback runs once the scene has loaded.</summary>
+    private void StartGame(GameState gameState, string sceneName, Action onLoaded = null)
+    {
+        GameState = gameState;
+        if (onLoaded != null)
+        {
+            UnityAction<Scene, LoadSceneMode> loaded = null;
+            loaded = (scene, mode) =>
+            {
+                SceneManager.sceneLoaded -= loaded;
+                onLoaded();
+            };
+            SceneManager.sceneLoaded += loaded;
+        }
+
+        SceneManager.LoadScene(sceneName);
     }
 
     public void PauseTime()

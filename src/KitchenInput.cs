@@ -8,6 +8,9 @@ public class KitchenInput : MonoBehaviour
 {
     public bool PlayerMovementEnabled = true;
 
+    /// <summary>Set while the player skips time, when no menu may open.</summary>
+    public bool TimeSkipping;
+
     /// <summary>The player's mouse sensitivity for looking about.</summary>
     public float mouseSensitivity = 1f;
     public PhotoCamera PhotoCamera;

@@ -9,6 +9,9 @@ public static class Localization
 {
     private static Dictionary<string, string> table;
 
+    /// <summary>The player's language; the game ships its English texts.</summary>
+    public static string language = "English";
+
     public static string Get(string key)
     {
         if (table == null)

@@ -16,6 +16,36 @@ public class MusicManager : Singleton<MusicManager>
     /// <summary>The music volume the player has set.</summary>
     public float Volume { get; private set; } = 1f;
 
+    /// <summary>The music playing: the main menu's or the radio's.</summary>
+    public MusicMode CurrentMode { get; private set; } = MusicMode.Radio;
+
+    /// <summary>Whether the radio plays quieter, under the pause menu.</summary>
+    public bool RadioDecreased { get; private set; }
+
+    /// <summary>Switches to the music of the mode, muted or not.</summary>
+    public void ChangeMusicSource(MusicMode mode, bool mute, bool instantly)
+    {
+        CurrentMode = mode;
+        if (mode == MusicMode.Radio)
+        {
+            RadioDecreased = false;
+        }
+
+        if (mute)
+        {
+            InstantMute(mode);
+        }
+        else
+        {
+            InstantUnmute(mode);
+        }
+    }
+
+    public void DecreaseRadio()
+    {
+        RadioDecreased = true;
+    }
+
     public void UpdateVolume(float volume)
     {
         Volume = volume;

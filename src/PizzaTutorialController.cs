@@ -6,11 +6,11 @@ using UnityEngine;
 public class PizzaTutorialController : TemporalSingleton<PizzaTutorialController>
 {
     public MonoBehaviour CurrentPhaseInstance { get; private set; }
-    public bool Running { get; private set; }
+    public bool Active { get; private set; }
 
     public void StartTutorial(bool fromStart)
     {
-        Running = true;
+        Active = true;
     }
 
     public void SetCurrentPhaseInstance(MonoBehaviour phase)
@@ -20,7 +20,7 @@ public class PizzaTutorialController : TemporalSingleton<PizzaTutorialController
 
     public void SkipTutorial()
     {
-        Running = false;
+        Active = false;
         CurrentPhaseInstance = null;
     }
 }

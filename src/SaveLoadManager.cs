@@ -1,5 +1,6 @@
 /*
- * Writes and removes the game's save files; the quick save keeps the player's progress.
+ * Writes and removes the game's save files; the player's progress is saved under a name (the
+ * quick save's is "quicksave") and loaded back.
  */
 using System;
 using System.IO;
@@ -8,6 +9,9 @@ using Newtonsoft.Json;
 public class SaveLoadManager
 {
     public event Action Saved;
+
+    /// <summary>Set while the game may not be saved (a mode that keeps no saves).</summary>
+    public bool SavingDisabled { get; set; }
 
     public void Save(string key, string data)
     {
@@ -23,8 +27,35 @@ public class SaveLoadManager
 
     public void QuickSave()
     {
+        SaveProgress("quicksave");
+    }
+
+    /// <summary>Saves the player's progress under the name.</summary>
+    public void SaveProgress(string saveName)
+    {
         PlayerStats stats = PlayerStats.Me;
-        Save("quicksave", JsonConvert.SerializeObject(new { stats.fame, stats.fameLevel, day = stats.currentDay.dayNum }));
+        Save(saveName, JsonConvert.SerializeObject(new Progress { fame = stats.fame, fameLevel = stats.fameLevel, day = stats.currentDay.dayNum, experience = stats.experience, expLevel = stats.expLevel }));
         Saved?.Invoke();
+    }
+
+    /// <summary>Gives the player the progress saved under the name.</summary>
+    public void LoadProgress(string saveName)
+    {
+        var progress = JsonConvert.DeserializeObject<Progress>(File.ReadAllText(Path.Combine(Game.Saves.SavePath, saveName)));
+        PlayerStats stats = PlayerStats.Me;
+        stats.fame = progress.fame;
+        stats.fameLevel = progress.fameLevel;
+        stats.experience = progress.experience;
+        stats.expLevel = progress.expLevel;
+        stats.currentDay = new PlayerStats.DayHistory { dayNum = progress.day, playerExperienceLevel = progress.expLevel };
+    }
+
+    private class Progress
+    {
+        public int fame;
+        public int fameLevel;
+        public int day;
+        public int experience;
+        public int expLevel;
     }
 }

@@ -17,7 +17,12 @@ public static class KitchenRun
         Engine.RethrowExceptions = true;
         Scenes.Register();
         SceneManager.LoadScene(Scenes.Boot);
-        Engine.Step(0.1f);
+        for (int frame = 0; frame < 10 && Game.CurrentGameService == null; frame++)
+        {
+            Engine.Step(0.1f);
+            Program.PlayFromMenu();
+        }
+
         Engine.Step(0.1f);
     }
 

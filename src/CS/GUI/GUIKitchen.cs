@@ -4,6 +4,7 @@
 using CS.GUI.Common;
 using CS.GUI.Elements;
 using CS.GUI.Popups;
+using CS.GUI.Settings;
 using UnityEngine;
 
 namespace CS.GUI
@@ -21,6 +22,11 @@ namespace CS.GUI
         public GUIPopup defaultPopup;
         public GUIHintorialWindow hintorialWindow;
         public GUITimer timerWindow;
+        public GUISettings GUISettings;
+        public GUIPauseMenu pauseMenu;
+
+        /// <summary>Dims the kitchen screen behind a menu.</summary>
+        public GameObject uiDim;
 
         public CanvasGroup fader;
         public GameObject dayEndBackground;
@@ -50,6 +56,25 @@ namespace CS.GUI
         private void Start()
         {
             hintorialWindow.Init();
+        }
+
+        /// <summary>Cancel opens the pause menu, after the frame's windows have had the key.</summary>
+        private void LateUpdate()
+        {
+            if (Game.Input.Cancel.GetButtonDown() && !PauseMenuBlocked && !pauseMenu.IsActive)
+            {
+                pauseMenu.OpenWindow();
+            }
+        }
+
+        public void ToggleUIDim(bool dim)
+        {
+            uiDim.SetActive(dim);
+        }
+
+        public void QuitToMenu(System.Action onComplete)
+        {
+            GameManager.Me.QuitToMenu(onComplete);
         }
 
         public void BlockPauseMenu(bool block)

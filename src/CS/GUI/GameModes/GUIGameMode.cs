@@ -8,7 +8,6 @@
  */
 namespace CS.GUI.GameModes
 {
-    using Game.Interface;
     using UnityEngine;
     using UnityEngine.EventSystems;
     using UnityEngine.UI;

@@ -7,7 +7,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
-namespace CS.GUI.Settings
+namespace CS.GUI
 {
     [System.Serializable]
     public class GUIJoystickScrollViewUpdater

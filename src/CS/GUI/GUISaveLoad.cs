@@ -1,0 +1,64 @@
+/*
+ * The save and load window: saving asks for a new save's name, loading lists the saves and loads
+ * the one picked.
+ */
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using CS.GUI.Popups;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace CS.GUI
+{
+    public class GUISaveLoad : MonoBehaviour
+    {
+        public static GUISaveLoad Me { get; private set; }
+
+        [SerializeField] private GUINewSaveNamePopup newSaveNamePopup;
+        [SerializeField] private Text savesList;
+
+        private Action onLoaded;
+        private Action onBack;
+
+        /// <summary>The saves on disk, newest first.</summary>
+        public List<string> Saves => Directory.Exists(Game.Saves.SavePath)
+            ? new DirectoryInfo(Game.Saves.SavePath).GetFiles().OrderByDescending(f => f.LastWriteTimeUtc).Select(f => f.Name).ToList()
+            : new List<string>();
+
+        private void Awake()
+        {
+            Me = this;
+        }
+
+        public void Show(bool load, Action onLoaded, Action onBack)
+        {
+            this.onLoaded = onLoaded;
+            this.onBack = onBack;
+            gameObject.SetActive(true);
+            savesList.text = load ? string.Join("\n", Saves) : string.Empty;
+            if (!load)
+            {
+                newSaveNamePopup.Show("savegame_title", onAccept: name =>
+                {
+                    Game.SaveLoadManager.SaveProgress(name);
+                    Back();
+                }, onCancel: Back);
+            }
+        }
+
+        public void Load(string saveName)
+        {
+            Game.SaveLoadManager.LoadProgress(saveName);
+            gameObject.SetActive(false);
+            onLoaded?.Invoke();
+        }
+
+        public void Back()
+        {
+            gameObject.SetActive(false);
+            onBack?.Invoke();
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace CS.GUI.Leaderboards
+{
+    /// <summary>
+    /// The leaderboards' menu screen.
+    /// </summary>
+    public class GUILeaderboards : GUISingleInitWindow
+    {
+    }
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// A piece of the interface that sets itself up once.
+/// </summary>
+public interface IGUIInitializable
+{
+    bool Initialized { get; set; }
+}

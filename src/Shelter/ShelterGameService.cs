@@ -1,0 +1,10 @@
+/*
+ * The shelter kitchen's service, with its tutorial.
+ */
+namespace Shelter
+{
+    public class ShelterGameService : GameService
+    {
+        public ShelterTutorial Tutorial { get; } = new ShelterTutorial();
+    }
+}
