@@ -17,8 +17,8 @@ public static partial class Scenes
     {
         gui.uiDim = Object("Dim", gui.transform, false);
         Add<QuestsPanel>("Quests", gui.transform);
-        Add<GUILoadTutorialPhase>("LoadTutorialPhase", gui.transform, false);
-        var saveLoad = Add<GUISaveLoad>("SaveLoad", gui.transform, false);
+        Add<GUILoadTutorialPhase>("LoadTutorialPhase", gui.transform);
+        var saveLoad = Add<GUISaveLoad>("SaveLoad", gui.transform);
         saveLoad.Set("newSaveNamePopup", gui.GetComponentInChildren<GUINewSaveNamePopup>(true))
             .Set("savesList", Add<Text>("Saves", saveLoad.transform));
 

@@ -24,9 +24,11 @@ public class GameManager : Singleton<GameManager>
 
     private float timeScaleBeforePause = 1f;
 
+    /// <summary>A new game manager starts with time running.</summary>
     protected override void Awake()
     {
         base.Awake();
+        Paused = false;
         DontDestroyOnLoad(gameObject);
     }
 

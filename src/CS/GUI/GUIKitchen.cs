@@ -53,15 +53,21 @@ namespace CS.GUI
             rect.position = new Vector3(scaledPosition.x * scale, scaledPosition.y * scale + Screen.height, rect.position.z);
         }
 
+        private int pauseMenuClosedFrame = -1;
+
         private void Start()
         {
             hintorialWindow.Init();
+            pauseMenu.WindowClosed += () => pauseMenuClosedFrame = Time.frameCount;
         }
 
-        /// <summary>Cancel opens the pause menu, after the frame's windows have had the key.</summary>
+        /// <summary>
+        /// Cancel opens the pause menu, after the frame's windows have had the key; not in the frame
+        /// the same key closed it.
+        /// </summary>
         private void LateUpdate()
         {
-            if (Game.Input.Cancel.GetButtonDown() && !PauseMenuBlocked && !pauseMenu.IsActive)
+            if (Game.Input.Cancel.GetButtonDown() && !PauseMenuBlocked && !pauseMenu.IsActive && pauseMenuClosedFrame != Time.frameCount)
             {
                 pauseMenu.OpenWindow();
             }

@@ -7,9 +7,11 @@ namespace CS.GUI
     {
         public static GUILoadTutorialPhase Me { get; private set; }
 
+        /// <summary>Registers itself when the scene loads, then waits hidden.</summary>
         private void Awake()
         {
             Me = this;
+            gameObject.SetActive(false);
         }
     }
 }

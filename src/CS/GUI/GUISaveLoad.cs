@@ -27,9 +27,11 @@ namespace CS.GUI
             ? new DirectoryInfo(Game.Saves.SavePath).GetFiles().OrderByDescending(f => f.LastWriteTimeUtc).Select(f => f.Name).ToList()
             : new List<string>();
 
+        /// <summary>Registers itself when the scene loads, then waits hidden.</summary>
         private void Awake()
         {
             Me = this;
+            gameObject.SetActive(false);
         }
 
         public void Show(bool load, Action onLoaded, Action onBack)
