@@ -67,6 +67,7 @@ public static partial class Scenes
 
         var configurations = ScriptableObject.CreateInstance<Configurations>();
         configurations.Common = common;
+        BuildGameModesConfiguration(configurations);
         return configurations;
     }
 

@@ -8,4 +8,16 @@ public class ChristmasDinnerData
 {
     public int guests;
     public int courses;
+    public int gameTime;
+    public int cardboardsNumber;
+    public bool newGame;
+    public bool withTutorial;
+
+    public ChristmasDinnerData(int gameTime, int cardboardsNumber, bool newGame, bool withTutorial)
+    {
+        this.gameTime = gameTime;
+        this.cardboardsNumber = cardboardsNumber;
+        this.newGame = newGame;
+        this.withTutorial = withTutorial;
+    }
 }

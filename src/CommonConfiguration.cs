@@ -1,10 +1,12 @@
 /*
  * The configuration shared by every kitchen.
  */
+using System.Collections.Generic;
 using UnityEngine;
 
 public class CommonConfiguration : ScriptableObject
 {
     public ProductsConfiguration Products;
     public InputManagerConfiguration InputManager;
+    public List<KitchenData> Kitchens = new List<KitchenData>();
 }

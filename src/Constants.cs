@@ -30,6 +30,12 @@ public class Constants : Singleton<Constants>
         }
     }
 
+    /// <summary>The food network's time limit (minutes) and stars goal that a player may choose.</summary>
+    public const int minTimeSet = 10;
+    public const int maxTimeSet = 60;
+    public const int minStarCollect = 5;
+    public const int maxStarCollect = 50;
+
     [Serializable]
     public class DayPhase
     {

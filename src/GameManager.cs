@@ -24,6 +24,17 @@ public class GameManager : Singleton<GameManager>
 
     private float timeScaleBeforePause = 1f;
 
+    /// <summary>What the started game was set to in the menu, for the kitchen to read.</summary>
+    public int LevelStart { get; private set; }
+    public int Difficulty { get; private set; } = -1;
+    public bool TutorialActive { get; private set; }
+    public bool NewGame { get; private set; }
+    public bool FastDeliveryActive { get; private set; }
+    public int TimeInMinutes { get; private set; }
+    public int StarsTarget { get; private set; }
+    public bool UseClassicRecipes { get; private set; }
+    public ChristmasDinnerData ChristmasDinnerData { get; private set; }
+
     /// <summary>A new game manager starts with time running.</summary>
     protected override void Awake()
     {
@@ -34,31 +45,46 @@ public class GameManager : Singleton<GameManager>
 
     public void StartBaseCareer(string kitchenId, int levelStart = 0, int difficulty = -1, bool startTutorial = false, bool fadeOut = true, bool newGame = true)
     {
+        LevelStart = levelStart;
+        Difficulty = difficulty;
+        TutorialActive = startTutorial;
+        NewGame = newGame;
         StartGame(GameState.Career, kitchenId);
     }
 
     public void StartFoodNetwork(string kitchenId, int timeInMinutes, int starsTarget, bool useClassicRecipes, bool tutorial, bool fadeOut)
     {
+        TimeInMinutes = timeInMinutes;
+        StarsTarget = starsTarget;
+        UseClassicRecipes = useClassicRecipes;
+        TutorialActive = tutorial;
         StartGame(GameState.FoodNetwork, kitchenId);
     }
 
     public void StartChristmasDinner(string kitchenId, ChristmasDinnerData data, bool fadeOut)
     {
+        ChristmasDinnerData = data;
+        TutorialActive = data.withTutorial;
         StartGame(GameState.ChristmasDinner, kitchenId);
     }
 
     public void StartBaking(string kitchenId, bool tutorialActive, bool fadeOut)
     {
+        TutorialActive = tutorialActive;
         StartGame(GameState.Baking, kitchenId);
     }
 
     public void StartPizza(string kitchenId, bool tutorialActive, bool fadeOut)
     {
+        TutorialActive = tutorialActive;
         StartGame(GameState.Pizza, kitchenId);
     }
 
     public void StartShelter(string kitchenId, bool tutorialActive, bool fastDeliveryActive, bool fadeOut, bool newGame)
     {
+        TutorialActive = tutorialActive;
+        FastDeliveryActive = fastDeliveryActive;
+        NewGame = newGame;
         StartGame(GameState.Shelter, kitchenId);
     }
 

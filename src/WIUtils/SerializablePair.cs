@@ -1,4 +1,5 @@
 using System;
+using UnityEngine;
 
 namespace WIUtils
 {
@@ -8,7 +9,13 @@ namespace WIUtils
     [Serializable]
     public class SerializablePair<TKey, TValue>
     {
-        public TKey Key;
-        public TValue Value;
+        [SerializeField] protected TKey key;
+        [SerializeField] protected TValue value;
+
+        public TKey Key => key;
+        public TValue Value => value;
+
+        /// <summary>How the pair is named in a list.</summary>
+        protected virtual string NiceName => key?.ToString();
     }
 }

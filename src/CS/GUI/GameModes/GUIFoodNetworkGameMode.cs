@@ -6,8 +6,6 @@
  */
 namespace CS.GUI.GameModes
 {
-    using Game.Configurations.Common;
-    using Game.Interface;
     using UnityEngine;
     using UnityEngine.UI;
 

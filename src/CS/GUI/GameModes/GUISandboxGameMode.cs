@@ -7,7 +7,6 @@
 namespace CS.GUI.GameModes
 {
     using System.Collections.Generic;
-    using Game.Configurations.Common;
     using UnityEngine;
     public class GUISandboxGameMode : GUIDLCGameMode
     {
