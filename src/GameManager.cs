@@ -28,7 +28,6 @@ public class GameManager : Singleton<GameManager>
     public int LevelStart { get; private set; }
     public int Difficulty { get; private set; } = -1;
     public bool TutorialActive { get; private set; }
-    public bool NewGame { get; private set; }
     public bool FastDeliveryActive { get; private set; }
     public int TimeInMinutes { get; private set; }
     public int StarsTarget { get; private set; }
@@ -48,7 +47,6 @@ public class GameManager : Singleton<GameManager>
         LevelStart = levelStart;
         Difficulty = difficulty;
         TutorialActive = startTutorial;
-        NewGame = newGame;
         StartGame(GameState.Career, kitchenId);
     }
 
@@ -84,7 +82,6 @@ public class GameManager : Singleton<GameManager>
     {
         TutorialActive = tutorialActive;
         FastDeliveryActive = fastDeliveryActive;
-        NewGame = newGame;
         StartGame(GameState.Shelter, kitchenId);
     }
 
