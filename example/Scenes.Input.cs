@@ -31,6 +31,7 @@ public static partial class Scenes
         ("Special Action", InputActionType.Button, "Kitchen"),
         ("Look (horizontal)", InputActionType.Axis, "Kitchen"),
         ("Look (vertical)", InputActionType.Axis, "Kitchen"),
+        ("Photomode", InputActionType.Button, "Kitchen"),
     };
 
     /// <summary>The input library's manager object: what the game's actions are.</summary>
@@ -92,16 +93,17 @@ public static partial class Scenes
             ("Throw", "keyCode=\"Q\""), ("Special Action", "keyCode=\"F\""), ("Horizontal Movement", "keyCode=\"D\" axisContribution=\"Positive\""),
             ("Horizontal Movement", "keyCode=\"A\" axisContribution=\"Negative\""),
             ("Vertical Movement", "keyCode=\"W\" axisContribution=\"Positive\""),
-            ("Vertical Movement", "keyCode=\"S\" axisContribution=\"Negative\"")));
+            ("Vertical Movement", "keyCode=\"S\" axisContribution=\"Negative\""), ("Photomode", "keyCode=\"P\"")));
         configuration.DefaultKeyboardMaps.Add(Map("Kitchen", "AZERTY",
-            ("Accept", "keyCode=\"E\""), ("Throw", "keyCode=\"Z\"")));
+            ("Accept", "keyCode=\"E\""), ("Throw", "keyCode=\"Z\""), ("Photomode", "keyCode=\"P\"")));
         configuration.DefaultMouseMaps.Add(Map("Kitchen", "Default",
             ("Left Click", "elementIdentifierId=\"3\""), ("Right Click", "elementIdentifierId=\"4\""),
             ("Look (horizontal)", "elementIdentifierId=\"0\""), ("Look (vertical)", "elementIdentifierId=\"1\"")));
         configuration.XoneJoystickMaps.Add(Map("UI", "Default",
             ("UISubmit", "elementName=\"A\""), ("UICancel", "elementName=\"B\""), ("UIVertical", "elementName=\"Left Stick Y\"")));
         configuration.XoneJoystickMaps.Add(Map("Kitchen", "Default",
-            ("Accept", "elementName=\"A\""), ("Cancel", "elementName=\"B\""), ("Menu", "elementName=\"Start\"")));
+            ("Accept", "elementName=\"A\""), ("Cancel", "elementName=\"B\""), ("Menu", "elementName=\"Start\""),
+            ("Throw", "elementName=\"X\""), ("Special Action", "elementName=\"Y\""), ("Photomode", "elementName=\"Back\"")));
         return configuration;
     }
 }

@@ -37,7 +37,7 @@ public static partial class Scenes
         root.AddComponent<Initialization>();
         root.AddComponent<MusicManager>();
         root.AddComponent<AchievementsManager>();
-        root.AddComponent<PhotoModeEffects>();
+        BuildPhotoModeEffects(root.AddComponent<PhotoModeEffects>());
         root.SetActive(true);
 
         Add<OpenMenu>("Start");
@@ -147,6 +147,7 @@ public static partial class Scenes
 
         BuildGUI(root);
         BuildTV(root);
+        BuildPhotoMode(root);
 
         root.gameObject.SetActive(true);
     }
