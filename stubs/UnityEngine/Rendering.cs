@@ -126,7 +126,45 @@ public class Texture2D : Texture
 {
     public Texture2D(int width, int height) { this.width = width; this.height = height; }
     public void Apply() { }
-    public byte[] EncodeToPNG() => new byte[0];
+    // A PNG of the texture's size; nothing is drawn here, so every pixel is clear.
+    public byte[] EncodeToPNG()
+    {
+        var png = new System.IO.MemoryStream();
+        png.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 });
+        var header = new byte[13];
+        System.Buffers.Binary.BinaryPrimitives.WriteInt32BigEndian(header, width);
+        System.Buffers.Binary.BinaryPrimitives.WriteInt32BigEndian(header.AsSpan(4), height);
+        header[8] = 8; // 8 bits a channel, RGBA
+        header[9] = 6;
+        PngChunk(png, "IHDR", header);
+        var pixels = new System.IO.MemoryStream();
+        using (var z = new System.IO.Compression.ZLibStream(pixels, System.IO.Compression.CompressionLevel.Fastest, true))
+        {
+            var row = new byte[1 + width * 4];
+            for (int y = 0; y < height; y++) z.Write(row);
+        }
+        PngChunk(png, "IDAT", pixels.ToArray());
+        PngChunk(png, "IEND", new byte[0]);
+        return png.ToArray();
+    }
+    static void PngChunk(System.IO.Stream png, string type, byte[] data)
+    {
+        var word = new byte[4];
+        System.Buffers.Binary.BinaryPrimitives.WriteInt32BigEndian(word, data.Length);
+        png.Write(word);
+        byte[] typed = new byte[4 + data.Length];
+        System.Text.Encoding.ASCII.GetBytes(type, 0, 4, typed, 0);
+        data.CopyTo(typed, 4);
+        png.Write(typed);
+        uint crc = 0xFFFFFFFF;
+        foreach (byte b in typed)
+        {
+            crc ^= b;
+            for (int k = 0; k < 8; k++) crc = (crc & 1) != 0 ? 0xEDB88320 ^ (crc >> 1) : crc >> 1;
+        }
+        System.Buffers.Binary.BinaryPrimitives.WriteUInt32BigEndian(word, ~crc);
+        png.Write(word);
+    }
 }
 public class RenderTexture : Texture
 {
