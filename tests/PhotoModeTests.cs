@@ -130,13 +130,15 @@ public class PhotoModeTests
         GUITextInputPopup pinPopup = canvas.Find("TextInputPopup").GetComponent<GUITextInputPopup>();
         GUITextInputWithImagePopup composer = canvas.Find("TextInputWithImagePopup").GetComponent<GUITextInputWithImagePopup>();
 
+        Click(Panel.transform, "Filters/NextFilter");
         Press(KeyCode.F);
         Assert.True(Dialog.gameObject.activeSelf);
         Assert.Equal((1920, 1080), (Dialog.Image.sprite.texture.width, Dialog.Image.sprite.texture.height));
         Assert.False(Panel.Active);
         Press(KeyCode.Q);
         Assert.False(Dialog.gameObject.activeSelf);
-        Assert.True(Effects.Lut == 0 && Panel.Active);
+        // Throw only closed the dialog: the panel, idle under it, kept its settings.
+        Assert.True(Effects.Lut == 1 && Panel.Active);
         Press(KeyCode.F);
         string folder = Directory.CreateDirectory(Path.Combine(Application.persistentDataPath, "Screenshots")).FullName;
         int saved = Directory.GetFiles(folder).Length;
@@ -172,6 +174,7 @@ public class PhotoModeTests
         Engine.Step(0.1f);
         Assert.Equal(posts + 1, Twitter.API.Posts.Count);
         Assert.Equal(Localization.Get("twitter_default_msg"), Twitter.API.Posts.Last().text);
+        Assert.NotEmpty(Twitter.API.Posts.Last().image);
         Assert.Equal(Localization.Get("twitter_send_tweet_succes"), message.transform.Find("Description").GetComponent<Text>().text);
         Assert.False(Effects.WaitingForScreenshotAction);
         Click(message.transform, "Accept");
