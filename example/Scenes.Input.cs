@@ -31,6 +31,9 @@ public static partial class Scenes
         ("Special Action", InputActionType.Button, "Kitchen"),
         ("Look (horizontal)", InputActionType.Axis, "Kitchen"),
         ("Look (vertical)", InputActionType.Axis, "Kitchen"),
+        ("Scroll", InputActionType.Axis, "Kitchen"),
+        ("Context Alt Rotate Horizontal", InputActionType.Axis, "Kitchen"),
+        ("UITabs", InputActionType.Axis, "UI"),
     };
 
     /// <summary>The input library's manager object: what the game's actions are.</summary>
@@ -92,16 +95,21 @@ public static partial class Scenes
             ("Throw", "keyCode=\"Q\""), ("Special Action", "keyCode=\"F\""), ("Horizontal Movement", "keyCode=\"D\" axisContribution=\"Positive\""),
             ("Horizontal Movement", "keyCode=\"A\" axisContribution=\"Negative\""),
             ("Vertical Movement", "keyCode=\"W\" axisContribution=\"Positive\""),
-            ("Vertical Movement", "keyCode=\"S\" axisContribution=\"Negative\"")));
+            ("Vertical Movement", "keyCode=\"S\" axisContribution=\"Negative\""),
+            ("Context Alt Rotate Horizontal", "keyCode=\"C\""), ("Context Alt Rotate Horizontal", "keyCode=\"X\" axisContribution=\"Negative\"")));
         configuration.DefaultKeyboardMaps.Add(Map("Kitchen", "AZERTY",
-            ("Accept", "keyCode=\"E\""), ("Throw", "keyCode=\"Z\"")));
+            ("Accept", "keyCode=\"E\""), ("Throw", "keyCode=\"Z\""),
+            ("Context Alt Rotate Horizontal", "keyCode=\"C\""), ("Context Alt Rotate Horizontal", "keyCode=\"X\" axisContribution=\"Negative\"")));
         configuration.DefaultMouseMaps.Add(Map("Kitchen", "Default",
             ("Left Click", "elementIdentifierId=\"3\""), ("Right Click", "elementIdentifierId=\"4\""),
-            ("Look (horizontal)", "elementIdentifierId=\"0\""), ("Look (vertical)", "elementIdentifierId=\"1\"")));
+            ("Look (horizontal)", "elementIdentifierId=\"0\""), ("Look (vertical)", "elementIdentifierId=\"1\""),
+            ("Scroll", "elementIdentifierId=\"2\"")));
         configuration.XoneJoystickMaps.Add(Map("UI", "Default",
-            ("UISubmit", "elementName=\"A\""), ("UICancel", "elementName=\"B\""), ("UIVertical", "elementName=\"Left Stick Y\"")));
+            ("UISubmit", "elementName=\"A\""), ("UICancel", "elementName=\"B\""), ("UIVertical", "elementName=\"Left Stick Y\""),
+            ("UITabs", "elementName=\"Left Shoulder\" axisContribution=\"Negative\""), ("UITabs", "elementName=\"Right Shoulder\"")));
         configuration.XoneJoystickMaps.Add(Map("Kitchen", "Default",
-            ("Accept", "elementName=\"A\""), ("Cancel", "elementName=\"B\""), ("Menu", "elementName=\"Start\"")));
+            ("Accept", "elementName=\"A\""), ("Cancel", "elementName=\"B\""), ("Menu", "elementName=\"Start\""),
+            ("Scroll", "elementName=\"Right Stick Y\""), ("Context Alt Rotate Horizontal", "elementName=\"Right Stick X\"")));
         return configuration;
     }
 }

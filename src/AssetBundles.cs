@@ -1,7 +1,23 @@
+using System.Collections.Generic;
+using UnityEngine;
+
 /// <summary>
 /// The game's asset bundles; everything here ships with the game, so none is ever loading.
 /// </summary>
 public class AssetBundles
 {
+    private readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
+
     public bool IsLoadingAnyAssetBundle => false;
+
+    /// <summary>Puts an asset into a bundle, as the build does.</summary>
+    public void Add(string bundlePath, Object asset)
+    {
+        assets[bundlePath + "/" + asset.name] = asset;
+    }
+
+    public T LoadAsset<T>(string bundlePath, string assetName) where T : Object
+    {
+        return assets.TryGetValue(bundlePath + "/" + assetName, out Object asset) ? asset as T : null;
+    }
 }

@@ -24,12 +24,34 @@ public class GameManager : Singleton<GameManager>
 
     private float timeScaleBeforePause = 1f;
 
+    /// <summary>Raised once a loaded scene has started (its objects ran Start).</summary>
+    public event Action OnLoadSceneComplete;
+
     /// <summary>A new game manager starts with time running.</summary>
     protected override void Awake()
     {
         base.Awake();
         Paused = false;
         DontDestroyOnLoad(gameObject);
+        SceneManager.sceneLoaded += OnSceneLoaded;
+    }
+
+    protected override void OnDestroy()
+    {
+        base.OnDestroy();
+        SceneManager.sceneLoaded -= OnSceneLoaded;
+    }
+
+    private void OnSceneLoaded(Scene scene, LoadSceneMode mode)
+    {
+        StartCoroutine(RaiseLoadSceneComplete());
+    }
+
+    /// <summary>Waits a frame, so the scene's objects have started and hooked the event.</summary>
+    private System.Collections.IEnumerator RaiseLoadSceneComplete()
+    {
+        yield return null;
+        OnLoadSceneComplete?.Invoke();
     }
 
     public void StartBaseCareer(string kitchenId, int levelStart = 0, int difficulty = -1, bool startTutorial = false, bool fadeOut = true, bool newGame = true)

@@ -54,10 +54,10 @@ public class InputButton
 	/// The hint is driven by the held state rather than the down edge, so it appears active for as
 	/// long as the button is held.
 	/// </summary>
-	public bool GetButtonDown(bool showLabel = false, string labelLocID = "")
+	public bool GetButtonDown(bool showLabel = false, string buttonString = "")
 	{
         if (showLabel)
-            Game.Input.Icons.ShowUIForAction(ActionName, labelLocID, getButton);
+            Game.Input.Icons.ShowUIForAction(ActionName, buttonString, getButton);
 
         return getButtonDown;
 	}

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Easing curves for the game's panels.
+/// Easing curves for the game's panels, and how products are shown in them.
 /// </summary>
 public static class PresentationUtils
 {
@@ -13,5 +13,29 @@ public static class PresentationUtils
     {
         float inner = Mathf.InverseLerp(startMargin, 1f - endMargin, t);
         return Mathf.Pow(Mathf.Sin(inner * Mathf.PI * 0.5f), power);
+    }
+
+    /// <summary>The product group's icon; its tint is plain white.</summary>
+    public static void GetIcon(ProductGroup productGroup, out Sprite icon, out Color color)
+    {
+        icon = productGroup != null ? productGroup.icon : null;
+        color = Color.white;
+    }
+
+    /// <summary>
+    /// An amount of a product as a number and its unit: liquids in millilitres, spices in grams to
+    /// one decimal, other products in whole grams.
+    /// </summary>
+    public static string GetProductCountString(out string suffix, float amount, bool isLiquid, bool isSpice)
+    {
+        suffix = isLiquid ? "ml" : "g";
+        return isSpice && !isLiquid ? amount.ToString("0.0") : amount.ToString("0");
+    }
+
+    /// <summary>An amount of the group's product with its unit, followed by the extra text.</summary>
+    public static string GetProductCountString(ProductGroup productGroup, float amount, string extra, bool ignoreNotSpiceMultiply)
+    {
+        string count = GetProductCountString(out string suffix, amount, productGroup.type.Is(ProductType.Liquid), productGroup.type.Is(ProductType.Spice));
+        return count + suffix + extra;
     }
 }

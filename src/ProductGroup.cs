@@ -6,4 +6,6 @@ using UnityEngine;
 public class ProductGroup : ScriptableObject
 {
     public int id;
+    public ProductType type;
+    public Sprite icon;
 }

@@ -16,6 +16,7 @@ public class ProductsConfiguration : ScriptableObject
     }
 
     public List<int> UnlockedAtStartProductsIDs = new List<int>();
+    public List<ProductGroup> Groups = new List<ProductGroup>();
     public List<Connection> connections = new List<Connection>();
 
     public IEnumerable<int> GetConnectedProducts(int id)

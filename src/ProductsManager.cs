@@ -20,6 +20,11 @@ public abstract class ProductsManager : TemporalSingleton<ProductsManager>
     public abstract void UnlockProduct(int id, bool notify = false);
     public abstract void ResetProducts();
 
+    public ProductGroup GetProductGroup(int id)
+    {
+        return Game.Configurations.Common.Products.Groups.Find(group => group.id == id);
+    }
+
     public void UnlockProducts(IEnumerable<int> ids, bool notify)
     {
         foreach (int id in ids)

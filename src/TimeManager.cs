@@ -5,7 +5,7 @@
 using System;
 using UnityEngine;
 
-public class TimeManager : MonoBehaviour
+public class TimeManager : MonoBehaviour, ITimeService
 {
     public bool timeRunning;
 

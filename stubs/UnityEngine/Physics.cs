@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine's colliders, Rigidbody, Physics and LayerMask (Unity engine, not available here):
-// values only, no simulation; physics queries find nothing.
+// values only, no simulation; a ray query hits the bounds of colliders, the other queries find nothing.
 using System;
 using System.Collections.Generic;
 
@@ -58,9 +58,37 @@ public class Collision
 public static class Physics
 {
     public const int DefaultRaycastLayers = -5;
-    public static bool Raycast(Ray ray, out RaycastHit hit) { hit = default; return false; }
-    public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) { hit = default; return false; }
-    public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) { hit = default; return false; }
+    public static bool Raycast(Ray ray, out RaycastHit hit) => Raycast(ray.origin, ray.direction, out hit);
+    public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => Raycast(ray.origin, ray.direction, out hit, maxDistance, layerMask, q);
+    // Casts against the axis-aligned bounds of the enabled colliders of active objects; the nearest hit wins.
+    public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
+    {
+        hit = default;
+        Vector3 d = direction.normalized;
+        float best = maxDistance;
+        bool found = false;
+        foreach (var c in Object.FindObjectsOfType<Collider>())
+        {
+            if (!c.enabled || (layerMask & (1 << c.gameObject.layer)) == 0 || (c.isTrigger && q == QueryTriggerInteraction.Ignore)) continue;
+            Bounds b = c.bounds;
+            float tMin = 0f, tMax = best;
+            bool miss = false;
+            for (int i = 0; i < 3 && !miss; i++)
+            {
+                float o = origin[i], v = d[i], lo = b.min[i], hi = b.max[i];
+                if (Math.Abs(v) < 1e-8f) { miss = o < lo || o > hi; continue; }
+                float t1 = (lo - o) / v, t2 = (hi - o) / v;
+                tMin = Math.Max(tMin, Math.Min(t1, t2));
+                tMax = Math.Min(tMax, Math.Max(t1, t2));
+                miss = tMin > tMax;
+            }
+            if (miss) continue;
+            best = tMin;
+            found = true;
+            hit = new RaycastHit { point = origin + d * tMin, distance = tMin, collider = c, normal = -d };
+        }
+        return found;
+    }
     public static RaycastHit[] BoxCastAll(Vector3 center, Vector3 halfExtents, Vector3 direction) => new RaycastHit[0];
     public static RaycastHit[] BoxCastAll(Vector3 center, Vector3 halfExtents, Vector3 direction, Quaternion orientation, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => new RaycastHit[0];
     public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = -1, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => new Collider[0];

@@ -30,6 +30,9 @@ namespace CS.GUI
 
         public CanvasGroup fader;
         public GameObject dayEndBackground;
+        [SerializeField] private WorldSpaceVirtualCursor worldSpaceVirtualCursor;
+
+        public WorldSpaceVirtualCursor WorldSpaceVirtualCursor => worldSpaceVirtualCursor;
 
         /// <summary>The screen height the layout is made for, and the width it takes at the screen's shape.</summary>
         public float referenceHeight = 1080f;

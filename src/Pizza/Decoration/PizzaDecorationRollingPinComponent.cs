@@ -7,7 +7,6 @@
  * the camera is unset.
  */
 using CS;
-using CS.Player;
 using DG.Tweening;
 using System;
 using UnityEngine;

@@ -1,0 +1,21 @@
+/*
+ * A customer's pizza order, timed from the moment it was placed.
+ */
+using UnityEngine;
+
+namespace Pizza
+{
+    public class PizzaOrder
+    {
+        private readonly float startTime = Time.time;
+
+        public PizzaRecipeBase Recipe { get; }
+
+        public float TimeFromStartInSeconds => Time.time - startTime;
+
+        public PizzaOrder(PizzaRecipeBase recipe)
+        {
+            Recipe = recipe;
+        }
+    }
+}

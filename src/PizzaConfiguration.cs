@@ -1,0 +1,11 @@
+/*
+ * The pizza add-on's configuration: its sauces, recipes and constants.
+ */
+using UnityEngine;
+
+public class PizzaConfiguration : ScriptableObject
+{
+    public PizzaSauceConfiguration Sauce;
+    public PizzaRecipesConfiguration Recipes;
+    public PizzaConstantsConfiguration Constants;
+}

@@ -1,0 +1,7 @@
+/*
+ * The project's fixed render layers.
+ */
+public enum UnityLayer
+{
+    Hologram = 30,
+}
