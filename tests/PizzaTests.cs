@@ -114,6 +114,17 @@ public class PizzaTests
         Press(KeyCode.Mouse0);
         Assert.True(sauceRow.gameObject.activeSelf);
         Assert.Equal("Custom sauce", sauceRow.transform.Find("Name").GetComponent<TextMeshProUGUI>().text);
+
+        // A finished topping input repaints after the bain-marie gave its portion; the wheel sizes the area.
+        Press(KeyCode.Mouse1);
+        TakeAtSpot("Spot1", "CheeseBemar");
+        Press(KeyCode.Mouse0);
+        Assert.Equal("4", inHand.transform.Find("InBemar").GetComponent<TextMeshProUGUI>().text);
+        var area = Object.FindObjectOfType<PizzaDecorationToppingComponent>().FakedToppingDecorationTool;
+        UnityEngine.Input.SetMouseScrollDelta(new Vector2(0f, 1f));
+        Run(1);
+        UnityEngine.Input.SetMouseScrollDelta(Vector2.zero);
+        Assert.Equal(0.06f, area.SpawnAreaSize, 3);
     }
 
     [Fact]
