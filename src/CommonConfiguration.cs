@@ -9,4 +9,5 @@ public class CommonConfiguration : ScriptableObject
     public ProductsConfiguration Products;
     public InputManagerConfiguration InputManager;
     public List<KitchenData> Kitchens = new List<KitchenData>();
+    public MaterialsConfiguration Materials;
 }
