@@ -14,6 +14,7 @@ namespace Pizza
 
         public string LocalizationKey => localizationKey;
         public PizzaSize Size => size;
+        public PizzaSize PizzaSize => size;
         public PizzaIngredientsComponent PizzaIngredientsComponent => GetComponent<PizzaIngredientsComponent>();
         public PizzaHeatTakerComponent PizzaHeatTakerComponent => GetComponent<PizzaHeatTakerComponent>();
 

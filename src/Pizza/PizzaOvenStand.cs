@@ -17,6 +17,7 @@ namespace Pizza
         private List<PizzaBase> pizzasShown = new List<PizzaBase>();
 
         public PizzaOvenFlowManager PizzaOvenFlowManager => pizzaOvenFlowManager;
+        public float HeatPerSecond => heatPerSecond;
 
         private void Update()
         {

@@ -8,5 +8,6 @@ namespace Pizza
         Small,
         Medium,
         Large,
+        Big = Large,
     }
 }
