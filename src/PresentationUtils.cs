@@ -38,4 +38,10 @@ public static class PresentationUtils
         string count = GetProductCountString(out string suffix, amount, productGroup.type.Is(ProductType.Liquid), productGroup.type.Is(ProductType.Spice));
         return count + suffix + extra;
     }
+
+    /// <summary>An amount with its unit, millilitres for a liquid and grams otherwise, then the extra text.</summary>
+    public static string GetProductCountString(float amount, bool isLiquid, bool isSpice = false, string extra = "", bool ignoreNotSpiceMultiply = false)
+    {
+        return GetProductCountString(out string suffix, amount, isLiquid, isSpice) + suffix + extra;
+    }
 }

@@ -15,8 +15,11 @@ namespace Pizza
         [SerializeField] protected float amount;
         [SerializeField] protected float capacity;
         [SerializeField] private float portion = 1f;
+        private BemarContains bemarContains;
 
         public float Amount => amount;
+        public float Capacity => capacity;
+        public BemarContains BemarContains => bemarContains ?? (bemarContains = new BemarContains(this));
         public bool IsEmpty => amount < portion;
 
         public int DecorationProductId => productId;

@@ -3,6 +3,8 @@
  * colour.
  */
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 namespace Pizza
@@ -13,6 +15,10 @@ namespace Pizza
         public int RecipeID;
         public float Grams;
         public FluidColorData FluidColorData = new FluidColorData();
+        /// <summary>Grams of each product the sauce was made of.</summary>
+        public Dictionary<int, float> Ingredients = new Dictionary<int, float>();
+
+        public float Quantity => Ingredients.Values.Sum();
 
         public string LocalizationKey => RecipeID != 0 ? "pizza_sauce_" + RecipeID : "pizza_sauce_custom";
 
