@@ -113,4 +113,15 @@ public class StandardDayCycleTests
         KitchenRun.RunUntil(() => KitchenRun.Clock.timeRunning);
         Assert.Equal(2, PlayerStats.Me.currentDay.dayNum);
     }
+
+    [Fact]
+    public void WithTheMenuOnButTooFewRecipesKnownTheNextDayStartsWithoutAPick()
+    {
+        KitchenRun.Start();
+        Game.CurrentClassicGameService.MenuService.Set("menuEnabled", true);
+
+        Game.CurrentGameService.DayFlow.EndDay();
+        KitchenRun.RunUntil(() => KitchenRun.Clock.timeRunning);
+        Assert.Equal(2, PlayerStats.Me.currentDay.dayNum);
+    }
 }

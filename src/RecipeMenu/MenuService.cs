@@ -30,10 +30,10 @@ namespace RecipeMenu
             MenuItemsManager = new MenuItemsManager(this, recipeThreshold);
         }
 
-        /// <summary>Begins the day at once, or once the day's menu has been picked when the menu is on.</summary>
+        /// <summary>Begins the day at once, or once the day's menu has been picked when the menu is on and enough recipes are known.</summary>
         public void NotifyDayStarted(Action startDay)
         {
-            if (IsMenuEnabled && !MenuItemsManager.IsPickingMenuFinished)
+            if (IsMenuEnabled && MenuItemsManager.IsRecipeThresholdReached && !MenuItemsManager.IsPickingMenuFinished)
             {
                 pendingDayStart = startDay;
                 return;
