@@ -27,6 +27,7 @@ public static partial class Scenes
         SceneManager.RegisterScene(Boot, BuildBoot);
         SceneManager.RegisterScene(GameManager.MenuScene, BuildMenu);
         SceneManager.RegisterScene(Kitchen, BuildKitchen);
+        SceneManager.RegisterScene(SandboxKitchen, BuildSandboxKitchen);
     }
 
     private static void BuildBoot()
@@ -147,6 +148,7 @@ public static partial class Scenes
 
         BuildGUI(root);
         BuildTV(root);
+        BuildRecipeScreens(root);
 
         root.gameObject.SetActive(true);
     }

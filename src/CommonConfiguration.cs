@@ -7,4 +7,5 @@ public class CommonConfiguration : ScriptableObject
 {
     public ProductsConfiguration Products;
     public InputManagerConfiguration InputManager;
+    public RecipesConfiguration Recipes;
 }

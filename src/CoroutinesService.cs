@@ -43,6 +43,22 @@ public class CoroutinesService : MonoBehaviour
         action();
     }
 
+    /// <summary>Runs the action once the predicate holds, checking it every interval (in seconds).</summary>
+    public Coroutine StartWaitForPredicate(Func<bool> predicate, Action action, float interval)
+    {
+        return StartCoroutine(WaitForPredicate(predicate, action, interval));
+    }
+
+    private static IEnumerator WaitForPredicate(Func<bool> predicate, Action action, float interval)
+    {
+        while (!predicate())
+        {
+            yield return new WaitForSeconds(interval);
+        }
+
+        action();
+    }
+
     private static IEnumerator WaitForSeconds(float seconds, Action action)
     {
         yield return new WaitForSeconds(seconds);

@@ -15,6 +15,9 @@ public class EventsManager : Singleton<EventsManager>
 
     public bool ContestDay { get; private set; }
 
+    /// <summary>The contest calendar: each contest is offered at the end of the day before it.</summary>
+    [SerializeField] private List<Contest> contests = new List<Contest>();
+
     /// <summary>The running day's events that are tied to an order, such as a special guest's.</summary>
     public List<RecipeEvent> recipeEvents = new List<RecipeEvent>();
 
@@ -35,7 +38,7 @@ public class EventsManager : Singleton<EventsManager>
     public void NextDay()
     {
         ContestDay = contestToTrigger != null;
-        contestToTrigger = null;
+        contestToTrigger = contests.Find(c => c.day == PlayerStats.Me.currentDay.dayNum + 1);
     }
 
     public RecipeEvent GetRecipeEvent(Recipe recipe)

@@ -2,6 +2,7 @@
  * Holds the game's mode and pause state and starts a kitchen by loading its scene.
  */
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.SceneManagement;
@@ -16,6 +17,9 @@ public class GameManager : Singleton<GameManager>
     public const string MenuScene = "Menu";
 
     public static bool Paused { get; private set; }
+
+    /// <summary>The game content (base game and owned add-ons) whose recipes are played.</summary>
+    public List<string> CurrentContentIDs = new List<string> { "base" };
 
     public bool IsMenu => GameState == GameState.Menu;
 

@@ -22,6 +22,17 @@ public static class Localization
         return key != null && table.TryGetValue(key, out var text) ? text : key;
     }
 
+    /// <summary>The recipe's name.</summary>
+    public static string Get(Recipe recipe)
+    {
+        return Get("recipe_" + recipe.ID);
+    }
+
+    public static string Format(string key, params object[] args)
+    {
+        return string.Format(Get(key), args);
+    }
+
     private static void Load()
     {
         table = new Dictionary<string, string>();

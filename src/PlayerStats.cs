@@ -41,6 +41,9 @@ public class PlayerStats : Singleton<PlayerStats>
 
     public int fame;
     public int fameLevel;
+
+    /// <summary>The points recipes are bought and upgraded with.</summary>
+    public int cookingPoints;
     public bool jurorToAppear;
 
     /// <summary>All the experience earned, and the level it reaches.</summary>
@@ -62,6 +65,14 @@ public class PlayerStats : Singleton<PlayerStats>
     public void AchieveMilestone(Milestones milestone)
     {
         milestones.Add(milestone);
+    }
+
+    /// <summary>How far fame has come from this fame level's minimum to the next one's, 0 to 1 (1 at the top level).</summary>
+    public float GetNextFameLevelProgress()
+    {
+        FameInfo current = Constants.Me.GetFameLevelInfo(fameLevel);
+        FameInfo next = Constants.Me.GetFameLevelInfo(fameLevel + 1);
+        return next.level <= current.level ? 1f : Mathf.Clamp01((float)(fame - current.minFame) / (next.minFame - current.minFame));
     }
 
     /// <summary>Changes fame by the amount, never below zero, and gives the fame level it now reaches.</summary>

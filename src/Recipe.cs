@@ -14,6 +14,20 @@ public class Recipe : ScriptableObject
     public int UnlockFame;
     public Sprite image;
 
+    /// <summary>The recipe this one is upgraded to; -1 when it has no upgrade.</summary>
+    public int UpgradeID = -1;
+
+    /// <summary>0 for a base recipe, one more for each upgrade above it.</summary>
+    public int Tier;
+
+    /// <summary>Cooking points the recipe costs to buy, or an upgrade to upgrade to.</summary>
+    public int Price;
+
+    /// <summary>The game content (base game or add-on) the recipe belongs to.</summary>
+    public string contentID = "base";
+
+    public bool IsBaseTier => Tier == 0;
+
     /// <summary>Whether the player may cancel an order of this recipe.</summary>
     public bool IsCancelable = true;
 
@@ -44,6 +58,28 @@ public class Recipe : ScriptableObject
     public List<int> GetRecipeNeededProducts()
     {
         return neededProducts;
+    }
+
+    /// <summary>The needed products, each once when distinct is set.</summary>
+    public List<int> GetRecipeNeededProducts(bool distinct)
+    {
+        return distinct ? new List<int>(new HashSet<int>(neededProducts)) : neededProducts;
+    }
+
+    public string GetContentID()
+    {
+        return contentID;
+    }
+
+    public bool IsUpgradable()
+    {
+        return UpgradeID != -1;
+    }
+
+    /// <summary>Whether the player's fame level and cooking points allow buying this recipe.</summary>
+    public bool CanBeUnlocked()
+    {
+        return UnlockFame <= PlayerStats.Me.fameLevel && PlayerStats.Me.cookingPoints >= Price;
     }
 
     /// <summary>A new order of this recipe, its timer set to the wait time the player's skills allow.</summary>

@@ -20,6 +20,8 @@ public class RecipesManager : TemporalSingleton<RecipesManager>
 
     /// <summary>The recipes the player does not know yet.</summary>
     public List<Recipe> lockedRecipes = new List<Recipe>();
+    /// <summary>Recipes the player has upgraded; their upgrades are known now.</summary>
+    public List<Recipe> upgradedRecipes = new List<Recipe>();
     public List<int> pinnedRecipeTemplates = new List<int>();
     public List<Recipe> currentRecipes = new List<Recipe>();
 
@@ -50,6 +52,59 @@ public class RecipesManager : TemporalSingleton<RecipesManager>
 
         nextOrderTime = Time.time + secondsBetweenOrders;
         StartRecipe(knownRecipes[Random.Range(0, knownRecipes.Count)].CreateOrder());
+    }
+
+    /// <summary>Every recipe of the game's current content, as the recipes configuration holds them.</summary>
+    public List<Recipe> GetRecipes()
+    {
+        return Game.Configurations.Common.Recipes.GetRecipesByContentID(GameManager.Me.CurrentContentIDs);
+    }
+
+    public Recipe GetRecipeTemplate(int id)
+    {
+        return GetRecipes().Find(r => r.ID == id);
+    }
+
+    /// <summary>Starts an order of the recipe at once (a new order of it when asked), with the recipe's own wait time when the time is negative.</summary>
+    public void StartRecipe(Recipe recipe, float timeInSeconds, bool newOrder)
+    {
+        Recipe order = newOrder ? recipe.CreateOrder() : recipe;
+        if (timeInSeconds >= 0f)
+        {
+            order.currentTime = order.EstimatedTime - timeInSeconds;
+        }
+
+        StartRecipe(order);
+    }
+
+    /// <summary>Buys a locked recipe with cooking points; false when the player can't yet.</summary>
+    public bool BuyRecipe(Recipe recipe)
+    {
+        if (!lockedRecipes.Contains(recipe) || !recipe.CanBeUnlocked())
+        {
+            return false;
+        }
+
+        PlayerStats.Me.cookingPoints -= recipe.Price;
+        lockedRecipes.Remove(recipe);
+        knownRecipes.Add(recipe);
+        return true;
+    }
+
+    /// <summary>Upgrades a known recipe with cooking points: its upgrade becomes known in its place.</summary>
+    public bool UpgradeRecipe(Recipe recipe)
+    {
+        Recipe upgrade = recipe.IsUpgradable() ? GetRecipeTemplate(recipe.UpgradeID) : null;
+        if (!knownRecipes.Contains(recipe) || upgrade == null || !upgrade.CanBeUnlocked())
+        {
+            return false;
+        }
+
+        PlayerStats.Me.cookingPoints -= upgrade.Price;
+        knownRecipes.Remove(recipe);
+        upgradedRecipes.Add(recipe);
+        knownRecipes.Add(upgrade);
+        return true;
     }
 
     public void StartRecipe(Recipe order)

@@ -34,6 +34,12 @@ public class SkillSystem : TemporalSingleton<SkillSystem>
         return Me == null ? null : Me.Perks.OfType<T>().FirstOrDefault();
     }
 
+    public static bool TryGetPerk<T>(out T perk) where T : BasicPerk
+    {
+        perk = GetPerk<T>();
+        return perk != null;
+    }
+
     public static T GetSkill<T>() where T : BasicSkill
     {
         return GetPerk<T>();

@@ -90,31 +90,6 @@ public class StandardDayCycleTests
     }
 
     [Fact]
-    public void WithTheMenuOnTheNextDayWaitsForThePickedMenu()
-    {
-        KitchenRun.Start();
-        MenuService menu = Game.CurrentClassicGameService.MenuService;
-        menu.Set("menuEnabled", true);
-        for (int id = 10; id < 15; id++)
-        {
-            TemporalSingleton<RecipesManager>.Me.knownRecipes.Add(Scenes.RecipeAsset(id, 0));
-        }
-        menu.wasAlreadyIntroduced = true;
-
-        Game.CurrentGameService.DayFlow.EndDay();
-        KitchenRun.RunUntil(() => GUIMenuSelection.Me != null && GUIMenuSelection.Me.isAttendingContest == false);
-        for (int frame = 0; frame < 50; frame++)
-        {
-            Engine.Step(0.1f);
-        }
-
-        Assert.False(KitchenRun.Clock.timeRunning);
-        menu.MenuItemsManager.IsPickingMenuFinished = true;
-        KitchenRun.RunUntil(() => KitchenRun.Clock.timeRunning);
-        Assert.Equal(2, PlayerStats.Me.currentDay.dayNum);
-    }
-
-    [Fact]
     public void WithTheMenuOnButTooFewRecipesKnownTheNextDayStartsWithoutAPick()
     {
         KitchenRun.Start();

@@ -7,10 +7,13 @@ namespace CS.GUI
 {
     public class AutoLocalizedTextMeshProUGUI : TextMeshProUGUI
     {
+        /// <summary>Off when the text set is already in the player's language.</summary>
+        public bool LocalizeText { get; set; } = true;
+
         public override string text
         {
             get => base.text;
-            set => base.text = Localization.Get(value);
+            set => base.text = LocalizeText ? Localization.Get(value) : value;
         }
     }
 }

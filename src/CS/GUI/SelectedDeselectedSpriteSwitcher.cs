@@ -22,5 +22,10 @@ namespace CS.GUI
         {
             image.sprite = deselectedSprite;
         }
+
+        public void SetSelected(bool selected)
+        {
+            image.sprite = selected ? selectedSprite : deselectedSprite;
+        }
     }
 }

@@ -12,7 +12,7 @@ using System.Collections.Generic;
 using System.Linq;
 using CS.GUI.ScreenUI;
 using DG.Tweening;
-using Game;
+using static Game;
 using RecipeMenu;
 using UnityEngine;
 using UnityEngine.EventSystems;

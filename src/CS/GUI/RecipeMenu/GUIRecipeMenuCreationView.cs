@@ -11,7 +11,6 @@ using System.Collections.Generic;
 using System.Linq;
 using CS.GUI.RecipeMenu;
 using CS.GUI.ScreenUI;
-using ExchangeTypes;
 using Rewired;
 using TMPro;
 using UnityEngine;
@@ -19,7 +18,6 @@ using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using UnityEngine.Serialization;
 using UnityEngine.UI;
-using MelnoRo;
 
 namespace CS.GUI.RecipeMenu
 {

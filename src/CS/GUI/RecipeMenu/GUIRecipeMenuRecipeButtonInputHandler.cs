@@ -5,7 +5,6 @@
  * add/remove, buy, upgrade, swap and details.
  */
 using System.Linq;
-using ExchangeTypes;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

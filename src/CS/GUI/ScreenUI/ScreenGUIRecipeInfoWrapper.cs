@@ -6,13 +6,11 @@
  * passes the recipe to the info view and the buy button, and binds the info button to rerun Show
  * with the base and upgraded views swapped.
  */
-using WellFired;
 using CS.GUI.TV;
 using UnityEngine;
 using UnityEngine.UI;
 using System;
 using System.Collections.Generic;
-using CustomUpdate;
 
 namespace CS.GUI.ScreenUI
 {

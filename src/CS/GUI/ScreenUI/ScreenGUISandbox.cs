@@ -4,10 +4,8 @@
  * open.
  */
 using CS.GUI.TV;
-using CS.GUI.Window;
 using UnityEngine;
 using UnityEngine.UI;
-using Game.Interactions;
 
 namespace CS.GUI.ScreenUI
 {

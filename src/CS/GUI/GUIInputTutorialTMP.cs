@@ -1,0 +1,9 @@
+/*
+ * A control hint drawn with TextMesh Pro labels.
+ */
+namespace CS.GUI
+{
+    public class GUIInputTutorialTMP : GUIInputTutorial
+    {
+    }
+}
