@@ -31,6 +31,18 @@ public static partial class Scenes
         ("Special Action", InputActionType.Button, "Kitchen"),
         ("Look (horizontal)", InputActionType.Axis, "Kitchen"),
         ("Look (vertical)", InputActionType.Axis, "Kitchen"),
+        ("RecipeSelected", InputActionType.Button, "UI"),
+        ("RecipeLevelChanged", InputActionType.Button, "UI"),
+        ("RecipeMoreDetails", InputActionType.Button, "UI"),
+        ("RecipeLessDetails", InputActionType.Button, "UI"),
+        ("RecipeBuy", InputActionType.Button, "UI"),
+        ("SelectDishOfTheDay", InputActionType.Button, "UI"),
+        ("RecipeMenuStartDay", InputActionType.Button, "UI"),
+        ("RecipeMenuAddAllRecipes", InputActionType.Button, "UI"),
+        ("RecipeMenuEnableSort", InputActionType.Button, "UI"),
+        ("RecipeMenuSort1", InputActionType.Button, "UI"),
+        ("RecipeMenuSort2", InputActionType.Button, "UI"),
+        ("RecipeMenuSort3", InputActionType.Button, "UI"),
     };
 
     /// <summary>The input library's manager object: what the game's actions are.</summary>
@@ -86,7 +98,8 @@ public static partial class Scenes
         configuration.DualShockJoystickGUID = DualShockGuid;
         configuration.DefaultKeyboardMaps.Add(Map("UI", "QWERTY",
             ("UISubmit", "keyCode=\"Return\""), ("UICancel", "keyCode=\"Escape\""), ("UICancel2", "keyCode=\"Backspace\""),
-            ("UIHorizontal", "keyCode=\"RightArrow\""), ("UIVertical", "keyCode=\"UpArrow\"")));
+            ("UIHorizontal", "keyCode=\"RightArrow\""), ("UIVertical", "keyCode=\"UpArrow\""),
+            ("RecipeLevelChanged", "keyCode=\"R\""), ("RecipeMoreDetails", "keyCode=\"Space\"")));
         configuration.DefaultKeyboardMaps.Add(Map("Kitchen", "QWERTY",
             ("Accept", "keyCode=\"E\""), ("Cancel", "keyCode=\"Escape\""), ("Menu", "keyCode=\"Tab\""),
             ("Throw", "keyCode=\"Q\""), ("Special Action", "keyCode=\"F\""), ("Horizontal Movement", "keyCode=\"D\" axisContribution=\"Positive\""),
@@ -99,7 +112,12 @@ public static partial class Scenes
             ("Left Click", "elementIdentifierId=\"3\""), ("Right Click", "elementIdentifierId=\"4\""),
             ("Look (horizontal)", "elementIdentifierId=\"0\""), ("Look (vertical)", "elementIdentifierId=\"1\"")));
         configuration.XoneJoystickMaps.Add(Map("UI", "Default",
-            ("UISubmit", "elementName=\"A\""), ("UICancel", "elementName=\"B\""), ("UIVertical", "elementName=\"Left Stick Y\"")));
+            ("UISubmit", "elementName=\"A\""), ("UICancel", "elementName=\"B\""), ("UIVertical", "elementName=\"Left Stick Y\""),
+            ("RecipeSelected", "elementName=\"A\""), ("RecipeBuy", "elementName=\"X\""), ("RecipeLevelChanged", "elementName=\"Y\""),
+            ("RecipeMoreDetails", "elementName=\"Right Shoulder\""), ("RecipeLessDetails", "elementName=\"B\""),
+            ("SelectDishOfTheDay", "elementName=\"Y\""), ("RecipeMenuStartDay", "elementName=\"Start\""),
+            ("RecipeMenuAddAllRecipes", "elementName=\"Back\""), ("RecipeMenuEnableSort", "elementName=\"Left Shoulder\""),
+            ("RecipeMenuSort1", "elementName=\"X\""), ("RecipeMenuSort2", "elementName=\"Y\""), ("RecipeMenuSort3", "elementName=\"B\"")));
         configuration.XoneJoystickMaps.Add(Map("Kitchen", "Default",
             ("Accept", "elementName=\"A\""), ("Cancel", "elementName=\"B\""), ("Menu", "elementName=\"Start\"")));
         return configuration;

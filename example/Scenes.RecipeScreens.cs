@@ -114,8 +114,12 @@ public static partial class Scenes
             .Set("endButton", endButton);
 
         GameObject hintPrefab = Engine.CreatePrefab("InputHint", typeof(RectTransform));
+        var hint = hintPrefab.AddComponent<GUIInputTutorialTMP>();
+        hint.Set("label", Add<Text>("Label", hintPrefab.transform))
+            .Set("icon", Add<Image>("Icon", hintPrefab.transform))
+            .Set("keyName", Add<Text>("Key", hintPrefab.transform));
         Add<GUIRecipeMenuHintsController>("Hints", v)
-            .Set("customPrefab", hintPrefab.AddComponent<GUIInputTutorialTMP>())
+            .Set("customPrefab", hint)
             .Set("customParent", Object("HintsParent", v))
             .Set("genericJoystickHintsHandler", view);
 

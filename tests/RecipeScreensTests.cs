@@ -17,6 +17,14 @@ public class RecipeScreensTests
         parent.transform.Find(path).GetComponent<Button>().onClick.Invoke();
     }
 
+    private static void Press(KeyCode key)
+    {
+        UnityEngine.Input.SetKey(key, true);
+        Engine.Step(0.1f);
+        UnityEngine.Input.SetKey(key, false);
+        Engine.Step(0.1f);
+    }
+
     private static T Find<T>(string name) where T : Component
     {
         return Object.FindObjectsOfType<T>(true).First(c => c.name == name);
@@ -57,6 +65,19 @@ public class RecipeScreensTests
         Assert.All(view.PromotedProductsInfoGroups, p => Assert.NotEqual(-1, p.ProductID));
         Assert.False(startDay.interactable);
         Assert.True(view.transform.Find("DishOfTheDayInfo").gameObject.activeSelf);
+
+        RecipeMenuSelectionButton first = buttons.First(b => b.Recipe.ID == 1);
+        Click(first, "BuyRecipe/Upgrade");
+        Assert.Equal((Scenes.UpgradeRecipeID, "90"), (first.Recipe.ID, view.transform.Find("Points").GetComponent<TMPro.TextMeshProUGUI>().text));
+        first.GetComponent<GUIRecipeMenuRecipeButtonInputHandler>().OnPointerEnter(null);
+        Press(KeyCode.R);
+        Assert.Equal(1, first.Recipe.ID);
+        Press(KeyCode.Space);
+        Assert.Equal("recipe_1", view.transform.Find("Details/RecipeInfo/Name").GetComponent<AutoLocalizedText>().text);
+        Assert.False(view.transform.Find("AvailableSide").gameObject.activeSelf);
+        Click(view, "Details/Back");
+        Assert.True(view.transform.Find("AvailableSide/AvailableRecipes/List").gameObject.activeInHierarchy);
+        Assert.False(view.transform.Find("Details").gameObject.activeSelf);
 
         Click(view, "AddAll");
         Assert.Equal(5, view.SelectedRecipesPanel.CurrentlySelectedRecipes.Count);
