@@ -35,6 +35,18 @@ public static partial class Scenes
         ("Scroll", InputActionType.Axis, "Kitchen"),
         ("Context Alt Rotate Horizontal", InputActionType.Axis, "Kitchen"),
         ("UITabs", InputActionType.Axis, "UI"),
+        ("RecipeSelected", InputActionType.Button, "UI"),
+        ("RecipeLevelChanged", InputActionType.Button, "UI"),
+        ("RecipeMoreDetails", InputActionType.Button, "UI"),
+        ("RecipeLessDetails", InputActionType.Button, "UI"),
+        ("RecipeBuy", InputActionType.Button, "UI"),
+        ("SelectDishOfTheDay", InputActionType.Button, "UI"),
+        ("RecipeMenuStartDay", InputActionType.Button, "UI"),
+        ("RecipeMenuAddAllRecipes", InputActionType.Button, "UI"),
+        ("RecipeMenuEnableSort", InputActionType.Button, "UI"),
+        ("RecipeMenuSort1", InputActionType.Button, "UI"),
+        ("RecipeMenuSort2", InputActionType.Button, "UI"),
+        ("RecipeMenuSort3", InputActionType.Button, "UI"),
     };
 
     /// <summary>The input library's manager object: what the game's actions are.</summary>
@@ -90,7 +102,8 @@ public static partial class Scenes
         configuration.DualShockJoystickGUID = DualShockGuid;
         configuration.DefaultKeyboardMaps.Add(Map("UI", "QWERTY",
             ("UISubmit", "keyCode=\"Return\""), ("UICancel", "keyCode=\"Escape\""), ("UICancel2", "keyCode=\"Backspace\""),
-            ("UIHorizontal", "keyCode=\"RightArrow\""), ("UIVertical", "keyCode=\"UpArrow\"")));
+            ("UIHorizontal", "keyCode=\"RightArrow\""), ("UIVertical", "keyCode=\"UpArrow\""),
+            ("RecipeLevelChanged", "keyCode=\"R\""), ("RecipeMoreDetails", "keyCode=\"Space\"")));
         configuration.DefaultKeyboardMaps.Add(Map("Kitchen", "QWERTY",
             ("Accept", "keyCode=\"E\""), ("Cancel", "keyCode=\"Escape\""), ("Menu", "keyCode=\"Tab\""),
             ("Throw", "keyCode=\"Q\""), ("Special Action", "keyCode=\"F\""), ("Horizontal Movement", "keyCode=\"D\" axisContribution=\"Positive\""),
@@ -107,7 +120,12 @@ public static partial class Scenes
             ("Scroll", "elementIdentifierId=\"2\"")));
         configuration.XoneJoystickMaps.Add(Map("UI", "Default",
             ("UISubmit", "elementName=\"A\""), ("UICancel", "elementName=\"B\""), ("UIVertical", "elementName=\"Left Stick Y\""),
-            ("UITabs", "elementName=\"Left Shoulder\" axisContribution=\"Negative\""), ("UITabs", "elementName=\"Right Shoulder\"")));
+            ("UITabs", "elementName=\"Left Shoulder\" axisContribution=\"Negative\""), ("UITabs", "elementName=\"Right Shoulder\""),
+            ("RecipeSelected", "elementName=\"A\""), ("RecipeBuy", "elementName=\"X\""), ("RecipeLevelChanged", "elementName=\"Y\""),
+            ("RecipeMoreDetails", "elementName=\"Right Shoulder\""), ("RecipeLessDetails", "elementName=\"B\""),
+            ("SelectDishOfTheDay", "elementName=\"Y\""), ("RecipeMenuStartDay", "elementName=\"Start\""),
+            ("RecipeMenuAddAllRecipes", "elementName=\"Back\""), ("RecipeMenuEnableSort", "elementName=\"Left Shoulder\""),
+            ("RecipeMenuSort1", "elementName=\"X\""), ("RecipeMenuSort2", "elementName=\"Y\""), ("RecipeMenuSort3", "elementName=\"B\"")));
         configuration.XoneJoystickMaps.Add(Map("Kitchen", "Default",
             ("Accept", "elementName=\"A\""), ("Cancel", "elementName=\"B\""), ("Menu", "elementName=\"Start\""),
             ("Throw", "elementName=\"X\""), ("Special Action", "elementName=\"Y\""), ("Photomode", "elementName=\"Back\""),

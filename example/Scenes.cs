@@ -151,6 +151,8 @@ public static partial class Scenes
         BuildGUI(root);
         BuildTV(root);
         BuildPhotoMode(root);
+        BuildRecipeScreens(root);
+        BuildSandboxScreen(root);
 
         root.gameObject.SetActive(true);
     }

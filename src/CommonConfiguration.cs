@@ -10,4 +10,5 @@ public class CommonConfiguration : ScriptableObject
     public InputManagerConfiguration InputManager;
     public List<KitchenData> Kitchens = new List<KitchenData>();
     public MaterialsConfiguration Materials;
+    public RecipesConfiguration Recipes;
 }
