@@ -8,4 +8,5 @@ public class Configurations : ScriptableObject
     public CommonConfiguration Common;
     public ChristmasDinnerConfigurationData ChristmasDinner;
     public PizzaConfiguration Pizza;
+    public MenuSelectionSettings MenuSelectionSettings;
 }
