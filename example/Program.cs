@@ -56,7 +56,8 @@ public static class Program
 
     /// <summary>
     /// Answers every end-of-day window that waits for the player: confirms the summaries, picks the
-    /// menu, unlocks the first recipe offered and goes on from the experience summary (its key).
+    /// menu, unlocks the first recipe offered and goes on from the experience summary (its key);
+    /// closes a tip.
     /// </summary>
     public static void ConfirmOpenWindows()
     {
@@ -68,7 +69,7 @@ public static class Program
 
         foreach (Button button in GUIKitchen.Me.GetComponentsInChildren<Button>())
         {
-            if (button.name == "Confirm" || button.name == "PickMenu" || button.name == "Unlock")
+            if (button.name == "Confirm" || button.name == "PickMenu" || button.name == "Unlock" || button.name == "Close")
             {
                 button.onClick.Invoke();
                 break;

@@ -124,6 +124,7 @@ public static partial class Scenes
             .Set("contentText", Add<AutoLocalizedTextMeshProUGUI>("Content", hints.transform))
             .Set("closeButton", Add<Button>("Close", hints.transform))
             .Set("_image", hintImage);
+        hints.GetComponentInChildren<Button>(true).onClick.AddListener(hints.CloseWindow);
 
         var timerWindow = Add<GUITimer>("Timer", gui.transform, false);
         gui.timerWindow = timerWindow;

@@ -230,10 +230,11 @@ public static partial class Scenes
         return Add<Button>(name, parent);
     }
 
-    private static T Window<T>(string name, Transform parent) where T : GUIConfirmWindow
+    private static T Window<T>(string name, Transform parent) where T : GUIGenericWindow
     {
         var window = Add<T>(name, parent, false);
-        window.Set("confirmButton", AddButton("Confirm", window.transform));
+        window.blockInput = true;
+        AddButton("Confirm", window.transform).onClick.AddListener(window.CloseWindow);
         return window;
     }
 
@@ -249,11 +250,14 @@ public static partial class Scenes
         gui.contestSummary
             .Set("placeText", Add<Text>("Place", gui.contestSummary.transform))
             .Set("scoreText", Add<Text>("Score", gui.contestSummary.transform))
-            .Set("experienceText", Add<Text>("Experience", gui.contestSummary.transform));
+            .Set("experienceText", Add<Text>("Experience", gui.contestSummary.transform))
+            .Set("previousScoreText", Add<Text>("PreviousScore", gui.contestSummary.transform));
         gui.daySummary = Window<GUIDaySummary>("DaySummary", canvas);
         gui.daySummary
             .Set("dayText", Add<Text>("Day", gui.daySummary.transform))
-            .Set("experienceText", Add<Text>("Experience", gui.daySummary.transform));
+            .Set("experienceText", Add<Text>("Experience", gui.daySummary.transform))
+            .Set("previousExperienceText", Add<Text>("PreviousExperience", gui.daySummary.transform))
+            .Set("contestPlaceText", Add<Text>("ContestPlace", gui.daySummary.transform));
         gui.dayend = Window<GUIDayEnd>("DayEnd", canvas);
 
         gui.menuSelection = Add<GUIMenuSelection>("MenuSelection", canvas, false);

@@ -68,6 +68,11 @@ public class PlayerStats : Singleton<PlayerStats>
     public FameInfo ChangeFame(int amount)
     {
         fame = Mathf.Max(0, fame + amount);
+        if (amount > 0)
+        {
+            Singleton<Hintorial>.Me?.Send(HintorialType.FirstFame);
+        }
+
         return Constants.Me.GetFameLevelOfFame(fame);
     }
 
@@ -82,6 +87,11 @@ public class PlayerStats : Singleton<PlayerStats>
             return;
         }
 
+        if (fameInfo.level > fameLevel)
+        {
+            Singleton<Hintorial>.Me?.Send(HintorialType.FirstFameLevel);
+        }
+
         fameLevel = fameInfo.level;
 
         if (announce)
@@ -92,13 +102,23 @@ public class PlayerStats : Singleton<PlayerStats>
 
     /// <summary>
     /// Closes the running day into the history, opens the next one and returns the closed one. The
-    /// day's experience is added to the player's; each level it reaches gives skill points.
+    /// closed day may still gain experience (a contest's) until CreditExperience adds it up.
     /// </summary>
     public DayHistory NextDay()
     {
         DayHistory finished = currentDay;
         dayHistory.Add(finished);
-        experience += finished.dailyExp.Values.Sum();
+        currentDay = new DayHistory { dayNum = finished.dayNum + 1, playerExperienceLevel = expLevel };
+        return finished;
+    }
+
+    /// <summary>
+    /// Adds the closed day's experience, all of it counted, to the player's; each level it reaches
+    /// gives skill points, and the running day begins at the new level.
+    /// </summary>
+    public void CreditExperience(DayHistory day)
+    {
+        experience += day.dailyExp.Values.Sum();
         int newLevel = Constants.Me.ExperienceLevelsThreshold.Where(l => l.LevelMinExp <= experience).Select(l => l.Level).DefaultIfEmpty(expLevel).Max();
         if (newLevel > expLevel && SkillSystem.Me != null)
         {
@@ -106,8 +126,7 @@ public class PlayerStats : Singleton<PlayerStats>
         }
 
         expLevel = Mathf.Max(expLevel, newLevel);
-        currentDay = new DayHistory { dayNum = finished.dayNum + 1, playerExperienceLevel = expLevel };
-        return finished;
+        currentDay.playerExperienceLevel = expLevel;
     }
 
     public int GetContestScore(int dayNum, out int place)

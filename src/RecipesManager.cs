@@ -56,6 +56,7 @@ public class RecipesManager : TemporalSingleton<RecipesManager>
     {
         currentRecipes.Add(order);
         TVUI.CreateOrder(order);
+        Singleton<Hintorial>.Me?.Send(HintorialType.RecipeStart);
     }
 
     /// <summary>

@@ -7,7 +7,8 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Starts the game as the program does, on a clean engine, and runs its frames.
+/// Starts the game as the program does, on a clean engine, and runs its frames; the kitchen's
+/// first tip is closed as the program closes it.
 /// </summary>
 public static class KitchenRun
 {
@@ -24,6 +25,7 @@ public static class KitchenRun
         }
 
         Engine.Step(0.1f);
+        Program.ConfirmOpenWindows();
     }
 
     public static StandardTimeManager Clock => Game.CurrentClassicGameService.StandardTime;

@@ -2,13 +2,12 @@
  * The dish analyzer: shows what an order is made of, until the player closes it.
  */
 using System.Linq;
-using CS.GUI.Common;
 using UnityEngine;
 using UnityEngine.UI;
 
 namespace CS.GUI
 {
-    public class GUIDishAnalyzerWindow : GUIConfirmWindow
+    public class GUIDishAnalyzerWindow : GUIGenericWindow
     {
         [SerializeField] private AutoLocalizedText recipeName;
         [SerializeField] private Text products;
@@ -17,7 +16,7 @@ namespace CS.GUI
         {
             recipeName.text = $"recipe_{recipe.ID}";
             products.text = string.Join("\n", recipe.GetRecipeNeededProducts().Select(id => Localization.Get($"product_{id}")));
-            Open();
+            OpenWindow();
         }
     }
 }

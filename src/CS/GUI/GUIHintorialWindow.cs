@@ -172,13 +172,15 @@ namespace CS.GUI
         }
     }
 
-    void OnDestroy()
+    protected override void OnDestroy()
     {
-        // Walks the types recorded by Register and calls Deregister for each.
+        // Walks the types recorded by Register and calls Deregister for each, then leaves the
+        // list of open windows.
         foreach(HintorialType t in registered)
         {
             Singleton<Hintorial>.Me.Deregister(t, ReceiveArgs);
         }
+        base.OnDestroy();
     }
 
     private Queue<HintorialArgs> queue = new Queue<HintorialArgs>();
@@ -186,10 +188,10 @@ namespace CS.GUI
 
     public void TrialUpdate()
     {
-        // Opens only when the queue holds exactly one tip, this window is closed and no other
-        // window is active; otherwise the tip waits in the queue until CloseWindow drains it or a
-        // later call finds it alone.
-        if(queue.Count == 1 && !IsActive && !GUIGenericWindow.AnyWindowActive)
+        // Opens the first queued tip only when this window is closed and no other window is
+        // active; otherwise the tips wait in the queue until CloseWindow drains them or a later
+        // call finds the screen free.
+        if(queue.Count > 0 && !IsActive && !GUIGenericWindow.AnyWindowActive)
         {
             if(!Singleton<PhotoModeEffects>.Me || !Singleton<PhotoModeEffects>.Me.PhotoModeEnabled)
             {

@@ -1,21 +1,21 @@
 /*
- * The day-end screen shown while the kitchen is set for the next day; showing until confirmed,
- * and hidden by the day flow once the new day is ready.
+ * The day-end screen shown while the kitchen is set for the next day; showing until the player
+ * closes it, and hidden by the day flow once the new day is ready.
  */
 namespace CS.GUI.Common
 {
-    public class GUIDayEnd : GUIConfirmWindow
+    public class GUIDayEnd : GUIGenericWindow
     {
-        public bool IsShowing => gameObject.activeSelf && !Accepted;
+        public bool IsShowing => IsActive;
 
         public void ShowDayEnd()
         {
-            Open();
+            OpenWindow();
         }
 
         public void HideDayEnd()
         {
-            gameObject.SetActive(false);
+            HideWindow();
         }
     }
 }

@@ -13,9 +13,11 @@ namespace CS.GUI.Common
 
         public bool Ended { get; private set; } = true;
 
+        /// <summary>The closed day's figures are final now: its experience is credited, then shown.</summary>
         public void ShowFlow()
         {
             Ended = false;
+            PlayerStats.Me.CreditExperience(PlayerStats.Me.dayHistory[PlayerStats.Me.dayHistory.Count - 1]);
             experienceSummary.WindowClosed -= OfferRecipes;
             experienceSummary.WindowClosed += OfferRecipes;
             experienceSummary.OpenWindow();

@@ -260,6 +260,7 @@ namespace CS.GUI.TV
             TemporalSingleton<RecipesManager>.Me.currentRecipes.Remove(recipe);
 
             TVUI.RemoveOrder(recipe);
+            Singleton<Hintorial>.Me?.Send(HintorialType.NotificationOrderCancelled);
         }
 
         public GUIContentMover GetContentMover()
