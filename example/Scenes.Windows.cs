@@ -38,9 +38,19 @@ public static partial class Scenes
             .Set("progressBar", progressBar.gameObject)
             .Set("mainButton", Add<Button>("Button", t))
             .Set("cancelButton", Add<Button>("Cancel", t));
-        foreach (string point in new[] { "cancelRT", "top", "left", "topForward", "buttonRT", "buttonLeftSideRT", "buttonTopSideRT", "buttonTopForwardideRT" })
+        // The icon is 0.2 wide on the TV: the button's circle reaches its left side, the cancel
+        // circle of radius 0.03 sits in its top right corner; the forward points face the player.
+        var points = new (string name, Vector3 position)[]
         {
-            icon.Set(point, Add<RectTransform>(point, t));
+            ("buttonRT", Vector3.zero), ("buttonLeftSideRT", new Vector3(-0.1f, 0f)), ("buttonTopSideRT", new Vector3(0f, 0.1f)),
+            ("buttonTopForwardideRT", new Vector3(0f, 0.1f, -0.01f)), ("cancelRT", new Vector3(0.08f, 0.08f)),
+            ("left", new Vector3(0.05f, 0.08f)), ("top", new Vector3(0.08f, 0.1f)), ("topForward", new Vector3(0.08f, 0.1f, -0.01f)),
+        };
+        foreach (var (name, position) in points)
+        {
+            var point = Add<RectTransform>(name, t);
+            point.localPosition = position;
+            icon.Set(name, point);
         }
 
         return icon;
@@ -129,10 +139,20 @@ public static partial class Scenes
         var timerWindow = Add<GUITimer>("Timer", gui.transform, false);
         gui.timerWindow = timerWindow;
         timerWindow.blockInput = true;
+        GameObject arrows = Object("Arrows", timerWindow.transform);
         timerWindow.Set("minutesText", Add<TextMeshProUGUI>("Minutes", timerWindow.transform))
             .Set("secondsText", Add<TextMeshProUGUI>("Seconds", timerWindow.transform))
-            .Set("arrowsParentObject", Object("Arrows", timerWindow.transform))
+            .Set("arrowsParentObject", arrows)
             .Set("tooltipsParentObject", Object("Tooltips", timerWindow.transform));
-        Add<KitchenTimer>("KitchenTimer", root);
+        Add<Button>("MinutesUp", arrows.transform).onClick.AddListener(timerWindow.AddMinutesAction);
+        Add<Button>("MinutesDown", arrows.transform).onClick.AddListener(timerWindow.SubstractMinutesAction);
+        Add<Button>("SecondsUp", arrows.transform).onClick.AddListener(timerWindow.AddSecondsAction);
+        Add<Button>("SecondsDown", arrows.transform).onClick.AddListener(timerWindow.SubstractSecondsAction);
+        Add<Button>("Hide", timerWindow.transform).onClick.AddListener(timerWindow.Hide);
+
+        // On the counter below the TV, in the player's reach.
+        GameObject kitchenTimer = Object("KitchenTimer", root);
+        kitchenTimer.transform.position = new Vector3(0.4f, 1.3f, 0.8f);
+        kitchenTimer.AddComponent<KitchenTimer>();
     }
 }

@@ -128,6 +128,7 @@ public static partial class Scenes
         Add<Player>("Player", root);
         var camera = Add<Camera>("Camera", root);
         camera.tag = "MainCamera";
+        camera.transform.position = new Vector3(0f, 1.5f, 0f);
         Add<FpsCamera>("FpsCamera", root).normalCamera = camera;
 
         var kitchenServices = Add<KitchenServicesComponent>("KitchenServices", root);
@@ -286,7 +287,7 @@ public static partial class Scenes
     {
         GameObject tvObject = Object("TV", root);
         tvObject.transform.position = new Vector3(0f, 1.5f, 1f);
-        tvObject.AddComponent<Canvas>();
+        tvObject.AddComponent<Canvas>().renderMode = RenderMode.WorldSpace;
         tvObject.AddComponent<GraphicRaycaster>();
         var tv = tvObject.AddComponent<TVUI>();
         Transform t = tvObject.transform;

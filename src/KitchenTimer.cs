@@ -1,11 +1,17 @@
 /*
- * The kitchen's timer: set in minutes and seconds, it counts down while running.
+ * The kitchen's timer: the player clicks it to open its window, sets minutes and seconds there,
+ * and once the window is closed a set timer counts down.
  */
+using CS.GUI;
+using CS.GUI.TV;
 using UnityEngine;
 
 public class KitchenTimer : MonoBehaviour
 {
     [SerializeField] private float seconds;
+
+    /// <summary>How far from the pointer's ray the timer still takes a click.</summary>
+    [SerializeField] private float clickRadius = 0.1f;
 
     public bool Running;
 
@@ -39,10 +45,31 @@ public class KitchenTimer : MonoBehaviour
         seconds = 0f;
     }
 
-    /// <summary>The player picks up the timer: its window opens to set it.</summary>
+    /// <summary>The player picks up the timer: it stops while its window is open to set it.</summary>
     public void Open()
     {
-        CS.GUI.GUIKitchen.Me.timerWindow.ShowForTimer(this);
+        Running = false;
+        GUITimer window = GUIKitchen.Me.timerWindow;
+        window.WindowClosed -= StartCountdown;
+        window.WindowClosed += StartCountdown;
+        window.ShowForTimer(this);
+    }
+
+    private void StartCountdown()
+    {
+        GUIKitchen.Me.timerWindow.WindowClosed -= StartCountdown;
+        Running = seconds > 0f;
+    }
+
+    /// <summary>Whether the player points at the timer, within reach.</summary>
+    private bool Pointed
+    {
+        get
+        {
+            Ray ray = FpsCamera.Me.normalCamera.ScreenPointToRay(Input.mousePosition);
+            Vector3 toTimer = transform.position - ray.origin;
+            return toTimer.magnitude < TVUI.activityDistance && Vector3.Cross(ray.direction, toTimer).magnitude < clickRadius;
+        }
     }
 
     private void Update()
@@ -51,6 +78,11 @@ public class KitchenTimer : MonoBehaviour
         {
             seconds = Mathf.Max(seconds - Time.deltaTime, 0f);
             Running = seconds > 0f;
+        }
+
+        if (Game.Input.LeftClick.GetButtonDown() && !GUIGenericWindow.AnyWindowActive && Pointed)
+        {
+            Open();
         }
     }
 }
