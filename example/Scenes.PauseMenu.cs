@@ -19,8 +19,12 @@ public static partial class Scenes
         Add<QuestsPanel>("Quests", gui.transform);
         Add<GUILoadTutorialPhase>("LoadTutorialPhase", gui.transform);
         var saveLoad = Add<GUISaveLoad>("SaveLoad", gui.transform);
+        var saveChoice = Engine.CreatePrefab("SaveChoice", typeof(RectTransform)).AddComponent<Button>();
+        Add<Text>("Name", saveChoice.transform);
         saveLoad.Set("newSaveNamePopup", gui.GetComponentInChildren<GUINewSaveNamePopup>(true))
-            .Set("savesList", Add<Text>("Saves", saveLoad.transform));
+            .Set("savesList", Object("Saves", saveLoad.transform).transform)
+            .Set("saveChoiceTemplate", saveChoice);
+        AddButton("Back", saveLoad.transform).onClick.AddListener(saveLoad.Back);
 
         var pause = Add<GUIPauseMenu>("PauseMenu", gui.transform, false);
         pause.blockInput = true;

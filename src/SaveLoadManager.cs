@@ -1,9 +1,11 @@
 /*
- * Writes and removes the game's save files; the player's progress is saved under a name (the
- * quick save's is "quicksave") and loaded back.
+ * Writes and removes the game's save files; the player's progress (the stats, the clock and each
+ * perk's save cell) is saved under a name (the quick save's is "quicksave") and loaded back.
  */
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Newtonsoft.Json;
 
 public class SaveLoadManager
@@ -34,20 +36,32 @@ public class SaveLoadManager
     public void SaveProgress(string saveName)
     {
         PlayerStats stats = PlayerStats.Me;
-        Save(saveName, JsonConvert.SerializeObject(new Progress { fame = stats.fame, fameLevel = stats.fameLevel, day = stats.currentDay.dayNum, experience = stats.experience, expLevel = stats.expLevel }));
+        TimeManager time = Game.CurrentGameService.Time;
+        List<BasicPerk.BasicPerkSaveCell> perks = SkillSystem.Me.Perks.Select(p => p.GetSaveCell()).ToList();
+        perks.ForEach(cell => cell.OnSave());
+        Save(saveName, JsonConvert.SerializeObject(new Progress
+        {
+            fame = stats.fame, fameLevel = stats.fameLevel, day = stats.currentDay.dayNum, experience = stats.experience, expLevel = stats.expLevel,
+            time = new TimeManagerSave { Hours = time.Hour, Minutes = time.Minute }, perks = perks,
+        }, CellTypes));
         Saved?.Invoke();
     }
+
+    /// <summary>Each perk's save cell keeps its own kind.</summary>
+    private static readonly JsonSerializerSettings CellTypes = new JsonSerializerSettings { TypeNameHandling = TypeNameHandling.Auto };
 
     /// <summary>Gives the player the progress saved under the name.</summary>
     public void LoadProgress(string saveName)
     {
-        var progress = JsonConvert.DeserializeObject<Progress>(File.ReadAllText(Path.Combine(Game.Saves.SavePath, saveName)));
+        var progress = JsonConvert.DeserializeObject<Progress>(File.ReadAllText(Path.Combine(Game.Saves.SavePath, saveName)), CellTypes);
         PlayerStats stats = PlayerStats.Me;
         stats.fame = progress.fame;
         stats.fameLevel = progress.fameLevel;
         stats.experience = progress.experience;
         stats.expLevel = progress.expLevel;
         stats.currentDay = new PlayerStats.DayHistory { dayNum = progress.day, playerExperienceLevel = progress.expLevel };
+        Game.CurrentGameService.Time.ApplySaveData(progress.time);
+        progress.perks.ForEach(cell => cell.AfterLoad());
     }
 
     private class Progress
@@ -57,5 +71,7 @@ public class SaveLoadManager
         public int day;
         public int experience;
         public int expLevel;
+        public TimeManagerSave time;
+        public List<BasicPerk.BasicPerkSaveCell> perks;
     }
 }

@@ -1,6 +1,6 @@
 /*
- * The save and load window: saving asks for a new save's name, loading lists the saves and loads
- * the one picked.
+ * The save and load window: saving asks for a new save's name, loading offers each save as a
+ * choice that loads it; Back returns to the window that opened it.
  */
 using System;
 using System.Collections.Generic;
@@ -17,14 +17,15 @@ namespace CS.GUI
         public static GUISaveLoad Me { get; private set; }
 
         [SerializeField] private GUINewSaveNamePopup newSaveNamePopup;
-        [SerializeField] private Text savesList;
+        [SerializeField] private Transform savesList;
+        [SerializeField] private Button saveChoiceTemplate;
 
         private Action onLoaded;
         private Action onBack;
 
-        /// <summary>The saves on disk, newest first.</summary>
+        /// <summary>The saves on disk, newest first; the game's empty markers are no saves.</summary>
         public List<string> Saves => Directory.Exists(Game.Saves.SavePath)
-            ? new DirectoryInfo(Game.Saves.SavePath).GetFiles().OrderByDescending(f => f.LastWriteTimeUtc).Select(f => f.Name).ToList()
+            ? new DirectoryInfo(Game.Saves.SavePath).GetFiles().Where(f => f.Length > 0).OrderByDescending(f => f.LastWriteTimeUtc).Select(f => f.Name).ToList()
             : new List<string>();
 
         /// <summary>Registers itself when the scene loads, then waits hidden.</summary>
@@ -39,8 +40,22 @@ namespace CS.GUI
             this.onLoaded = onLoaded;
             this.onBack = onBack;
             gameObject.SetActive(true);
-            savesList.text = load ? string.Join("\n", Saves) : string.Empty;
-            if (!load)
+            for (int i = savesList.childCount - 1; i >= 0; i--)
+            {
+                Destroy(savesList.GetChild(i).gameObject);
+            }
+
+            if (load)
+            {
+                foreach (string save in Saves)
+                {
+                    Button choice = Instantiate(saveChoiceTemplate, savesList);
+                    choice.gameObject.SetActive(true);
+                    choice.GetComponentInChildren<Text>().text = save;
+                    choice.onClick.AddListener(() => Load(save));
+                }
+            }
+            else
             {
                 newSaveNamePopup.Show("savegame_title", onAccept: name =>
                 {
