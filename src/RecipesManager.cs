@@ -111,6 +111,7 @@ public class RecipesManager : TemporalSingleton<RecipesManager>
     {
         currentRecipes.Add(order);
         TVUI.CreateOrder(order);
+        Singleton<Hintorial>.Me?.Send(HintorialType.RecipeStart);
     }
 
     /// <summary>
