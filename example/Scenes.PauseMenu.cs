@@ -37,6 +37,8 @@ public static partial class Scenes
             },
         });
 
+        AddBakingPauseButtons(configuration);
+
         var actions = new (GUIPauseMenuButtonType type, UnityAction action)[]
         {
             (GUIPauseMenuButtonType.Resume, pause.BackToGame),

@@ -27,6 +27,7 @@ public static partial class Scenes
         SceneManager.RegisterScene(Boot, BuildBoot);
         SceneManager.RegisterScene(GameManager.MenuScene, BuildMenu);
         SceneManager.RegisterScene(Kitchen, BuildKitchen);
+        SceneManager.RegisterScene(BakingKitchen, BuildBakingKitchen);
     }
 
     private static void BuildBoot()
@@ -68,6 +69,7 @@ public static partial class Scenes
         var configurations = ScriptableObject.CreateInstance<Configurations>();
         configurations.Common = common;
         BuildGameModesConfiguration(configurations);
+        configurations.Baking = BuildBakingConfiguration();
         return configurations;
     }
 

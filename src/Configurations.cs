@@ -7,4 +7,5 @@ public class Configurations : ScriptableObject
 {
     public CommonConfiguration Common;
     public ChristmasDinnerConfigurationData ChristmasDinner;
+    public BakingConfiguration Baking;
 }

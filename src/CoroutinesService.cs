@@ -12,6 +12,29 @@ public class CoroutinesService : MonoBehaviour
         return StartCoroutine(WaitForSeconds(seconds, action));
     }
 
+    public Coroutine StartWaitForSecondsRealtime(Action action, float seconds)
+    {
+        return StartCoroutine(WaitForSecondsRealtime(seconds, action));
+    }
+
+    private static IEnumerator WaitForSecondsRealtime(float seconds, Action action)
+    {
+        yield return new WaitForSecondsRealtime(seconds);
+        action();
+    }
+
+    /// <summary>Runs the action on the first frame the predicate holds.</summary>
+    public Coroutine StartWaitForPredicate(Func<bool> predicate, Action action)
+    {
+        return StartCoroutine(WaitForPredicate(predicate, action));
+    }
+
+    private static IEnumerator WaitForPredicate(Func<bool> predicate, Action action)
+    {
+        yield return new WaitUntil(predicate);
+        action();
+    }
+
     public Coroutine StartWaitForEndOfFrame(Action action)
     {
         return StartCoroutine(WaitForEndOfFrame(action));

@@ -6,4 +6,5 @@ using UnityEngine;
 public class FpsCamera : Singleton<FpsCamera>
 {
     public Camera normalCamera;
+    public OutlineEffect OutlineEffect;
 }

@@ -17,6 +17,8 @@ public static class Game
 
     public static ShelterGameService CurrentShelterGameService => CurrentGameService as ShelterGameService;
 
+    public static BakingService CurrentBakingGameService => CurrentGameService as BakingService;
+
     public static KitchenServicesComponent KitchenServices => Services.GetService<KitchenServicesComponent>();
 
     public static Configurations Configurations => GameManager.Me.configurations;

@@ -3,12 +3,32 @@
  * quick save's is "quicksave") and loaded back.
  */
 using System;
+using System.Collections.Generic;
 using System.IO;
 using Newtonsoft.Json;
 
 public class SaveLoadManager
 {
     public event Action Saved;
+
+    private readonly List<ISaveable> saveables = new List<ISaveable>();
+    private int lastGlobalId;
+
+    /// <summary>The kitchen's things that keep a state in saves.</summary>
+    public IReadOnlyList<ISaveable> Saveables => saveables;
+
+    public int GetGlobalId() => ++lastGlobalId;
+
+    public void RegisterToSave(ISaveable saveable)
+    {
+        saveables.RemoveAll(x => x is UnityEngine.Object o && o == null);
+        if (!saveables.Contains(saveable))
+        {
+            saveables.Add(saveable);
+        }
+    }
+
+    public void UnregisterFromSave(ISaveable saveable) => saveables.Remove(saveable);
 
     /// <summary>Set while the game may not be saved (a mode that keeps no saves).</summary>
     public bool SavingDisabled { get; set; }
@@ -57,5 +77,19 @@ public class SaveLoadManager
         public int day;
         public int experience;
         public int expLevel;
+    }
+
+    /// <summary>A picture saved under the reference (its path without ".png"), or null when there is none.</summary>
+    public UnityEngine.Texture2D LoadSavesPic(string reference)
+    {
+        string path = reference + ".png";
+        if (reference == null || !File.Exists(path))
+        {
+            return null;
+        }
+
+        var texture = new UnityEngine.Texture2D(2, 2) { name = Path.GetFileName(reference) };
+        texture.LoadImage(File.ReadAllBytes(path));
+        return texture;
     }
 }

@@ -127,6 +127,7 @@ public class Texture2D : Texture
     public Texture2D(int width, int height) { this.width = width; this.height = height; }
     public void Apply() { }
     public byte[] EncodeToPNG() => new byte[0];
+    public bool LoadImage(byte[] data) => data != null;
 }
 public class RenderTexture : Texture
 {
@@ -173,15 +174,18 @@ public static class Graphics
     public static void DrawMesh(Mesh mesh, Matrix4x4 matrix, Material material, int layer, Camera camera, int submeshIndex, MaterialPropertyBlock properties) { }
 }
 
-// Compute shaders run nothing here: a buffer gives back what was set on it (zeros otherwise).
+// Compute shaders run nothing here: a buffer gives back what was set on it (zeros otherwise). A shader
+// holds the buffers bound to it, so the host can put there what the kernel would have written (GetBuffer).
 public class ComputeShader : Object
 {
     readonly List<string> m_Kernels = new List<string>();
+    readonly Dictionary<string, ComputeBuffer> m_Buffers = new Dictionary<string, ComputeBuffer>();
+    public ComputeBuffer GetBuffer(int kernel, string name) => m_Buffers.TryGetValue(kernel + "/" + name, out var b) ? b : null;
     public int FindKernel(string name) { int i = m_Kernels.IndexOf(name); if (i < 0) { m_Kernels.Add(name); i = m_Kernels.Count - 1; } return i; }
     public void SetInt(string name, int v) { }
     public void SetFloat(string name, float v) { }
     public void SetTexture(int kernel, string name, Texture t) { }
-    public void SetBuffer(int kernel, string name, ComputeBuffer b) { }
+    public void SetBuffer(int kernel, string name, ComputeBuffer b) => m_Buffers[kernel + "/" + name] = b;
     public void Dispatch(int kernel, int x, int y, int z) { }
 }
 public class ComputeBuffer : IDisposable

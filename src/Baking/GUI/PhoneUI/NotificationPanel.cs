@@ -8,7 +8,7 @@
  */
 using Baking.GUI.PhoneUI;
 using CS.GUI;
-using Game;
+using static Game;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;

@@ -1,0 +1,7 @@
+/// <summary>
+/// What earned the bakery its social reactions.
+/// </summary>
+public enum SocialReactionSource
+{
+    Photos
+}
