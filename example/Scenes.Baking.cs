@@ -1,7 +1,9 @@
 /*
  * The baking add-on's kitchen ("BakingKitchen"), which the baking mode loads once the add-on is
  * owned: its service and day, the kitchen screen with the tutorials window the pause menu opens,
- * the phone with its Sweetgram app and notification panel, and a few cakes. Also the baking
+ * the phone with its Sweetgram app and notification panel, the phone's camera (the photo-mode key
+ * opens it) with its screenshot dialog, the photo of the day's manager with its mask camera and
+ * colour-finding shader, and a few cakes. Also the baking
  * configuration and the pause menu's buttons in the baking mode.
  */
 using System.Collections.Generic;
@@ -110,11 +112,13 @@ public static partial class Scenes
 
         GameObject service = Object("BakingService", root);
         service.AddComponent<BakingService>()
-            .Set("time", service.AddComponent<BakingTimeManager>())
+            .Set("time", service.AddComponent<BakingTimeManager>().Set("gameMinutesPerSecond", 12f))
             .Set("dayFlow", service.AddComponent<BakingDayFlowManager>())
             .Set("tutorialsWindow", tutorials);
 
         BuildPhone(canvas);
+        BuildPhoneCamera(root, canvas);
+        BuildPhotoOfTheDay(root);
         BuildCakes(root);
         root.gameObject.SetActive(true);
     }
@@ -128,7 +132,11 @@ public static partial class Scenes
         var phone = Add<PhoneController>("Phone", canvas);
         GameObject screen = Object("Screen", phone.transform);
         Transform apps = Object("Apps", screen.transform).transform;
-        Add<SweetgramApp>("Sweetgram", apps).Set("icon", new Sprite("icon_sweetgram"));
+        var sweetgram = Add<SweetgramApp>("Sweetgram", apps).Set("icon", new Sprite("icon_sweetgram"));
+        var upload = Add<SweetgramUploadView>("Upload", sweetgram.transform, false);
+        upload.Set("picture", Add<Image>("Picture", upload.transform))
+            .Set("hashtags", Add<Text>("Hashtags", upload.transform))
+            .Set("publishButton", AddButton("Publish", upload.transform));
 
         var panel = Add<NotificationPanel>("Notifications", phone.transform);
         var main = Add<RectTransform>("Main", panel.transform, false);
@@ -144,6 +152,53 @@ public static partial class Scenes
         phone.Set("phoneView", screen).Set("notificationPanel", panel);
     }
 
+    /// <summary>
+    /// The phone's camera: a square shot of the cake in view, with the hint shown while no cake is,
+    /// and its dialog; the decoration phases panel it puts away.
+    /// </summary>
+    private static void BuildPhoneCamera(Transform root, Transform canvas)
+    {
+        GUIKitchen gui = canvas.GetComponent<GUIKitchen>();
+        gui.DecorationPhasesController = Add<DecorationPhasesController>("DecorationPhases", canvas);
+
+        var photoMode = Add<MobilePhotoMode>("MobilePhotoMode", canvas, false);
+        Transform p = photoMode.transform;
+        var overlay = Add<Canvas>("Overlay", p);
+        photoMode.Set("cameraZoom", Add<Slider>("Zoom", overlay.transform))
+            .Set("hideBeforeScreenshot", overlay)
+            .Set("hideAfterScreenshot", Add<RectTransform>("Frame", overlay.transform))
+            .Set("squarePhotoSize", 512)
+            .Set("cameraOverlayInfoPopup", Object("NoCakeHint", overlay.transform, false));
+
+        var dialog = Add<MobilePhotomodeScreenshotDialog>("MobileScreenshotDialog", canvas, false);
+        dialog.Set("photoMode", photoMode).Set("image", Add<Image>("Screenshot", dialog.transform));
+        photoMode.Set("screenshotDialog", dialog);
+        gui.photoMode = photoMode;
+
+        var photoCamera = Add<PhotoCamera>("PhotoCamera", root);
+        photoCamera.Set("photoMode", photoMode);
+        root.GetComponentInChildren<KitchenInput>(true).PhotoCamera = photoCamera;
+    }
+
+    /// <summary>
+    /// The photo of the day: the mask camera draws the cakes in their colours into a small texture,
+    /// which the colour-finding shader reads for the colour that fills most of it.
+    /// </summary>
+    private static void BuildPhotoOfTheDay(Transform root)
+    {
+        GameObject photoOfTheDay = Object("PhotoOfTheDay", root);
+        var mask = new RenderTexture(96, 96, 0) { name = "PhotoOfTheDayMask" };
+        var maskCamera = Add<Camera>("MaskCamera", photoOfTheDay.transform);
+        maskCamera.targetTexture = mask;
+        photoOfTheDay.AddComponent<PhotoOfTheDayHelperProcessComponent>();
+        photoOfTheDay.AddComponent<PhotoOfTheDayDataComponent>().DataCollection = new List<PhotoOfTheDayDataComponent.PhotoOfTheDayPictureData>();
+        photoOfTheDay.AddComponent<PhotoOfTheDayManager>()
+            .Set("photoOfTheDayColorFinderShader", new ComputeShader { name = "PhotoOfTheDayColorFinder" })
+            .Set("renderTexture", mask)
+            .Set("material", new Material(Shader.Find("Unlit/Color")))
+            .Set("photoOfTheDayCamera", maskCamera);
+    }
+
     /// <summary>A plain cake and a two-layer one, each with its hashtags.</summary>
     private static void BuildCakes(Transform root)
     {
@@ -153,7 +208,7 @@ public static partial class Scenes
             cake.transform.position = position;
             cake.gameObject.AddComponent<MeshFilter>();
             cake.gameObject.AddComponent<MeshRenderer>();
-            cake.gameObject.AddComponent<CakeStackingComponent>();
+            cake.gameObject.AddComponent<CS.Cakes.CakeStackingComponent>();
             foreach (var (tag, intensity) in hashtags)
             {
                 cake.Hashtags[tag] = intensity;

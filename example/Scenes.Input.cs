@@ -32,6 +32,7 @@ public static partial class Scenes
         ("Look (horizontal)", InputActionType.Axis, "Kitchen"),
         ("Look (vertical)", InputActionType.Axis, "Kitchen"),
         ("Photomode", InputActionType.Button, "Kitchen"),
+        ("Scroll", InputActionType.Axis, "Kitchen"),
     };
 
     /// <summary>The input library's manager object: what the game's actions are.</summary>
@@ -98,12 +99,13 @@ public static partial class Scenes
             ("Accept", "keyCode=\"E\""), ("Throw", "keyCode=\"Z\""), ("Photomode", "keyCode=\"P\"")));
         configuration.DefaultMouseMaps.Add(Map("Kitchen", "Default",
             ("Left Click", "elementIdentifierId=\"3\""), ("Right Click", "elementIdentifierId=\"4\""),
-            ("Look (horizontal)", "elementIdentifierId=\"0\""), ("Look (vertical)", "elementIdentifierId=\"1\"")));
+            ("Look (horizontal)", "elementIdentifierId=\"0\""), ("Look (vertical)", "elementIdentifierId=\"1\""), ("Scroll", "elementIdentifierId=\"2\"")));
         configuration.XoneJoystickMaps.Add(Map("UI", "Default",
             ("UISubmit", "elementName=\"A\""), ("UICancel", "elementName=\"B\""), ("UIVertical", "elementName=\"Left Stick Y\"")));
         configuration.XoneJoystickMaps.Add(Map("Kitchen", "Default",
             ("Accept", "elementName=\"A\""), ("Cancel", "elementName=\"B\""), ("Menu", "elementName=\"Start\""),
-            ("Throw", "elementName=\"X\""), ("Special Action", "elementName=\"Y\""), ("Photomode", "elementName=\"Back\"")));
+            ("Throw", "elementName=\"X\""), ("Special Action", "elementName=\"Y\""), ("Photomode", "elementName=\"Back\""),
+            ("Scroll", "elementName=\"Right Stick Y\"")));
         return configuration;
     }
 }

@@ -4,6 +4,7 @@
  */
 using System.Collections.Generic;
 using System.Linq;
+using CS.Cakes;
 using UnityEngine;
 
 public class Cake : MonoBehaviour

@@ -35,6 +35,12 @@ public class KitchenInput : MonoBehaviour
         CursorVisible = visible;
     }
 
+    /// <summary>Locks the cursor for looking about, or frees and shows it for pointing at a screen.</summary>
+    public void SetCursor(bool locked)
+    {
+        SetCursor(locked, !locked);
+    }
+
     public void DisableClick()
     {
         ClickEnabled = false;

@@ -12,6 +12,9 @@ public class PhotoCamera : MonoBehaviour
 {
     public bool CameraEnabled;
 
+    /// <summary>Whether the player may turn the camera about while it is on.</summary>
+    public bool CanMove;
+
     /// <summary>Set when the photo-mode key opened the camera rather than another screen.</summary>
     public bool OpenByKeyShortcut { get; private set; }
 

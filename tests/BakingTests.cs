@@ -1,6 +1,13 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using BC.GamingPlatforms;
 using Baking.GUI.PhoneUI;
+using Baking.GUI.PhoneUI.Sweetgram;
+using Baking.PhotoOfTheDay;
 using CS.GUI;
+using Newtonsoft.Json;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -87,5 +94,143 @@ public class BakingTests
         Assert.True(main.activeSelf);
         Run(0.2f);
         Assert.False(main.activeSelf);
+    }
+
+    private static PhotoOfTheDayManager Photos => PhotoOfTheDayManager.Me;
+
+    private static Cake FindCake(string name) => GameObject.Find(name).GetComponent<Cake>();
+
+    private static void Press(KeyCode key)
+    {
+        UnityEngine.Input.SetKey(key, true);
+        Engine.Step(0.1f);
+        UnityEngine.Input.SetKey(key, false);
+        Engine.Step(0.1f);
+    }
+
+    /// <summary>
+    /// Plays the graphics card's part: the colour-finding kernel reports the colour that fills most
+    /// of the mask the cakes were drawn into.
+    /// </summary>
+    private static void MaskDominatedBy(Color32 color)
+    {
+        var shader = (ComputeShader)typeof(PhotoOfTheDayManager).GetField("photoOfTheDayColorFinderShader", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Photos);
+        RunUntil(() => shader.GetBuffer(shader.FindKernel("Main"), "Output") != null);
+        shader.GetBuffer(shader.FindKernel("Main"), "Output").SetData(new[] { (Vector4)(Color)color });
+        Run(1f);
+    }
+
+    private static Color32 ColorOf(Cake cake) => Photos.InstancedObjects.Single(x => x.Item1 == cake).Item2;
+
+    /// <summary>Opens the phone's camera with its key, points it at the cake and shoots.</summary>
+    private static void ShootCake(Cake cake)
+    {
+        Press(KeyCode.P);
+        MaskDominatedBy(ColorOf(cake));
+        Press(KeyCode.Mouse0);
+    }
+
+    [Fact]
+    public void ThePhonesCameraShootsTheCakeInViewAndItsDialogSavesThePictureIntoSweetgram()
+    {
+        StartBaking();
+        GUIKitchen gui = GUIKitchen.Me;
+        var photoMode = gui.transform.Find("MobilePhotoMode").GetComponent<MobilePhotoMode>();
+        var dialog = gui.transform.Find("MobileScreenshotDialog").GetComponent<MobilePhotomodeScreenshotDialog>();
+        GameObject phone = PhoneController.Me.transform.Find("Screen").gameObject, hint = photoMode.CameraOverlayInfoPopup;
+        Canvas overlay = photoMode.transform.Find("Overlay").GetComponent<Canvas>();
+        Cake chocolate = FindCake("ChocolateCake");
+
+        Press(KeyCode.P);
+        Assert.True(photoMode.Active && Game.KitchenServices.KitchenInput.PhotoCamera.CanMove);
+        Assert.False(phone.activeSelf || gui.DecorationPhasesController.gameObject.activeSelf);
+        Assert.Equal(0.25f, FpsCamera.Me.OutlineEffect.fillAmount);
+        Run(0.5f);
+        Assert.True(hint.activeSelf);
+        Press(KeyCode.Mouse0);
+        Assert.False(dialog.gameObject.activeSelf);
+
+        MaskDominatedBy(ColorOf(chocolate));
+        Assert.False(hint.activeSelf);
+        UnityEngine.Input.SetKey(KeyCode.Mouse0, true);
+        Engine.Step(0.1f);
+        UnityEngine.Input.SetKey(KeyCode.Mouse0, false);
+        Assert.True(dialog.gameObject.activeSelf && overlay.enabled);
+        Assert.False(photoMode.Active || chocolate.IsOutlined() || photoMode.transform.Find("Overlay/Frame").gameObject.activeSelf);
+        Engine.Step(0.1f);
+
+        Press(KeyCode.Mouse1);
+        Assert.False(dialog.gameObject.activeSelf);
+        Assert.True(photoMode.Active && photoMode.transform.Find("Overlay/Frame").gameObject.activeSelf);
+
+        Press(KeyCode.Mouse0);
+        Assert.True(dialog.gameObject.activeSelf);
+        Press(KeyCode.Mouse0);
+        PhotoOfTheDayDataComponent.PhotoOfTheDayPictureData photo = Photos.PhotoOfTheDayDataComponent.DataCollection.Single();
+        Assert.Equal((chocolate.GlobalId, 1, false), (photo.PhotoOfTheDayCakeId, photo.DayNumber, photo.IsPhotoOfTheDay));
+        Assert.Equal(new[] { "#chocolate", "#sweet", "#fluffy" }, photo.Hashtags);
+        Assert.StartsWith("cakescookies.", Path.GetFileName(photo.ReferenceToPicture));
+        Assert.True(File.Exists(photo.ReferenceToPicture + ".png"));
+        Assert.False(dialog.gameObject.activeSelf || photoMode.gameObject.activeSelf || Game.KitchenServices.KitchenInput.PhotoCamera.CameraEnabled);
+        Assert.True(phone.activeSelf);
+        var upload = PhoneController.Me.GetView<SweetgramUploadView>();
+        Assert.True(upload.gameObject.activeInHierarchy);
+        Assert.Equal("#chocolate #sweet #fluffy", upload.transform.Find("Hashtags").GetComponent<Text>().text);
+        Assert.Equal(512, upload.transform.Find("Picture").GetComponent<Image>().sprite.texture.width);
+    }
+
+    [Fact]
+    public void ThePhotoOfTheDayOutlinesTheCakeInViewKeepsThePublishedPhotoAndPaysItsReactionsAtDayEnd()
+    {
+        BakingService baking = StartBaking();
+        Cake chocolate = FindCake("ChocolateCake"), strawberry = FindCake("StrawberryCake");
+        Press(KeyCode.P);
+        Assert.Equal(new[] { chocolate, strawberry }, Photos.InstancedObjects.Select(x => x.Item1).OrderBy(x => x.name));
+        Assert.Equal(new[] { (0, 1), (0, 2) }, Photos.InstancedObjects.Select(x => ((int)x.Item2.b, (int)x.Item2.a)).OrderBy(x => x.Item2));
+
+        MaskDominatedBy(ColorOf(strawberry));
+        Assert.Equal(strawberry, Photos.CurrentSelectedCake);
+        MaskDominatedBy(ColorOf(chocolate));
+        Assert.Equal(chocolate, Photos.CurrentSelectedCake);
+        Assert.True(chocolate.IsOutlined() && chocolate.OutlineColor == 2);
+        Assert.False(strawberry.IsOutlined());
+        MaskDominatedBy(new Color32(0, 0, 0, 255));
+        Assert.Null(Photos.CurrentSelectedCake);
+        Assert.False(chocolate.IsOutlined());
+        Press(KeyCode.P);
+
+        int published = 0;
+        baking.OthersEvents.PhotoOfTheDayPublished += () => published++;
+        ShootCake(strawberry);
+        Press(KeyCode.Mouse0);
+        ShootCake(chocolate);
+        Press(KeyCode.Mouse0);
+        PhoneController.Me.GetView<SweetgramUploadView>().transform.Find("Publish").GetComponent<Button>().onClick.Invoke();
+        PhotoOfTheDayDataComponent data = Photos.PhotoOfTheDayDataComponent;
+        Assert.Equal(1, published);
+        Assert.Equal(chocolate.GlobalId, data.CurrentPhotoOfTheDayData.PhotoOfTheDayCakeId);
+        Assert.Equal(new[] { false, true }, data.DataCollection.Select(x => x.IsPhotoOfTheDay));
+
+        ISavePack pack = data.SaveYourself();
+        data.DataCollection[1].Hashtags.Clear();
+        var loaded = JsonConvert.DeserializeObject<PhotoOfTheDayDataComponent.PhotoOfTheDayDataSave>(JsonConvert.SerializeObject(pack));
+        loaded.AfterLoad();
+        Assert.Same(loaded.DataCollection, data.DataCollection);
+        Assert.Equal(new[] { "#chocolate", "#sweet", "#fluffy" }, data.CurrentPhotoOfTheDayData.Hashtags);
+        Assert.Equal(512, data.CurrentPhotoOfTheDayData.Picture.width);
+
+        int paired = baking.DayHashtags.TodayHashtags.Intersect(new[] { "#chocolate", "#sweet", "#fluffy" }).Count();
+        int baseAmount = 20 + 10 * paired;
+        int band = baseAmount < 50 ? 2 : 5;
+        RunUntil(() => baking.BakingTime.CurrentDay == 2);
+        var (reactions, points, perkPoints) = Photos.CurrentPhotoOfTheDayCakeData;
+        int likes = reactions[SocialReactionType.Like], wows = reactions[SocialReactionType.Wow];
+        Assert.InRange(likes, Mathf.RoundToInt((baseAmount - band) * 0.7f), Mathf.RoundToInt((baseAmount + band) * 0.7f));
+        Assert.InRange(wows, Mathf.RoundToInt((baseAmount - band) * 0.1f), Mathf.RoundToInt((baseAmount + band) * 0.1f));
+        Assert.Equal(wows, reactions[SocialReactionType.Heart]);
+        Assert.Equal(likes + 2 * wows + reactions[SocialReactionType.Haha] + 3 * wows, points);
+        Assert.Equal((1, 1), (perkPoints, baking.PlayerStats.PerkPoints));
+        Assert.Equal(points, baking.PlayerStats.ReactionPoints);
+        Assert.Equal(likes, baking.PlayerStats.GetReactions(SocialReactionType.Like));
     }
 }

@@ -24,6 +24,8 @@ namespace CS.GUI
         public GUITimer timerWindow;
         public GUISettings GUISettings;
         public GUIPauseMenu pauseMenu;
+        public GUIPhotoModeBase photoMode;
+        public DecorationPhasesController DecorationPhasesController;
 
         /// <summary>Dims the kitchen screen behind a menu.</summary>
         public GameObject uiDim;

@@ -9,8 +9,7 @@
 using CS.Cakes;
 using CS.GUI;
 using DG.Tweening;
-using Game;
-using Game.KitchenServices;
+using static Game;
 using UnityEngine;
 using UnityEngine.UI;
 using Baking.GUI.PhoneUI.Sweetgram;
@@ -62,12 +61,12 @@ namespace Baking.GUI.PhoneUI
             // Reactivated on every open because OnScreenshotTaken deactivates it.
             hideAfterScreenshot.gameObject.SetActive(true);
             // With joystick control the cursor state is left untouched, here and in Hide.
-            if (!Input.JoystickControl)
+            if (!Game.Input.JoystickControl)
             {
-                KitchenInput.SetCursor(true);
+                Game.KitchenServices.KitchenInput.SetCursor(true);
             }
 
-            KitchenInput.PhotoCamera.CanMove = true;
+            Game.KitchenServices.KitchenInput.PhotoCamera.CanMove = true;
             GUIKitchen.Me.DecorationPhasesController.ForceHide();
             Game.Services.GetService<BakingService>()?.OthersEvents?.NotifyPhotomodeOpened();
         }
@@ -76,11 +75,11 @@ namespace Baking.GUI.PhoneUI
         {
             base.Hide();
             // When the camera was opened by key shortcut, the cursor is not changed here.
-            if (!KitchenInput.PhotoCamera.OpenByKeyShortcut)
+            if (!Game.KitchenServices.KitchenInput.PhotoCamera.OpenByKeyShortcut)
             {
-                if (!Input.JoystickControl)
+                if (!Game.Input.JoystickControl)
                 {
-                    KitchenInput.SetCursor(false);
+                    Game.KitchenServices.KitchenInput.SetCursor(false);
                 }
                 
                 PhoneController.Me.ToggleVisible(true);
@@ -110,7 +109,7 @@ namespace Baking.GUI.PhoneUI
         {
             // No zoom, selection hint or shot is handled while inactive, while PhotoModeEffects
             // waits on a screenshot action, or during the in-game tutorial.
-            if (!Active || PhotoModeEffects.Me.WaitingForScreenshotAction || UIFacade.IsShowingBakingInGameTutorial)
+            if (!Active || PhotoModeEffects.Me.WaitingForScreenshotAction || Game.UIFacade.IsShowingBakingInGameTutorial)
             {
                 return;
             }
@@ -125,7 +124,7 @@ namespace Baking.GUI.PhoneUI
                 CameraOverlayInfoPopup.SetActive(false);
             }
             
-            if (PhotoOfTheDayManager.Me.CurrentSelectedCake != null && Input.LeftClick.GetButtonDown())
+            if (PhotoOfTheDayManager.Me.CurrentSelectedCake != null && Game.Input.LeftClick.GetButtonDown())
             {
                 // Outlines and the tutorial canvas are hidden before the screenshot is requested,
                 // and the canvas is turned back on only after the end of the frame.
@@ -138,7 +137,7 @@ namespace Baking.GUI.PhoneUI
             }
 
             //Camera zoom
-            cameraZoom.value += Input.Scroll.GetAxis();
+            cameraZoom.value += Game.Input.Scroll.GetAxis();
 
         }
 

@@ -8,7 +8,7 @@ using System.Collections.Generic;
 using CS.Cakes;
 using CS.GUI;
 using DG.Tweening;
-using Game;
+using static Game;
 using UnityEngine;
 using Baking.GUI.PhoneUI.Sweetgram;
 using Newtonsoft.Json;
@@ -22,12 +22,12 @@ namespace Baking.GUI.PhoneUI
         protected override void Update()
         {
             base.Update();
-            if (Input.LeftClick.GetButtonDown())
+            if (Game.Input.LeftClick.GetButtonDown())
             {
                 Save();
             }
 
-            if (Input.RightClick.GetButtonDown())
+            if (Game.Input.RightClick.GetButtonDown())
             {
                 Hide();
             }
@@ -66,11 +66,11 @@ namespace Baking.GUI.PhoneUI
             // The dialog and camera close first, then the phone is forced open on the upload view,
             // which receives the same data object just stored.
             Hide();
-            KitchenInput.PhotoCamera.CloseCamera();
+            Game.KitchenServices.KitchenInput.PhotoCamera.CloseCamera();
             PhoneController.Me.ForceShowPhone();
             PhoneController.Me.ForceOpenApp<SweetgramApp, SweetgramUploadView>();
             PhoneController.Me.GetView<SweetgramUploadView>().UpdateData(data);
-            KitchenInput.SetCursor(false);
+            Game.KitchenServices.KitchenInput.SetCursor(false);
 
         }
     }
