@@ -116,7 +116,7 @@ public static partial class Scenes
             .Set("dayFlow", service.AddComponent<BakingDayFlowManager>())
             .Set("tutorialsWindow", tutorials);
 
-        BuildPhone(canvas);
+        BuildBakingPhone(canvas);
         BuildPhoneCamera(root, canvas);
         BuildPhotoOfTheDay(root);
         BuildCakes(root);
@@ -127,7 +127,7 @@ public static partial class Scenes
     /// The phone: its screen with the Sweetgram app, and beside it the notification panel, whose
     /// next notification slides in from below.
     /// </summary>
-    private static void BuildPhone(Transform canvas)
+    private static void BuildBakingPhone(Transform canvas)
     {
         var phone = Add<PhoneController>("Phone", canvas);
         GameObject screen = Object("Screen", phone.transform);

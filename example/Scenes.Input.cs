@@ -33,6 +33,20 @@ public static partial class Scenes
         ("Look (vertical)", InputActionType.Axis, "Kitchen"),
         ("Photomode", InputActionType.Button, "Kitchen"),
         ("Scroll", InputActionType.Axis, "Kitchen"),
+        ("Context Alt Rotate Horizontal", InputActionType.Axis, "Kitchen"),
+        ("UITabs", InputActionType.Axis, "UI"),
+        ("RecipeSelected", InputActionType.Button, "UI"),
+        ("RecipeLevelChanged", InputActionType.Button, "UI"),
+        ("RecipeMoreDetails", InputActionType.Button, "UI"),
+        ("RecipeLessDetails", InputActionType.Button, "UI"),
+        ("RecipeBuy", InputActionType.Button, "UI"),
+        ("SelectDishOfTheDay", InputActionType.Button, "UI"),
+        ("RecipeMenuStartDay", InputActionType.Button, "UI"),
+        ("RecipeMenuAddAllRecipes", InputActionType.Button, "UI"),
+        ("RecipeMenuEnableSort", InputActionType.Button, "UI"),
+        ("RecipeMenuSort1", InputActionType.Button, "UI"),
+        ("RecipeMenuSort2", InputActionType.Button, "UI"),
+        ("RecipeMenuSort3", InputActionType.Button, "UI"),
     };
 
     /// <summary>The input library's manager object: what the game's actions are.</summary>
@@ -88,24 +102,34 @@ public static partial class Scenes
         configuration.DualShockJoystickGUID = DualShockGuid;
         configuration.DefaultKeyboardMaps.Add(Map("UI", "QWERTY",
             ("UISubmit", "keyCode=\"Return\""), ("UICancel", "keyCode=\"Escape\""), ("UICancel2", "keyCode=\"Backspace\""),
-            ("UIHorizontal", "keyCode=\"RightArrow\""), ("UIVertical", "keyCode=\"UpArrow\"")));
+            ("UIHorizontal", "keyCode=\"RightArrow\""), ("UIVertical", "keyCode=\"UpArrow\""),
+            ("RecipeLevelChanged", "keyCode=\"R\""), ("RecipeMoreDetails", "keyCode=\"Space\"")));
         configuration.DefaultKeyboardMaps.Add(Map("Kitchen", "QWERTY",
             ("Accept", "keyCode=\"E\""), ("Cancel", "keyCode=\"Escape\""), ("Menu", "keyCode=\"Tab\""),
             ("Throw", "keyCode=\"Q\""), ("Special Action", "keyCode=\"F\""), ("Horizontal Movement", "keyCode=\"D\" axisContribution=\"Positive\""),
             ("Horizontal Movement", "keyCode=\"A\" axisContribution=\"Negative\""),
             ("Vertical Movement", "keyCode=\"W\" axisContribution=\"Positive\""),
-            ("Vertical Movement", "keyCode=\"S\" axisContribution=\"Negative\""), ("Photomode", "keyCode=\"P\"")));
+            ("Vertical Movement", "keyCode=\"S\" axisContribution=\"Negative\""), ("Photomode", "keyCode=\"P\""),
+            ("Context Alt Rotate Horizontal", "keyCode=\"C\""), ("Context Alt Rotate Horizontal", "keyCode=\"X\" axisContribution=\"Negative\"")));
         configuration.DefaultKeyboardMaps.Add(Map("Kitchen", "AZERTY",
-            ("Accept", "keyCode=\"E\""), ("Throw", "keyCode=\"Z\""), ("Photomode", "keyCode=\"P\"")));
+            ("Accept", "keyCode=\"E\""), ("Throw", "keyCode=\"Z\""), ("Photomode", "keyCode=\"P\""),
+            ("Context Alt Rotate Horizontal", "keyCode=\"C\""), ("Context Alt Rotate Horizontal", "keyCode=\"X\" axisContribution=\"Negative\"")));
         configuration.DefaultMouseMaps.Add(Map("Kitchen", "Default",
             ("Left Click", "elementIdentifierId=\"3\""), ("Right Click", "elementIdentifierId=\"4\""),
-            ("Look (horizontal)", "elementIdentifierId=\"0\""), ("Look (vertical)", "elementIdentifierId=\"1\""), ("Scroll", "elementIdentifierId=\"2\"")));
+            ("Look (horizontal)", "elementIdentifierId=\"0\""), ("Look (vertical)", "elementIdentifierId=\"1\""),
+            ("Scroll", "elementIdentifierId=\"2\"")));
         configuration.XoneJoystickMaps.Add(Map("UI", "Default",
-            ("UISubmit", "elementName=\"A\""), ("UICancel", "elementName=\"B\""), ("UIVertical", "elementName=\"Left Stick Y\"")));
+            ("UISubmit", "elementName=\"A\""), ("UICancel", "elementName=\"B\""), ("UIVertical", "elementName=\"Left Stick Y\""),
+            ("UITabs", "elementName=\"Left Shoulder\" axisContribution=\"Negative\""), ("UITabs", "elementName=\"Right Shoulder\""),
+            ("RecipeSelected", "elementName=\"A\""), ("RecipeBuy", "elementName=\"X\""), ("RecipeLevelChanged", "elementName=\"Y\""),
+            ("RecipeMoreDetails", "elementName=\"Right Shoulder\""), ("RecipeLessDetails", "elementName=\"B\""),
+            ("SelectDishOfTheDay", "elementName=\"Y\""), ("RecipeMenuStartDay", "elementName=\"Start\""),
+            ("RecipeMenuAddAllRecipes", "elementName=\"Back\""), ("RecipeMenuEnableSort", "elementName=\"Left Shoulder\""),
+            ("RecipeMenuSort1", "elementName=\"X\""), ("RecipeMenuSort2", "elementName=\"Y\""), ("RecipeMenuSort3", "elementName=\"B\"")));
         configuration.XoneJoystickMaps.Add(Map("Kitchen", "Default",
             ("Accept", "elementName=\"A\""), ("Cancel", "elementName=\"B\""), ("Menu", "elementName=\"Start\""),
             ("Throw", "elementName=\"X\""), ("Special Action", "elementName=\"Y\""), ("Photomode", "elementName=\"Back\""),
-            ("Scroll", "elementName=\"Right Stick Y\"")));
+            ("Scroll", "elementName=\"Right Stick Y\""), ("Context Alt Rotate Horizontal", "elementName=\"Right Stick X\"")));
         return configuration;
     }
 }

@@ -28,6 +28,7 @@ public static partial class Scenes
         SceneManager.RegisterScene(GameManager.MenuScene, BuildMenu);
         SceneManager.RegisterScene(Kitchen, BuildKitchen);
         SceneManager.RegisterScene(BakingKitchen, BuildBakingKitchen);
+        SceneManager.RegisterScene(PizzaKitchen, BuildPizzaKitchen);
     }
 
     private static void BuildBoot()
@@ -70,6 +71,7 @@ public static partial class Scenes
         configurations.Common = common;
         BuildGameModesConfiguration(configurations);
         configurations.Baking = BuildBakingConfiguration();
+        AddPizzaConfiguration(configurations);
         return configurations;
     }
 
@@ -151,6 +153,8 @@ public static partial class Scenes
         BuildGUI(root);
         BuildTV(root);
         BuildPhotoMode(root);
+        BuildRecipeScreens(root);
+        BuildSandboxScreen(root);
 
         root.gameObject.SetActive(true);
     }

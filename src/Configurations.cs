@@ -8,4 +8,6 @@ public class Configurations : ScriptableObject
     public CommonConfiguration Common;
     public ChristmasDinnerConfigurationData ChristmasDinner;
     public BakingConfiguration Baking;
+    public PizzaConfiguration Pizza;
+    public MenuSelectionSettings MenuSelectionSettings;
 }

@@ -2,6 +2,7 @@
  * Holds the game's mode and pause state and starts a kitchen by loading its scene.
  */
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.SceneManagement;
@@ -16,6 +17,9 @@ public class GameManager : Singleton<GameManager>
     public const string MenuScene = "Menu";
 
     public static bool Paused { get; private set; }
+
+    /// <summary>The game content (base game and owned add-ons) whose recipes are played.</summary>
+    public List<string> CurrentContentIDs = new List<string> { "base" };
 
     public bool IsMenu => GameState == GameState.Menu;
 
@@ -33,6 +37,8 @@ public class GameManager : Singleton<GameManager>
     public int StarsTarget { get; private set; }
     public bool UseClassicRecipes { get; private set; }
     public ChristmasDinnerData ChristmasDinnerData { get; private set; }
+    /// <summary>Raised once a loaded scene has started (its objects ran Start).</summary>
+    public event Action OnLoadSceneComplete;
 
     /// <summary>A new game manager starts with time running.</summary>
     protected override void Awake()
@@ -40,6 +46,25 @@ public class GameManager : Singleton<GameManager>
         base.Awake();
         Paused = false;
         DontDestroyOnLoad(gameObject);
+        SceneManager.sceneLoaded += OnSceneLoaded;
+    }
+
+    protected override void OnDestroy()
+    {
+        base.OnDestroy();
+        SceneManager.sceneLoaded -= OnSceneLoaded;
+    }
+
+    private void OnSceneLoaded(Scene scene, LoadSceneMode mode)
+    {
+        StartCoroutine(RaiseLoadSceneComplete());
+    }
+
+    /// <summary>Waits a frame, so the scene's objects have started and hooked the event.</summary>
+    private System.Collections.IEnumerator RaiseLoadSceneComplete()
+    {
+        yield return null;
+        OnLoadSceneComplete?.Invoke();
     }
 
     public void StartBaseCareer(string kitchenId, int levelStart = 0, int difficulty = -1, bool startTutorial = false, bool fadeOut = true, bool newGame = true)

@@ -54,9 +54,13 @@ namespace Baking.GUI.PhoneUI
             }
         }
 
+        /// <summary>A phone without a notification panel (the pizza kitchen's) has none to run.</summary>
         private void Update()
         {
-            notificationPanel.UpdatePanel(Time.deltaTime);
+            if (notificationPanel != null)
+            {
+                notificationPanel.UpdatePanel(Time.deltaTime);
+            }
         }
     }
 }
