@@ -233,4 +233,30 @@ public class BakingTests
         Assert.Equal(points, baking.PlayerStats.ReactionPoints);
         Assert.Equal(likes, baking.PlayerStats.GetReactions(SocialReactionType.Like));
     }
+
+    [Fact]
+    public void OnlyTodaysPhotoCanBePublishedNothingIsPaidWithoutOneAndThePauseMenuOpensTheBakingTutorials()
+    {
+        BakingService baking = StartBaking();
+        ShootCake(FindCake("ChocolateCake"));
+        Press(KeyCode.Mouse0);
+        RunUntil(() => baking.BakingTime.CurrentDay == 2);
+        Assert.Null(Photos.CurrentPhotoOfTheDayCakeData);
+        Assert.Equal((0, 0), (baking.PlayerStats.ReactionPoints, baking.PlayerStats.PerkPoints));
+
+        PhoneController.Me.GetView<SweetgramUploadView>().transform.Find("Publish").GetComponent<Button>().onClick.Invoke();
+        Assert.Null(Photos.PhotoOfTheDayDataComponent.CurrentPhotoOfTheDayData);
+        Assert.False(Photos.PhotoOfTheDayDataComponent.DataCollection.Single().IsPhotoOfTheDay);
+
+        Press(KeyCode.Escape);
+        Transform pause = GUIKitchen.Me.pauseMenu.transform;
+        Assert.True(pause.Find("BakingTutorials").gameObject.activeSelf);
+        pause.Find("BakingTutorials").GetComponent<Button>().onClick.Invoke();
+        Transform tutorials = GUIKitchen.Me.transform.Find("BakingTutorials");
+        Assert.True(tutorials.gameObject.activeSelf);
+        Assert.False(GUIKitchen.Me.pauseMenu.IsActive);
+        tutorials.Find("Back").GetComponent<Button>().onClick.Invoke();
+        Engine.Step(0.1f);
+        Assert.True(GUIKitchen.Me.pauseMenu.IsActive && !tutorials.gameObject.activeSelf);
+    }
 }
