@@ -27,6 +27,7 @@ public static partial class Scenes
         SceneManager.RegisterScene(Boot, BuildBoot);
         SceneManager.RegisterScene(GameManager.MenuScene, BuildMenu);
         SceneManager.RegisterScene(Kitchen, BuildKitchen);
+        SceneManager.RegisterScene(BakingKitchen, BuildBakingKitchen);
         SceneManager.RegisterScene(PizzaKitchen, BuildPizzaKitchen);
     }
 
@@ -69,6 +70,7 @@ public static partial class Scenes
         var configurations = ScriptableObject.CreateInstance<Configurations>();
         configurations.Common = common;
         BuildGameModesConfiguration(configurations);
+        configurations.Baking = BuildBakingConfiguration();
         AddPizzaConfiguration(configurations);
         return configurations;
     }

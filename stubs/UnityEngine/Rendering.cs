@@ -165,6 +165,14 @@ public class Texture2D : Texture
         System.Buffers.Binary.BinaryPrimitives.WriteUInt32BigEndian(word, ~crc);
         png.Write(word);
     }
+    // Takes the size a PNG's header gives; the pixels are not kept.
+    public bool LoadImage(byte[] data)
+    {
+        if (data == null || data.Length < 24) return false;
+        width = System.Buffers.Binary.BinaryPrimitives.ReadInt32BigEndian(data.AsSpan(16));
+        height = System.Buffers.Binary.BinaryPrimitives.ReadInt32BigEndian(data.AsSpan(20));
+        return true;
+    }
 }
 public class RenderTexture : Texture
 {
@@ -211,15 +219,18 @@ public static class Graphics
     public static void DrawMesh(Mesh mesh, Matrix4x4 matrix, Material material, int layer, Camera camera, int submeshIndex, MaterialPropertyBlock properties) { }
 }
 
-// Compute shaders run nothing here: a buffer gives back what was set on it (zeros otherwise).
+// Compute shaders run nothing here: a buffer gives back what was set on it (zeros otherwise). A shader
+// holds the buffers bound to it, so the host can put there what the kernel would have written (GetBuffer).
 public class ComputeShader : Object
 {
     readonly List<string> m_Kernels = new List<string>();
+    readonly Dictionary<string, ComputeBuffer> m_Buffers = new Dictionary<string, ComputeBuffer>();
+    public ComputeBuffer GetBuffer(int kernel, string name) => m_Buffers.TryGetValue(kernel + "/" + name, out var b) ? b : null;
     public int FindKernel(string name) { int i = m_Kernels.IndexOf(name); if (i < 0) { m_Kernels.Add(name); i = m_Kernels.Count - 1; } return i; }
     public void SetInt(string name, int v) { }
     public void SetFloat(string name, float v) { }
     public void SetTexture(int kernel, string name, Texture t) { }
-    public void SetBuffer(int kernel, string name, ComputeBuffer b) { }
+    public void SetBuffer(int kernel, string name, ComputeBuffer b) => m_Buffers[kernel + "/" + name] = b;
     public void Dispatch(int kernel, int x, int y, int z) { }
 }
 public class ComputeBuffer : IDisposable
