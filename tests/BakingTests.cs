@@ -30,6 +30,7 @@ public class BakingTests
         mode.Find("Play").GetComponent<Button>().onClick.Invoke();
         RunUntil(() => Game.CurrentBakingGameService != null);
         Engine.Step(0.1f);
+        Program.ConfirmOpenWindows();
         return Game.CurrentBakingGameService;
     }
 
@@ -258,5 +259,7 @@ public class BakingTests
         tutorials.Find("Back").GetComponent<Button>().onClick.Invoke();
         Engine.Step(0.1f);
         Assert.True(GUIKitchen.Me.pauseMenu.IsActive && !tutorials.gameObject.activeSelf);
+        Press(KeyCode.Escape);
+        Assert.False(GUIKitchen.Me.pauseMenu.IsActive);
     }
 }
