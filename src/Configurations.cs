@@ -7,6 +7,7 @@ public class Configurations : ScriptableObject
 {
     public CommonConfiguration Common;
     public ChristmasDinnerConfigurationData ChristmasDinner;
+    public BakingConfiguration Baking;
     public PizzaConfiguration Pizza;
     public MenuSelectionSettings MenuSelectionSettings;
 }

@@ -23,6 +23,7 @@ public class PizzaTests
         Run(10);
         SceneManager.LoadScene(Scenes.PizzaKitchen);
         Run(2);
+        Program.ConfirmOpenWindows();
     }
 
     private static void Run(int frames)
