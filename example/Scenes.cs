@@ -27,6 +27,7 @@ public static partial class Scenes
         SceneManager.RegisterScene(Boot, BuildBoot);
         SceneManager.RegisterScene(GameManager.MenuScene, BuildMenu);
         SceneManager.RegisterScene(Kitchen, BuildKitchen);
+        RegisterShelter();
     }
 
     private static void BuildBoot()
@@ -67,6 +68,7 @@ public static partial class Scenes
 
         var configurations = ScriptableObject.CreateInstance<Configurations>();
         configurations.Common = common;
+        configurations.Shelter = BuildShelterConfiguration();
         return configurations;
     }
 

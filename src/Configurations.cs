@@ -6,4 +6,5 @@ using UnityEngine;
 public class Configurations : ScriptableObject
 {
     public CommonConfiguration Common;
+    public Shelter.ShelterConfiguration Shelter;
 }

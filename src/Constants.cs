@@ -40,6 +40,15 @@ public class Constants : Singleton<Constants>
     public List<DayPhase> dayPhases = new List<DayPhase>();
     public List<FameInfo> fameLevels = new List<FameInfo>();
 
+    /// <summary>The kitchen's fluids: the id of the product that a mix of fluids becomes.</summary>
+    [Serializable]
+    public class FluidInfos
+    {
+        public int MixtureID = -1;
+    }
+
+    public FluidInfos fluidInfos = new FluidInfos();
+
     [Range(0, 1)]
     public float FameLostPercentage = 0.5f;
 

@@ -19,6 +19,8 @@ public class GameManager : Singleton<GameManager>
 
     public bool IsMenu => GameState == GameState.Menu;
 
+    public bool IsSandboxMode => GameState.HasFlag(GameState.Sandbox);
+
     /// <summary>Whether a kitchen is being played.</summary>
     public static bool DuringGame => Me != null && !Me.IsMenu;
 

@@ -2,6 +2,7 @@
  * The game's texts by key, read from the English table that ships with the game
  * (Localization/English.txt: one "key<TAB>text" a line). A key the table lacks is its own text.
  */
+using System;
 using System.Collections.Generic;
 using System.IO;
 
@@ -11,6 +12,19 @@ public static class Localization
 
     /// <summary>The player's language; the game ships its English texts.</summary>
     public static string language = "English";
+
+    /// <summary>Raised with the new language when the player changes it.</summary>
+    public static event Action<string> OnLanguageChange;
+
+    public static string Get(Recipe recipe)
+    {
+        return Get("recipe_" + recipe.ID);
+    }
+
+    public static string Get(ProductGroup productGroup)
+    {
+        return Get("product_" + productGroup.id);
+    }
 
     public static string Get(string key)
     {

@@ -6,4 +6,8 @@ using UnityEngine;
 public class ProductGroup : ScriptableObject
 {
     public int id;
+    public Sprite icon;
+
+    /// <summary>The product this one is the melted version of; none for most.</summary>
+    public ProductGroup meltedVersionOf;
 }

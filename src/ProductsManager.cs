@@ -34,6 +34,23 @@ public abstract class ProductsManager : TemporalSingleton<ProductsManager>
         productsInScene = FindObjectsOfType<Product>(true).ToList();
     }
 
+    /// <summary>The kind of product with the id, as the scene's product objects point at it; null when none does.</summary>
+    public ProductGroup GetProductGroup(int id)
+    {
+        if (productsInScene == null)
+        {
+            FindProductsInScene();
+        }
+
+        return productsInScene.Select(p => p.group).FirstOrDefault(g => g != null && g.id == id);
+    }
+
+    /// <summary>Whether the product is another product melted (melted cheese …).</summary>
+    public bool IsProductMeltedVersionOfAnotherProduct(int id)
+    {
+        return GetProductGroup(id)?.meltedVersionOf != null;
+    }
+
     protected void InvokeUnlockProductEvent(int id)
     {
         ProductUnlocked?.Invoke(id);

@@ -4,6 +4,7 @@
  * of one whose timer runs while it is served.
  */
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 public class Recipe : ScriptableObject
@@ -41,9 +42,13 @@ public class Recipe : ScriptableObject
         return (seconds < 0 ? "-" : "") + (whole / 60) + ":" + (whole % 60).ToString("00");
     }
 
-    public List<int> GetRecipeNeededProducts()
+    /// <summary>The parts of the dish, each with the steps that make it.</summary>
+    public List<Recipes.DishComponentData> components = new List<Recipes.DishComponentData>();
+
+    /// <summary>The products the dish needs; each kind once when asked for distinct ones.</summary>
+    public List<int> GetRecipeNeededProducts(bool distinct = false)
     {
-        return neededProducts;
+        return distinct ? neededProducts.Distinct().ToList() : neededProducts;
     }
 
     /// <summary>A new order of this recipe, its timer set to the wait time the player's skills allow.</summary>

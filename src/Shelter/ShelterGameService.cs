@@ -1,10 +1,17 @@
 /*
- * The shelter kitchen's service, with its tutorial.
+ * The shelter kitchen's service, with its tutorial and its factions.
  */
+using UnityEngine;
+
 namespace Shelter
 {
     public class ShelterGameService : GameService
     {
-        public ShelterTutorial Tutorial { get; } = new ShelterTutorial();
+        [SerializeField] private ShelterTutorial tutorial = new ShelterTutorial();
+        [SerializeField] private ShelterFactionsService factionsService;
+
+        public ShelterTutorial Tutorial => tutorial;
+
+        public ShelterFactionsService FactionsService => factionsService;
     }
 }

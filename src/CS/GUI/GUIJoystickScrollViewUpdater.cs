@@ -15,7 +15,7 @@ namespace CS.GUI
         [SerializeField] private ScrollRect scrollRect;
 
         /// <summary>Scrolls to the selected one of the items, with a pad (or always when told so).</summary>
-        public void Update(IEnumerable<GameObject> items, bool evenWithoutJoystick)
+        public void Update(IEnumerable<GameObject> items, bool evenWithoutJoystick = false)
         {
             if (!Game.Input.JoystickControl && !evenWithoutJoystick || EventSystem.current == null)
             {

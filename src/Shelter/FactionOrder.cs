@@ -1,0 +1,20 @@
+/*
+ * A faction's order: the dishes it asks for, the cash it pays or costs, and the days left for it.
+ */
+using System;
+using System.Collections.Generic;
+
+namespace Shelter
+{
+    [Serializable]
+    public class FactionOrder
+    {
+        public FactionOrderState State;
+        public List<FactionOrderRequirement> OrderRequirements = new List<FactionOrderRequirement>();
+        public float CashReward;
+        public float CashPenalty;
+        public int DaysLeft;
+
+        [NonSerialized] public ShelterFaction Faction;
+    }
+}

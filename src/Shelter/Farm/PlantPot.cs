@@ -1,0 +1,29 @@
+/*
+ * A pot in the shelter's farm that grows a seedling. Its boosters cook the seedling on, and the
+ * environment GUI puts a progress marker over it.
+ */
+using Shelter.GUI;
+using UnityEngine;
+
+namespace Shelter.Farm
+{
+    [RequireComponent(typeof(PlantPotBoosters))]
+    public class PlantPot : MonoBehaviour
+    {
+        [SerializeField] private Seedling seedling;
+
+        public Seedling Seedling => seedling;
+
+        public PlantPotBoosters PlantPotBoosters { get; private set; }
+
+        private void Awake()
+        {
+            PlantPotBoosters = GetComponent<PlantPotBoosters>();
+        }
+
+        private void Start()
+        {
+            EGUIShelter.Me.SpawnMarker(this);
+        }
+    }
+}

@@ -1,0 +1,258 @@
+using System.Collections.Generic;
+using System.Linq;
+using CS.GUI;
+using Shelter;
+using Shelter.Farm;
+using Shelter.GUI;
+using Shelter.GUI.Handbook;
+using TMPro;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+public class ShelterTests
+{
+    /// <summary>
+    /// Boots the game and starts the shelter kitchen as the shelter mode does once past its purchase
+    /// check (which the platform stand-in never lets through), then opens the handbook.
+    /// </summary>
+    private static GUIHandbook StartShelterAndOpenHandbook()
+    {
+        Engine.Reset();
+        Engine.RethrowExceptions = true;
+        Scenes.Register();
+        SceneManager.LoadScene(Scenes.Boot);
+        for (int frame = 0; frame < 10 && GUIMenu.Me == null; frame++)
+        {
+            Engine.Step(0.1f);
+        }
+
+        GameManager.Me.StartShelter(Scenes.ShelterKitchen, false, true, false, true);
+        Steps(2);
+        GUIHandbook.Me.Open();
+        Steps(1);
+        return GUIHandbook.Me;
+    }
+
+    private static void Steps(int frames)
+    {
+        for (int i = 0; i < frames; i++)
+        {
+            Engine.Step(0.1f);
+        }
+    }
+
+    private static T Find<T>(Component parent, string path) where T : Component => parent.transform.Find(path).GetComponent<T>();
+
+    private static void Click(Component parent, string path) => Find<Button>(parent, path).onClick.Invoke();
+
+    private static List<string> Names(Transform parent) =>
+        Enumerable.Range(0, parent.childCount).Select(parent.GetChild).Where(c => c.gameObject.activeSelf).Select(c => c.Find("Name").GetComponent<TMP_Text>().text).ToList();
+
+    [Fact]
+    public void HandbookRecipesLayOutSortSearchAndShowTheDetailsWithTheSinglePin()
+    {
+        GUIHandbook handbook = StartShelterAndOpenHandbook();
+        var view = (GUIHandbookRecipesView)handbook.ActiveView;
+        Transform left = view.transform.Find("Grid/LeftContent/LeftGrid");
+        Transform right = view.transform.Find("Grid/Right/Content/RightGrid");
+
+        // Known recipes first, by radiation from highest (the default order), then the locked ones.
+        Assert.Equal(new[] { "Glowing goulash", "Mutant stew", "Bunker bread" }, Names(left));
+        Assert.Equal(2, right.childCount);
+        Assert.All(right.GetComponentsInChildren<GUIHandbookRecipesGridElement>(), e => Assert.False(e.IsUnlocked));
+        Assert.Equal("5", Find<TMP_Text>(left.GetChild(0), "Radiation").text);
+
+        Click(view, "SortNameAscending");
+        Assert.Equal(new[] { "Bunker bread", "Glowing goulash", "Mutant stew" }, Names(left));
+        Click(view, "SortNameDescending");
+        Assert.Equal(new[] { "Mutant stew", "Glowing goulash", "Bunker bread" }, Names(left));
+        Click(view, "SortDateOldest");
+        Assert.Equal(new[] { "Bunker bread", "Mutant stew", "Glowing goulash" }, Names(left));
+        var search = Find<TMP_InputField>(view, "Search");
+        Assert.Same(left.GetChild(0).GetComponent<Selectable>(), search.navigation.selectOnDown);
+
+        // Words must all match; locked recipes hide while searching; navigation follows the new order.
+        search.text = "  GOULASH glowing";
+        Assert.Equal(new[] { "Glowing goulash" }, Names(left));
+        Assert.Empty(Names(right));
+        search.text = "";
+        Assert.Equal(3, Names(left).Count);
+        Assert.Equal(2, right.childCount);
+
+        Transform stew = left.GetChild(1);
+        var stewElement = stew.GetComponent<GUIHandbookRecipesGridElement>();
+        Assert.Same(left.GetChild(2).GetComponent<Selectable>(), stewElement.Selectable.navigation.selectOnRight);
+        stewElement.OnPointerEnter(null);
+        Steps(3);
+        Assert.Equal(1f, Find<CanvasGroup>(stew, "Hover").alpha);
+
+        Click(stew, "Details");
+        Steps(1);
+        var details = view.transform.Find("Details");
+        Assert.True(details.gameObject.activeSelf);
+        Assert.False(view.transform.Find("Grid").gameObject.activeSelf);
+        Assert.Equal("Mutant stew", Find<TMP_Text>(details, "Name").text);
+        Assert.Equal("2", Find<TMP_Text>(details, "Radiation").text);
+        Assert.Equal("faction_traders", Find<TMP_Text>(details, "Faction").text);
+        Transform ingredients = details.Find("Description/Content/Ingredients");
+        Assert.Equal(new[] { "product_1", "product_2", "", "" }, Names(ingredients));
+        Transform components = details.Find("Description/Content/Components");
+        Assert.Equal(new[] { true, false, true }, Enumerable.Range(0, 3).Select(i => components.GetChild(i).Find("Name").gameObject.activeSelf));
+        Assert.Equal("meat_fry", Find<TMP_Text>(components.GetChild(2), "Description").text);
+
+        Click(details, "Pin");
+        Assert.Equal(101, handbook.PinnedRecipe.ID);
+        Assert.False(details.Find("Pin").gameObject.activeSelf);
+        Assert.True(stew.Find("PinnedMark").gameObject.activeSelf);
+        Click(left.GetChild(0), "Pin");
+        Assert.Equal(103, handbook.PinnedRecipe.ID);
+        Assert.True(details.Find("Pin").gameObject.activeSelf);
+        Assert.False(stew.Find("PinnedMark").gameObject.activeSelf);
+        Click(left.GetChild(0), "Unpin");
+        Assert.Null(handbook.PinnedRecipe);
+
+        Click(details, "Back");
+        Steps(2);
+        Assert.True(view.transform.Find("Grid").gameObject.activeSelf);
+        Assert.False(view.IsDisplayingRecipeDetails);
+
+        // Closed, the page no longer listens; opened again, it reuses the pooled elements.
+        handbook.Close();
+        search.text = "bread";
+        Assert.Equal(3, left.childCount);
+        handbook.Open();
+        Assert.Equal(5, view.GetComponentsInChildren<GUIHandbookRecipesGridElement>(true).Length);
+        Assert.Equal(3, Names(left).Count);
+    }
+
+    [Fact]
+    public void HandbookTutorialsListSortSearchAndPresentTheConfirmedOne()
+    {
+        GUIHandbook handbook = StartShelterAndOpenHandbook();
+        handbook.ChangePage(1);
+        var view = (GUIHandbookTutorialsView)handbook.ActiveView;
+        Steps(1);
+        Transform list = view.transform.Find("List/Content");
+        Transform presentation = view.transform.Find("Presentation");
+
+        // The first entry is confirmed on open and its picture and text, with the key's icon, shown.
+        Assert.Equal(new[] { "Farming", "Boosters", "Factions" }, Names(list));
+        Assert.Equal("tutorial_farm_image", Find<Image>(presentation, "Image").sprite.name);
+        Assert.Equal("Plant seeds with <size=100%><sprite name=\"Left Click\"></size>.", Find<TMP_Text>(presentation, "Text").text);
+
+        Click(view, "SortNameAscending");
+        Assert.Equal(new[] { "Boosters", "Factions", "Farming" }, Names(list));
+        Assert.Same(Find<Selectable>(view, "Search"), list.GetChild(0).GetComponent<Selectable>().navigation.selectOnUp);
+        Find<TMP_InputField>(view, "Search").text = "FA";
+        Assert.Equal(new[] { "Factions", "Farming" }, Names(list));
+
+        Click(list.GetChild(1), "View");
+        Assert.Equal("tutorial_factions_image", Find<Image>(presentation, "Image").sprite.name);
+        Assert.Equal("tutorial_factions_msg", Find<TMP_Text>(presentation, "Text").text);
+        Assert.True(list.GetChild(1).Find("Confirmed").gameObject.activeSelf);
+        Assert.False(list.GetChild(2).Find("Confirmed").gameObject.activeSelf);
+
+        handbook.Close();
+        handbook.Open();
+        Assert.Equal(3, view.GetComponentsInChildren<GUIHandbookTutorialsGridElement>(true).Length);
+    }
+
+    [Fact]
+    public void HandbookQuestsFollowTheFactionsAndPerksUnlockAndLock()
+    {
+        GUIHandbook handbook = StartShelterAndOpenHandbook();
+        handbook.ChangePage(2);
+        Transform view = handbook.ActiveView.transform;
+        Transform quest = view.Find("Quest");
+        Transform rows = quest.Find("Requirements");
+
+        // The day's start activated the traders' quest and first order.
+        Assert.Equal("quest_supplies", Find<TMP_Text>(quest, "Name").text);
+        Assert.Equal("reward_cash, reward_seeds", Find<TMP_Text>(quest, "Reward").text);
+        Assert.Equal("requirement_stew [0/3]", Find<TMP_Text>(rows.GetChild(0), "Description").text);
+        Assert.True(rows.GetChild(0).Find("NotCompleted").gameObject.activeSelf);
+        Game.CurrentShelterGameService.FactionsService.Factions[0].ActiveQuest.Requirements[0].AddProgress(3);
+        Assert.Equal("<s>requirement_stew</s> [3/3]", Find<TMP_Text>(rows.GetChild(0), "Description").text);
+        Assert.True(rows.GetChild(0).Find("Completed").gameObject.activeSelf);
+
+        Transform orders = view.Find("Orders/Active");
+        Assert.Equal(new[] { true, false, false }, Enumerable.Range(0, orders.childCount).Select(i => orders.GetChild(i).Find("Order").gameObject.activeSelf));
+        Assert.Equal("<color=green>+$120.00</color>", Find<TMP_Text>(orders.GetChild(0), "Reward").text);
+        Assert.Equal("<color=red>-$40.00</color>", Find<TMP_Text>(orders.GetChild(0), "Penalty").text);
+        Assert.Equal("2x Mutant stew", Find<TMP_Text>(orders.GetChild(0), "Requirement").text);
+
+        // The next day brings the second order, and the open page rebuilds its cards from the pool.
+        Game.CurrentGameService.DayFlow.EndDay();
+        Click(Object.FindObjectOfType<GUIShelterEndDayPopup>(), "Skip");
+        Steps(5);
+        Assert.Equal(new[] { true, true, false }, Enumerable.Range(0, orders.childCount).Select(i => orders.GetChild(i).Find("Order").gameObject.activeSelf));
+        Assert.Equal("2", Find<TMP_Text>(orders.GetChild(1), "DaysLeft").text);
+        Assert.Equal(3, view.GetComponentsInChildren<GUIHandbookFactionOrdersGridElement>(true).Length);
+
+        handbook.ChangePage(1);
+        Steps(1);
+        Transform perks = handbook.ActiveView.transform;
+        Assert.Equal("Thermal vision", Find<TMP_Text>(perks, "Perk0/Name").text);
+        Click(perks, "Perk0/Activate");
+        Assert.True(SkillSystemPerk(200).IsUnlock);
+        Assert.True(perks.Find("Perk0/Deactivate").gameObject.activeSelf);
+        Click(perks, "Perk0/Deactivate");
+        Assert.False(SkillSystemPerk(200).IsUnlock);
+    }
+
+    private static BasicPerk SkillSystemPerk(int id) => ShelterSkillSystem.Me.GetShelterAvailablePerks().Find(p => p.ID == id);
+
+    [Fact]
+    public void EndOfDayPopupAnimatesOpenAndShutAndPlantPotMarkersFollowTheBooster()
+    {
+        StartShelterAndOpenHandbook();
+        var popup = Object.FindObjectOfType<GUIShelterEndDayPopup>(true);
+        Game.CurrentGameService.DayFlow.EndDay();
+        Assert.True(popup.IsActive);
+        Steps(5);
+        Assert.Equal(1f, popup.CanvasGroup.alpha);
+        Click(popup, "Skip");
+        Assert.True(popup.IsActive);
+        Steps(5);
+        Assert.False(popup.IsActive);
+        Assert.False(popup.gameObject.activeSelf);
+
+        Game.CurrentGameService.DayFlow.EndDay();
+        popup.CloseInstant();
+        Assert.False(popup.gameObject.activeSelf);
+        Assert.Equal(0f, popup.CanvasGroup.alpha);
+
+        var stars = popup.GetComponentInChildren<GUIShelterStars>(true);
+        stars.SetCount(3);
+        stars.SetCount(7);
+        Assert.Equal("stars_3", Find<Image>(stars, "Image").sprite.name);
+        var row = popup.GetComponentInChildren<ShelterDayEarningsListElement>(true);
+        row.SetData("Sales", -12.5f, false);
+        row.PrepareForEntry();
+        Assert.Equal("<color=red>$-12.50</color>", Find<TMP_Text>(row, "Value").text);
+        Assert.False(Find<Image>(row, "Divider").enabled);
+        Assert.Equal(0f, Find<CanvasGroup>(row, "Entry").alpha);
+
+        // Each pot has its marker, hidden until a booster cooks the seedling.
+        PlantPot pot = Object.FindObjectsOfType<PlantPot>()[0];
+        EGUIPlantPotMarker[] markers = EnviroGUI.Me.GetComponentsInChildren<EGUIPlantPotMarker>(true);
+        Assert.Equal(2, markers.Length);
+        EGUIPlantPotMarker marker = markers[0];
+        Assert.False(marker.gameObject.activeSelf);
+        pot.PlantPotBoosters.AddBooster(Object.FindObjectOfType<Booster>());
+        Steps(50);
+        Assert.True(marker.gameObject.activeSelf);
+        Assert.InRange(Find<RectTransform>(marker, "GreenFill").anchorMax.x, 0.48f, 0.52f);
+        Assert.True(marker.transform.Find("ThermometerIcon").gameObject.activeSelf);
+        Steps(75);
+        Assert.Equal(Seedling.SeedlingState.Grown, pot.Seedling.CurrentState);
+        Assert.True(marker.transform.Find("TimerIcon").gameObject.activeSelf);
+        Assert.InRange(Find<RectTransform>(marker, "OrangeFill").anchorMin.x, 0.11f, 0.14f);
+        Assert.InRange(Find<RectTransform>(marker, "OrangeFill").anchorMax.x, 0.86f, 0.89f);
+        Steps(80);
+        Assert.Equal(Seedling.SeedlingState.Monster, pot.Seedling.CurrentState);
+        Assert.False(marker.gameObject.activeSelf);
+    }
+}
