@@ -231,7 +231,7 @@ public class ShelterTests
         var row = popup.GetComponentInChildren<ShelterDayEarningsListElement>(true);
         row.SetData("Sales", -12.5f, false);
         row.PrepareForEntry();
-        Assert.Equal("<color=red>$-12.50</color>", Find<TMP_Text>(row, "Value").text);
+        Assert.Equal("<color=red>-$12.50</color>", Find<TMP_Text>(row, "Value").text);
         Assert.False(Find<Image>(row, "Divider").enabled);
         Assert.Equal(0f, Find<CanvasGroup>(row, "Entry").alpha);
 

@@ -10,7 +10,7 @@ namespace Shelter.GUI
     {
         public static string FormatCashColored(float cash)
         {
-            return Colored(cash, $"${cash:0.00}");
+            return Colored(cash, (cash < 0 ? "-" : "") + $"${System.Math.Abs(cash):0.00}");
         }
 
         public static string FormatCashChangeColored(float cash)
