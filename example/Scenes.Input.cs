@@ -43,6 +43,7 @@ public static partial class Scenes
 
         ReInput.AddMapCategory(1, "UI");
         ReInput.AddMapCategory(2, "Kitchen");
+        DefineShelterInputActions();
         ReInput.AddLayout(ControllerType.Keyboard, 0, "QWERTY");
         ReInput.AddLayout(ControllerType.Keyboard, 1, "AZERTY");
     }
@@ -102,6 +103,7 @@ public static partial class Scenes
             ("UISubmit", "elementName=\"A\""), ("UICancel", "elementName=\"B\""), ("UIVertical", "elementName=\"Left Stick Y\"")));
         configuration.XoneJoystickMaps.Add(Map("Kitchen", "Default",
             ("Accept", "elementName=\"A\""), ("Cancel", "elementName=\"B\""), ("Menu", "elementName=\"Start\"")));
+        AddShelterInputMaps(configuration, categories);
         return configuration;
     }
 }

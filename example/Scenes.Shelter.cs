@@ -4,7 +4,9 @@
  * plant pots with their markers, the handbook and the end-of-day popup.
  */
 using System.Collections.Generic;
+using System.Linq;
 using Baking.GUI.PhoneUI.Bakedex;
+using Rewired;
 using CS.GUI;
 using Shelter;
 using Shelter.Farm;
@@ -25,6 +27,40 @@ public static partial class Scenes
     private static void RegisterShelter()
     {
         SceneManager.RegisterScene(ShelterKitchen, BuildShelterKitchen);
+    }
+
+    /// <summary>The actions the shelter's handbook and end-of-day popup read, with their keys and pad buttons.</summary>
+    private static readonly (string name, string key, string padButton)[] shelterActions =
+    {
+        ("ShelterHandbookToggle", "H", "Back"),
+        ("ShelterHandbookAccept", "Return", "A"),
+        ("ShelterHandbookBack", "Backspace", "B"),
+        ("ShelterHandbookNextPage", "PageDown", "Right Shoulder"),
+        ("ShelterHandbookPreviousPage", "PageUp", "Left Shoulder"),
+        ("ShelterHandbookPinRecipe", "P", "Y"),
+        ("Shelter Day Summary Accept", "Space", "X"),
+    };
+
+    private static void DefineShelterInputActions()
+    {
+        for (int i = 0; i < shelterActions.Length; i++)
+        {
+            ReInput.AddAction(actions.Length + i, shelterActions[i].name, InputActionType.Button, shelterActions[i].name);
+        }
+
+        ReInput.AddMapCategory(3, "Shelter");
+    }
+
+    private static void AddShelterInputMaps(InputManagerConfiguration configuration, List<ActionMapCategory> categories)
+    {
+        categories.AddRange(shelterActions.Select(a => new ActionMapCategory { ActionName = a.name, CategoryName = "Shelter" }));
+        configuration.ActionMapsAsset.ActionMaps.OnAfterDeserialize();
+        foreach (string layout in new[] { "QWERTY", "AZERTY" })
+        {
+            configuration.DefaultKeyboardMaps.Add(Map("Shelter", layout, shelterActions.Select(a => (a.name, $"keyCode=\"{a.key}\"")).ToArray()));
+        }
+
+        configuration.XoneJoystickMaps.Add(Map("Shelter", "Default", shelterActions.Select(a => (a.name, $"elementName=\"{a.padButton}\"")).ToArray()));
     }
 
     private static ShelterConfiguration BuildShelterConfiguration()

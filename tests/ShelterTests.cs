@@ -30,9 +30,21 @@ public class ShelterTests
 
         GameManager.Me.StartShelter(Scenes.ShelterKitchen, false, true, false, true);
         Steps(2);
-        GUIHandbook.Me.Open();
-        Steps(1);
+        Press(KeyCode.H);
+        Assert.True(GUIHandbook.Me.IsOpen);
         return GUIHandbook.Me;
+    }
+
+    /// <summary>Presses and releases a key over two frames, as a player does.</summary>
+    private static void Press(KeyCode key, int times = 1)
+    {
+        for (int i = 0; i < times; i++)
+        {
+            UnityEngine.Input.SetKey(key, true);
+            Steps(1);
+            UnityEngine.Input.SetKey(key, false);
+            Steps(1);
+        }
     }
 
     private static void Steps(int frames)
@@ -119,10 +131,10 @@ public class ShelterTests
         Assert.False(view.IsDisplayingRecipeDetails);
 
         // Closed, the page no longer listens; opened again, it reuses the pooled elements.
-        handbook.Close();
+        Press(KeyCode.H);
         search.text = "bread";
         Assert.Equal(3, left.childCount);
-        handbook.Open();
+        Press(KeyCode.H);
         Assert.Equal(5, view.GetComponentsInChildren<GUIHandbookRecipesGridElement>(true).Length);
         Assert.Equal(3, Names(left).Count);
     }
@@ -131,9 +143,8 @@ public class ShelterTests
     public void HandbookTutorialsListSortSearchAndPresentTheConfirmedOne()
     {
         GUIHandbook handbook = StartShelterAndOpenHandbook();
-        handbook.ChangePage(1);
+        Press(KeyCode.PageDown);
         var view = (GUIHandbookTutorialsView)handbook.ActiveView;
-        Steps(1);
         Transform list = view.transform.Find("List/Content");
         Transform presentation = view.transform.Find("Presentation");
 
@@ -154,8 +165,7 @@ public class ShelterTests
         Assert.True(list.GetChild(1).Find("Confirmed").gameObject.activeSelf);
         Assert.False(list.GetChild(2).Find("Confirmed").gameObject.activeSelf);
 
-        handbook.Close();
-        handbook.Open();
+        Press(KeyCode.H, 2);
         Assert.Equal(3, view.GetComponentsInChildren<GUIHandbookTutorialsGridElement>(true).Length);
     }
 
@@ -163,7 +173,7 @@ public class ShelterTests
     public void HandbookQuestsFollowTheFactionsAndPerksUnlockAndLock()
     {
         GUIHandbook handbook = StartShelterAndOpenHandbook();
-        handbook.ChangePage(2);
+        Press(KeyCode.PageDown, 2);
         Transform view = handbook.ActiveView.transform;
         Transform quest = view.Find("Quest");
         Transform rows = quest.Find("Requirements");
@@ -191,8 +201,7 @@ public class ShelterTests
         Assert.Equal("2", Find<TMP_Text>(orders.GetChild(1), "DaysLeft").text);
         Assert.Equal(3, view.GetComponentsInChildren<GUIHandbookFactionOrdersGridElement>(true).Length);
 
-        handbook.ChangePage(1);
-        Steps(1);
+        Press(KeyCode.PageDown);
         Transform perks = handbook.ActiveView.transform;
         Assert.Equal("Thermal vision", Find<TMP_Text>(perks, "Perk0/Name").text);
         Click(perks, "Perk0/Activate");

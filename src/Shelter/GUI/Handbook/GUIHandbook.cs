@@ -47,7 +47,7 @@ namespace Shelter.GUI.Handbook
         }
 
         /// <summary>Leafs by the given number of pages, round from the last to the first.</summary>
-        public void ChangePage(int step)
+        private void ChangePage(int step)
         {
             ActiveView.BecameInactiveView();
             activeViewIndex = (activeViewIndex + step + views.Count) % views.Count;
