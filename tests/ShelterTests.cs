@@ -207,8 +207,11 @@ public class ShelterTests
         Click(perks, "Perk0/Activate");
         Assert.True(SkillSystemPerk(200).IsUnlock);
         Assert.True(perks.Find("Perk0/Deactivate").gameObject.activeSelf);
+        int locks = 0;
+        SkillSystemPerk(200).OnPerkLocked += () => locks++;
         Click(perks, "Perk0/Deactivate");
         Assert.False(SkillSystemPerk(200).IsUnlock);
+        Assert.Equal(1, locks);
     }
 
     private static BasicPerk SkillSystemPerk(int id) => ShelterSkillSystem.Me.GetShelterAvailablePerks().Find(p => p.ID == id);

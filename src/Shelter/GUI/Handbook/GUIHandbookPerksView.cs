@@ -84,7 +84,11 @@ namespace Shelter.GUI.Handbook
 			for (int i = 0; i < maxToSet; i++)
 			{
 				availablePerkElements[i].SetData(perksToPresent[i]);
+				// Binding runs on open and on each return to the page, so a handler is taken off
+				// before it is put on, and a click acts once.
+				availablePerkElements[i].ActivateClicked -= HandleOnActivateClicked;
 				availablePerkElements[i].ActivateClicked += HandleOnActivateClicked;
+				availablePerkElements[i].DeactivateClicked -= HandleOnDeactivateClicked;
 				availablePerkElements[i].DeactivateClicked += HandleOnDeactivateClicked;
 			}
 		}
