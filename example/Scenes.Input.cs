@@ -59,6 +59,7 @@ public static partial class Scenes
 
         ReInput.AddMapCategory(1, "UI");
         ReInput.AddMapCategory(2, "Kitchen");
+        DefineShelterInputActions();
         ReInput.AddLayout(ControllerType.Keyboard, 0, "QWERTY");
         ReInput.AddLayout(ControllerType.Keyboard, 1, "AZERTY");
     }
@@ -130,6 +131,7 @@ public static partial class Scenes
             ("Accept", "elementName=\"A\""), ("Cancel", "elementName=\"B\""), ("Menu", "elementName=\"Start\""),
             ("Throw", "elementName=\"X\""), ("Special Action", "elementName=\"Y\""), ("Photomode", "elementName=\"Back\""),
             ("Scroll", "elementName=\"Right Stick Y\""), ("Context Alt Rotate Horizontal", "elementName=\"Right Stick X\"")));
+        AddShelterInputMaps(configuration, categories);
         return configuration;
     }
 }

@@ -29,6 +29,7 @@ public static partial class Scenes
         SceneManager.RegisterScene(Kitchen, BuildKitchen);
         SceneManager.RegisterScene(BakingKitchen, BuildBakingKitchen);
         SceneManager.RegisterScene(PizzaKitchen, BuildPizzaKitchen);
+        RegisterShelter();
     }
 
     private static void BuildBoot()
@@ -58,6 +59,10 @@ public static partial class Scenes
     {
         var products = ScriptableObject.CreateInstance<ProductsConfiguration>();
         products.UnlockedAtStartProductsIDs = new List<int> { 1, 2 };
+        for (int id = 1; id <= 6; id++)
+        {
+            products.Groups.Add(ProductGroupOf(id));
+        }
         products.connections = new List<ProductsConfiguration.Connection>
         {
             new ProductsConfiguration.Connection { productId = 3, connectedIds = new List<int> { 4 } },
@@ -72,6 +77,7 @@ public static partial class Scenes
         BuildGameModesConfiguration(configurations);
         configurations.Baking = BuildBakingConfiguration();
         AddPizzaConfiguration(configurations);
+        configurations.Shelter = BuildShelterConfiguration();
         return configurations;
     }
 

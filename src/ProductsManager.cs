@@ -39,6 +39,12 @@ public abstract class ProductsManager : TemporalSingleton<ProductsManager>
         productsInScene = FindObjectsOfType<Product>(true).ToList();
     }
 
+    /// <summary>Whether the product is another product melted (melted cheese …).</summary>
+    public bool IsProductMeltedVersionOfAnotherProduct(int id)
+    {
+        return GetProductGroup(id)?.meltedVersionOf != null;
+    }
+
     protected void InvokeUnlockProductEvent(int id)
     {
         ProductUnlocked?.Invoke(id);
