@@ -31,6 +31,20 @@ public static partial class Scenes
         ("Special Action", InputActionType.Button, "Kitchen"),
         ("Look (horizontal)", InputActionType.Axis, "Kitchen"),
         ("Look (vertical)", InputActionType.Axis, "Kitchen"),
+        ("D-Pad Up", InputActionType.Button, "UI"),
+        ("D-Pad Down", InputActionType.Button, "UI"),
+        ("RecipeSelected", InputActionType.Button, "UI"),
+        ("RecipeLevelChanged", InputActionType.Button, "UI"),
+        ("RecipeMoreDetails", InputActionType.Button, "UI"),
+        ("RecipeLessDetails", InputActionType.Button, "UI"),
+        ("RecipeBuy", InputActionType.Button, "UI"),
+        ("SelectDishOfTheDay", InputActionType.Button, "UI"),
+        ("RecipeMenuStartDay", InputActionType.Button, "UI"),
+        ("RecipeMenuAddAllRecipes", InputActionType.Button, "UI"),
+        ("RecipeMenuEnableSort", InputActionType.Button, "UI"),
+        ("RecipeMenuSort1", InputActionType.Button, "UI"),
+        ("RecipeMenuSort2", InputActionType.Button, "UI"),
+        ("RecipeMenuSort3", InputActionType.Button, "UI"),
     };
 
     /// <summary>The input library's manager object: what the game's actions are.</summary>
@@ -84,24 +98,50 @@ public static partial class Scenes
         configuration.KeyboardAndMouseIcons.Add(keyboardIcons);
         configuration.XOneJoystickGUID = XOneGuid;
         configuration.DualShockJoystickGUID = DualShockGuid;
-        configuration.DefaultKeyboardMaps.Add(Map("UI", "QWERTY",
-            ("UISubmit", "keyCode=\"Return\""), ("UICancel", "keyCode=\"Escape\""), ("UICancel2", "keyCode=\"Backspace\""),
-            ("UIHorizontal", "keyCode=\"RightArrow\""), ("UIVertical", "keyCode=\"UpArrow\"")));
-        configuration.DefaultKeyboardMaps.Add(Map("Kitchen", "QWERTY",
-            ("Accept", "keyCode=\"E\""), ("Cancel", "keyCode=\"Escape\""), ("Menu", "keyCode=\"Tab\""),
-            ("Throw", "keyCode=\"Q\""), ("Special Action", "keyCode=\"F\""), ("Horizontal Movement", "keyCode=\"D\" axisContribution=\"Positive\""),
-            ("Horizontal Movement", "keyCode=\"A\" axisContribution=\"Negative\""),
-            ("Vertical Movement", "keyCode=\"W\" axisContribution=\"Positive\""),
-            ("Vertical Movement", "keyCode=\"S\" axisContribution=\"Negative\"")));
-        configuration.DefaultKeyboardMaps.Add(Map("Kitchen", "AZERTY",
-            ("Accept", "keyCode=\"E\""), ("Throw", "keyCode=\"Z\"")));
+        foreach (string layout in new[] { "QWERTY", "AZERTY" })
+        {
+            configuration.DefaultKeyboardMaps.Add(Map("UI", layout,
+                ("UISubmit", "keyCode=\"Return\""), ("UICancel", "keyCode=\"Escape\""), ("UICancel2", "keyCode=\"Backspace\""),
+                ("UIHorizontal", "keyCode=\"RightArrow\""), ("UIHorizontal", "keyCode=\"LeftArrow\" axisContribution=\"Negative\""),
+                ("UIVertical", "keyCode=\"UpArrow\""), ("UIVertical", "keyCode=\"DownArrow\" axisContribution=\"Negative\""),
+                ("RecipeSelected", "keyCode=\"Space\""), ("RecipeLevelChanged", "keyCode=\"R\""), ("RecipeMoreDetails", "keyCode=\"I\""),
+                ("RecipeLessDetails", "keyCode=\"O\""), ("RecipeBuy", "keyCode=\"B\""), ("SelectDishOfTheDay", "keyCode=\"T\""),
+                ("RecipeMenuStartDay", "keyCode=\"G\""), ("RecipeMenuAddAllRecipes", "keyCode=\"V\""),
+                ("RecipeMenuEnableSort", "keyCode=\"LeftShift\""), ("RecipeMenuSort1", "keyCode=\"Alpha1\""),
+                ("RecipeMenuSort2", "keyCode=\"Alpha2\""), ("RecipeMenuSort3", "keyCode=\"Alpha3\"")));
+        }
+
+        // The same places on both layouts: AZERTY's Z, Q and A stand where QWERTY's W, A and Q do.
+        foreach (var (layout, up, left, throwKey) in new[] { ("QWERTY", "W", "A", "Q"), ("AZERTY", "Z", "Q", "A") })
+        {
+            configuration.DefaultKeyboardMaps.Add(Map("Kitchen", layout,
+                ("Accept", "keyCode=\"E\""), ("Cancel", "keyCode=\"Escape\""), ("Menu", "keyCode=\"Tab\""),
+                ("Throw", $"keyCode=\"{throwKey}\""), ("Special Action", "keyCode=\"F\""),
+                ("Horizontal Movement", "keyCode=\"D\" axisContribution=\"Positive\""),
+                ("Horizontal Movement", $"keyCode=\"{left}\" axisContribution=\"Negative\""),
+                ("Vertical Movement", $"keyCode=\"{up}\" axisContribution=\"Positive\""),
+                ("Vertical Movement", "keyCode=\"S\" axisContribution=\"Negative\"")));
+        }
+
         configuration.DefaultMouseMaps.Add(Map("Kitchen", "Default",
             ("Left Click", "elementIdentifierId=\"3\""), ("Right Click", "elementIdentifierId=\"4\""),
             ("Look (horizontal)", "elementIdentifierId=\"0\""), ("Look (vertical)", "elementIdentifierId=\"1\"")));
         configuration.XoneJoystickMaps.Add(Map("UI", "Default",
-            ("UISubmit", "elementName=\"A\""), ("UICancel", "elementName=\"B\""), ("UIVertical", "elementName=\"Left Stick Y\"")));
+            ("UISubmit", "elementName=\"A\""), ("UICancel", "elementName=\"B\""), ("UICancel2", "elementName=\"Y\""),
+            ("UICancel3", "elementName=\"X\""), ("UIHorizontal", "elementName=\"Left Stick X\""), ("UIVertical", "elementName=\"Left Stick Y\""),
+            ("D-Pad Up", "elementName=\"D-Pad Up\""), ("D-Pad Down", "elementName=\"D-Pad Down\""),
+            ("RecipeSelected", "elementName=\"A\""), ("RecipeBuy", "elementName=\"X\""), ("SelectDishOfTheDay", "elementName=\"Y\""),
+            ("RecipeLevelChanged", "elementName=\"Right Shoulder\""), ("RecipeMoreDetails", "elementName=\"Right Stick Button\""),
+            ("RecipeLessDetails", "elementName=\"Left Stick Button\""), ("RecipeMenuStartDay", "elementName=\"Start\""),
+            ("RecipeMenuAddAllRecipes", "elementName=\"Back\""), ("RecipeMenuEnableSort", "elementName=\"Left Shoulder\""),
+            ("RecipeMenuSort1", "elementName=\"A\""), ("RecipeMenuSort2", "elementName=\"X\""), ("RecipeMenuSort3", "elementName=\"Y\"")));
         configuration.XoneJoystickMaps.Add(Map("Kitchen", "Default",
-            ("Accept", "elementName=\"A\""), ("Cancel", "elementName=\"B\""), ("Menu", "elementName=\"Start\"")));
+            ("Accept", "elementName=\"A\""), ("Cancel", "elementName=\"B\""), ("Menu", "elementName=\"Start\""),
+            ("Throw", "elementName=\"Y\""), ("Special Action", "elementName=\"X\""),
+            ("Left Click", "elementName=\"Right Trigger\""), ("Right Click", "elementName=\"Left Trigger\""),
+            ("Horizontal Movement", "elementName=\"Left Stick X\""), ("Vertical Movement", "elementName=\"Left Stick Y\""),
+            ("Look (horizontal)", "elementName=\"Right Stick X\""), ("Look (vertical)", "elementName=\"Right Stick Y\"")));
+        configuration.DualshockJoystickMaps.AddRange(configuration.XoneJoystickMaps);
         return configuration;
     }
 }

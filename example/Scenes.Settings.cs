@@ -56,7 +56,6 @@ public static partial class Scenes
 
     private static void BuildSettingsAndPopups(GUIKitchen gui)
     {
-        gui.defaultPopup = Popup<GUIPopup>("DefaultPopup", gui.transform);
         TextInputPopup<GUITextInputPopup>("TextInputPopup", gui.transform);
         GUITextInputPopup imagePopup = TextInputPopup<GUITextInputWithImagePopup>("TextInputWithImagePopup", gui.transform);
         imagePopup.Set("image", Add<Image>("Image", imagePopup.transform))
@@ -77,6 +76,7 @@ public static partial class Scenes
         ownMusic.Set("folderField", Add<InputField>("Folder", ownMusic.transform));
 
         var audio = Add<GUIAudioSettings>("Audio", window);
+        Add<Button>("Reset", audio.transform).onClick.AddListener(audio.ResetToDefault);
         audio.Set("soundsSlider", Add<Slider>("Sounds", audio.transform))
             .Set("musicSlider", Add<Slider>("Music", audio.transform))
             .Set("ambientSlider", Add<Slider>("Ambient", audio.transform))
@@ -105,5 +105,31 @@ public static partial class Scenes
             .Set("scrollTracker", scrollTracker)
             .Set("btnReset", Add<Button>("Reset", page))
             .Set("conflictPopup", Popup<GUIPopup>("ConflictPopup", window));
+
+        // The controller whose keys the page shows: its option index is the controller type.
+        var controllers = Add<Dropdown>("Controller", page);
+        controllers.AddOptions(new List<string> { "Keyboard", "Mouse", "Pad" });
+        controllers.onValueChanged.AddListener(input.OnControllerSelected);
+
+        // A tab for each page, showing it alone, and Back.
+        foreach (GameObject shown in new[] { audio.gameObject, input.gameObject })
+        {
+            Add<Button>(shown.name + "Tab", window).onClick.AddListener(() =>
+            {
+                audio.gameObject.SetActive(shown == audio.gameObject);
+                input.gameObject.SetActive(shown == input.gameObject);
+            });
+        }
+
+        Add<Button>("Back", window).onClick.AddListener(settings.Back);
+    }
+
+    /// <summary>A recipe card's unlock button, on the image that a pointer hits.</summary>
+    private static Button UnlockButton(Transform card)
+    {
+        var image = Add<Image>("Unlock", card);
+        image.rectTransform.sizeDelta = new Vector2(400f, 120f);
+        image.rectTransform.anchoredPosition = new Vector2(0f, -60f);
+        return image.gameObject.AddComponent<Button>();
     }
 }

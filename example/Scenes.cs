@@ -8,6 +8,7 @@ using CS.CookingSchool;
 using CS.GUI;
 using CS.GUI.Common;
 using CS.GUI.Elements;
+using CS.GUI.Popups;
 using CS.GUI.ScreenUI;
 using CS.GUI.TV;
 using RecipeMenu;
@@ -272,6 +273,7 @@ public static partial class Scenes
         BuildTutorial(gui);
         BuildSettingsAndPopups(gui);
         BuildPauseMenu(gui);
+        gui.defaultPopup = Popup<GUIPopup>("DefaultPopup", gui.transform); // after the pause menu: on an Escape, the menu sees its question open before the question closes
 
         gui.fader = Add<CanvasGroup>("Fader", canvas, false);
         gui.fader.alpha = 0f;

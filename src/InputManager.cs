@@ -810,6 +810,8 @@ public class InputManager : Initialization.IInitializable
 					bool flag3 = Game.Input.PlayerInput.controllers.maps.AddMapFromXml(ControllerType.Keyboard, 0, defaultKeyboardMap.text);
 					Debug.LogFormat("Reset of keyboard maps ended with {0}", flag3 ? "success" : "failure");
 				}
+				// Every layout's maps were loaded; only the chosen layout's stay on.
+				Game.Input.Layout.ReloadMapsWithCurrentLayout(ControllerType.Keyboard);
 				break;
 			case ControllerType.Mouse:
 				foreach (TextAsset defaultMouseMap in Game.Input.defaultMouseMaps)

@@ -2,6 +2,8 @@
  * The game's music: the main-menu music and the kitchen radio, each of which can be muted at once.
  */
 using System.Collections.Generic;
+using CS.Settings.INI;
+using DarkTonic.MasterAudio;
 
 public class MusicManager : Singleton<MusicManager>
 {
@@ -21,6 +23,15 @@ public class MusicManager : Singleton<MusicManager>
 
     /// <summary>Whether the radio plays quieter, under the pause menu.</summary>
     public bool RadioDecreased { get; private set; }
+
+    /// <summary>The volumes the player saved take effect when the game starts.</summary>
+    private void Start()
+    {
+        float Saved(string key) => GlobalConfig.GetFloat("audio", key, Constants.DefaultSettings.GetFloat("audio", key, 1));
+        MasterAudio.SetBusVolumeByName("[SFX]", Saved("sounds"));
+        MasterAudio.SetBusVolumeByName("[Ambient]", Saved("ambient"));
+        MasterAudio.SetBusVolumeByName("[Music]", Volume = Saved("music"));
+    }
 
     /// <summary>Switches to the music of the mode, muted or not.</summary>
     public void ChangeMusicSource(MusicMode mode, bool mute, bool instantly)

@@ -49,6 +49,39 @@ public class InputTests
     }
 
     [Fact]
+    public void APadDrivesEveryActionTheGameReadsFromIt()
+    {
+        KitchenRun.Start();
+        Joystick pad = ReInput.AddJoystick("XInput Gamepad 1", new Guid(Scenes.XOneGuid));
+        pad.SetButton("A", true);
+        Engine.Step(0.1f);
+
+        pad.SetAxis("Right Stick X", 1f);
+        pad.SetAxis("Right Trigger", 1f);
+        pad.SetButton("X", true);
+        pad.SetButton("D-Pad Up", true);
+        Engine.Step(0.1f);
+
+        Assert.Equal(1f, Game.Input.CameraHorizontal.GetAxis());
+        Assert.True(Game.Input.LeftClick.GetButtonDown());
+        Assert.True(Game.Input.SpecialAction.GetButtonDown());
+        Assert.True(Game.Input.DPadUp.GetButton());
+        Assert.False(Game.Input.DPadDown.GetButton());
+    }
+
+    [Fact]
+    public void TheRecipeMenusActionsShowTheirHints()
+    {
+        KitchenRun.Start();
+
+        Game.Input.RecipeSelected.GetButtonDown(true, "ui_customMenu_hint_add");
+        Engine.Step(0.1f);
+
+        GUIInputTutorial hint = GUIKitchen.Me.tutorial.GetComponentInChildren<GUIInputTutorial>();
+        Assert.Equal("Space", hint.transform.Find("Key").GetComponent<Text>().text);
+    }
+
+    [Fact]
     public void TheFirstLaunchRebuildsTheMapsAndLaterLaunchesRestoreTheSavedOnes()
     {
         KitchenRun.Start();

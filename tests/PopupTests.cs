@@ -5,11 +5,22 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class PopupTests
+public class PopupTests : System.IDisposable
 {
+    /// <summary>A pause menu left open stays subscribed to the input that outlives the test.</summary>
+    public void Dispose() => GUIKitchen.Me?.pauseMenu.CloseWindow();
+
     private static T Popup<T>() where T : GUIPopup => GUIKitchen.Me.GetComponentsInChildren<T>(true)[0];
 
-    private static void Click(GUIPopup popup, string button) => popup.transform.Find(button).GetComponent<Button>().onClick.Invoke();
+    private static void Click(Component parent, string button) => parent.transform.Find(button).GetComponent<Button>().onClick.Invoke();
+
+    private static void PressEscape()
+    {
+        UnityEngine.Input.SetKey(KeyCode.Escape, true);
+        Engine.Step(0.1f);
+        UnityEngine.Input.SetKey(KeyCode.Escape, false);
+        Engine.Step(0.1f);
+    }
 
     private static InputField Field(GUIPopup popup) => popup.transform.Find("Input").GetComponent<InputField>();
 
@@ -61,6 +72,48 @@ public class PopupTests
         Field(popup).text = string.Empty;
         Engine.Step(0.1f);
         Assert.False(accept.interactable);
+    }
+
+    [Fact]
+    public void ADismissablePopupAnswersOnceHoweverOftenItWasShown()
+    {
+        KitchenRun.Start();
+        GUIKitchen.Me.GUISettings.gameObject.SetActive(true);
+        GUIDismissablePopup popup = GUIKitchen.Me.GUISettings.ResetSettingsPopup;
+        int accepts = 0;
+
+        for (int shown = 0; shown < 3; shown++)
+        {
+            popup.Show("GUIPopup_Test", onAccept: () => accepts++);
+        }
+
+        Click(popup, "Accept");
+        Assert.Equal(1, accepts);
+    }
+
+    [Fact]
+    public void EscapeOnAPopupClosesOnlyThePopup()
+    {
+        KitchenRun.Start();
+        GUIPopup popup = GUIKitchen.Me.defaultPopup;
+        GUIPauseMenu menu = GUIKitchen.Me.pauseMenu;
+
+        popup.Show("question");
+        PressEscape();
+        Assert.False(popup.IsActive);
+        Assert.False(menu.IsActive);
+
+        popup.Show("question", canCancel: false);
+        PressEscape();
+        Assert.True(popup.IsActive);
+        Assert.False(menu.IsActive);
+        popup.Hide();
+
+        PressEscape();
+        Click(menu, "BackToMenu");
+        PressEscape();
+        Assert.False(popup.IsActive);
+        Assert.True(menu.IsActive);
     }
 
     [Fact]

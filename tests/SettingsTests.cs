@@ -10,22 +10,40 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class SettingsTests
+public class SettingsTests : System.IDisposable
 {
+    /// <summary>A pause menu left open stays subscribed to the input that outlives the test.</summary>
+    public void Dispose() => GUIKitchen.Me?.pauseMenu.CloseWindow();
+
+    /// <summary>Escape for the pause menu, its Settings, then the page's tab.</summary>
     private static GameObject OpenPage(string page)
     {
-        GameObject window = GUIKitchen.Me.GetComponentInChildren<GUISettings>(true).gameObject;
-        window.SetActive(true);
-        GameObject content = window.transform.Find(page).gameObject;
-        content.SetActive(true);
+        Press(KeyCode.Escape);
+        Assert.True(GUIKitchen.Me.pauseMenu.IsActive);
+        Click(GUIKitchen.Me.pauseMenu.transform, "Settings");
+        Transform window = GUIKitchen.Me.GUISettings.transform;
+        Click(window, page + "Tab");
         Engine.Step(0.1f);
-        return content;
+        return window.Find(page).gameObject;
     }
+
+    private static void Click(Transform parent, string button) => parent.Find(button).GetComponent<Button>().onClick.Invoke();
 
     private static TextButton RowButton(GameObject page, string action) =>
         page.GetComponentsInChildren<GUIKeyMappingRow>().Single(r => r.name == action).Button;
 
     private static string Label(TextButton button) => button.transform.Find("Label").GetComponent<Text>().text;
+
+    /// <summary>The axis while the key is held, and once it is let go.</summary>
+    private static (float, float) Hold(KeyCode key, InputAxis axis)
+    {
+        UnityEngine.Input.SetKey(key, true);
+        Engine.Step(0.1f);
+        float held = axis.GetAxis();
+        UnityEngine.Input.SetKey(key, false);
+        Engine.Step(0.1f);
+        return (held, axis.GetAxis());
+    }
 
     private static void Press(KeyCode key)
     {
@@ -44,7 +62,7 @@ public class SettingsTests
         Assert.Equal("E", Label(accept));
 
         accept.onClick.Invoke();
-        Assert.Equal("input_press_key", Label(accept));
+        Assert.Equal("Press a key…", Label(accept));
         Engine.Step(0.1f);
         Assert.DoesNotContain(Game.Input.PlayerInput.controllers.maps.GetAllMaps(), m => m.categoryId == 1 && m.enabled);
         Press(KeyCode.R);
@@ -66,7 +84,7 @@ public class SettingsTests
         GameObject page = OpenPage("Input");
         var conflictPopup = page.transform.parent.Find("ConflictPopup").GetComponent<GUIPopup>();
 
-        // Throw is bound to Z in the AZERTY layout only: binding Accept to Z asks nothing.
+        // Z is bound in the AZERTY layout only: binding Accept to Z asks nothing.
         RowButton(page, "Accept").onClick.Invoke();
         Engine.Step(0.1f);
         Press(KeyCode.Z);
@@ -78,6 +96,8 @@ public class SettingsTests
         Engine.Step(0.1f);
         Press(KeyCode.Z);
         Assert.True(conflictPopup.IsActive);
+        Assert.Equal("[Z] is already bound to [Use, Move forward/back]. Bind it to [Throw] instead?",
+            System.Text.RegularExpressions.Regex.Replace(conflictPopup.transform.Find("Description").GetComponent<Text>().text, "<[^>]*>", ""));
         conflictPopup.transform.Find("Accept").GetComponent<Button>().onClick.Invoke();
         Engine.Step(0.1f);
 
@@ -86,11 +106,44 @@ public class SettingsTests
     }
 
     [Fact]
+    public void EitherLayoutPlaysAndTheListShowsTheOneChosen()
+    {
+        KitchenRun.Start();
+        OpenPage("Input").transform.Find("Layout").GetComponent<Dropdown>().value = 1;
+        Click(GUIKitchen.Me.GUISettings.transform, "Back");
+        Press(KeyCode.Escape);
+        Assert.False(GUIKitchen.Me.pauseMenu.IsActive);
+        Assert.Equal((1f, 0f), Hold(KeyCode.Z, Game.Input.MoveVertical));
+
+        Dropdown layout = OpenPage("Input").transform.Find("Layout").GetComponent<Dropdown>();
+        Assert.Equal(1, layout.value);
+        layout.value = 0;
+        OnlyQwertysForwardKeyMoves();
+    }
+
+    [Fact]
+    public void RestoringTheDefaultsKeepsOnlyTheChosenLayoutOn()
+    {
+        KitchenRun.Start();
+        GameObject page = OpenPage("Input");
+        Click(page.transform, "Reset");
+        Click(GUIKitchen.Me.GUISettings.ResetSettingsPopup.transform, "Accept");
+
+        OnlyQwertysForwardKeyMoves();
+    }
+
+    private static void OnlyQwertysForwardKeyMoves()
+    {
+        Assert.Equal((0f, 0f), Hold(KeyCode.Z, Game.Input.MoveVertical));
+        Assert.Equal((1f, 0f), Hold(KeyCode.W, Game.Input.MoveVertical));
+    }
+
+    [Fact]
     public void ConnectingOrDisconnectingAPadRedrawsThePadsPage()
     {
         KitchenRun.Start();
         GameObject page = OpenPage("Input");
-        page.GetComponent<GUIInputSettings>().OnControllerSelected((int)ControllerType.Joystick);
+        page.transform.Find("Controller").GetComponent<Dropdown>().value = (int)ControllerType.Joystick;
         GameObject noJoystick = page.transform.Find("NoJoystick").gameObject;
         Assert.True(noJoystick.activeSelf);
 
@@ -119,8 +172,28 @@ public class SettingsTests
         Assert.Equal(0.3f, GlobalConfig.GetFloat("audio", "music", 1f));
         Assert.Equal(1f, Constants.DefaultSettings.GetFloat("audio", "voice", 1f));
 
-        page.GetComponent<GUIAudioSettings>().ResetToDefault();
+        Click(page.transform, "Reset");
         Assert.Equal(0.7f, music.value);
         Assert.Equal(0.7f, MasterAudio.GetBusVolume("[Music]"));
+    }
+
+    [Fact]
+    public void TheNextSessionStartsWithTheSavedVolumesStationAndFolder()
+    {
+        GlobalConfig.Reload();
+        KitchenRun.Start();
+        Transform window = OpenPage("Audio").transform.parent;
+        window.Find("RadioStations/Station1").GetComponent<InputField>().text = "http://radio.example/jazz";
+        window.Find("OwnMusic/Folder").GetComponent<InputField>().text = "/home/cook/music";
+        window.Find("Audio/Sounds").GetComponent<Slider>().value = 0.4f;
+        Click(window, "Back");
+        Press(KeyCode.Escape);
+
+        KitchenRun.Start();
+        Assert.Equal(0.4f, MasterAudio.GetBusVolume("[SFX]"));
+        window = OpenPage("Audio").transform.parent;
+        Assert.Equal("http://radio.example/jazz", window.Find("RadioStations/Station1").GetComponent<InputField>().text);
+        Assert.Equal("/home/cook/music", window.Find("OwnMusic/Folder").GetComponent<InputField>().text);
+        GlobalConfig.Reload();
     }
 }

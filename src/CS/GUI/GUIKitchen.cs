@@ -61,13 +61,20 @@ namespace CS.GUI
             pauseMenu.WindowClosed += () => pauseMenuClosedFrame = Time.frameCount;
         }
 
+        private bool popupOpenAtFrameStart;
+
+        private void Update()
+        {
+            popupOpenAtFrameStart = GUIPopup.AnyPopupActive;
+        }
+
         /// <summary>
         /// Cancel opens the pause menu, after the frame's windows have had the key; not in the frame
-        /// the same key closed it.
+        /// the same key closed it, nor while a popup was open, which the key belongs to.
         /// </summary>
         private void LateUpdate()
         {
-            if (Game.Input.Cancel.GetButtonDown() && !PauseMenuBlocked && !pauseMenu.IsActive && pauseMenuClosedFrame != Time.frameCount)
+            if (Game.Input.Cancel.GetButtonDown() && !PauseMenuBlocked && !pauseMenu.IsActive && pauseMenuClosedFrame != Time.frameCount && !popupOpenAtFrameStart && !GUIPopup.AnyPopupActive)
             {
                 pauseMenu.OpenWindow();
             }

@@ -215,13 +215,16 @@ namespace CS.GUI.Popups
 
             initialized = true;
 
+            // ReInit runs this again: each button keeps a single listener.
             if (btnAccept != null)
             {
+                btnAccept.onClick.RemoveListener(AcceptAction);
                 btnAccept.onClick.AddListener(AcceptAction);
             }
 
             if (btnCancel != null)
             {
+                btnCancel.onClick.RemoveListener(CancelAction);
                 btnCancel.onClick.AddListener(CancelAction);
             }
 

@@ -81,7 +81,6 @@ namespace CS.GUI.Settings
             inputMapper.options.allowKeyboardModifierKeyAsPrimary = true;
             inputMapper.options.holdDurationToMapKeyboardModifierKeyAsPrimary = 0.1f;
             inputMapper.options.isElementAllowedCallback = OnIsElementAllowed;
-            LoadSelectedLayout();
             // These subscriptions are made on every enable and undone in OnDisable.
             ReInput.ControllerConnectedEvent += OnControllerChanged;
             ReInput.ControllerDisconnectedEvent += OnControllerChanged;
@@ -89,6 +88,8 @@ namespace CS.GUI.Settings
             inputMapper.StoppedEvent += OnStopped;
             inputMapper.ConflictFoundEvent += OnConflictFound;
             InitializeUI();
+            // After InitializeUI, which fills the layout list anew.
+            LoadSelectedLayout();
             btnReset.gameObject.SetActive(true);
         }
 

@@ -19,6 +19,12 @@ namespace CS.GUI.Settings
         /// <summary>The music files found in the chosen folder at the last load.</summary>
         public List<string> Tracks { get; private set; } = new List<string>();
 
+        /// <summary>Shows the saved folder before the page first saves it.</summary>
+        private void Awake()
+        {
+            folderField.text = GlobalConfig.GetString("music", "folder", string.Empty);
+        }
+
         public void LoadMusic()
         {
             string folder = string.IsNullOrEmpty(folderField.text) ? DefaultFolder : folderField.text;

@@ -13,6 +13,15 @@ namespace CS.GUI.Settings
         [SerializeField] private Radio radio;
         [SerializeField] private List<InputField> stationFields = new List<InputField>();
 
+        /// <summary>Shows the saved stations before the page first saves them.</summary>
+        private void Awake()
+        {
+            for (int i = 0; i < stationFields.Count; i++)
+            {
+                stationFields[i].text = GlobalConfig.GetString("radio", "station" + i, string.Empty);
+            }
+        }
+
         public void Save()
         {
             radio.stations.Clear();

@@ -21,6 +21,11 @@ namespace CS.Settings.INI
             return Config.GetFloat(section, key, defaultValue);
         }
 
+        public static string GetString(string section, string key, string defaultValue)
+        {
+            return Config.GetString(section, key, defaultValue);
+        }
+
         public static void SetFloat(string section, string key, float value)
         {
             Config.SetFloat(section, key, value);
