@@ -97,7 +97,9 @@ public static partial class Scenes
         var unlock = Add<GUIUnlockRecipeAtEndDayManager>("UnlockRecipe", gui.transform, false);
         unlock.blockInput = true;
         Transform u = unlock.transform;
-        var cursor = Add<GUIVirtualCursor>("VirtualCursor", u);
+        var cursorRect = Add<RectTransform>("VirtualCursor", gui.transform);
+        cursorRect.anchorMin = cursorRect.anchorMax = new Vector2(0f, 1f);
+        var cursor = cursorRect.gameObject.AddComponent<GUIVirtualCursor>();
         unlock.Set("virtualCursor", cursor).Set("graphicRaycaster", gui.GetComponent<GraphicRaycaster>());
         unlock.MainRectTransform = unlock.gameObject.AddComponent<RectTransform>();
         unlock.MainRectTransform.sizeDelta = new Vector2(1100f, 600f);
@@ -108,7 +110,7 @@ public static partial class Scenes
         unlock.ButtonTemplate = buttonPrefab.AddComponent<ScreenGUIRecipeButton>();
         unlock.ButtonTemplate.Set("recipeName", Add<AutoLocalizedText>("Name", buttonPrefab.transform))
             .Set("infoButton", Add<Button>("Info", buttonPrefab.transform))
-            .Set("unlockButton", Add<Button>("Unlock", buttonPrefab.transform));
+            .Set("unlockButton", UnlockButton(buttonPrefab.transform));
 
         var controller = Add<GUIExperienceController>("ExperienceController", gui.transform);
         controller.Set("experienceSummary", summary).Set("unlockRecipes", unlock);

@@ -6,8 +6,11 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
-public class CursorTests
+public class CursorTests : System.IDisposable
 {
+    /// <summary>A pause menu left open stays subscribed to the input that outlives the test.</summary>
+    public void Dispose() => GUIKitchen.Me?.pauseMenu.CloseWindow();
+
     private class EnterProbe : MonoBehaviour, IPointerEnterHandler
     {
         public bool entered;
@@ -48,6 +51,58 @@ public class CursorTests
         UnityEngine.Input.SetAxis("Mouse X", 1e9f);
         Engine.Step(0.1f);
         Assert.Equal(GUIKitchen.Me.actualWidth - 20f, cursor.Rect.anchoredPosition.x, 3);
+    }
+
+    [Fact]
+    public void APadsCursorShowsOnTheRecipeOfferMovesWithTheStickAndPressesUnlock()
+    {
+        KitchenRun.Start();
+        Rewired.Joystick pad = Pad();
+        pad.SetButton("A", true);
+        Engine.Step(0.1f);
+        PlayerStats.Me.currentDay.dailyExp[PlayerStats.ExperienceType.Daily] = 150;
+        Game.CurrentGameService.DayFlow.EndDay();
+        KitchenRun.RunUntil(() => GUIKitchen.Me.GetComponentInChildren<GuiExperienceSummary>() != null);
+        CanvasGroup next = GUIKitchen.Me.GetComponentInChildren<GuiExperienceSummary>().transform.Find("Next").GetComponent<CanvasGroup>();
+        KitchenRun.RunUntil(() => next.interactable, confirmWindows: false);
+        pad.SetButton("X", true);
+        KitchenRun.RunUntil(() => GUIKitchen.Me.GetComponentInChildren<GUIUnlockRecipeAtEndDayManager>() != null, confirmWindows: false);
+        GUIUnlockRecipeAtEndDayManager offer = GUIKitchen.Me.GetComponentInChildren<GUIUnlockRecipeAtEndDayManager>();
+        var cursor = GUIKitchen.Me.transform.Find("VirtualCursor").GetComponent<GUIVirtualCursor>();
+        Engine.Step(0.1f);
+        Assert.True(cursor.gameObject.activeSelf);
+        Assert.Equal(new Vector2(Screen.width / 2f, Screen.height / 2f), cursor.GetPositionOnScreen());
+
+        UnityEngine.Input.SetKey(KeyCode.E, true);
+        Engine.Step(0.1f);
+        UnityEngine.Input.SetKey(KeyCode.E, false);
+        Assert.False(cursor.gameObject.activeSelf);
+
+        // Down and left, onto the first recipe's unlock button.
+        pad.SetAxis("Right Stick X", -1f);
+        pad.SetAxis("Right Stick Y", -1f);
+        KitchenRun.RunUntil(() => cursor.GetPositionOnScreen().x < Screen.width / 2f - 30f, confirmWindows: false);
+        pad.SetAxis("Right Trigger", 1f);
+        Engine.Step(0.1f);
+
+        Assert.Contains(TemporalSingleton<RecipesManager>.Me.knownRecipes, r => r.ID == offer.RecipeButtons[0].Recipe.ID);
+        Assert.False(cursor.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void APadTakingOverTheKeyBindingPageSelectsItsFirstRow()
+    {
+        KitchenRun.Start();
+        GUIKitchen.Me.pauseMenu.OpenWindow();
+        GUIKitchen.Me.pauseMenu.transform.Find("Settings").GetComponent<Button>().onClick.Invoke();
+        GUIKitchen.Me.GUISettings.transform.Find("InputTab").GetComponent<Button>().onClick.Invoke();
+        Engine.Step(0.1f);
+
+        Pad().SetButton("A", true);
+        Engine.Step(0.1f);
+        Engine.Step(0.1f);
+
+        Assert.Equal(GUIKitchen.Me.GUISettings.transform.Find("Input/Rows/Accept/Button").gameObject, EventSystem.current.currentSelectedGameObject);
     }
 
     [Fact]

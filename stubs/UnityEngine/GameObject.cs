@@ -74,6 +74,7 @@ public sealed class GameObject : Object
                 if (req != null && GetComponent(req) == null) AddComponent(req);
         var c = Engine.CreateComponent(type, this);
         m_Components.Add(c);
+        if (c is Canvas canvas) canvas.SyncScreenRect(); // a root overlay canvas covers the screen from the start
         if (c is MonoBehaviour mb && activeInHierarchy) Engine.AwakeAndEnable(mb);
         return c;
     }

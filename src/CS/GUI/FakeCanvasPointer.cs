@@ -1,6 +1,7 @@
 /*
- * A mouse pointer for a canvas that lies in the world (the TV): the host moves it to a screen
- * position each frame, and it tells the UI under it that the pointer entered or left.
+ * A mouse pointer for a canvas that lies in the world (the TV) or under a virtual cursor: the host
+ * moves it to a screen position each frame, and it tells the UI under it that the pointer entered
+ * or left, and that it was clicked.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -29,16 +30,20 @@ namespace CS.GUI
             raycaster.Raycast(eventData, results);
             GameObject target = results.Count > 0 ? results[0].gameObject : null;
 
-            if (target == hovered)
+            if (target != hovered)
             {
-                return;
+                Exit(eventData);
+                hovered = target;
+                if (hovered != null)
+                {
+                    ExecuteEvents.ExecuteHierarchy(hovered, eventData, ExecuteEvents.pointerEnterHandler);
+                }
             }
 
-            Exit(eventData);
-            hovered = target;
-            if (hovered != null)
+            // The click presses what the pointer is over.
+            if (hovered != null && Game.Input.LeftClick.GetButtonDown())
             {
-                ExecuteEvents.ExecuteHierarchy(hovered, eventData, ExecuteEvents.pointerEnterHandler);
+                ExecuteEvents.ExecuteHierarchy(hovered, eventData, ExecuteEvents.pointerClickHandler);
             }
         }
 

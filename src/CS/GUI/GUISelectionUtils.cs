@@ -8,10 +8,14 @@ namespace CS.GUI
     /// </summary>
     public static class GUISelectionUtils
     {
-        /// <summary>With a pad in control and nothing selected, selects the default element.</summary>
+        /// <summary>
+        /// With a pad in control and nothing selected, or only something hidden, selects the
+        /// default element.
+        /// </summary>
         public static void TrySelectDefaultElementForJoystick(GameObject defaultElement)
         {
-            if (Game.Input.JoystickControl && EventSystem.current != null && EventSystem.current.currentSelectedGameObject == null)
+            GameObject selected = EventSystem.current != null ? EventSystem.current.currentSelectedGameObject : null;
+            if (Game.Input.JoystickControl && EventSystem.current != null && (selected == null || !selected.activeInHierarchy))
             {
                 EventSystem.current.SetSelectedGameObject(defaultElement);
             }

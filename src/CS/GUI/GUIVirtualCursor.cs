@@ -58,10 +58,15 @@ public class GUIVirtualCursor : MonoBehaviour
         return new Vector2(rekt.anchorMin.x * Screen.width, rekt.anchorMin.y * Screen.height) + rekt.anchoredPosition * (Screen.height / GUIKitchen.Me.referenceHeight);
     }
 
+    private bool shownBeforeStart;
+
     protected virtual void Start()
     {
         rekt = GetComponent<RectTransform>();
-        Hide();
+        if (!shownBeforeStart)
+        {
+            Hide();
+        }
     }
 
     protected virtual void OnDisable()
@@ -103,6 +108,7 @@ public class GUIVirtualCursor : MonoBehaviour
 
     public virtual void Show()
     {
+        shownBeforeStart = true;
         // Fetches the RectTransform here too, because Show can run before Start and ShowAtCenter
         // writes to it right after.
         if (rekt == null)
