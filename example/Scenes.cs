@@ -8,6 +8,7 @@ using CS.CookingSchool;
 using CS.GUI;
 using CS.GUI.Common;
 using CS.GUI.Elements;
+using CS.GUI.Popups;
 using CS.GUI.ScreenUI;
 using CS.GUI.TV;
 using RecipeMenu;
@@ -291,6 +292,7 @@ public static partial class Scenes
         BuildTutorial(gui);
         BuildSettingsAndPopups(gui);
         BuildPauseMenu(gui);
+        gui.defaultPopup = Popup<GUIPopup>("DefaultPopup", gui.transform); // after the pause menu: on an Escape, the menu sees its question open before the question closes
 
         gui.fader = Add<CanvasGroup>("Fader", canvas, false);
         gui.fader.alpha = 0f;
@@ -300,8 +302,8 @@ public static partial class Scenes
     private static void BuildTV(Transform root)
     {
         GameObject tvObject = Object("TV", root);
-        tvObject.transform.position = new Vector3(0f, 1.5f, 1f);
         tvObject.AddComponent<Canvas>().renderMode = RenderMode.WorldSpace;
+        tvObject.transform.position = new Vector3(0f, 1.5f, 1f);
         tvObject.AddComponent<GraphicRaycaster>();
         var tv = tvObject.AddComponent<TVUI>();
         Transform t = tvObject.transform;
