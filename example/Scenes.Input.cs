@@ -35,6 +35,8 @@ public static partial class Scenes
         ("Scroll", InputActionType.Axis, "Kitchen"),
         ("Context Alt Rotate Horizontal", InputActionType.Axis, "Kitchen"),
         ("UITabs", InputActionType.Axis, "UI"),
+        ("D-Pad Up", InputActionType.Button, "UI"),
+        ("D-Pad Down", InputActionType.Button, "UI"),
         ("RecipeSelected", InputActionType.Button, "UI"),
         ("RecipeLevelChanged", InputActionType.Button, "UI"),
         ("RecipeMoreDetails", InputActionType.Button, "UI"),
@@ -59,6 +61,7 @@ public static partial class Scenes
 
         ReInput.AddMapCategory(1, "UI");
         ReInput.AddMapCategory(2, "Kitchen");
+        DefineShelterInputActions();
         ReInput.AddLayout(ControllerType.Keyboard, 0, "QWERTY");
         ReInput.AddLayout(ControllerType.Keyboard, 1, "AZERTY");
     }
@@ -100,36 +103,55 @@ public static partial class Scenes
         configuration.KeyboardAndMouseIcons.Add(keyboardIcons);
         configuration.XOneJoystickGUID = XOneGuid;
         configuration.DualShockJoystickGUID = DualShockGuid;
-        configuration.DefaultKeyboardMaps.Add(Map("UI", "QWERTY",
-            ("UISubmit", "keyCode=\"Return\""), ("UICancel", "keyCode=\"Escape\""), ("UICancel2", "keyCode=\"Backspace\""),
-            ("UIHorizontal", "keyCode=\"RightArrow\""), ("UIVertical", "keyCode=\"UpArrow\""),
-            ("RecipeLevelChanged", "keyCode=\"R\""), ("RecipeMoreDetails", "keyCode=\"Space\"")));
-        configuration.DefaultKeyboardMaps.Add(Map("Kitchen", "QWERTY",
-            ("Accept", "keyCode=\"E\""), ("Cancel", "keyCode=\"Escape\""), ("Menu", "keyCode=\"Tab\""),
-            ("Throw", "keyCode=\"Q\""), ("Special Action", "keyCode=\"F\""), ("Horizontal Movement", "keyCode=\"D\" axisContribution=\"Positive\""),
-            ("Horizontal Movement", "keyCode=\"A\" axisContribution=\"Negative\""),
-            ("Vertical Movement", "keyCode=\"W\" axisContribution=\"Positive\""),
-            ("Vertical Movement", "keyCode=\"S\" axisContribution=\"Negative\""), ("Photomode", "keyCode=\"P\""),
-            ("Context Alt Rotate Horizontal", "keyCode=\"C\""), ("Context Alt Rotate Horizontal", "keyCode=\"X\" axisContribution=\"Negative\"")));
-        configuration.DefaultKeyboardMaps.Add(Map("Kitchen", "AZERTY",
-            ("Accept", "keyCode=\"E\""), ("Throw", "keyCode=\"Z\""), ("Photomode", "keyCode=\"P\""),
-            ("Context Alt Rotate Horizontal", "keyCode=\"C\""), ("Context Alt Rotate Horizontal", "keyCode=\"X\" axisContribution=\"Negative\"")));
+        foreach (string layout in new[] { "QWERTY", "AZERTY" })
+        {
+            configuration.DefaultKeyboardMaps.Add(Map("UI", layout,
+                ("UISubmit", "keyCode=\"Return\""), ("UICancel", "keyCode=\"Escape\""), ("UICancel2", "keyCode=\"Backspace\""),
+                ("UIHorizontal", "keyCode=\"RightArrow\""), ("UIHorizontal", "keyCode=\"LeftArrow\" axisContribution=\"Negative\""),
+                ("UIVertical", "keyCode=\"UpArrow\""), ("UIVertical", "keyCode=\"DownArrow\" axisContribution=\"Negative\""),
+                ("RecipeSelected", "keyCode=\"Space\""), ("RecipeLevelChanged", "keyCode=\"R\""), ("RecipeMoreDetails", "keyCode=\"I\""),
+                ("RecipeLessDetails", "keyCode=\"O\""), ("RecipeBuy", "keyCode=\"B\""), ("SelectDishOfTheDay", "keyCode=\"T\""),
+                ("RecipeMenuStartDay", "keyCode=\"G\""), ("RecipeMenuAddAllRecipes", "keyCode=\"V\""),
+                ("RecipeMenuEnableSort", "keyCode=\"LeftShift\""), ("RecipeMenuSort1", "keyCode=\"Alpha1\""),
+                ("RecipeMenuSort2", "keyCode=\"Alpha2\""), ("RecipeMenuSort3", "keyCode=\"Alpha3\"")));
+        }
+
+        // The same places on both layouts: AZERTY's Z, Q and A stand where QWERTY's W, A and Q do.
+        foreach (var (layout, up, left, throwKey) in new[] { ("QWERTY", "W", "A", "Q"), ("AZERTY", "Z", "Q", "A") })
+        {
+            configuration.DefaultKeyboardMaps.Add(Map("Kitchen", layout,
+                ("Accept", "keyCode=\"E\""), ("Cancel", "keyCode=\"Escape\""), ("Menu", "keyCode=\"Tab\""),
+                ("Throw", $"keyCode=\"{throwKey}\""), ("Special Action", "keyCode=\"F\""),
+                ("Horizontal Movement", "keyCode=\"D\" axisContribution=\"Positive\""),
+                ("Horizontal Movement", $"keyCode=\"{left}\" axisContribution=\"Negative\""),
+                ("Vertical Movement", $"keyCode=\"{up}\" axisContribution=\"Positive\""),
+                ("Vertical Movement", "keyCode=\"S\" axisContribution=\"Negative\""), ("Photomode", "keyCode=\"P\""),
+                ("Context Alt Rotate Horizontal", "keyCode=\"C\""), ("Context Alt Rotate Horizontal", "keyCode=\"X\" axisContribution=\"Negative\"")));
+        }
+
         configuration.DefaultMouseMaps.Add(Map("Kitchen", "Default",
             ("Left Click", "elementIdentifierId=\"3\""), ("Right Click", "elementIdentifierId=\"4\""),
             ("Look (horizontal)", "elementIdentifierId=\"0\""), ("Look (vertical)", "elementIdentifierId=\"1\""),
             ("Scroll", "elementIdentifierId=\"2\"")));
         configuration.XoneJoystickMaps.Add(Map("UI", "Default",
-            ("UISubmit", "elementName=\"A\""), ("UICancel", "elementName=\"B\""), ("UIVertical", "elementName=\"Left Stick Y\""),
+            ("UISubmit", "elementName=\"A\""), ("UICancel", "elementName=\"B\""), ("UICancel2", "elementName=\"Y\""),
+            ("UICancel3", "elementName=\"X\""), ("UIHorizontal", "elementName=\"Left Stick X\""), ("UIVertical", "elementName=\"Left Stick Y\""),
+            ("D-Pad Up", "elementName=\"D-Pad Up\""), ("D-Pad Down", "elementName=\"D-Pad Down\""),
             ("UITabs", "elementName=\"Left Shoulder\" axisContribution=\"Negative\""), ("UITabs", "elementName=\"Right Shoulder\""),
-            ("RecipeSelected", "elementName=\"A\""), ("RecipeBuy", "elementName=\"X\""), ("RecipeLevelChanged", "elementName=\"Y\""),
-            ("RecipeMoreDetails", "elementName=\"Right Shoulder\""), ("RecipeLessDetails", "elementName=\"B\""),
-            ("SelectDishOfTheDay", "elementName=\"Y\""), ("RecipeMenuStartDay", "elementName=\"Start\""),
+            ("RecipeSelected", "elementName=\"A\""), ("RecipeBuy", "elementName=\"X\""), ("SelectDishOfTheDay", "elementName=\"Y\""),
+            ("RecipeLevelChanged", "elementName=\"Right Shoulder\""), ("RecipeMoreDetails", "elementName=\"Right Stick Button\""),
+            ("RecipeLessDetails", "elementName=\"Left Stick Button\""), ("RecipeMenuStartDay", "elementName=\"Start\""),
             ("RecipeMenuAddAllRecipes", "elementName=\"Back\""), ("RecipeMenuEnableSort", "elementName=\"Left Shoulder\""),
-            ("RecipeMenuSort1", "elementName=\"X\""), ("RecipeMenuSort2", "elementName=\"Y\""), ("RecipeMenuSort3", "elementName=\"B\"")));
+            ("RecipeMenuSort1", "elementName=\"A\""), ("RecipeMenuSort2", "elementName=\"X\""), ("RecipeMenuSort3", "elementName=\"Y\"")));
         configuration.XoneJoystickMaps.Add(Map("Kitchen", "Default",
             ("Accept", "elementName=\"A\""), ("Cancel", "elementName=\"B\""), ("Menu", "elementName=\"Start\""),
-            ("Throw", "elementName=\"X\""), ("Special Action", "elementName=\"Y\""), ("Photomode", "elementName=\"Back\""),
-            ("Scroll", "elementName=\"Right Stick Y\""), ("Context Alt Rotate Horizontal", "elementName=\"Right Stick X\"")));
+            ("Throw", "elementName=\"Y\""), ("Special Action", "elementName=\"X\""),
+            ("Left Click", "elementName=\"Right Trigger\""), ("Right Click", "elementName=\"Left Trigger\""),
+            ("Horizontal Movement", "elementName=\"Left Stick X\""), ("Vertical Movement", "elementName=\"Left Stick Y\""),
+            ("Look (horizontal)", "elementName=\"Right Stick X\""), ("Look (vertical)", "elementName=\"Right Stick Y\""),
+            ("Photomode", "elementName=\"Back\""), ("Scroll", "elementName=\"Right Stick Y\""), ("Context Alt Rotate Horizontal", "elementName=\"Right Stick X\"")));
+        AddShelterInputMaps(configuration, categories);
+        configuration.DualshockJoystickMaps.AddRange(configuration.XoneJoystickMaps);
         return configuration;
     }
 }

@@ -8,6 +8,7 @@ using CS.CookingSchool;
 using CS.GUI;
 using CS.GUI.Common;
 using CS.GUI.Elements;
+using CS.GUI.Popups;
 using CS.GUI.ScreenUI;
 using CS.GUI.TV;
 using RecipeMenu;
@@ -29,6 +30,7 @@ public static partial class Scenes
         SceneManager.RegisterScene(Kitchen, BuildKitchen);
         SceneManager.RegisterScene(BakingKitchen, BuildBakingKitchen);
         SceneManager.RegisterScene(PizzaKitchen, BuildPizzaKitchen);
+        RegisterShelter();
     }
 
     private static void BuildBoot()
@@ -58,6 +60,10 @@ public static partial class Scenes
     {
         var products = ScriptableObject.CreateInstance<ProductsConfiguration>();
         products.UnlockedAtStartProductsIDs = new List<int> { 1, 2 };
+        for (int id = 1; id <= 6; id++)
+        {
+            products.Groups.Add(ProductGroupOf(id));
+        }
         products.connections = new List<ProductsConfiguration.Connection>
         {
             new ProductsConfiguration.Connection { productId = 3, connectedIds = new List<int> { 4 } },
@@ -72,6 +78,7 @@ public static partial class Scenes
         BuildGameModesConfiguration(configurations);
         configurations.Baking = BuildBakingConfiguration();
         AddPizzaConfiguration(configurations);
+        configurations.Shelter = BuildShelterConfiguration();
         return configurations;
     }
 
@@ -285,6 +292,7 @@ public static partial class Scenes
         BuildTutorial(gui);
         BuildSettingsAndPopups(gui);
         BuildPauseMenu(gui);
+        gui.defaultPopup = Popup<GUIPopup>("DefaultPopup", gui.transform); // after the pause menu: on an Escape, the menu sees its question open before the question closes
 
         gui.fader = Add<CanvasGroup>("Fader", canvas, false);
         gui.fader.alpha = 0f;
@@ -294,8 +302,8 @@ public static partial class Scenes
     private static void BuildTV(Transform root)
     {
         GameObject tvObject = Object("TV", root);
-        tvObject.transform.position = new Vector3(0f, 1.5f, 1f);
         tvObject.AddComponent<Canvas>().renderMode = RenderMode.WorldSpace;
+        tvObject.transform.position = new Vector3(0f, 1.5f, 1f);
         tvObject.AddComponent<GraphicRaycaster>();
         var tv = tvObject.AddComponent<TVUI>();
         Transform t = tvObject.transform;

@@ -10,4 +10,5 @@ public class Configurations : ScriptableObject
     public BakingConfiguration Baking;
     public PizzaConfiguration Pizza;
     public MenuSelectionSettings MenuSelectionSettings;
+    public Shelter.ShelterConfiguration Shelter;
 }

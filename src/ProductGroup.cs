@@ -8,4 +8,7 @@ public class ProductGroup : ScriptableObject
     public int id;
     public ProductType type;
     public Sprite icon;
+
+    /// <summary>The product this one is the melted version of; none for most.</summary>
+    public ProductGroup meltedVersionOf;
 }

@@ -4,6 +4,7 @@
  * of one whose timer runs while it is served.
  */
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 public class Recipe : ScriptableObject
@@ -55,15 +56,13 @@ public class Recipe : ScriptableObject
         return (seconds < 0 ? "-" : "") + (whole / 60) + ":" + (whole % 60).ToString("00");
     }
 
-    public List<int> GetRecipeNeededProducts()
-    {
-        return neededProducts;
-    }
+    /// <summary>The parts of the dish, each with the steps that make it.</summary>
+    public List<Recipes.DishComponentData> components = new List<Recipes.DishComponentData>();
 
-    /// <summary>The needed products, each once when distinct is set.</summary>
-    public List<int> GetRecipeNeededProducts(bool distinct)
+    /// <summary>The products the dish needs; each kind once when asked for distinct ones.</summary>
+    public List<int> GetRecipeNeededProducts(bool distinct = false)
     {
-        return distinct ? new List<int>(new HashSet<int>(neededProducts)) : neededProducts;
+        return distinct ? neededProducts.Distinct().ToList() : neededProducts;
     }
 
     public string GetContentID()

@@ -72,7 +72,7 @@ public class RecipeScreensTests
         first.GetComponent<GUIRecipeMenuRecipeButtonInputHandler>().OnPointerEnter(null);
         Press(KeyCode.R);
         Assert.Equal(1, first.Recipe.ID);
-        Press(KeyCode.Space);
+        Press(KeyCode.I);
         Assert.Equal("recipe_1", view.transform.Find("Details/RecipeInfo/Name").GetComponent<AutoLocalizedText>().text);
         Assert.False(view.transform.Find("AvailableSide").gameObject.activeSelf);
         Click(view, "Details/Back");
