@@ -12,9 +12,7 @@ using System.Linq;
 using DarkTonic.MasterAudio;
 using DG.DOTweenPro.Core;
 using DG.Tweening;
-using Game;
-using Game.Kitchens;
-using Product;
+using static Game;
 using UnityEngine;
 using LanleTix;
 

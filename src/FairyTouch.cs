@@ -6,7 +6,6 @@
  * asset reference only when none exists.
  */
 using System.Linq;
-using AssetBundles;
 using UnityEngine;
 
 public class FairyTouch : BasicPerk

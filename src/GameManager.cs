@@ -2,6 +2,7 @@
  * Holds the game's mode and pause state and starts a kitchen by loading its scene.
  */
 using System;
+using System.Collections;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.SceneManagement;
@@ -24,12 +25,33 @@ public class GameManager : Singleton<GameManager>
 
     private float timeScaleBeforePause = 1f;
 
+    /// <summary>Raised once a loaded scene has woken and started.</summary>
+    public event Action OnLoadSceneComplete;
+
     /// <summary>A new game manager starts with time running.</summary>
     protected override void Awake()
     {
         base.Awake();
         Paused = false;
         DontDestroyOnLoad(gameObject);
+        SceneManager.sceneLoaded += OnSceneLoaded;
+    }
+
+    protected override void OnDestroy()
+    {
+        base.OnDestroy();
+        SceneManager.sceneLoaded -= OnSceneLoaded;
+    }
+
+    private void OnSceneLoaded(Scene scene, LoadSceneMode mode)
+    {
+        StartCoroutine(LoadSceneCompleted());
+    }
+
+    private IEnumerator LoadSceneCompleted()
+    {
+        yield return null;
+        OnLoadSceneComplete?.Invoke();
     }
 
     public void StartBaseCareer(string kitchenId, int levelStart = 0, int difficulty = -1, bool startTutorial = false, bool fadeOut = true, bool newGame = true)
@@ -104,6 +126,12 @@ public class GameManager : Singleton<GameManager>
         }
 
         SceneManager.LoadScene(sceneName);
+    }
+
+    /// <summary>Puts the paused time scale back after something else changed it during the pause.</summary>
+    public void PauseTimeScale()
+    {
+        Time.timeScale = 0f;
     }
 
     public void PauseTime()

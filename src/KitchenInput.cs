@@ -2,7 +2,9 @@
  * What the player may do in the kitchen right now: click on things and move about. The photo
  * camera, when the kitchen has one, takes over the view while it is on.
  */
+using System.Collections;
 using UnityEngine;
+using XInputDotNetPure;
 
 public class KitchenInput : MonoBehaviour
 {
@@ -16,6 +18,59 @@ public class KitchenInput : MonoBehaviour
     public PhotoCamera PhotoCamera;
 
     public bool ClickEnabled { get; private set; } = true;
+
+    /// <summary>How far the player reaches to point at things.</summary>
+    public float reach = 3f;
+
+    /// <summary>What the player points at now.</summary>
+    public static Clickable CurrentHovered { get; private set; }
+
+    /// <summary>
+    /// Follows what the player looks at, telling things when the pointer comes and goes, and
+    /// passes the left click on to it.
+    /// </summary>
+    private void Update()
+    {
+        Camera view = Camera.main;
+        Clickable hovered = null;
+        if (ClickEnabled && view != null && Physics.Raycast(view.transform.position, view.transform.forward, out RaycastHit hit, reach))
+        {
+            hovered = hit.collider.GetComponentInParent<Clickable>();
+        }
+
+        if (hovered != CurrentHovered)
+        {
+            Clickable left = CurrentHovered;
+            CurrentHovered = hovered;
+            if (left != null)
+            {
+                left.OnHover(false, false);
+            }
+
+            if (hovered != null)
+            {
+                hovered.OnHover(true, false);
+            }
+        }
+
+        if (CurrentHovered != null && Game.Input.LeftClick.GetButtonDown())
+        {
+            CurrentHovered.OnLeftClick();
+        }
+    }
+
+    /// <summary>A short rumble of the pad.</summary>
+    public void ForceFeedbackImpulse()
+    {
+        GamePad.SetVibration(PlayerIndex.One, 0.5f, 0.5f);
+        StartCoroutine(StopFeedback());
+    }
+
+    private IEnumerator StopFeedback()
+    {
+        yield return new WaitForSecondsRealtime(0.1f);
+        GamePad.SetVibration(PlayerIndex.One, 0f, 0f);
+    }
 
     public bool CursorLocked
     {

@@ -12,6 +12,7 @@ public class KitchenServicesComponent : MonoBehaviour
     public KitchenInput KitchenInput => kitchenInput;
     public Stands Stands => stands;
     public FracturedObjects FracturedObjects { get; } = new FracturedObjects();
+    public Tools Tools { get; } = new Tools();
 
     private void Awake()
     {

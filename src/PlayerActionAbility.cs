@@ -4,4 +4,5 @@
 public enum PlayerActionAbility
 {
     RightClickTV,
+    PickUpTools,
 }

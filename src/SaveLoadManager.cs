@@ -3,12 +3,32 @@
  * quick save's is "quicksave") and loaded back.
  */
 using System;
+using System.Collections.Generic;
 using System.IO;
 using Newtonsoft.Json;
 
 public class SaveLoadManager
 {
     public event Action Saved;
+
+    private readonly List<ISaveable> saveables = new List<ISaveable>();
+    private int lastGlobalId;
+
+    /// <summary>The kitchen's things that keep a state in saves.</summary>
+    public IReadOnlyList<ISaveable> Saveables => saveables;
+
+    public int GetGlobalId() => ++lastGlobalId;
+
+    public void RegisterToSave(ISaveable saveable)
+    {
+        saveables.RemoveAll(x => x is UnityEngine.Object o && o == null);
+        if (!saveables.Contains(saveable))
+        {
+            saveables.Add(saveable);
+        }
+    }
+
+    public void UnregisterFromSave(ISaveable saveable) => saveables.Remove(saveable);
 
     /// <summary>Set while the game may not be saved (a mode that keeps no saves).</summary>
     public bool SavingDisabled { get; set; }

@@ -11,8 +11,7 @@
  */
 using CS.GUI;
 using CS.PlayerLogic;
-using Game;
-using Game.KitchenServices;
+using static Game;
 using DarkTonic.MasterAudio;
 using System;
 using System.Linq;
@@ -957,6 +956,7 @@ public enum MovableDestination
     Wildfire,
     HookaHeater,
     Decanter,
+    Tools,
 
     
 }

@@ -1,7 +1,6 @@
 /*
  * Declares SpoonController, a Tool subclass that adds no members.
  */
-using Game.KitchenServices;
 using UnityEngine;
 using WIUtils;
 using BehaviorDesigner.Runtime;

@@ -6,5 +6,7 @@ namespace Shelter
     public class ShelterGameService : GameService
     {
         public ShelterTutorial Tutorial { get; } = new ShelterTutorial();
+
+        public Parcel.Parcels Parcels { get; } = new Parcel.Parcels();
     }
 }

@@ -58,9 +58,34 @@ public class Collision
 public static class Physics
 {
     public const int DefaultRaycastLayers = -5;
-    public static bool Raycast(Ray ray, out RaycastHit hit) { hit = default; return false; }
-    public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) { hit = default; return false; }
-    public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) { hit = default; return false; }
+    public static bool Raycast(Ray ray, out RaycastHit hit) => Raycast(ray.origin, ray.direction, out hit);
+    public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => Raycast(ray.origin, ray.direction, out hit, maxDistance, layerMask, q);
+    // Casts against the bounds of the enabled colliders of active objects; the nearest one is hit.
+    public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
+    {
+        hit = default;
+        Vector3 dir = direction.normalized;
+        float best = maxDistance;
+        foreach (Collider c in Object.FindObjectsOfType<Collider>())
+        {
+            Bounds b = c.bounds;
+            if (!c.enabled || b.size == Vector3.zero || (layerMask & (1 << c.gameObject.layer)) == 0 || (c.isTrigger && q == QueryTriggerInteraction.Ignore)) continue;
+            float near = 0f, far = float.MaxValue;
+            bool missed = false;
+            for (int i = 0; i < 3 && !missed; i++)
+            {
+                if (Mathf.Abs(dir[i]) < 1e-6f) { missed = origin[i] < b.min[i] || origin[i] > b.max[i]; continue; }
+                float t1 = (b.min[i] - origin[i]) / dir[i], t2 = (b.max[i] - origin[i]) / dir[i];
+                near = Mathf.Max(near, Mathf.Min(t1, t2));
+                far = Mathf.Min(far, Mathf.Max(t1, t2));
+                missed = near > far;
+            }
+            if (missed || near > best) continue;
+            best = near;
+            hit = new RaycastHit { point = origin + dir * near, distance = near, collider = c };
+        }
+        return hit.collider != null;
+    }
     public static RaycastHit[] BoxCastAll(Vector3 center, Vector3 halfExtents, Vector3 direction) => new RaycastHit[0];
     public static RaycastHit[] BoxCastAll(Vector3 center, Vector3 halfExtents, Vector3 direction, Quaternion orientation, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => new RaycastHit[0];
     public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = -1, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => new Collider[0];

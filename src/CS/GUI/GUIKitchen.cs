@@ -24,6 +24,7 @@ namespace CS.GUI
         public GUITimer timerWindow;
         public GUISettings GUISettings;
         public GUIPauseMenu pauseMenu;
+        public GUIHoverWindow hoverWindow;
 
         /// <summary>Dims the kitchen screen behind a menu.</summary>
         public GameObject uiDim;

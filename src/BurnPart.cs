@@ -1,0 +1,6 @@
+/// <summary>
+/// A burnt piece left from a product.
+/// </summary>
+public class BurnPart : ProductPart
+{
+}

@@ -1,0 +1,29 @@
+/*
+ * Decides what a click on a kitchen object does with what the player holds. With empty hands the
+ * clicked movable is picked up.
+ */
+using UnityEngine;
+
+public class ContextStrategyController : Singleton<ContextStrategyController>
+{
+    /// <summary>Set while the player chooses an action from the context menu.</summary>
+    public bool IsCurrentContextMode { get; set; }
+
+    /// <summary>Whether some action joins the held thing and the target.</summary>
+    public bool IsAvailableContext(ContextObjectData source, ContextObjectData target, GameObject where)
+    {
+        return source != null && target != null;
+    }
+
+    public void Execute(ContextObjectData source, ContextObjectData target)
+    {
+        if (source == null && target != null && Player.Me.ActiveMovable == null)
+        {
+            IMovable movable = target.GetComponent<IMovable>();
+            if (movable != null)
+            {
+                ActionsManager.Me.Pick(movable);
+            }
+        }
+    }
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// A log of firewood for the pizza oven.
+/// </summary>
+public class Firewood : MovableTool
+{
+}

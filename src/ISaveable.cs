@@ -1,0 +1,9 @@
+/// <summary>
+/// A thing that registers with SaveLoadManager and hands it a save pack of its state.
+/// </summary>
+public interface ISaveable
+{
+    bool SaveInDefaultSave { get; }
+    int SavePriority { get; }
+    ISavePack SaveYourself();
+}

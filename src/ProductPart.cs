@@ -1,0 +1,13 @@
+/*
+ * A piece of a product (a slice, a chunk) lying in the kitchen.
+ */
+using UnityEngine;
+
+public class ProductPart : MonoBehaviour
+{
+    /// <summary>Set on the pieces that fell out of a broken package.</summary>
+    public bool FromBrokenPackage;
+
+    /// <summary>The skewer the piece is on, if any.</summary>
+    public GameObject OwnerSkewer;
+}

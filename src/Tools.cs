@@ -1,0 +1,23 @@
+/*
+ * The kitchen's tools by id, so that saves and temporary slots can find them again.
+ */
+using System.Collections.Generic;
+
+public class Tools
+{
+    private readonly Dictionary<int, Tool> tools = new Dictionary<int, Tool>();
+
+    /// <summary>Lists the tool under its id; tools without an id (0) are not listed.</summary>
+    public void RegisterNonZeroTool(Tool tool)
+    {
+        if (tool.id != 0)
+        {
+            tools[tool.id] = tool;
+        }
+    }
+
+    public T GetTool<T>(int id) where T : Tool
+    {
+        return tools.TryGetValue(id, out Tool tool) && tool != null ? tool as T : null;
+    }
+}
