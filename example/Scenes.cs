@@ -147,6 +147,7 @@ public static partial class Scenes
 
         BuildGUI(root);
         BuildTV(root);
+        BuildKitchenObjects(root);
 
         root.gameObject.SetActive(true);
     }

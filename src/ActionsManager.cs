@@ -35,10 +35,13 @@ public class ActionsManager : Singleton<ActionsManager>
     {
         movable.OwnerSpawnPoint?.UnregisterMovable(movable, to.InHand);
         movable.OnMoveStart(to);
+
+        // The move ends at the slot, lifted by what already lies there.
         Vector3 offset = to.MoveOffset(movable);
-        to.RegisterMovable(movable, false, false);
-        movable.OnMoveEnd(to, offset);
+        movable.gameObject.transform.position = to.WhereTo.position + offset;
         movable.gameObject.transform.rotation = movable.GetMoveEndRotation(to);
+        movable.OnMoveEnd(to, offset);
+        to.RegisterMovable(movable, false, false);
         callback?.Invoke();
     }
 }

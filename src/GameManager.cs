@@ -25,7 +25,7 @@ public class GameManager : Singleton<GameManager>
 
     private float timeScaleBeforePause = 1f;
 
-    /// <summary>Raised once a loaded scene has woken and started.</summary>
+    /// <summary>Raised once a loaded kitchen has woken and started.</summary>
     public event Action OnLoadSceneComplete;
 
     /// <summary>A new game manager starts with time running.</summary>
@@ -45,7 +45,10 @@ public class GameManager : Singleton<GameManager>
 
     private void OnSceneLoaded(Scene scene, LoadSceneMode mode)
     {
-        StartCoroutine(LoadSceneCompleted());
+        if (!IsMenu)
+        {
+            StartCoroutine(LoadSceneCompleted());
+        }
     }
 
     private IEnumerator LoadSceneCompleted()

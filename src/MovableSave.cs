@@ -38,8 +38,8 @@ public abstract class MovableSave : SavePack
         if (spawnPoint != null && movable.OwnerSpawnPoint != spawnPoint)
         {
             movable.OwnerSpawnPoint?.UnregisterMovable(movable);
-            spawnPoint.RegisterMovable(movable, false, false, false, true);
             movable.OnMoveEnd(spawnPoint, Vector3.zero);
+            spawnPoint.RegisterMovable(movable, false, false, false, true);
         }
 
         movable.gameObject.transform.position = new Vector3(position[0], position[1], position[2]);

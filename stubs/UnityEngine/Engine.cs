@@ -39,6 +39,7 @@ public static class Engine
             Time.Advance(deltaTime);
             s_Behaviours.RemoveAll(b => b.m_Destroyed);
             RunStarts();
+            Physics.StepTriggers();
             foreach (var mb in s_Behaviours.ToArray())
                 if (mb.m_Started && Runs(mb)) Call(mb, Life(mb).Update);
             StepCoroutines(false);
@@ -86,6 +87,7 @@ public static class Engine
         BC.GamingPlatforms.GamingPlatformManager.ResetState();
         Rewired.ReInput.Reset();
         XInputDotNetPure.GamePad.ResetState();
+        Physics.ResetState();
     }
 
     // Runs code that builds objects (as a scene file would hold them) with Awake/OnEnable held back until

@@ -88,6 +88,37 @@ public static class Physics
     }
     public static RaycastHit[] BoxCastAll(Vector3 center, Vector3 halfExtents, Vector3 direction) => new RaycastHit[0];
     public static RaycastHit[] BoxCastAll(Vector3 center, Vector3 halfExtents, Vector3 direction, Quaternion orientation, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => new RaycastHit[0];
+    static readonly System.Collections.Generic.Dictionary<Collider, System.Collections.Generic.HashSet<Collider>> s_Overlaps = new System.Collections.Generic.Dictionary<Collider, System.Collections.Generic.HashSet<Collider>>();
+
+    // Once a frame: the trigger colliders (with a size) tell the behaviours on their object which
+    // solid colliders began or ceased to overlap their bounds (OnTriggerEnter, OnTriggerExit).
+    internal static void StepTriggers()
+    {
+        Collider[] all = Object.FindObjectsOfType<Collider>();
+        var seen = new System.Collections.Generic.HashSet<Collider>();
+        foreach (Collider trigger in all)
+        {
+            if (!trigger.isTrigger || !trigger.enabled || trigger.bounds.size == Vector3.zero) continue;
+            seen.Add(trigger);
+            var now = new System.Collections.Generic.HashSet<Collider>();
+            foreach (Collider c in all)
+                if (c != trigger && c.enabled && !c.isTrigger && c.bounds.size != Vector3.zero && trigger.bounds.Intersects(c.bounds)) now.Add(c);
+            s_Overlaps.TryGetValue(trigger, out var before);
+            foreach (Collider c in now) if (before == null || !before.Contains(c)) SendTrigger(trigger, "OnTriggerEnter", c);
+            if (before != null) foreach (Collider c in before) if (!now.Contains(c) && c != null) SendTrigger(trigger, "OnTriggerExit", c);
+            s_Overlaps[trigger] = now;
+        }
+        foreach (Collider gone in new System.Collections.Generic.List<Collider>(s_Overlaps.Keys)) if (!seen.Contains(gone)) s_Overlaps.Remove(gone);
+    }
+
+    static void SendTrigger(Collider trigger, string message, Collider other)
+    {
+        foreach (MonoBehaviour mb in trigger.GetComponents<MonoBehaviour>())
+            if (mb.enabled) Engine.Call(mb, Engine.FindMethod(mb.GetType(), message, true), new object[] { other });
+    }
+
+    internal static void ResetState() => s_Overlaps.Clear();
+
     public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = -1, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => new Collider[0];
 }
 
