@@ -70,9 +70,21 @@ public static partial class Scenes
         Place(placements, fanSlot, fan);
 
         BuildCabinet(root);
+
+        var bottle = Add<InfiniteFluidProductWithFill>("OilBottle", root);
+        bottle.transform.position = new Vector3(8f, 1f, 0f);
+        bottle.Set("mass", 200f).Set("pourRate", 50f).Set("Fill", Object("Fill", bottle.transform));
+
+        var shield = Add<DartsShieldSlowMontion>("DartsShield", root);
+        shield.transform.position = new Vector3(-8f, 1f, 0f);
+        shield.Player = root.GetComponentInChildren<Player>(true).gameObject;
+        shield.SlowMoCamera = Object("SlowMoCamera", shield.transform, false);
+        shield.SlowMoCamera.AddComponent<DartsShieldCamera>();
         BuildOrderBoard(root);
 
-        Object("MagicWandSpawn", root).tag = "MagicWandSpawnPosition";
+        var wandSpawn = Object("MagicWandSpawn", root);
+        wandSpawn.tag = "MagicWandSpawnPosition";
+        wandSpawn.transform.position = new Vector3(0f, 1f, 3f);
         var wand = Movable<MagicWand>("MagicWand", 60, 0, MovableDestination.Tools);
         var fairyTouch = Object("FairyTouch", root.GetComponentInChildren<SkillSystem>(true).transform).AddComponent<FairyTouch>();
         fairyTouch.ID = 100;
@@ -148,6 +160,7 @@ public static partial class Scenes
         var door = Add<Door>("CabinetDoor", cabinet);
         door.id = 50;
         door.gameObject.AddComponent<BoxCollider>().size = new Vector3(0.6f, 0.8f, 0.05f);
+        door.gameObject.AddComponent<DoorDestruction>();
         door.doorRigidbody = Add<Rigidbody>("Wing", door.transform);
         door.kinematicOpen = true;
         door.tweenTo = new Vector3(0f, 90f, 0f);

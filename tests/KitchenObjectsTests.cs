@@ -4,6 +4,7 @@ using CS.Level;
 using DarkTonic.MasterAudio;
 using Newtonsoft.Json;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class KitchenObjectsTests
@@ -141,5 +142,292 @@ public class KitchenObjectsTests
         pinned.AfterLoad();
         Assert.Same(handle, slot.spawn);
         Assert.Contains("\"mopId\":-1", emptySlot);
+    }
+
+    private static void Run(float seconds)
+    {
+        for (float t = 0f; t < seconds; t += 0.1f)
+        {
+            Engine.Step(0.1f);
+        }
+    }
+
+    [Fact]
+    public void AToolRaisesItsEventsGoesToTheHandsPivotAndSavesWhereItLies()
+    {
+        KitchenRun.Start();
+        var extinguisher = Find<Extinguisher>();
+        var rack = Find<ExtinguisherSpawnPoint>();
+        int picked = 0, threw = 0;
+        var hits = new List<Collision>();
+        extinguisher.OnPicked += () => picked++;
+        extinguisher.OnThrew += () => threw++;
+        extinguisher.OnThrowCollisionEvent += hits.Add;
+        extinguisher.PivotInHand = new Vector3(0f, 0.1f, 0f);
+        int saveId = extinguisher.GlobalId;
+        string onRack = JsonConvert.SerializeObject(extinguisher.SaveYourself());
+
+        Click(rack);
+        Assert.Equal(1, picked);
+        Assert.Equal(new Vector3(0f, 0.1f, 0f), Player.Me.HandSpawnPoint.itemPivotTarget);
+        Assert.Same(Player.Me.HandSpawnPoint.transform, extinguisher.transform.parent);
+        Assert.NotNull(extinguisher.GetComponent<CS.PhysicsController.MovableAnimationController>() ?? extinguisher.AnimationController);
+        Assert.Same(extinguisher.AnimationController, extinguisher.GetComponent<CS.PhysicsController.MovableAnimationController>());
+
+        extinguisher.OnThrow();
+        var hit = new Collision();
+        extinguisher.OnThrowCollision(hit);
+        Assert.Equal(1, threw);
+        Assert.Same(hit, hits.Single());
+
+        // The save made on the rack puts it back there, under the same save id.
+        ((ISavePack)JsonConvert.DeserializeObject(onRack, typeof(ToolSave))).AfterLoad();
+        Assert.Same(rack, extinguisher.OwnerSpawnPoint);
+        Assert.Null(Player.Me.ActiveMovable);
+        Assert.Equal(saveId, extinguisher.GlobalId);
+        Assert.Contains(extinguisher, Game.SaveLoadManager.Saveables);
+    }
+
+    [Fact]
+    public void TheFanSpinsUpAlongItsCurveWhenSwitchedAndItsSaveSwitchesItBack()
+    {
+        KitchenRun.Start();
+        var fan = Find<MovableFan>();
+        Transform blades = fan.transform.Find("Blades");
+        float Turn()
+        {
+            Quaternion before = blades.localRotation;
+            Engine.Step(0.1f);
+            return 2f * Mathf.Acos(Mathf.Min(1f, Mathf.Abs(Quaternion.Dot(before, blades.localRotation)))) * Mathf.Rad2Deg;
+        }
+
+        LookAt(fan);
+        Press(KeyCode.F);
+        Assert.True(fan.BladesAreSetOn);
+        string on = JsonConvert.SerializeObject(fan.SaveYourself());
+        Assert.InRange(Turn(), 1f, 71f);
+        Run(3f);
+        Assert.Equal(72f, Turn(), 1);
+
+        Press(KeyCode.F);
+        Assert.False(fan.BladesAreSetOn);
+        Run(3f);
+        Assert.Equal(0f, Turn(), 1);
+        Assert.Contains(MasterAudio.Played, s => s.Name == "FanWorking" && s.Stopped);
+
+        ((ISavePack)JsonConvert.DeserializeObject(on, typeof(MovableFan.MovableFanSave))).AfterLoad();
+        Assert.True(fan.BladesAreSetOn);
+    }
+
+    [Fact]
+    public void FairyTouchBringsOneWandAndTheWandsSpecialActionTidiesTheKitchen()
+    {
+        KitchenRun.Start();
+        Assert.Empty(Object.FindObjectsOfType<MagicWand>());
+        var perk = SkillSystem.GetPerk<FairyTouch>();
+
+        perk.Unlock();
+        perk.CreateMagicWand();
+        Engine.Step(0.1f);
+        var wand = Object.FindObjectsOfType<MagicWand>().Single();
+        Assert.Equal(new Vector3(0f, 1f, 3f), wand.transform.position);
+
+        var stain = new GameObject("Stain").AddComponent<MeshRenderer>();
+        stain.material.color = Color.white;
+        PaintManager.Me.Paint(stain, Color.red);
+        var piece = new GameObject("Piece");
+        Game.KitchenServices.FracturedObjects.Pieces.Add(piece);
+
+        Click(wand);
+        Press(KeyCode.F);
+        Assert.Equal(Color.white, stain.material.color);
+        Assert.True(piece == null);
+
+        perk.ForceSetUnlock(false);
+        Engine.Step(0.1f);
+        Assert.Empty(Object.FindObjectsOfType<MagicWand>());
+    }
+
+    private static MovablePhysics Cup(Vector3 position)
+    {
+        var cup = new GameObject("Cup");
+        cup.transform.position = position;
+        cup.AddComponent<Rigidbody>();
+        cup.AddComponent<BoxCollider>().size = new Vector3(0.1f, 0.1f, 0.1f);
+        return cup.AddComponent<MovablePhysics>();
+    }
+
+    [Fact]
+    public void TheCabinetDoorGatesTheDrawerWhichCarriesItsContentsAndKeepsOutWhatStandsAboveIt()
+    {
+        KitchenRun.Start();
+        var door = Find<Door>();
+        var drawer = Find<Drawer>();
+        Vector3 closed = drawer.transform.position;
+        MovablePhysics inside = Cup(closed + new Vector3(0f, 0.1f, 0f));
+        Engine.Step(0.1f);
+        Assert.Same(drawer.transform, inside.transform.parent);
+        Assert.True(inside.MoveRigidbody.isKinematic);
+
+        Click(drawer);
+        Assert.False(drawer.IsDrawerOpen);
+
+        Click(door);
+        Assert.True(door.IsDoorOpened);
+        Run(1f);
+        Assert.Equal(90f, door.doorRigidbody.transform.localRotation.eulerAngles.y, 1);
+
+        Click(drawer);
+        Assert.True(drawer.IsDrawerOpen);
+        Run(0.5f);
+        Assert.Equal(closed + new Vector3(0f, 0f, 0.4f), drawer.transform.position);
+        Assert.Null(inside.transform.parent);
+        Assert.False(inside.MoveRigidbody.isKinematic);
+        Click(door);
+        Assert.True(door.IsDoorOpened);
+
+        string open = JsonConvert.SerializeObject(drawer.SaveYourself());
+        MovablePhysics tooTall = Cup(drawer.transform.position + new Vector3(0f, 0.4f, 0f));
+        Click(drawer);
+        Run(0.5f);
+        Assert.True(drawer.IsDrawerOpen);
+        Assert.Equal(closed + new Vector3(0f, 0f, 0.4f), drawer.transform.position);
+        Object.Destroy(tooTall.gameObject);
+        Engine.Step(0.1f);
+
+        Click(drawer);
+        Run(0.5f);
+        Assert.False(drawer.IsDrawerOpen);
+        Assert.Equal(closed, drawer.transform.position);
+        Assert.Same(drawer.transform, inside.transform.parent);
+
+        ((ISavePack)JsonConvert.DeserializeObject(open, typeof(DrawerSave))).AfterLoad();
+        Assert.True(drawer.IsDrawerOpen);
+        ((ISavePack)JsonConvert.DeserializeObject(JsonConvert.SerializeObject(door.SaveYourself()), typeof(DoorSave))).AfterLoad();
+        Assert.True(door.IsDoorOpened);
+    }
+
+    [Fact]
+    public void TheDartsReplayRunsAtHalfSpeedFliesTheDartBackAndEndsOnItsHitPose()
+    {
+        KitchenRun.Start();
+        var shield = Find<DartsShieldSlowMontion>();
+        var dart = new GameObject("Dart");
+        dart.transform.position = shield.transform.position + new Vector3(0.1f, 0.2f, 0f);
+        dart.transform.rotation = Quaternion.Euler(0f, 30f, 0f);
+        Vector3 hit = dart.transform.position;
+
+        shield.StartSlowMontion(dart);
+        Assert.Equal(0.5f, Time.timeScale);
+        Assert.True(shield.SlowMoCamera.activeSelf && DartsShieldSlowMontion.isInSlowMotion);
+        Assert.Same(dart, shield.SlowMoCamera.GetComponent<DartsShieldCamera>().Target);
+        Engine.Step(0.1f);
+        Assert.True(Vector3.Distance(hit, dart.transform.position) > 0.5f);
+
+        for (int frame = 0; frame < 100 && DartsShieldSlowMontion.isInSlowMotion; frame++)
+        {
+            Engine.Step(0.1f);
+        }
+
+        Assert.False(DartsShieldSlowMontion.isInSlowMotion || shield.SlowMoCamera.activeSelf);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal(hit, dart.transform.position);
+        Assert.True(Quaternion.Euler(0f, 30f, 0f) == dart.transform.rotation);
+
+        // A key skips the replay.
+        shield.StartSlowMontion(dart);
+        Engine.Step(0.1f);
+        Press(KeyCode.Space);
+        Assert.Equal((false, 1f), (DartsShieldSlowMontion.isInSlowMotion, Time.timeScale));
+        Assert.Equal(hit, dart.transform.position);
+    }
+
+    [Fact]
+    public void TheBottlesFillShrinksWithItsMassAndHidesWhenEmpty()
+    {
+        KitchenRun.Start();
+        var bottle = Find<InfiniteFluidProductWithFill>();
+        Transform fill = bottle.transform.Find("Fill");
+
+        bottle.Pour(1f);
+        Assert.Equal(new Vector3(1f, 0.75f, 1f), fill.localScale);
+        Assert.True(fill.gameObject.activeSelf);
+
+        bottle.Pour(10f);
+        Assert.Equal(0f, bottle.GetMass());
+        Assert.Equal(new Vector3(1f, 0f, 1f), fill.localScale);
+        Assert.False(fill.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void TheDeliveryCartMergesLinesByPriceAndRemovesThroughTheQuantityPopup()
+    {
+        KitchenRun.Start();
+        Shelter.GUI.CaravanTrade.GUICaravanTradeQuantityPopup popup = null;
+        var confirm = default(UnityEngine.UI.Button);
+        var quantity = default(UnityEngine.UI.Slider);
+        Engine.Build(() =>
+        {
+            popup = SceneBuilding.Add<Shelter.GUI.CaravanTrade.GUICaravanTradeQuantityPopup>("Popup", null, false);
+            confirm = SceneBuilding.Add<UnityEngine.UI.Button>("Confirm", popup.transform);
+            quantity = SceneBuilding.Add<UnityEngine.UI.Slider>("Quantity", popup.transform);
+            popup.Set("title", SceneBuilding.Add<UnityEngine.UI.Text>("Title", popup.transform)).Set("quantity", quantity)
+                .Set("confirm", confirm).Set("cancel", SceneBuilding.Add<UnityEngine.UI.Button>("Cancel", popup.transform));
+        });
+        var cart = new FastDeliveryCart();
+        cart.Initialize(popup);
+        var totals = new List<float>();
+        var added = new List<string>();
+        cart.ValueChanged += totals.Add;
+        cart.ItemAdded += x => added.Add("+");
+        cart.ItemRemoved += x => added.Add("-");
+        var tomato = new Configuration.PricesConfigurationData.PriceData { id = 1, price = 2.5f };
+        var salt = new Configuration.PricesConfigurationData.PriceData { id = 2, price = 4f };
+
+        cart.AddItem(tomato, 3, 1f);
+        cart.AddItem(tomato, 1, 2f);
+        cart.AddItem(salt, 1, 0.5f);
+        Assert.Equal(new[] { 4, 1 }, cart.Items.Select(x => x.Quantity));
+        Assert.Equal(new[] { 7.5f, 10f, 12f }, totals);
+
+        // One salt goes at once; of four tomatoes the popup asks how many.
+        cart.Items[1].Remove();
+        Assert.False(popup.gameObject.activeSelf);
+        cart.Items[0].Remove();
+        Assert.True(popup.gameObject.activeSelf);
+        quantity.value = 3;
+        confirm.onClick.Invoke();
+        Assert.Equal(1, cart.Items.Single().Quantity);
+        Assert.Equal(new[] { "+", "+", "-" }, added);
+        Assert.Equal(2.5f, cart.TotalValue);
+    }
+
+    [Fact]
+    public void TheOrderCardFollowsItsRecipeAndIsTakenAndDroppedOnTheTray()
+    {
+        KitchenRun.Start();
+        var order = Find<Order>();
+        Transform board = order.transform.parent;
+        Text timeLeft = order.transform.Find("TimeLeft").GetComponent<Text>();
+        Assert.Equal(Recipe.TimeToMinuteString(order.recipe.RemainingTime), timeLeft.text);
+
+        var note = order.GetComponentInChildren<OrderCardComponentNote>();
+        Text number = order.transform.Find("Number").GetComponent<Text>();
+        Text score = order.transform.Find("Score").GetComponent<Text>();
+        note.Number = 2;
+        number.text = "edited";
+        note.Number = 2;
+        note.Score = 7f;
+        Assert.Equal(("edited", "7", 73.5f), (number.text, score.text, order.transform.Find("Stars").GetComponent<StarsBar>().Score));
+        note.Score = -1f;
+        Assert.Equal("X", score.text);
+        Assert.False(order.transform.Find("Stars").gameObject.activeSelf);
+
+        Click(order);
+        Assert.Same(order, Player.Me.currentPage);
+        Assert.Same(Player.Me.HandSpawnPoint.transform, order.transform.parent);
+        Click(Find<OrderDrop>());
+        Assert.Null(Player.Me.currentPage);
+        Assert.Same(board, order.transform.parent);
     }
 }
