@@ -33,6 +33,12 @@ public static partial class Scenes
         Add<PaintManager>("PaintManager", root);
         var gui = root.GetComponentInChildren<CS.GUI.GUIKitchen>(true);
         gui.hoverWindow = Add<CS.GUI.GUIHoverWindow>("HoverWindow", gui.transform);
+        BuildMistakesGrid(gui.transform);
+        foreach (ProductGroup group in productGroups.Values)
+        {
+            group.icon = new Sprite("icon_product_" + group.id);
+        }
+
         var placements = Add<StartingPlacements>("StartingPlacements", root);
 
         // The hand sits low and to the right of the view, out of the line the player points along.
@@ -208,5 +214,35 @@ public static partial class Scenes
         var tray = Add<OrderDrop>("OrderTray", board);
         tray.transform.localPosition = new Vector3(0f, -0.5f, 0f);
         tray.gameObject.AddComponent<BoxCollider>().size = new Vector3(0.4f, 0.05f, 0.3f);
+    }
+
+    /// <summary>The dish score panel's grid of taste, technique and temperature mistakes.</summary>
+    private static void BuildMistakesGrid(Transform gui)
+    {
+        var mistakes = Add<CS.GUI.GUIMistakes>("Mistakes", Add<RectTransform>("DishScore", gui).transform);
+        CS.Recipes.Scoring.GUIMistakeElement[] Row(string name, out GameObject row, out GameObject perfect)
+        {
+            row = Object(name + "Row", mistakes.transform);
+            perfect = Object(name + "Perfect", mistakes.transform);
+            var icons = new CS.Recipes.Scoring.GUIMistakeElement[3];
+            for (int i = 0; i < icons.Length; i++)
+            {
+                icons[i] = Add<CS.Recipes.Scoring.GUIMistakeElement>(name + i, row.transform);
+                icons[i].MistakeImg = Add<Image>("Icon", icons[i].transform);
+                icons[i].Frame = Add<Image>("Frame", icons[i].transform);
+            }
+
+            return icons;
+        }
+
+        mistakes.TasteImages = Row("Taste", out mistakes.TasteRow, out mistakes.TastePerfect);
+        mistakes.TechnicalImages = Row("Technical", out mistakes.TechnicalRow, out mistakes.TechnicalPerfect);
+        mistakes.TemperatureImages = Row("Temperature", out mistakes.TemperatureRow, out mistakes.TemperaturePerfect);
+        mistakes.TasteComponentText = Add<CS.GUI.AutoLocalizedText>("TasteComponent", mistakes.transform);
+        mistakes.TechnicalComponentText = Add<CS.GUI.AutoLocalizedText>("TechnicalComponent", mistakes.transform);
+        mistakes.TemperatureComponentText = Add<CS.GUI.AutoLocalizedText>("TemperatureComponent", mistakes.transform);
+        mistakes.TasteInfoTransform = Add<RectTransform>("Info", mistakes.transform);
+        mistakes.TasteInfoText = Add<CS.GUI.AutoLocalizedText>("InfoText", mistakes.TasteInfoTransform);
+        mistakes.Set("UnhealthyProductSprite", new Sprite("icon_unhealthy")).Set("targetParentStateOnAwake", true);
     }
 }

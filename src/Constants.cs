@@ -38,6 +38,35 @@ public class Constants : Singleton<Constants>
     }
 
     public List<DayPhase> dayPhases = new List<DayPhase>();
+
+    /// <summary>A raw score of a dish's product below this is reported as a mistake.</summary>
+    public float MistakeValueCheck = 0.5f;
+
+    [Serializable]
+    public class FluidInfos
+    {
+        public float StartingFluidsTemperature = 20f;
+    }
+
+    public FluidInfos fluidInfos = new FluidInfos();
+
+    /// <summary>How tastes are judged: the score at the edge of each band, poisons, and unwanted flavours.</summary>
+    [Serializable]
+    public class DishCompInfos
+    {
+        public List<int> toxicTastesIds = new List<int>();
+        public float perfectRangeMultiplier = 0.9f;
+        public float goodRangeMultiplier = 0.6f;
+        public float eatableRangeMultiplier = 0.3f;
+        public float unwantedInsignificantRatio = 0.05f;
+        public float unwantedNoticableRatio = 0.15f;
+        public float unwantedUnacceptableRatio = 0.3f;
+        public float unwantedInsignificantMultiplier = 0.9f;
+        public float unwantedNoticableMultiplier = 0.6f;
+        public float unwantedUnacceptableMultiplier = 0.2f;
+    }
+
+    public DishCompInfos dishCompInfos = new DishCompInfos();
     public List<FameInfo> fameLevels = new List<FameInfo>();
 
     [Range(0, 1)]

@@ -6,4 +6,5 @@ using UnityEngine;
 public class ProductGroup : ScriptableObject
 {
     public int id;
+    public Sprite icon;
 }

@@ -10,4 +10,7 @@ public class ProductPart : MonoBehaviour
 
     /// <summary>The skewer the piece is on, if any.</summary>
     public GameObject OwnerSkewer;
+
+    /// <summary>What it is, how much, how cooked, flavoured and warm.</summary>
+    public ProductPartStats stats = new ProductPartStats();
 }

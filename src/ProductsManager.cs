@@ -34,6 +34,17 @@ public abstract class ProductsManager : TemporalSingleton<ProductsManager>
         productsInScene = FindObjectsOfType<Product>(true).ToList();
     }
 
+    /// <summary>The kind of product with the id, among the scene's products and the added ones.</summary>
+    public ProductGroup GetProductGroup(int id)
+    {
+        if (productsInScene == null)
+        {
+            FindProductsInScene();
+        }
+
+        return productsInScene.Select(p => p.group).Concat(additionalStartingProducts).FirstOrDefault(g => g != null && g.id == id);
+    }
+
     protected void InvokeUnlockProductEvent(int id)
     {
         ProductUnlocked?.Invoke(id);
