@@ -209,7 +209,15 @@ public class KitchenObjectsTests
         Run(3f);
         Assert.Equal(72f, Turn(), 1);
 
-        Press(KeyCode.F);
+        // The pad's Y is the special action too, once the pad has taken over.
+        Rewired.Joystick pad = Rewired.ReInput.AddJoystick("XInput Gamepad 1", new System.Guid(Scenes.XOneGuid));
+        pad.SetButton("Left Stick Button", true);
+        Engine.Step(0.1f);
+        pad.SetButton("Left Stick Button", false);
+        pad.SetButton("Y", true);
+        Engine.Step(0.1f);
+        pad.SetButton("Y", false);
+        Engine.Step(0.1f);
         Assert.False(fan.BladesAreSetOn);
         Run(3f);
         Assert.Equal(0f, Turn(), 1);
