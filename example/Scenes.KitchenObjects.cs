@@ -58,6 +58,9 @@ public static partial class Scenes
         fanSlot.transform.localPosition = new Vector3(1.5f, 0f, 0f);
         counter.spawnPoints.Add(fanSlot);
 
+        // A spot that passes on what is put there rather than holding it.
+        Slot<DummySpawnPoint>("DropZone", root, 15, MovableDestination.Any).transform.position = new Vector3(-5f, 1f, 0f);
+
         var rack = Slot<ExtinguisherSpawnPoint>("ExtinguisherRack", root, 20, MovableDestination.UniqueID);
         rack.transform.position = new Vector3(-2f, 1f, 0f);
         rack.uniqueId = new List<int> { 501 };

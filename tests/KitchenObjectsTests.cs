@@ -95,6 +95,23 @@ public class KitchenObjectsTests
     }
 
     [Fact]
+    public void TheDropZonePassesOnWhatIsPutThere()
+    {
+        KitchenRun.Start();
+        var zone = Find<DummySpawnPoint>();
+        var passed = new List<IMovable>();
+        zone.MovableRegistered += passed.Add;
+        Click(zone);
+        Assert.Empty(passed);
+
+        Click(Find<ExtinguisherSpawnPoint>());
+        Click(zone);
+        Assert.Equal(new IMovable[] { Find<Extinguisher>() }, passed);
+        Assert.Null(zone.spawn);
+        Assert.Null(Player.Me.ActiveMovable);
+    }
+
+    [Fact]
     public void TheJugMixesWhileTheMixerRunsAndTakingItOutStopsTheMixer()
     {
         KitchenRun.Start();
@@ -202,6 +219,7 @@ public class KitchenObjectsTests
         }
 
         LookAt(fan);
+        Assert.Same(fan, CS.GUI.GUIKitchen.Me.hoverWindow.CurrentDisplayed);
         Press(KeyCode.F);
         Assert.True(fan.BladesAreSetOn);
         string on = JsonConvert.SerializeObject(fan.SaveYourself());
