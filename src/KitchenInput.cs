@@ -27,7 +27,7 @@ public class KitchenInput : MonoBehaviour
 
     /// <summary>
     /// Follows what the player looks at, telling things when the pointer comes and goes, and
-    /// passes the left click on to it.
+    /// passes the left click on to it while the game runs.
     /// </summary>
     private void Update()
     {
@@ -53,7 +53,7 @@ public class KitchenInput : MonoBehaviour
             }
         }
 
-        if (CurrentHovered != null && Game.Input.LeftClick.GetButtonDown())
+        if (CurrentHovered != null && !GameManager.Paused && Game.Input.LeftClick.GetButtonDown())
         {
             CurrentHovered.OnLeftClick();
         }
