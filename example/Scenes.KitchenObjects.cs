@@ -187,6 +187,14 @@ public static partial class Scenes
         Collector<DrawerValidItemCollector>("Inside", drawer, new Vector3(0f, 0.15f, 0f), new Vector3(0.5f, 0.2f, 0.4f));
         Collector<DrawerInvalidItemCollector>("AboveRim", drawer, new Vector3(0f, 0.4f, 0f), new Vector3(0.5f, 0.2f, 0.4f));
         door.Set("_drawers", new List<Drawer> { drawer }).Set("_checkDrawers", true);
+
+        // The pantry's light door swings on its hinge without a body.
+        var pantry = Add<Door>("PantryDoor", cabinet);
+        pantry.id = 52;
+        pantry.transform.localPosition = new Vector3(3f, 0f, 0f);
+        pantry.gameObject.AddComponent<BoxCollider>().size = new Vector3(0.6f, 0.8f, 0.05f);
+        pantry.tweenTo = new Vector3(0f, -90f, 0f);
+        pantry.Set("_drawers", new List<Drawer>());
     }
 
     private static void Collector<T>(string name, Drawer drawer, Vector3 center, Vector3 size) where T : DrawerItemCollector

@@ -287,7 +287,7 @@ public class KitchenObjectsTests
     public void TheCabinetDoorGatesTheDrawerWhichCarriesItsContentsAndKeepsOutWhatStandsAboveIt()
     {
         KitchenRun.Start();
-        var door = Find<Door>();
+        var door = Find<Door>("CabinetDoor");
         var drawer = Find<Drawer>();
         Vector3 closed = drawer.transform.position;
         MovablePhysics inside = Cup(closed + new Vector3(0f, 0.1f, 0f));
@@ -326,6 +326,14 @@ public class KitchenObjectsTests
         Assert.False(drawer.IsDrawerOpen);
         Assert.Equal(closed, drawer.transform.position);
         Assert.Same(drawer.transform, inside.transform.parent);
+
+        var pantry = Find<Door>("PantryDoor");
+        Click(pantry);
+        Run(0.5f);
+        Assert.Equal(270f, pantry.transform.localEulerAngles.y, 1);
+        Click(pantry);
+        Run(0.5f);
+        Assert.Equal(0f, pantry.transform.localEulerAngles.y, 1);
 
         ((ISavePack)JsonConvert.DeserializeObject(open, typeof(DrawerSave))).AfterLoad();
         Assert.True(drawer.IsDrawerOpen);
