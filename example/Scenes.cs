@@ -163,6 +163,7 @@ public static partial class Scenes
         BuildPhotoMode(root);
         BuildRecipeScreens(root);
         BuildSandboxScreen(root);
+        BuildKitchenObjects(root);
 
         root.gameObject.SetActive(true);
     }

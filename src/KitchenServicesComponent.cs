@@ -13,6 +13,7 @@ public class KitchenServicesComponent : MonoBehaviour
     public Stands Stands => stands;
     public FracturedObjects FracturedObjects { get; } = new FracturedObjects();
     public ObjectContainer ObjectContainer { get; } = new ObjectContainer();
+    public Tools Tools { get; } = new Tools();
 
     private void Awake()
     {

@@ -5,4 +5,5 @@ public enum PlayerActionAbility
 {
     RightClickTV,
     RightClickNotebook,
+    PickUpTools,
 }

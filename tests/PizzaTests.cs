@@ -13,7 +13,7 @@ using Xunit;
 
 public class PizzaTests
 {
-    /// <summary>Starts the game, then loads the pizza kitchen directly (the menu's way there is behind the add-on check).</summary>
+    /// <summary>Starts the game, then the pizza mode directly through GameManager (the menu's way there is behind the add-on check).</summary>
     private static void StartPizza()
     {
         Engine.Reset();
@@ -21,7 +21,7 @@ public class PizzaTests
         Scenes.Register();
         SceneManager.LoadScene(Scenes.Boot);
         Run(10);
-        SceneManager.LoadScene(Scenes.PizzaKitchen);
+        GameManager.Me.StartPizza(Scenes.PizzaKitchen, false, false);
         Run(2);
         Program.ConfirmOpenWindows();
     }

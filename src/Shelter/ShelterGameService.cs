@@ -13,5 +13,7 @@ namespace Shelter
         public ShelterTutorial Tutorial => tutorial;
 
         public ShelterFactionsService FactionsService => factionsService;
+
+        public Parcel.Parcels Parcels { get; } = new Parcel.Parcels();
     }
 }

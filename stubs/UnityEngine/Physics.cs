@@ -60,37 +60,65 @@ public static class Physics
     public const int DefaultRaycastLayers = -5;
     public static bool Raycast(Ray ray, out RaycastHit hit) => Raycast(ray.origin, ray.direction, out hit);
     public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => Raycast(ray.origin, ray.direction, out hit, maxDistance, layerMask, q);
-    // Casts against the axis-aligned bounds of the enabled colliders of active objects; the nearest hit wins.
+    // Casts against the bounds of the enabled colliders of active objects; the nearest one is hit.
     public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
     {
         hit = default;
-        Vector3 d = direction.normalized;
+        Vector3 dir = direction.normalized;
         float best = maxDistance;
-        bool found = false;
-        foreach (var c in Object.FindObjectsOfType<Collider>())
+        foreach (Collider c in Object.FindObjectsOfType<Collider>())
         {
-            if (!c.enabled || (layerMask & (1 << c.gameObject.layer)) == 0 || (c.isTrigger && q == QueryTriggerInteraction.Ignore)) continue;
             Bounds b = c.bounds;
-            float tMin = 0f, tMax = best;
-            bool miss = false;
-            for (int i = 0; i < 3 && !miss; i++)
+            if (!c.enabled || b.size == Vector3.zero || (layerMask & (1 << c.gameObject.layer)) == 0 || (c.isTrigger && q == QueryTriggerInteraction.Ignore)) continue;
+            float near = 0f, far = float.MaxValue;
+            bool missed = false;
+            for (int i = 0; i < 3 && !missed; i++)
             {
-                float o = origin[i], v = d[i], lo = b.min[i], hi = b.max[i];
-                if (Math.Abs(v) < 1e-8f) { miss = o < lo || o > hi; continue; }
-                float t1 = (lo - o) / v, t2 = (hi - o) / v;
-                tMin = Math.Max(tMin, Math.Min(t1, t2));
-                tMax = Math.Min(tMax, Math.Max(t1, t2));
-                miss = tMin > tMax;
+                if (Mathf.Abs(dir[i]) < 1e-6f) { missed = origin[i] < b.min[i] || origin[i] > b.max[i]; continue; }
+                float t1 = (b.min[i] - origin[i]) / dir[i], t2 = (b.max[i] - origin[i]) / dir[i];
+                near = Mathf.Max(near, Mathf.Min(t1, t2));
+                far = Mathf.Min(far, Mathf.Max(t1, t2));
+                missed = near > far;
             }
-            if (miss) continue;
-            best = tMin;
-            found = true;
-            hit = new RaycastHit { point = origin + d * tMin, distance = tMin, collider = c, normal = -d };
+            if (missed || near > best) continue;
+            best = near;
+            hit = new RaycastHit { point = origin + dir * near, distance = near, collider = c, normal = -dir };
         }
-        return found;
+        return hit.collider != null;
     }
     public static RaycastHit[] BoxCastAll(Vector3 center, Vector3 halfExtents, Vector3 direction) => new RaycastHit[0];
     public static RaycastHit[] BoxCastAll(Vector3 center, Vector3 halfExtents, Vector3 direction, Quaternion orientation, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => new RaycastHit[0];
+    static readonly System.Collections.Generic.Dictionary<Collider, System.Collections.Generic.HashSet<Collider>> s_Overlaps = new System.Collections.Generic.Dictionary<Collider, System.Collections.Generic.HashSet<Collider>>();
+
+    // Once a frame: the trigger colliders (with a size) tell the behaviours on their object which
+    // solid colliders began or ceased to overlap their bounds (OnTriggerEnter, OnTriggerExit).
+    internal static void StepTriggers()
+    {
+        Collider[] all = Object.FindObjectsOfType<Collider>();
+        var seen = new System.Collections.Generic.HashSet<Collider>();
+        foreach (Collider trigger in all)
+        {
+            if (!trigger.isTrigger || !trigger.enabled || trigger.bounds.size == Vector3.zero) continue;
+            seen.Add(trigger);
+            var now = new System.Collections.Generic.HashSet<Collider>();
+            foreach (Collider c in all)
+                if (c != trigger && c.enabled && !c.isTrigger && c.bounds.size != Vector3.zero && trigger.bounds.Intersects(c.bounds)) now.Add(c);
+            s_Overlaps.TryGetValue(trigger, out var before);
+            foreach (Collider c in now) if (before == null || !before.Contains(c)) SendTrigger(trigger, "OnTriggerEnter", c);
+            if (before != null) foreach (Collider c in before) if (!now.Contains(c) && c != null) SendTrigger(trigger, "OnTriggerExit", c);
+            s_Overlaps[trigger] = now;
+        }
+        foreach (Collider gone in new System.Collections.Generic.List<Collider>(s_Overlaps.Keys)) if (!seen.Contains(gone)) s_Overlaps.Remove(gone);
+    }
+
+    static void SendTrigger(Collider trigger, string message, Collider other)
+    {
+        foreach (MonoBehaviour mb in trigger.GetComponents<MonoBehaviour>())
+            if (mb.enabled) Engine.Call(mb, Engine.FindMethod(mb.GetType(), message, true), new object[] { other });
+    }
+
+    internal static void ResetState() => s_Overlaps.Clear();
+
     public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = -1, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => new Collider[0];
 }
 

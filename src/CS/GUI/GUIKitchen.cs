@@ -26,6 +26,7 @@ namespace CS.GUI
         public GUIPauseMenu pauseMenu;
         public GUIPhotoModeBase photoMode;
         public DecorationPhasesController DecorationPhasesController;
+        public GUIHoverWindow hoverWindow;
 
         /// <summary>Dims the kitchen screen behind a menu.</summary>
         public GameObject uiDim;
