@@ -133,7 +133,7 @@ public class ScoringTests
 
         grid.SetMistakeGUI("7",
             new[] { Taste(1, ComponentDetailedScore.TasteFaultReason.LittleTooMuch), Taste(2, ComponentDetailedScore.TasteFaultReason.Unwanted), Taste(3, ComponentDetailedScore.TasteFaultReason.HiglyTooLow), Taste(4, ComponentDetailedScore.TasteFaultReason.LittleTooLow) },
-            "7", new[] { null, new ComponentDetailedScore.WorstTechnic { Id = 5, BadTech = new ComponentDetailedScore.BadTechnicDetails { BadlyChoopedPortionsValue = 0f } } },
+            "7", new[] { new ComponentDetailedScore.WorstTechnic { Id = 5, BadTech = new ComponentDetailedScore.BadTechnicDetails { BadlyChoopedPortionsValue = 0f } } },
             "7", new ComponentDetailedScore.WorstTemperature[0], new[] { GUIMistakes.UnhealthyProductID });
         grid.Show();
         Assert.Equal(new[] { "icon_product_1", "icon_product_2", "icon_product_3" }, grid.TasteImages.Select(i => i.MistakeImg.sprite.name));

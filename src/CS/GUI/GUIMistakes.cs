@@ -675,31 +675,31 @@ namespace CS.GUI
         }
 
         /// <summary>
-        /// The fill starts at the first slot not taken by an unwanted product, and slot x reads
-        /// technical[x] at the same index. For example, with one unwanted id and a technical array
-        /// of length 2, slot 1 shows technical[1] and slot 2 is hidden.
+        /// The fill starts at the first slot not taken by an unwanted product, and the technical
+        /// entries follow in order from there.
         /// </summary>
         private void ProcessTechnical(ref ComponentDetailedScore.WorstTechnic[] technical,
             ref int technicalMistakesCount, int unwantedCount)
         {
             for (var x = unwantedCount; x < mistakesColumnsCount; x++)
             {
-                if (x < technical.Length && technical[x] != null)
+                int t = x - unwantedCount;
+                if (t < technical.Length && technical[t] != null)
                 {
                     TechnicalImages[x].gameObject.SetActive(true);
-                    TechnicalImages[x].MistakeImg.sprite = ProductsManager.Me.GetProductGroup(technical[x].Id).icon;
-                    if (technical[x].BadTech != null)
+                    TechnicalImages[x].MistakeImg.sprite = ProductsManager.Me.GetProductGroup(technical[t].Id).icon;
+                    if (technical[t].BadTech != null)
                     {
                         // The stored details are the entry's own BadTech object, whose Value
                         // fields decide which lines the info panel lists.
-                        technicalReasons[x] = technical[x].BadTech;
+                        technicalReasons[x] = technical[t].BadTech;
                     }
                     else
                     {
                         technicalReasons[x] = null;
                     }
 
-                    technicalProducts[x] = technical[x].Id.ToString();
+                    technicalProducts[x] = technical[t].Id.ToString();
                     technicalMistakesCount++;
                 }
                 else
