@@ -3,6 +3,7 @@
  */
 using System;
 using System.Collections.Generic;
+using System.Collections;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.SceneManagement;
@@ -59,7 +60,10 @@ public class GameManager : Singleton<GameManager>
 
     private void OnSceneLoaded(Scene scene, LoadSceneMode mode)
     {
-        StartCoroutine(RaiseLoadSceneComplete());
+        if (!IsMenu)
+        {
+            StartCoroutine(RaiseLoadSceneComplete());
+        }
     }
 
     /// <summary>Waits a frame, so the scene's objects have started and hooked the event.</summary>
@@ -154,6 +158,12 @@ public class GameManager : Singleton<GameManager>
         }
 
         SceneManager.LoadScene(sceneName);
+    }
+
+    /// <summary>Puts the paused time scale back after something else changed it during the pause.</summary>
+    public void PauseTimeScale()
+    {
+        Time.timeScale = 0f;
     }
 
     public void PauseTime()

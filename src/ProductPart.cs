@@ -1,0 +1,16 @@
+/*
+ * A piece of a product (a slice, a chunk) lying in the kitchen.
+ */
+using UnityEngine;
+
+public class ProductPart : MonoBehaviour
+{
+    /// <summary>Set on the pieces that fell out of a broken package.</summary>
+    public bool FromBrokenPackage;
+
+    /// <summary>The skewer the piece is on, if any.</summary>
+    public GameObject OwnerSkewer;
+
+    /// <summary>What it is, how much, how cooked, flavoured and warm.</summary>
+    public ProductPartStats stats = new ProductPartStats();
+}
