@@ -120,6 +120,7 @@ public static partial class Scenes
         BuildPhoneCamera(root, canvas);
         BuildPhotoOfTheDay(root);
         BuildCakes(root);
+        BuildBakingHovers(root);
         root.gameObject.SetActive(true);
     }
 

@@ -62,6 +62,7 @@ public static partial class Scenes
         ReInput.AddMapCategory(1, "UI");
         ReInput.AddMapCategory(2, "Kitchen");
         DefineShelterInputActions();
+        DefineHoverInputActions();
         ReInput.AddLayout(ControllerType.Keyboard, 0, "QWERTY");
         ReInput.AddLayout(ControllerType.Keyboard, 1, "AZERTY");
     }
@@ -151,6 +152,7 @@ public static partial class Scenes
             ("Look (horizontal)", "elementName=\"Right Stick X\""), ("Look (vertical)", "elementName=\"Right Stick Y\""),
             ("Photomode", "elementName=\"Back\""), ("Scroll", "elementName=\"Right Stick Y\""), ("Context Alt Rotate Horizontal", "elementName=\"Right Stick X\"")));
         AddShelterInputMaps(configuration, categories);
+        AddHoverInputMaps(configuration, categories);
         configuration.DualshockJoystickMaps.AddRange(configuration.XoneJoystickMaps);
         return configuration;
     }

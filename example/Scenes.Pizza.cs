@@ -104,6 +104,7 @@ public static partial class Scenes
         var ovenUI = BuildPizzaGUI(gui.transform);
         BuildDecoration(root);
         BuildOven(root, ovenUI);
+        BuildPizzaHovers(root);
         root.gameObject.SetActive(true);
     }
 

@@ -164,6 +164,7 @@ public static partial class Scenes
         BuildRecipeScreens(root);
         BuildSandboxScreen(root);
         BuildKitchenObjects(root);
+        BuildHoverWindow(root);
 
         root.gameObject.SetActive(true);
     }

@@ -16,6 +16,12 @@ public class AssetBundles
         assets[bundlePath + "/" + asset.name] = asset;
     }
 
+    /// <summary>Loads by ID from the bundle of the kind: DUMMY from "dummy", and so on.</summary>
+    public T LoadAsset<T>(AssetBundleType type, string assetName) where T : Object
+    {
+        return LoadAsset<T>(type.ToString().ToLowerInvariant(), assetName);
+    }
+
     public T LoadAsset<T>(string bundlePath, string assetName) where T : Object
     {
         return assets.TryGetValue(bundlePath + "/" + assetName, out Object asset) ? asset as T : null;

@@ -8,6 +8,9 @@ public class AutoLocalizedTextMeshProUGUI : TextMeshProUGUI
     /// <summary>Off when the text set is already in the player's language.</summary>
     public bool LocalizeText { get; set; } = true;
 
+    /// <summary>Whether the text takes the font of the language it is shown in.</summary>
+    public bool LocalizeFont { get; set; }
+
     public override string text
     {
         get => base.text;

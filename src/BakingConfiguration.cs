@@ -11,6 +11,10 @@ public class BakingConfiguration : ScriptableObject
     public BakingSocialReactionsConfiguration SocialReactions = new BakingSocialReactionsConfiguration();
     public BakingPerksConfiguration Perks = new BakingPerksConfiguration();
     public BakingHashtagsConfiguration HashtagsConfiguration = new BakingHashtagsConfiguration();
+    public List<Baking.DoughDefinition> Doughs = new List<Baking.DoughDefinition>();
+    /// <summary>The product ID of the batter a bowl mixes.</summary>
+    public int BatterID;
+    public BakingDecorationItemsConfiguration DecorationItems = new BakingDecorationItemsConfiguration();
 
     /// <summary>A cake's complexity by its layers: the first for one layer, the last for that many or more.</summary>
     public List<string> CakeComplexities = new List<string>();

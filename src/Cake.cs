@@ -7,8 +7,13 @@ using System.Linq;
 using CS.Cakes;
 using UnityEngine;
 
-public class Cake : MonoBehaviour
+public class Cake : Clickable
 {
+    public int id;
+    /// <summary>How the cake is best baked.</summary>
+    public Baking.BakingParameters BakingParameters;
+    public int CurrentRoundedPortionCount;
+
     private int globalId;
     private CakeStackingComponent stackingComponent;
 

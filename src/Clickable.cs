@@ -13,6 +13,8 @@ public class Clickable : MonoBehaviour, IClickable
     /// <summary>Set by DisplayOnHover's callers while the pointer stays on this thing.</summary>
     protected bool shouldDisplayOnHover;
 
+    protected static KitchenInput KitchenInput => Game.KitchenServices.KitchenInput;
+
     public bool IsHovered { get; private set; }
 
     /// <summary>Whether the outline shows now.</summary>
@@ -40,6 +42,12 @@ public class Clickable : MonoBehaviour, IClickable
     {
         IsHovered = over;
         ShowOutline(over, beforeClick);
+        // The hover window shows what the pointer rests on and lets it fade once it leaves.
+        shouldDisplayOnHover = over;
+        if (over)
+            StartCoroutine(DisplayOnHover(0f));
+        else
+            CS.GUI.GUIKitchen.Me?.hoverWindow?.Hide(this);
     }
 
     public void ShowOutline(bool show, bool beforeClick)

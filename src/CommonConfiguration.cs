@@ -11,4 +11,5 @@ public class CommonConfiguration : ScriptableObject
     public List<KitchenData> Kitchens = new List<KitchenData>();
     public MaterialsConfiguration Materials;
     public RecipesConfiguration Recipes;
+    public List<ItemPrice> Prices = new List<ItemPrice>();
 }

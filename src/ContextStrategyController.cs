@@ -9,6 +9,9 @@ public class ContextStrategyController : Singleton<ContextStrategyController>
     /// <summary>Set while the player chooses an action from the context menu.</summary>
     public bool IsCurrentContextMode { get; set; }
 
+    /// <summary>The relation between the held thing and the target that runs now, if any.</summary>
+    public ContextRelation CurrentContextRelation { get; set; }
+
     /// <summary>Whether some action joins the held thing and the target.</summary>
     public bool IsAvailableContext(ContextObjectData source, ContextObjectData target, GameObject where)
     {

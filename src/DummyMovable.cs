@@ -7,6 +7,11 @@ public class DummyMovable : MovableTool
     /// <summary>Set on objects that are not kept in saves.</summary>
     public bool SaveIsBlocked { get; set; }
 
+    protected override void sendInfoToHoverWindow()
+    {
+        CS.GUI.GUIKitchen.Me.hoverWindow.Show(this);
+    }
+
     public virtual void Start()
     {
     }

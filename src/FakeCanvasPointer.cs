@@ -70,4 +70,10 @@ public class FakeCanvasPointer
 
         hovered = null;
     }
+
+    /// <summary>Scrolls with the pad's stick and d-pad; reversed, the stick and d-pad scroll the other way.</summary>
+    public static void ControlVerticalScroll(Scrollbar scrollbar, float speed, bool isReversed)
+    {
+        ControlVerticalScroll(scrollbar, isReversed ? -speed : speed, true, true);
+    }
 }

@@ -14,6 +14,9 @@ public class GameService : MonoBehaviour
     public DayFlowManager DayFlow => dayFlow;
     public ProductsManager Products => products;
 
+    /// <summary>The player's money in this mode.</summary>
+    public float Cash { get; set; }
+
     protected virtual void Awake()
     {
         Game.Services.Register(this);

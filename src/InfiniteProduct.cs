@@ -3,12 +3,12 @@
  */
 using UnityEngine;
 
-public class InfiniteProduct : MonoBehaviour
+public class InfiniteProduct : Product
 {
     /// <summary>How much it can still give; 0 once emptied.</summary>
     public virtual int Quantity => 1;
 
-    protected virtual void Start()
+    protected new virtual void Start()
     {
     }
 }

@@ -23,7 +23,14 @@ public class KitchenInput : MonoBehaviour
     public float reach = 3f;
 
     /// <summary>What the player points at now.</summary>
-    public static Clickable CurrentHovered { get; private set; }
+    public Clickable CurrentHovered { get; private set; }
+
+    public Clickable hoveredClickable => CurrentHovered;
+
+    /// <summary>The clickable the hovered one lies in or on, if any.</summary>
+    public Clickable secondHovered { get; private set; }
+
+    public bool ClickLocked => !ClickEnabled;
 
     /// <summary>
     /// Follows what the player looks at, telling things when the pointer comes and goes, and
@@ -42,6 +49,7 @@ public class KitchenInput : MonoBehaviour
         {
             Clickable left = CurrentHovered;
             CurrentHovered = hovered;
+            secondHovered = hovered != null && hovered.transform.parent != null ? hovered.transform.parent.GetComponentInParent<Clickable>() : null;
             if (left != null)
             {
                 left.OnHover(false, false);

@@ -6,6 +6,8 @@ using UnityEngine;
 
 public class KitchenServicesComponent : MonoBehaviour
 {
+    public ObjectsFactory ObjectsFactory { get; } = new ObjectsFactory();
+
     [SerializeField] private KitchenInput kitchenInput;
     [SerializeField] private Stands stands;
 

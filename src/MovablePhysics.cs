@@ -8,6 +8,8 @@ public class MovablePhysics : MonoBehaviour
 {
     public bool kinematicInHand = true;
     public bool kinematicOnTable;
+
+    public System.Collections.Generic.List<Collider> colliders => new System.Collections.Generic.List<Collider>(GetComponentsInChildren<Collider>(true));
     public Transform hookPoint;
 
     private Rigidbody moveRigidbody;

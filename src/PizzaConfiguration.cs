@@ -8,4 +8,5 @@ public class PizzaConfiguration : ScriptableObject
     public PizzaSauceConfiguration Sauce;
     public PizzaRecipesConfiguration Recipes;
     public PizzaConstantsConfiguration Constants;
+    public Pizza.PizzaSlicedProductsConfiguration SlicedProducts = new Pizza.PizzaSlicedProductsConfiguration();
 }

@@ -44,4 +44,21 @@ public static class PresentationUtils
     {
         return GetProductCountString(out string suffix, amount, isLiquid, isSpice) + suffix + extra;
     }
+
+    /// <summary>A tool's icon; the linked icon (of the place it goes to) is none here.</summary>
+    public static void GetIcon(Tool tool, out Sprite icon, out Sprite linkedIcon)
+    {
+        icon = (tool as MovableTool)?.icon;
+        linkedIcon = null;
+    }
+
+    public static Sprite GetIcon(MovableTool tool) => tool.icon;
+
+    public static float GetPrice(ICost content) => content.Cost;
+
+    /// <summary>A product's price, less the player's product-price skill.</summary>
+    public static float GetPrice(Product product) =>
+        Prices.GetPrice(product.ID, AssetBundleType.PRODUCT) * (SkillSystem.GetSkill<BetterProductPrices>()?.GetMultipler() ?? 1f);
+
+    public static bool CanAfford(float price) => price <= (Game.CurrentGameService?.Cash ?? 0f);
 }

@@ -3,8 +3,18 @@
  */
 using UnityEngine;
 
-public class ProductPart : MonoBehaviour
+public class ProductPart : MovableTool
 {
+    public int ID => stats.productID;
+
+    /// <summary>The piece's mass, as its rigidbody holds it.</summary>
+    public float GetMass() => PhysicsController.MoveRigidbody.mass;
+
+    protected override void sendInfoToHoverWindow()
+    {
+        CS.GUI.GUIKitchen.Me.hoverWindow.Show(this);
+    }
+
     /// <summary>Set on the pieces that fell out of a broken package.</summary>
     public bool FromBrokenPackage;
 

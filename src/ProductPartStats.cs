@@ -9,6 +9,7 @@ public class ProductPartStats
 {
     public int productID;
     public float quantity;
+    public ProductType type;
     public float temperature = 20f;
     public ThermalGoodness thermalGoodness = new ThermalGoodness();
     public Dictionary<int, float> takenFlavours = new Dictionary<int, float>();

@@ -10,4 +10,5 @@ public enum ProductType
     Solid = 1,
     Liquid = 2,
     Spice = 4,
+    LooseProduct = 8,
 }

@@ -8,7 +8,7 @@ using UnityEngine;
 
 namespace Pizza
 {
-    public class BemarBase : MonoBehaviour, IPizzaDecorationInputProvider, IUIPizzaDecorateElement
+    public class BemarBase : Tool, IPizzaDecorationInputProvider, IUIPizzaDecorateElement
     {
         [SerializeField] private int productId;
         [SerializeField] private PizzaDecorationInputSystemType inputSystemType;
@@ -33,6 +33,11 @@ namespace Pizza
         public string DecorateInBemarValue => amount.ToString("0");
         public string DecorateBemarCapacity => capacity.ToString("0");
         public string DecorateInHandValue => portion.ToString("0");
+
+        protected override void sendInfoToHoverWindow()
+        {
+            CS.GUI.GUIKitchen.Me.hoverWindow.Show(this);
+        }
 
         public void AfterOnPizzaPlace()
         {

@@ -5,7 +5,7 @@ using UnityEngine;
 
 namespace Pizza
 {
-    public class PizzaBase : MonoBehaviour
+    public class PizzaBase : Clickable
     {
         [SerializeField] private string localizationKey = "pizza_base";
         [SerializeField] private Sprite icon;
@@ -17,6 +17,11 @@ namespace Pizza
         public PizzaSize PizzaSize => size;
         public PizzaIngredientsComponent PizzaIngredientsComponent => GetComponent<PizzaIngredientsComponent>();
         public PizzaHeatTakerComponent PizzaHeatTakerComponent => GetComponent<PizzaHeatTakerComponent>();
+
+        protected override void sendInfoToHoverWindow()
+        {
+            CS.GUI.GUIKitchen.Me.hoverWindow.Show(this);
+        }
 
         public Sprite GetIcon(out Color primaryColor)
         {

@@ -8,7 +8,7 @@ using UnityEngine;
 
 namespace Pizza
 {
-    public class PizzaOvenStand : MonoBehaviour
+    public class PizzaOvenStand : Tool
     {
         [SerializeField] private PizzaOvenFlowManager pizzaOvenFlowManager = new PizzaOvenFlowManager();
         [SerializeField] private PizzaInOvenUI inOvenUI;
@@ -18,6 +18,11 @@ namespace Pizza
 
         public PizzaOvenFlowManager PizzaOvenFlowManager => pizzaOvenFlowManager;
         public float HeatPerSecond => heatPerSecond;
+
+        protected override void sendInfoToHoverWindow()
+        {
+            CS.GUI.GUIKitchen.Me.hoverWindow.Show(this);
+        }
 
         private void Update()
         {

@@ -16,5 +16,11 @@ namespace Shelter
         public int DaysLeft;
 
         [NonSerialized] public ShelterFaction Faction;
+
+        /// <summary>The order's name: the special-order text with the ordering faction's name.</summary>
+        public string GetLocalizedName()
+        {
+            return string.Format(Localization.Get("shelter_specialOrder"), Faction?.GetLocalizedName());
+        }
     }
 }

@@ -17,5 +17,8 @@ namespace Shelter
         }
 
         public List<ProductRadioactivity> ProductsRadioactivity = new List<ProductRadioactivity>();
+
+        /// <summary>The farm's boosters.</summary>
+        public Configuration.ShelterFarmConfigurationNode Farm = new Configuration.ShelterFarmConfigurationNode();
     }
 }

@@ -15,5 +15,9 @@ namespace Shelter
         public ShelterFactionsService FactionsService => factionsService;
 
         public Parcel.Parcels Parcels { get; } = new Parcel.Parcels();
+    
+        public WeaponManager WeaponManager => GetComponent<WeaponManager>();
+
+        public Checkout.CheckoutService CheckoutService { get; } = new Checkout.CheckoutService();
     }
 }

@@ -14,6 +14,9 @@ namespace CS.GUI
     {
         public bool IsShown => gameObject.activeSelf;
 
+        /// <summary>The kitchen input, under the name the panels read it by.</summary>
+        protected static KitchenInput KitchenInput => Game.KitchenServices.KitchenInput;
+
         public virtual bool ShouldForceVisible => false;
 
         RectTransform Rect => (RectTransform)transform;

@@ -8,7 +8,7 @@ using UnityEngine;
 namespace Shelter.Farm
 {
     [RequireComponent(typeof(PlantPotBoosters))]
-    public class PlantPot : MonoBehaviour
+    public class PlantPot : Clickable
     {
         [SerializeField] private Seedling seedling;
 

@@ -11,7 +11,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using CS.GUI;
-using Game.Input;
+using static Game;
 using UnityEngine;
 using UnityEngine.UI;
 

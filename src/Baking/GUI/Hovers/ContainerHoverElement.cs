@@ -6,8 +6,7 @@
  * Refresh does nothing until Fill has run.
  */
 using Baking.GUI.Hovers;
-using Game.Configurations.Baking;
-using Game.KitchenServices;
+using static Game;
 using System;
 using System.Collections.Generic;
 using System.Linq;

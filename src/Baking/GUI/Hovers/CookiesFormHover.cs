@@ -8,7 +8,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using CS.GUI;
-using Game.Configurations.Baking;
+using static Game;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

@@ -6,7 +6,7 @@
  * current tab. Tab index 0 is tagView and index 1 is binaryTagView, matching the order in allTabs.
  */
 using CS.GUI;
-using Game.Configurations.Baking;
+using static Game;
 using System;
 using System.Collections.Generic;
 using System.Linq;

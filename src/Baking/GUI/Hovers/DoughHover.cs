@@ -8,8 +8,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using CS.GUI;
-using Game.Configurations.Baking;
-using Game.KitchenServices;
+using static Game;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -4,8 +4,7 @@
  * scrolling and hides the panel once the item is gone.
  */
 using CS.GUI;
-using Game.Configurations.Baking;
-using Game.Configurations.Common;
+using static Game;
 using System.Collections.Generic;
 using System.Linq;
 using TMPro;

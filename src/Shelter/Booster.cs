@@ -1,11 +1,11 @@
 using UnityEngine;
 
-namespace Shelter.Farm
+namespace Shelter
 {
     /// <summary>
     /// A booster that a plant pot takes to cook its seedling on; it cooks for its given seconds.
     /// </summary>
-    public class Booster : MonoBehaviour
+    public class Booster : DummyMovable
     {
         public enum Types
         {

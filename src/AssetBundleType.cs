@@ -1,0 +1,10 @@
+/*
+ * The kinds of asset bundle the game loads things from by ID.
+ */
+public enum AssetBundleType
+{
+    DUMMY,
+    TOOL,
+    CONTAINER,
+    PRODUCT,
+}

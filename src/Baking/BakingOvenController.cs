@@ -1,0 +1,9 @@
+/*
+ * The baking oven.
+ */
+namespace Baking
+{
+    public class BakingOvenController : Tool
+    {
+    }
+}

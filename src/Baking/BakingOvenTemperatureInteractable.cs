@@ -1,0 +1,9 @@
+/*
+ * The baking oven's temperature knob.
+ */
+namespace Baking
+{
+    public class BakingOvenTemperatureInteractable : Tool
+    {
+    }
+}

@@ -1,0 +1,9 @@
+/*
+ * The baking oven's timer knob.
+ */
+namespace Baking
+{
+    public class BakingOvenTimerInteractable : Tool
+    {
+    }
+}

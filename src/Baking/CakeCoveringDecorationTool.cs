@@ -1,0 +1,9 @@
+/*
+ * The cake-covering tool.
+ */
+namespace Baking
+{
+    public class CakeCoveringDecorationTool : MovableTool
+    {
+    }
+}

@@ -1,0 +1,9 @@
+/*
+ * The cake-covering dispenser.
+ */
+namespace Baking
+{
+    public class CakeCoveringDispenser : Tool
+    {
+    }
+}

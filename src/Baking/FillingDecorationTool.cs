@@ -1,0 +1,9 @@
+/*
+ * The filling tool.
+ */
+namespace Baking
+{
+    public class FillingDecorationTool : MovableTool
+    {
+    }
+}

@@ -1,0 +1,9 @@
+/*
+ * A frosting container.
+ */
+namespace Baking
+{
+    public class FrostingContainer : Container
+    {
+    }
+}

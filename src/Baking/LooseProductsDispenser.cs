@@ -1,0 +1,9 @@
+/*
+ * The loose-products dispenser.
+ */
+namespace Baking
+{
+    public class LooseProductsDispenser : Tool
+    {
+    }
+}

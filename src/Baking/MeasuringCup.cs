@@ -1,0 +1,9 @@
+/*
+ * The measuring cup.
+ */
+namespace Baking
+{
+    public class MeasuringCup : MovableTool
+    {
+    }
+}

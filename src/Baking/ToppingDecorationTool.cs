@@ -1,0 +1,9 @@
+/*
+ * The topping tool.
+ */
+namespace Baking
+{
+    public class ToppingDecorationTool : MovableTool
+    {
+    }
+}

@@ -1,0 +1,9 @@
+/*
+ * The cutting machine.
+ */
+namespace Pizza
+{
+    public class CutterMachine : Tool
+    {
+    }
+}

@@ -1,0 +1,9 @@
+/*
+ * The dough machine's mixer.
+ */
+namespace Pizza
+{
+    public class PizzaDoughMachineMixerContainer : Container
+    {
+    }
+}

@@ -1,0 +1,180 @@
+using System.Linq;
+using Baking.GUI.Hovers;
+using BC.GamingPlatforms;
+using CS.GUI;
+using CS.GUI.GameModes;
+using Pizza;
+using Pizza.GUI.Hovers;
+using TMPro;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+public class HoverTests
+{
+    /// <summary>Plays an add-on's career from the game modes menu, the add-on owned, and closes the first tip.</summary>
+    private static void StartAddOn(string mode, string dlc)
+    {
+        Engine.Reset();
+        Engine.RethrowExceptions = true;
+        Scenes.Register();
+        GamingPlatformManager.OwnedAddOnsForTests.Add(dlc);
+        SceneManager.LoadScene(Scenes.Boot);
+        for (int frame = 0; frame < 10 && GUIMenu.Me?.GameModesUI.CurrentGameMode == null; frame++)
+            Engine.Step(0.1f);
+        var gameMode = GUIMenu.Me.GameModesUI.transform.Find(mode).GetComponent<GUIGameMode>();
+        gameMode.SelectionButton.GetComponent<Button>().onClick.Invoke();
+        Engine.Step(0.1f);
+        gameMode.transform.Find("Play").GetComponent<Button>().onClick.Invoke();
+        Run(5);
+        Program.ConfirmOpenWindows();
+        Run(1);
+    }
+
+    private static void Run(int frames)
+    {
+        for (int i = 0; i < frames; i++)
+            Engine.Step(0.1f);
+    }
+
+    /// <summary>Turns the player's view onto the thing and lets the hover settle.</summary>
+    private static void LookAt(string name)
+    {
+        Transform camera = Camera.main.transform;
+        camera.rotation = Quaternion.LookRotation(Find<Transform>(name).position - camera.position);
+        Run(6);
+    }
+
+    private static T Find<T>(string name) where T : Component => Object.FindObjectsOfType<T>(true).First(c => c.name == name);
+
+    private static T Find<T>(string name, Component under) where T : Component =>
+        under.GetComponentsInChildren<T>(true).First(c => c.name == name);
+
+    private static GUIHoverWindow Window => GUIKitchen.Me.hoverWindow;
+
+    [Fact]
+    public void ThePointedThingShowsItsPanelPlacedFadedInAndFilledInThePizzaKitchen()
+    {
+        StartAddOn("Pizza", "pizza");
+        var canvasGroup = Window.GetComponent<CanvasGroup>();
+
+        LookAt("Tomato");
+        var productHover = Find<Pizza.GUI.Hovers.ProductHover>("pizzaProductHover");
+        Assert.Same(Find<Product>("Tomato"), Window.CurrentDisplayed);
+        Assert.Same(productHover, Window.CurrentHover);
+        Assert.Equal(new[] { productHover }, Window.GetComponentsInChildren<GUIObjectHover>().Where(x => x.IsShown));
+        Assert.Equal("3", Find<TMP_Text>("priceValue", productHover).text);
+        Assert.NotEqual(Find<Image>("propertyIcons0", productHover).color, Find<Image>("propertyIcons1", productHover).color);
+        Assert.True(canvasGroup.alpha > 0f);
+        Vector2 placed = Window.GetComponent<RectTransform>().anchoredPosition;
+
+        // The player has 10: the plates at 15 are priced in another colour than the bowls at 5.
+        LookAt("Plates");
+        var stackHover = Find<StackHover>("stackWindow");
+        Assert.Same(stackHover, Window.CurrentHover);
+        Assert.False(productHover.IsShown);
+        var price = Find<TextMeshProUGUI>("priceText", stackHover);
+        Assert.Equal("15", price.text);
+        Color tooDear = price.color;
+        LookAt("Bowls");
+        Assert.Equal("5", price.text);
+        Assert.NotEqual(tooDear, price.color);
+        Assert.NotEqual(placed, Window.GetComponent<RectTransform>().anchoredPosition);
+
+        // While clicks are locked nothing new is shown.
+        Game.KitchenServices.KitchenInput.DisableClick();
+        Window.Show(Find<Product>("Tomato"));
+        Assert.Same(Find<Stack>("Bowls"), Window.CurrentDisplayed);
+        Game.KitchenServices.KitchenInput.EnableClick();
+
+        LookAt("SaucePot");
+        var bemarHover = Find<BemarHover>("pizzaBemarHover");
+        Assert.True(bemarHover.IsShown);
+        Assert.Equal("Custom sauce", Find<AutoLocalizedTextMeshProUGUI>("productOrSauceText", bemarHover).text);
+        Assert.Equal("250ml", Find<TMP_Text>("bemarCurrentQuantityText", bemarHover).text);
+
+        // The sauce machine lists its bowl; the sauce it would make shows once the perk is unlocked.
+        LookAt("SauceMachine");
+        var termomix = Find<TermomixHover>("pizzaTermomixHover");
+        Assert.True(termomix.IsShown);
+        Assert.Equal(2, termomix.GetComponentsInChildren<ContainerHoverElement>().Length);
+        GameObject preview = Find<Transform>("sauceOutput", termomix).gameObject;
+        Assert.False(preview.activeSelf);
+        SkillSystem.GetPerk<PizzaioloEyePizzaPerk>().Unlock();
+        Run(2);
+        Assert.True(preview.activeSelf);
+        Assert.Equal("Custom sauce", Find<AutoLocalizedTextMeshProUGUI>("sauceText", termomix).text);
+
+        LookAt("Pizza");
+        var pizzaHover = Find<PizzaHover>("pizzaPizzaHover");
+        Assert.True(pizzaHover.IsShown);
+        Assert.Equal("Pizza base", Find<AutoLocalizedTextMeshProUGUI>("headerText", pizzaHover).text);
+
+        // Looking away fades the panel out and hides it.
+        Camera.main.transform.rotation = Quaternion.LookRotation(Vector3.back);
+        Run(10);
+        Assert.Equal(0f, canvasGroup.alpha);
+        Assert.False(Window.Shown);
+    }
+
+    private static void Press(KeyCode key)
+    {
+        UnityEngine.Input.SetKey(key, true);
+        Engine.Step(0.1f);
+        UnityEngine.Input.SetKey(key, false);
+        Engine.Step(0.1f);
+    }
+
+    private static string[] Tags(Component panel) =>
+        panel.GetComponentsInChildren<CakeHoverTagElement>().Select(x => Find<TMP_Text>("hashtagText", x).text + " " + Find<TMP_Text>("percentText", x).text).ToArray();
+
+    [Fact]
+    public void TheBakingHoversListContentsCakesDoughTagsAndFigurines()
+    {
+        StartAddOn("Baking", "cakescookies");
+
+        // One row per product in the bowl, the pieces' masses summed.
+        LookAt("MixingBowl");
+        var containerHover = Find<Baking.GUI.Hovers.ContainerHover>("bakingContainerHover");
+        Assert.Same(containerHover, Window.CurrentHover);
+        var rows = containerHover.GetComponentsInChildren<ContainerHoverElement>();
+        Assert.Equal(new[] { 11, 12 }, rows.Select(r => r.ProductID));
+        Assert.Equal(0.5f, rows[0].Count, 3);
+        Assert.False(Find<ContainerHoverCakeInfo>("cakeInfo", containerHover).gameObject.activeSelf);
+
+        LookAt("CakeTin");
+        var cakeInfo = Find<ContainerHoverCakeInfo>("cakeInfo", containerHover);
+        Assert.Equal(new[] { "10", "180", "8" }, new[] { "tmpMinutes", "tmpTemperature", "tmpSlicesCount" }.Select(n => Find<TMP_Text>(n, cakeInfo).text));
+        Assert.False(Find<TMP_Text>("tmpSeconds", cakeInfo).gameObject.activeSelf);
+
+        // The two cookies bake at one heat but not for one time: the time is left out.
+        LookAt("CookieSheet");
+        var formInfo = Find<BakingFormHoverCakeInfo>("cakeInfo", Find<CookiesFormHover>("cookiesFormHover"));
+        Assert.False(Find<TMP_Text>("tmpMinutes", formInfo).gameObject.activeSelf);
+        Assert.Equal("180", Find<TMP_Text>("tmpTemperature", formInfo).text);
+        Assert.Equal("2", Find<TMP_Text>("tmpSlicesCount", formInfo).text);
+
+        // 500 ml of dough gives five pieces of 100; its tags are each one's share, two a panel.
+        LookAt("DoughDispenser");
+        var dispenserHover = Find<DoughDispenserHover>("doughDispenserWindow");
+        Assert.Equal("5", Find<TMP_Text>("cakesProduceLeftLabel", dispenserHover).text);
+        Assert.Equal("10", Find<TMP_Text>("cakeBakingTimePropertiesCollection.timerMinutesLabel", dispenserHover).text);
+        Assert.Equal(new[] { "#chocolate 31%" }, Tags(Find<Transform>("ingredientsTagsPanel.content", dispenserHover)));
+        Assert.Equal(new[] { "#fluffy 38%", "#sweet 31%" }, Tags(Find<Transform>("tasteTagsPanel.content", dispenserHover)));
+        Assert.False(Find<Transform>("specialContent", dispenserHover).gameObject.activeSelf);
+        Press(KeyCode.Y);
+        Assert.Equal(1, dispenserHover.CurrentTabIndex);
+        Assert.Equal("#cocoa", Find<TMP_Text>("tagsText", dispenserHover).text);
+
+        LookAt("RawDough");
+        var doughHover = Object.FindObjectsOfType<GUIObjectHover>(true).First(x => x.name == "bakingDoughHover");
+        Assert.True(doughHover.IsShown);
+        Assert.Equal("100ml", Find<TMP_Text>("cakeQuantity", doughHover).text);
+
+        LookAt("Figurine");
+        var figurineHover = Find<FigurineHover>("figurineHover");
+        Assert.Equal("12", Find<TMP_Text>("figurineCost", figurineHover).text);
+        Assert.Equal(new[] { "#cute 75%" }, Tags(Find<Transform>("specialTagsPanel.content", figurineHover)));
+    }
+}
