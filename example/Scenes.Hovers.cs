@@ -12,6 +12,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using CS.GUI;
+using Shelter;
 using Pizza;
 using Rewired;
 using UnityEngine;
@@ -119,12 +120,7 @@ public static partial class Scenes
         var bowl = HoverThing<Container>("MixingBowl", counter, new Vector3(-0.6f, 1f, 1.2f));
         bowl.id = 80;
         foreach (var (id, mass) in new[] { (11, 0.2f), (11, 0.3f), (12, 0.1f) })
-        {
-            var part = Add<ProductPart>("Piece" + id, bowl.transform);
-            part.stats.productID = id;
-            part.gameObject.AddComponent<Rigidbody>().mass = mass;
-            bowl.movables.Add(part);
-        }
+            bowl.movables.Add(Piece(id, mass, bowl.transform));
 
         var tin = HoverThing<Baking.ContainerBakingForm>("CakeTin", counter, new Vector3(-1.2f, 1f, 1.2f));
         tin.DoughSlots.Add(DoughSlot("TinSlot", tin, "ChocolateCake", 600f, 8));
@@ -175,6 +171,86 @@ public static partial class Scenes
         hashtags.ProductBinaryHashtags[12] = new List<string> { "#cocoa" };
         baking.DecorationItems.FigurinesHashtags[40] = new Dictionary<string, float> { { "#cute", 3f }, { "#sweet", 1f } };
         Prices.Add(new ItemPrice { type = AssetBundleType.DUMMY, id = 40, price = 12f });
+    }
+
+    /// <summary>
+    /// The shelter kitchen's hover window, on a kitchen GUI of its own, and its hover things: a pot
+    /// and a bowl of food, a skewer, three dishes at the checkout (for a quest, a special order and
+    /// plain trade), the rifle, the ammunition shelf, a booster spot, a crate of jars, a limited
+    /// product and a plant pot grown into a monster.
+    /// </summary>
+    private static void BuildShelterHovers(Transform root)
+    {
+        // The shelter's own canvas runs its windows; the kitchen GUI here only holds the hover window
+        // and the key hints.
+        var gui = Add<GUIKitchen>("GUIKitchen", root);
+        gui.gameObject.AddComponent<Canvas>();
+        gui.enabled = false;
+        BuildTutorial(gui);
+        BuildHoverWindow(root);
+        Add<ContextStrategyController>("ContextStrategy", root);
+        Add<ActionsManager>("ActionsManager", root);
+        var player = Add<Player>("Player", root);
+        player.HandSpawnPoint = Add<PlayerHandSpawnPoint>("Hand", root.GetComponentInChildren<Camera>(true).transform);
+        player.HandSpawnPoint.movableDestinations.Add(MovableDestination.Any);
+        var service = root.GetComponentInChildren<Shelter.ShelterGameService>(true);
+        service.gameObject.AddComponent<Shelter.WeaponManager>().Set("rifleAmmo", 12);
+        ShelterConfiguration shelter = Game.Configurations.Shelter;
+        if (shelter.Farm.BoostersData.Count == 0)
+            shelter.Farm.BoostersData.Add(new Configuration.ShelterFarmConfigurationNode.BoosterData
+            {
+                type = Shelter.Booster.Types.C60, nameLocalizationKey = "booster_c60", descriptionLocalizationKey = "booster_c60_desc", icon = new Sprite("icon_c60"),
+            });
+
+        Transform counter = Object("HoverCounter", root).transform;
+        Container Food(string name, float x, params (int id, float mass)[] pieces)
+        {
+            var container = HoverThing<Container>(name, counter, new Vector3(x, 1f, 1.2f));
+            container.id = 90;
+            foreach (var (id, mass) in pieces)
+                container.movables.Add(Piece(id, mass, container.transform));
+            return container;
+        }
+
+        Food("Pot", -0.6f, (4, 0.2f), (4, 0.3f), (1, 0.1f));
+        Food("Bowl", -1.2f, (1, 0.4f));
+        var skewer = HoverThing<Skewer>("Skewer", counter, new Vector3(-1.6f, 1f, 1.2f));
+        skewer.AttachedProducts.Add(Piece(5, 0.1f, skewer.transform));
+        skewer.AttachedProducts.Add(Piece(5, 0.2f, skewer.transform));
+
+        ShelterFaction faction = service.FactionsService.Factions[0];
+        foreach (var (name, x, quest, order) in new[] { ("QuestDish", 0.6f, true, false), ("OrderDish", 1.2f, false, true), ("TradeDish", 1.6f, false, false) })
+        {
+            var dish = Add<Shelter.Checkout.ShelterCheckoutDish>(name, counter);
+            dish.DishContainer = Food(name + "Plate", x, (2, 0.3f));
+            dish.CheckoutChoices.Faction = faction;
+            dish.CheckoutChoices.FactionQuest = quest ? faction.Quests[0] : null;
+            dish.CheckoutChoices.SpecialOrder = order ? new FactionOrder { Faction = faction } : null;
+            dish.Score.Radiation = 2;
+        }
+
+        HoverThing<Shelter.Rifle>("Rifle", counter, new Vector3(0f, 1f, 1.6f)).gameObject.AddComponent<ContextObjectData>();
+        HoverThing<Shelter.AmmoSpawner>("AmmoShelf", counter, new Vector3(-0.4f, 1f, 1.6f));
+        HoverThing<Shelter.BoosterSpawnSpot>("BoosterSpot", counter, new Vector3(0.4f, 1f, 1.6f)).Set("spotType", Shelter.Booster.Types.C60).Set("boosterCount", 3);
+        var jar = Engine.CreatePrefab("Jar").AddComponent<DummyMovable>();
+        jar.id = 95;
+        jar.icon = new Sprite("icon_jar");
+        HoverThing<CustomSpawner>("JarCrate", counter, new Vector3(-0.8f, 1f, 1.6f)).Set("itemTemplate", jar).Set("itemCount", 2);
+        var can = HoverThing<LimitedProduct>("CannedMeat", counter, new Vector3(0.8f, 1f, 1.6f));
+        can.group = ProductGroupOf(4);
+        can.Count = 2;
+        can.Radiation = 3;
+        var pot = root.GetComponentsInChildren<Shelter.Farm.PlantPot>(true)[0];
+        pot.gameObject.AddComponent<BoxCollider>().size = new Vector3(0.2f, 0.2f, 0.2f);
+        Add<Shelter.Farm.SeedlingMonster>("Monster", pot.transform).Owner = pot;
+    }
+
+    private static ProductPart Piece(int id, float mass, Transform parent)
+    {
+        var part = Add<ProductPart>("Piece" + id, parent);
+        part.stats.productID = id;
+        part.gameObject.AddComponent<Rigidbody>().mass = mass;
+        return part;
     }
 
     private static T HoverThing<T>(string name, Transform parent, Vector3 position) where T : Component
@@ -233,6 +309,8 @@ public static partial class Scenes
                         list.Add(HoverPart(f.GetGenericArguments()[0], name + i, owner.transform, depth));
                     field.SetValue(part, list);
                 }
+                else if (f == typeof(List<GameObject>) && value == null)
+                    field.SetValue(part, new List<GameObject> { Object(name, owner.transform) });
                 else if (f.IsGenericType && f.GetGenericTypeDefinition() == typeof(List<>) && f.GetGenericArguments()[0].IsDefined(typeof(SerializableAttribute))
                          && f.GetGenericArguments()[0].IsClass && value == null && depth < 6)
                 {

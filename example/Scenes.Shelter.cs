@@ -115,6 +115,7 @@ public static partial class Scenes
         BuildShelterService(root, endDayPopup);
         BuildHandbook(gui);
         BuildFarm(root, gui);
+        BuildShelterHovers(root);
 
         root.gameObject.SetActive(true);
     }

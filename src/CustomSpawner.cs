@@ -1,6 +1,7 @@
 /*
  * A spot that gives out copies of one item, with a limited count.
  */
+using CS.GUI;
 using UnityEngine;
 
 public class CustomSpawner : Clickable
@@ -15,4 +16,9 @@ public class CustomSpawner : Clickable
     public string GetLocalizationString() => (itemTemplate is DummyMovable ? "dummy_" : "tool_") + itemTemplate.id;
 
     public Sprite GetItemIconTemplate() => itemTemplate.icon;
+
+    protected override void sendInfoToHoverWindow()
+    {
+        GUIKitchen.Me.hoverWindow.Show(this);
+    }
 }

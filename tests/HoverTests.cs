@@ -5,6 +5,7 @@ using CS.GUI;
 using CS.GUI.GameModes;
 using Pizza;
 using Pizza.GUI.Hovers;
+using Shelter.GUI.Hovers;
 using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -176,5 +177,66 @@ public class HoverTests
         var figurineHover = Find<FigurineHover>("figurineHover");
         Assert.Equal("12", Find<TMP_Text>("figurineCost", figurineHover).text);
         Assert.Equal(new[] { "#cute 75%" }, Tags(Find<Transform>("specialTagsPanel.content", figurineHover)));
+    }
+
+    [Fact]
+    public void TheShelterHoversSumMassesShowRadiationAndTheDishesOrderAndStayAwayWhileARifleIsHeld()
+    {
+        StartAddOn("Shelter", "shelter");
+
+        // Two pieces of product 4 make one row; its radiation of 3 shows, the bowl's 0 does not.
+        LookAt("Pot");
+        var containerHover = Find<Shelter.GUI.Hovers.ContainerHover>("shelterContainerHover");
+        Assert.Same(containerHover, Window.CurrentHover);
+        var rows = containerHover.GetComponentsInChildren<GUIHoverWindowElement>();
+        Assert.Equal(new[] { 4, 1 }, rows.Select(r => r.ProductID));
+        Assert.Equal(0.5f, rows[0].Count, 3);
+        Assert.Equal("3", Find<TMP_Text>("radiationValue", containerHover).text);
+        Assert.True(Find<Transform>("radiationLayoutGroup", containerHover).gameObject.activeSelf);
+        LookAt("Bowl");
+        Assert.False(Find<Transform>("radiationLayoutGroup", containerHover).gameObject.activeSelf);
+        LookAt("Skewer");
+        Assert.Equal(0.3f, containerHover.GetComponentsInChildren<GUIHoverWindowElement>().Single().Count, 3);
+        Assert.Equal("2", Find<TMP_Text>("radiationValue", containerHover).text);
+
+        var dishHover = Find<CheckoutDishHover>("shelterCheckoutDishHover");
+        var order = Find<AutoLocalizedTextMeshProUGUI>("orderRequirements", dishHover);
+        LookAt("QuestDishPlate");
+        Assert.Same(dishHover, Window.CurrentHover);
+        Assert.True(Find<Image>("questOrderIcon", dishHover).gameObject.activeSelf);
+        Assert.Equal("quest_supplies", order.text);
+        LookAt("OrderDishPlate");
+        Assert.True(Find<TMP_Text>("orderRequirementsHeader", dishHover).gameObject.activeSelf);
+        LookAt("TradeDishPlate");
+        Assert.False(Find<Image>("questOrderIcon", dishHover).gameObject.activeSelf);
+        Assert.False(Find<TMP_Text>("orderRequirementsHeader", dishHover).gameObject.activeSelf);
+
+        LookAt("AmmoShelf");
+        Assert.Equal("12", Find<TMP_Text>("ammoCount", Find<GUIHoverAmmoSpawner>("shelterAmmoSpawner")).text);
+        LookAt("BoosterSpot");
+        var boosterHover = Find<GUIHoverBooster>("shelterBoosterHover");
+        Assert.Equal("3", Find<TMP_Text>("spawnerCount", boosterHover).text);
+        Assert.True(Find<Transform>("warningLayout", boosterHover).gameObject.activeSelf);
+        LookAt("JarCrate");
+        Assert.Equal("2", Find<TMP_Text>("itemCount", Find<GUIHoverCustomSpawner>("shelterHoverCustomSpawner")).text);
+        LookAt("CannedMeat");
+        var limited = Find<GUIHoverLimitedProduct>("shelterLimitedProduct");
+        Assert.Equal(new[] { "2", "3" }, new[] { "itemCount", "itemRadiation" }.Select(n => Find<TMP_Text>(n, limited).text));
+
+        // The player walks up to the farm: the pot whose seedling became a monster shows the monster.
+        Camera.main.transform.position = new Vector3(0f, 1.5f, 2f);
+        LookAt("PlantPot0");
+        Assert.Same(Find<GUIHoverMonster>("shelterMonster"), Window.CurrentHover);
+        Find<Shelter.Farm.SeedlingMonster>("Monster").IsDead = true;
+        Run(1);
+        Assert.False(Find<GUIHoverMonster>("shelterMonster").IsShown);
+
+        // With the rifle in hand the dish shows nothing.
+        Camera.main.transform.position = Vector3.zero;
+        LookAt("Rifle");
+        Press(KeyCode.Mouse0);
+        Assert.IsType<Shelter.Rifle>(Player.Me.ActiveMovable);
+        LookAt("QuestDishPlate");
+        Assert.False(dishHover.IsShown);
     }
 }

@@ -2,6 +2,7 @@
  * A pot in the shelter's farm that grows a seedling. Its boosters cook the seedling on, and the
  * environment GUI puts a progress marker over it.
  */
+using CS.GUI;
 using Shelter.GUI;
 using UnityEngine;
 
@@ -24,6 +25,16 @@ namespace Shelter.Farm
         private void Start()
         {
             EGUIShelter.Me.SpawnMarker(this);
+        }
+
+        /// <summary>A pot whose seedling grew into a living monster shows the monster.</summary>
+        protected override void sendInfoToHoverWindow()
+        {
+            var monster = GetComponentInChildren<SeedlingMonster>();
+            if (monster != null && !monster.IsDead)
+                GUIKitchen.Me.hoverWindow.Show(monster);
+            else
+                GUIKitchen.Me.hoverWindow.Show(this);
         }
     }
 }

@@ -5,5 +5,9 @@ namespace Shelter.Mutants
 {
     public class PopulationInfoHoverable : Clickable
     {
+        protected override void sendInfoToHoverWindow()
+        {
+            CS.GUI.GUIKitchen.Me.hoverWindow.Show(this);
+        }
     }
 }
