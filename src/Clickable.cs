@@ -13,6 +13,7 @@ public class Clickable : MonoBehaviour, IClickable
     /// <summary>Set by DisplayOnHover's callers while the pointer stays on this thing.</summary>
     protected bool shouldDisplayOnHover;
 
+    /// <summary>The kitchen input, under the name the kitchen's things read it by.</summary>
     protected static KitchenInput KitchenInput => Game.KitchenServices.KitchenInput;
 
     public bool IsHovered { get; private set; }

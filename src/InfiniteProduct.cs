@@ -8,7 +8,7 @@ public class InfiniteProduct : Product
     /// <summary>How much it can still give; 0 once emptied.</summary>
     public virtual int Quantity => 1;
 
-    protected new virtual void Start()
+    protected virtual void Start()
     {
     }
 }

@@ -207,6 +207,7 @@ public class HoverTests
         Assert.Equal("quest_supplies", order.text);
         LookAt("OrderDishPlate");
         Assert.True(Find<TMP_Text>("orderRequirementsHeader", dishHover).gameObject.activeSelf);
+        Assert.StartsWith("Special order for ", order.text);
         LookAt("TradeDishPlate");
         Assert.False(Find<Image>("questOrderIcon", dishHover).gameObject.activeSelf);
         Assert.False(Find<TMP_Text>("orderRequirementsHeader", dishHover).gameObject.activeSelf);

@@ -10,7 +10,7 @@ namespace Pizza
     {
         public Dictionary<int, float> CurrentIngredients { get; } = new Dictionary<int, float>();
 
-        public new bool IsEmpty => CurrentIngredients.Values.Sum() <= 0f;
+        public bool IsEmpty => CurrentIngredients.Values.Sum() <= 0f;
 
         public void AddIngredient(int productId, float grams)
         {
