@@ -107,10 +107,25 @@ public class HoverTests
         Assert.True(preview.activeSelf);
         Assert.Equal("Custom sauce", Find<AutoLocalizedTextMeshProUGUI>("sauceText", termomix).text);
 
+        // Pepperoni goes on the pizza at its decoration spot: one row, which the hover content key
+        // folds away.
+        LookAt("Spot1");
+        Press(KeyCode.E);
+        Vector3 bemar = Camera.main.WorldToScreenPoint(Find<Transform>("PepperoniBemar").position);
+        GUIKitchen.Me.WorldSpaceVirtualCursor.SetPosition(new Vector3(bemar.x, bemar.y));
+        Press(KeyCode.Mouse0);
+        GUIKitchen.Me.WorldSpaceVirtualCursor.SetPosition(new Vector3(Screen.width / 2f, Screen.height / 2f));
+        Run(1);
+        Press(KeyCode.Mouse0);
+        Press(KeyCode.Mouse1);
         LookAt("Pizza");
         var pizzaHover = Find<PizzaHover>("pizzaPizzaHover");
         Assert.True(pizzaHover.IsShown);
         Assert.Equal("Pizza base", Find<AutoLocalizedTextMeshProUGUI>("headerText", pizzaHover).text);
+        var row = pizzaHover.GetComponentsInChildren<PizzaHoverElement>().Single();
+        Assert.Equal((7, 10f), (row.ProductID, row.Count));
+        Press(KeyCode.Y);
+        Assert.Empty(pizzaHover.GetComponentsInChildren<PizzaHoverElement>());
 
         // Looking away fades the panel out and hides it.
         Camera.main.transform.rotation = Quaternion.LookRotation(Vector3.back);
