@@ -12,6 +12,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static KitchenRun;
 
 public class BakingTests
 {
@@ -100,14 +101,6 @@ public class BakingTests
     private static PhotoOfTheDayManager Photos => PhotoOfTheDayManager.Me;
 
     private static Cake FindCake(string name) => GameObject.Find(name).GetComponent<Cake>();
-
-    private static void Press(KeyCode key)
-    {
-        UnityEngine.Input.SetKey(key, true);
-        Engine.Step(0.1f);
-        UnityEngine.Input.SetKey(key, false);
-        Engine.Step(0.1f);
-    }
 
     /// <summary>
     /// Plays the graphics card's part: the colour-finding kernel reports the colour that fills most

@@ -11,6 +11,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static KitchenRun;
 
 public class HoverTests
 {
@@ -132,14 +133,6 @@ public class HoverTests
         Run(10);
         Assert.Equal(0f, canvasGroup.alpha);
         Assert.False(Window.Shown);
-    }
-
-    private static void Press(KeyCode key)
-    {
-        UnityEngine.Input.SetKey(key, true);
-        Engine.Step(0.1f);
-        UnityEngine.Input.SetKey(key, false);
-        Engine.Step(0.1f);
     }
 
     private static string[] Tags(Component panel) =>

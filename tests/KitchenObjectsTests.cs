@@ -6,6 +6,7 @@ using Newtonsoft.Json;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static KitchenRun;
 
 public class KitchenObjectsTests
 {
@@ -20,14 +21,6 @@ public class KitchenObjectsTests
         Transform view = Camera.main.transform;
         view.position = target.transform.position + new Vector3(0f, 0f, -1f);
         view.rotation = Quaternion.identity;
-        Engine.Step(0.1f);
-    }
-
-    private static void Press(KeyCode key)
-    {
-        UnityEngine.Input.SetKey(key, true);
-        Engine.Step(0.1f);
-        UnityEngine.Input.SetKey(key, false);
         Engine.Step(0.1f);
     }
 

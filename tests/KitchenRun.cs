@@ -30,6 +30,15 @@ public static class KitchenRun
 
     public static StandardTimeManager Clock => Game.CurrentClassicGameService.StandardTime;
 
+    /// <summary>Presses the key for a frame and lets it go the next.</summary>
+    public static void Press(KeyCode key)
+    {
+        UnityEngine.Input.SetKey(key, true);
+        Engine.Step(0.1f);
+        UnityEngine.Input.SetKey(key, false);
+        Engine.Step(0.1f);
+    }
+
     /// <summary>Runs frames until the condition holds, confirming end-of-day windows when asked.</summary>
     public static void RunUntil(Func<bool> condition, bool confirmWindows = true, int maxFrames = 20000)
     {

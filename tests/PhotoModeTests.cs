@@ -6,6 +6,7 @@ using Rewired;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static KitchenRun;
 
 public class PhotoModeTests
 {
@@ -14,14 +15,6 @@ public class PhotoModeTests
     private static GUIPhotoMode Panel => GUIKitchen.Me.transform.Find("PhotoMode").GetComponent<GUIPhotoMode>();
 
     private static GUIPhotoModeScreenshotDialog Dialog => GUIKitchen.Me.transform.Find("ScreenshotDialog").GetComponent<GUIPhotoModeScreenshotDialog>();
-
-    private static void Press(KeyCode key)
-    {
-        UnityEngine.Input.SetKey(key, true);
-        Engine.Step(0.1f);
-        UnityEngine.Input.SetKey(key, false);
-        Engine.Step(0.1f);
-    }
 
     private static void Click(Transform parent, string button) => parent.Find(button).GetComponent<Button>().onClick.Invoke();
 

@@ -10,6 +10,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static KitchenRun;
 
 public class PizzaTests
 {
@@ -32,14 +33,6 @@ public class PizzaTests
         {
             Engine.Step(0.1f);
         }
-    }
-
-    private static void Press(KeyCode key)
-    {
-        UnityEngine.Input.SetKey(key, true);
-        Engine.Step(0.1f);
-        UnityEngine.Input.SetKey(key, false);
-        Engine.Step(0.1f);
     }
 
     private static T Find<T>(string name) where T : Component

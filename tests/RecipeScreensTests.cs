@@ -9,20 +9,13 @@ using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static KitchenRun;
 
 public class RecipeScreensTests
 {
     private static void Click(Component parent, string path)
     {
         parent.transform.Find(path).GetComponent<Button>().onClick.Invoke();
-    }
-
-    private static void Press(KeyCode key)
-    {
-        UnityEngine.Input.SetKey(key, true);
-        Engine.Step(0.1f);
-        UnityEngine.Input.SetKey(key, false);
-        Engine.Step(0.1f);
     }
 
     private static T Find<T>(string name) where T : Component

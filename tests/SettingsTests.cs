@@ -9,6 +9,7 @@ using Rewired;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static KitchenRun;
 
 public class SettingsTests : System.IDisposable
 {
@@ -43,14 +44,6 @@ public class SettingsTests : System.IDisposable
         UnityEngine.Input.SetKey(key, false);
         Engine.Step(0.1f);
         return (held, axis.GetAxis());
-    }
-
-    private static void Press(KeyCode key)
-    {
-        UnityEngine.Input.SetKey(key, true);
-        Engine.Step(0.1f);
-        UnityEngine.Input.SetKey(key, false);
-        Engine.Step(0.1f);
     }
 
     [Fact]
