@@ -29,6 +29,7 @@ public class ActionsManager : Singleton<ActionsManager>
         }
 
         Move(movable, movable.OnPick(Player.Me.HandSpawnPoint), null);
+        Singleton<Hintorial>.Me?.Send(movable is ProductPart ? HintorialType.FirstPickProduct : HintorialType.FirstPickTool);
     }
 
     private void Move(IMovable movable, SpawnPoint to, OnMoveEndCallback callback)

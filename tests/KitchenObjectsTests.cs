@@ -24,8 +24,10 @@ public class KitchenObjectsTests
         Engine.Step(0.1f);
     }
 
+    /// <summary>Closes a tip still open, as the player would, then aims at the target and clicks.</summary>
     private static void Click(Component target)
     {
+        Program.ConfirmOpenWindows();
         LookAt(target);
         Press(KeyCode.Mouse0);
     }
@@ -44,6 +46,9 @@ public class KitchenObjectsTests
 
         Click(rack);
         Assert.Same(extinguisher, Player.Me.ActiveMovable);
+        // The first tool taken brings its tip.
+        Assert.True(CS.GUI.GUIKitchen.Me.hintorialWindow.IsActive);
+        Assert.Equal("Tools", CS.GUI.GUIKitchen.Me.hintorialWindow.Title);
         Assert.Equal(new IMovable[] { extinguisher }, unregistered);
         Assert.Null(rack.spawn);
         Assert.Same(rack, extinguisher.PreviousSpawnPoint);
@@ -258,6 +263,7 @@ public class KitchenObjectsTests
         Game.KitchenServices.FracturedObjects.Pieces.Add(piece);
 
         Click(wand);
+        Program.ConfirmOpenWindows();
         Press(KeyCode.F);
         Assert.Equal(Color.white, stain.material.color);
         Assert.True(piece == null);

@@ -37,7 +37,7 @@ public class TVAndTimerTests
         KitchenRun.Clock.SkipToNextDayPhase();
         Recipe order = Scenes.RecipeAsset(1, 0).CreateOrder();
         TemporalSingleton<RecipesManager>.Me.StartRecipe(order);
-        CloseTip("hintorial_RecipeStart");
+        CloseTip("A new order");
         Transform icon = tv.orders.GetComponentInChildren<TVUIOrderIcon>().transform;
 
         Click(0, OnTV(icon.Find("buttonRT")));
@@ -49,7 +49,7 @@ public class TVAndTimerTests
 
         Click(0, OnTV(icon.Find("cancelRT")));
         Assert.DoesNotContain(order, TemporalSingleton<RecipesManager>.Me.currentRecipes);
-        CloseTip("hintorial_NotificationOrderCancelled");
+        CloseTip("Order cancelled");
         TemporalSingleton<RecipesManager>.Me.StartRecipe(Scenes.RecipeAsset(2, 0).CreateOrder());
         CloseTip(null);
     }
