@@ -1,6 +1,7 @@
 /*
- * The scenes the game loads by name. "Boot" holds what lives across scenes and starts the standard
- * (career) kitchen as the game-modes menu's play does; "Kitchen" is the standard kitchen.
+ * The scenes the game loads by name. "Boot" holds what lives across scenes and opens the main menu,
+ * whose modes start their kitchens; "Kitchen" is the standard kitchen. The add-on kitchens
+ * (Scenes.Pizza, Scenes.Baking, Scenes.Shelter) are reached only from behind the add-on check.
  */
 using System.Collections.Generic;
 using Cardboards;
