@@ -2,8 +2,8 @@
  * Holds the game's mode and pause state and starts a kitchen by loading its scene.
  */
 using System;
-using System.Collections.Generic;
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.SceneManagement;
@@ -67,7 +67,7 @@ public class GameManager : Singleton<GameManager>
     }
 
     /// <summary>Waits a frame, so the scene's objects have started and hooked the event.</summary>
-    private System.Collections.IEnumerator RaiseLoadSceneComplete()
+    private IEnumerator RaiseLoadSceneComplete()
     {
         yield return null;
         OnLoadSceneComplete?.Invoke();
