@@ -342,8 +342,20 @@ public static partial class Scenes
         tv.orders
             .Set("tv", tv)
             .Set("orderIconPrefab", iconPrefab)
-            .Set("content", Object("Content", tv.orders.transform).transform)
+            .Set("content", OrdersGrid(tv.orders.transform))
             .Set("perksPanel", Object("PerksPanel", tv.orders.transform));
+
+        // Six order icons, 0.2 wide, in three columns and two rows on the TV's screen.
+        static Transform OrdersGrid(Transform orders)
+        {
+            var grid = Add<GridLayoutGroup>("Content", orders);
+            ((RectTransform)grid.transform).sizeDelta = new Vector2(0.8f, 0.5f);
+            grid.cellSize = new Vector2(0.2f, 0.2f);
+            grid.spacing = new Vector2(0.1f, 0.1f);
+            grid.constraint = GridLayoutGroup.Constraint.FixedColumnCount;
+            grid.constraintCount = 3;
+            return grid.transform;
+        }
 
         tv.recipeInfo = Add<TVUIRecipeInfo>("RecipeInfo", t, false);
         tv.recipeInfo.Set("recipeName", Add<AutoLocalizedText>("Name", tv.recipeInfo.transform));

@@ -247,5 +247,8 @@ public class HoverTests
         Assert.IsType<Shelter.Rifle>(Player.Me.ActiveMovable);
         LookAt("QuestDishPlate");
         Assert.False(dishHover.IsShown);
+        // What is held does not stand in the way of what the player points at.
+        LookAt("AmmoShelf");
+        Assert.Same(Find<GUIHoverAmmoSpawner>("shelterAmmoSpawner"), Window.CurrentHover);
     }
 }

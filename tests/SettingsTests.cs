@@ -147,6 +147,24 @@ public class SettingsTests : System.IDisposable
     }
 
     [Fact]
+    public void APadsDPadScrollsTheKeyBindingListAwayFromTheSelectedRow()
+    {
+        KitchenRun.Start();
+        Joystick pad = ReInput.AddJoystick("XInput Gamepad 1", new Guid(Scenes.XOneGuid));
+        GameObject page = OpenPage("Input");
+        Scrollbar scrollbar = page.transform.Find("Scrollbar").GetComponent<Scrollbar>();
+        pad.SetButton("D-Pad Down", true);
+        Engine.Step(0.1f);
+        Engine.Step(0.1f);
+        pad.SetButton("D-Pad Down", false);
+        Engine.Step(0.1f);
+
+        Assert.InRange(scrollbar.value, 0.75f, 0.95f);
+        Assert.Equal(scrollbar.value, page.transform.Find("Rows").GetComponent<ScrollRect>().verticalNormalizedPosition);
+        ReInput.RemoveJoystick(pad);
+    }
+
+    [Fact]
     public void TheAudioSlidersSetTheBusesAndSaveFallsBackToTheDefaults()
     {
         KitchenRun.Start();

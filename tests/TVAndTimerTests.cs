@@ -35,10 +35,12 @@ public class TVAndTimerTests
         KitchenRun.Start();
         TVUI tv = TVUI.GetTVs()[0];
         KitchenRun.Clock.SkipToNextDayPhase();
-        Recipe order = Scenes.RecipeAsset(1, 0).CreateOrder();
+        Recipe first = Scenes.RecipeAsset(1, 0).CreateOrder(), order = Scenes.RecipeAsset(2, 0).CreateOrder();
+        TemporalSingleton<RecipesManager>.Me.StartRecipe(first);
         TemporalSingleton<RecipesManager>.Me.StartRecipe(order);
         CloseTip("A new order");
-        Transform icon = tv.orders.GetComponentInChildren<TVUIOrderIcon>().transform;
+        Engine.Step(0.1f);
+        Transform icon = tv.orders.GetComponentsInChildren<TVUIOrderIcon>()[1].transform;
 
         Click(0, OnTV(icon.Find("buttonRT")));
         Assert.Equal(new Vector3(0f, 1.5f, 1f), tv.transform.position);
@@ -49,8 +51,9 @@ public class TVAndTimerTests
 
         Click(0, OnTV(icon.Find("cancelRT")));
         Assert.DoesNotContain(order, TemporalSingleton<RecipesManager>.Me.currentRecipes);
+        Assert.Contains(first, TemporalSingleton<RecipesManager>.Me.currentRecipes);
         CloseTip("Order cancelled");
-        TemporalSingleton<RecipesManager>.Me.StartRecipe(Scenes.RecipeAsset(2, 0).CreateOrder());
+        TemporalSingleton<RecipesManager>.Me.StartRecipe(Scenes.RecipeAsset(3, 0).CreateOrder());
         CloseTip(null);
     }
 

@@ -1,11 +1,12 @@
 // Stand-in for UnityEngine.UI's layout components and GraphicRaycaster (Unity UI package, not available
-// here): layout components hold their settings (there is no layout pass); the raycaster hit-tests the
-// canvas's graphics against their rectangles.
+// here): layout components hold their settings, and a grid lays out its children once a frame (the other
+// layout groups have no layout pass); the raycaster hit-tests the canvas's graphics against their rectangles.
 using System.Collections.Generic;
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI;
 
+[RequireComponent(typeof(RectTransform))]
 public abstract class LayoutGroup : UIBehaviour
 {
     [SerializeField] protected RectOffset m_Padding = new RectOffset();
@@ -29,6 +30,24 @@ public class GridLayoutGroup : LayoutGroup
     public Vector2 spacing { get; set; }
     public Constraint constraint { get; set; }
     public int constraintCount { get; set; } = 2;
+
+    // The layout pass: the active children take their cells in sibling order, row by row from the top left.
+    void LateUpdate()
+    {
+        var area = ((RectTransform)transform).rect;
+        int columns = constraint == Constraint.FixedColumnCount ? constraintCount
+            : Mathf.Max(1, Mathf.FloorToInt((area.width - padding.horizontal + spacing.x) / (cellSize.x + spacing.x)));
+        int cell = 0;
+        for (int i = 0; i < transform.childCount; i++)
+        {
+            if (!(transform.GetChild(i) is RectTransform child) || !child.gameObject.activeSelf) continue;
+            float x = area.xMin + padding.left + cell % columns * (cellSize.x + spacing.x) + child.pivot.x * cellSize.x;
+            float y = area.yMax - padding.top - cell / columns * (cellSize.y + spacing.y) - (1f - child.pivot.y) * cellSize.y;
+            child.localPosition = new Vector3(x, y, child.localPosition.z);
+            child.sizeDelta = cellSize;
+            cell++;
+        }
+    }
 }
 public class ContentSizeFitter : UIBehaviour
 {

@@ -60,7 +60,8 @@ public static class Physics
     public const int DefaultRaycastLayers = -5;
     public static bool Raycast(Ray ray, out RaycastHit hit) => Raycast(ray.origin, ray.direction, out hit);
     public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => Raycast(ray.origin, ray.direction, out hit, maxDistance, layerMask, q);
-    // Casts against the bounds of the enabled colliders of active objects; the nearest one is hit.
+    // Casts against the bounds of the enabled colliders of active objects; the nearest one is hit. As in the
+    // engine, a collider that holds the ray's start is not hit.
     public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
     {
         hit = default;
@@ -69,7 +70,7 @@ public static class Physics
         foreach (Collider c in Object.FindObjectsOfType<Collider>())
         {
             Bounds b = c.bounds;
-            if (!c.enabled || b.size == Vector3.zero || (layerMask & (1 << c.gameObject.layer)) == 0 || (c.isTrigger && q == QueryTriggerInteraction.Ignore)) continue;
+            if (!c.enabled || b.size == Vector3.zero || b.Contains(origin) || (layerMask & (1 << c.gameObject.layer)) == 0 || (c.isTrigger && q == QueryTriggerInteraction.Ignore)) continue;
             float near = 0f, far = float.MaxValue;
             bool missed = false;
             for (int i = 0; i < 3 && !missed; i++)

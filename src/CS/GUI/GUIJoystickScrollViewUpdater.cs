@@ -14,7 +14,12 @@ namespace CS.GUI
     {
         [SerializeField] private ScrollRect scrollRect;
 
-        /// <summary>Scrolls to the selected one of the items, with a pad (or always when told so).</summary>
+        private GameObject scrolledTo;
+
+        /// <summary>
+        /// Scrolls to the selected one of the items when the selection changes, with a pad (or always
+        /// when told so); in between, the stick and the d-pad scroll the list freely.
+        /// </summary>
         public void Update(IEnumerable<GameObject> items, bool evenWithoutJoystick = false)
         {
             if (!Game.Input.JoystickControl && !evenWithoutJoystick || EventSystem.current == null)
@@ -22,8 +27,15 @@ namespace CS.GUI
                 return;
             }
 
+            GameObject selected = EventSystem.current.currentSelectedGameObject;
+            if (selected == scrolledTo)
+            {
+                return;
+            }
+
+            scrolledTo = selected;
             List<GameObject> list = items.ToList();
-            int index = list.IndexOf(EventSystem.current.currentSelectedGameObject);
+            int index = list.IndexOf(selected);
             if (index >= 0 && list.Count > 1)
             {
                 scrollRect.verticalNormalizedPosition = 1f - (float)index / (list.Count - 1);
