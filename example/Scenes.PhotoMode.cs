@@ -108,6 +108,7 @@ public static partial class Scenes
         {
             var tab = Add<GUICategoryAtPhotoModeButton>(tabName, p);
             tab.PickedID = tabs.Count;
+            tab.transform.localPosition = new Vector3(-860f + 120f * tabs.Count, 480f, 0f);
             tab.photoMode = photoMode;
             Add<Text>("Label", tab.transform);
             PhotoModeDPadNavigation navigation = Navigation(tab.gameObject);
@@ -149,6 +150,17 @@ public static partial class Scenes
         PhotoButton("PrevLogoPosition", overlay, photoMode.PrevLogoPosition);
         photoMode.logoSize = PhotoSlider("LogoSize", overlay, 0.5f, 2f, null);
 
+        // The controls stand at the left edge, each category's in a column under the tabs, leaving
+        // the view clear for a click to focus.
+        foreach (Transform category in new[] { filters, cameraControls, overlay })
+        {
+            category.localPosition = new Vector3(-800f, 380f, 0f);
+            for (int i = 0; i < category.childCount; i++)
+            {
+                category.GetChild(i).localPosition = new Vector3(0f, -90f * i, 0f);
+            }
+        }
+
         // The logo's anchors in the picture's corners, each at the logo's base size.
         Type positionType = typeof(GUIPhotoMode).GetNestedType("LogoPositionData", BindingFlags.NonPublic);
         var positions = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(positionType));
@@ -169,7 +181,7 @@ public static partial class Scenes
                 LinkDown(tabNavigation[1], nextDof, photoMode.dofDistance, photoMode.dofRange, photoMode.dofRadius, photoMode.cameraFov, photoMode.cameraTilt),
                 LinkDown(tabNavigation[2], nextFrame, nextLogo, nextLogoPosition, photoMode.logoSize),
             });
-        PhotoButton("Reset", p, photoMode.ResetPhotoSettings);
+        PhotoButton("Reset", p, photoMode.ResetPhotoSettings).transform.localPosition = new Vector3(-800f, -500f, 0f);
 
         foreach (var (hints, scheme) in new[] { ("CommonHints", PhotoModeControlsScheme.Common), ("KeyboardHints", PhotoModeControlsScheme.Keyboard), ("PadHints", PhotoModeControlsScheme.Joystick) })
         {

@@ -290,7 +290,9 @@ public static partial class Scenes
             .Set("products", Add<Text>("Products", gui.dishAnalyzerWindow.transform));
 
         gui.intercom = Add<Intercom>("Intercom", canvas);
-        gui.intercom.Set("messageText", Add<Text>("Message", gui.intercom.transform));
+        var intercomMessage = Add<Text>("Message", gui.intercom.transform);
+        intercomMessage.rectTransform.anchoredPosition = new Vector2(0f, 440f); // at the top of the screen, clear of the view
+        gui.intercom.Set("messageText", intercomMessage);
 
         BuildTutorial(gui);
         BuildSettingsAndPopups(gui);

@@ -18,9 +18,14 @@ public class PhotoModeTests
 
     private static void Click(Transform parent, string button) => parent.Find(button).GetComponent<Button>().onClick.Invoke();
 
+    private static string Shown(Component popup, string path) => popup.transform.Find(path).GetComponent<Text>().text;
+
     private static void OpenPhotoMode()
     {
         KitchenRun.Start();
+        // The player faces the cabinet across the kitchen.
+        Transform view = Camera.main.transform;
+        view.rotation = Quaternion.LookRotation(GameObject.Find("CabinetDoor").transform.position - view.position);
         Press(KeyCode.P);
         Assert.True(Game.KitchenServices.KitchenInput.PhotoCamera.CameraEnabled);
         Assert.True(Effects.PhotoModeEnabled && Panel.Active);
@@ -46,6 +51,11 @@ public class PhotoModeTests
 
         Click(p, "Camera/PrevDof");
         Assert.Equal((PhotoModeEffects.DofMode.OnClick, "Click to focus"), (Effects.Dof, panel.dofModeName.text));
+        // With the camera's controls open, a click in the middle of the view, clear of them, focuses on the cabinet door.
+        Click(p, "CameraTab");
+        UnityEngine.Input.SetMousePosition(new Vector3(Screen.width / 2f, Screen.height / 2f, 0f));
+        Press(KeyCode.Mouse0);
+        Assert.Equal(3.14f, Effects.DofDistance, 2);
         Click(p, "Camera/NextDof");
         Assert.Equal((PhotoModeEffects.DofMode.Disabled, "Off"), (Effects.Dof, panel.dofModeName.text));
 
@@ -144,6 +154,7 @@ public class PhotoModeTests
         Press(KeyCode.F);
         Press(KeyCode.F);
         Assert.Equal(Localization.Get("twitter_authorize_desc"), message.transform.Find("Description").GetComponent<Text>().text);
+        Assert.Equal("Open browser", Shown(message, "Accept/Label"));
         Press(KeyCode.Q);
         Assert.True(Dialog.gameObject.activeSelf);
         Click(message.transform, "Accept");
@@ -151,8 +162,10 @@ public class PhotoModeTests
         Assert.True(pinPopup.IsActive);
         pinPopup.transform.Find("Input").GetComponent<InputField>().text = "wrong";
         Click(pinPopup.transform, "Accept");
+        Assert.Equal("Checking your PIN...", Shown(message, "Description"));
         Engine.Step(0.1f);
         Assert.Equal(Localization.Get("twitter_invalid_pin"), message.transform.Find("Description").GetComponent<Text>().text);
+        Assert.Equal("Try again", Shown(message, "Accept/Label"));
         Click(message.transform, "Accept");
         pinPopup.transform.Find("Input").GetComponent<InputField>().text = Twitter.API.ShownPin;
         Click(pinPopup.transform, "Accept");
@@ -161,14 +174,16 @@ public class PhotoModeTests
         // Signed in, the composer shows the screenshot; sending posts its text with the picture.
         Assert.True(composer.IsActive);
         Assert.Same(Dialog.Image.sprite, composer.transform.Find("Image").GetComponent<Image>().sprite);
+        Assert.Equal(("Add a few words to go with your photo.", "Post"), (Shown(composer, "Description"), Shown(composer, "Accept/Label")));
         Click(composer.transform, "Accept");
-        Assert.Equal("twitter_wait_for_send", message.transform.Find("Description").GetComponent<Text>().text);
+        Assert.Equal("Posting your photo...", Shown(message, "Description"));
         int posts = Twitter.API.Posts.Count;
         Engine.Step(0.1f);
         Assert.Equal(posts + 1, Twitter.API.Posts.Count);
         Assert.Equal(Localization.Get("twitter_default_msg"), Twitter.API.Posts.Last().text);
         Assert.NotEmpty(Twitter.API.Posts.Last().image);
         Assert.Equal(Localization.Get("twitter_send_tweet_succes"), message.transform.Find("Description").GetComponent<Text>().text);
+        Assert.Equal("OK", Shown(message, "Accept/Label"));
         Assert.False(Effects.WaitingForScreenshotAction);
         Click(message.transform, "Accept");
 
