@@ -193,6 +193,7 @@ public static partial class Scenes
         var player = Add<Player>("Player", root);
         player.HandSpawnPoint = Add<PlayerHandSpawnPoint>("Hand", root.GetComponentInChildren<Camera>(true).transform);
         player.HandSpawnPoint.movableDestinations.Add(MovableDestination.Any);
+        player.HandSpawnPoint.transform.localPosition = new Vector3(0.3f, -0.3f, 0.5f);
         var service = root.GetComponentInChildren<Shelter.ShelterGameService>(true);
         service.gameObject.AddComponent<Shelter.WeaponManager>().Set("rifleAmmo", 12);
         ShelterConfiguration shelter = Game.Configurations.Shelter;

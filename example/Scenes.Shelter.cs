@@ -78,13 +78,19 @@ public static partial class Scenes
     private static void BuildShelterKitchen()
     {
         Transform root = Object("ShelterKitchen", null, false).transform;
-        Add<Constants>("Constants", root);
+        // The shelter's day, phase by phase: preparation from 6, service from 8, cleaning from 18, closing at 20.
+        var constants = Add<Constants>("Constants", root);
+        constants.dayPhases = new[] { 6, 8, 18, 20 }.Select((hour, phase) => new Constants.DayPhase { type = (DayTimeType)phase, startHour = hour }).ToList();
+        constants.fameLevels = new List<FameInfo> { new FameInfo() };
+        Add<PlayerStats>("PlayerStats", root);
+        Add<EventsManager>("EventsManager", root);
         Add<UnityEngine.EventSystems.EventSystem>("EventSystem", root);
         Add<TextIconsBank>("TextIconsBank", root);
         var camera = Add<Camera>("Camera", root);
         camera.tag = "MainCamera";
         var kitchenServices = Add<KitchenServicesComponent>("KitchenServices", root);
         kitchenServices.Set("kitchenInput", Add<KitchenInput>("KitchenInput", kitchenServices.transform));
+        kitchenServices.Set("stands", Add<Stands>("Stands", kitchenServices.transform));
 
         var recipes = Add<RecipesManager>("RecipesManager", root);
         recipes.active = false;
@@ -179,16 +185,16 @@ public static partial class Scenes
 
         var products = service.AddComponent<StandardProductsManager>();
         service.AddComponent<ShelterGameService>()
-            .Set("time", service.AddComponent<TimeManager>())
+            .Set("time", service.AddComponent<StandardTimeManager>())
             .Set("dayFlow", service.AddComponent<ShelterDayFlowManager>().Set("endDayPopup", endDayPopup))
             .Set("products", products)
             .Set("tutorial", tutorial)
             .Set("factionsService", factions);
     }
 
-    private static ShelterTutorialConfigurationData Tutorial(string title, string message, bool availableDuringDay1)
+    private static ShelterTutorialConfigurationData Tutorial(string title, string message, bool showDuringTutorial)
     {
-        var data = new ShelterTutorialConfigurationData { TutorialTitleID = title, TutorialMsgLocalizationID = message, AvailableDuringDay1 = availableDuringDay1 };
+        var data = new ShelterTutorialConfigurationData { TutorialTitleID = title, TutorialMsgLocalizationID = message, ShowDuringTutorial = showDuringTutorial };
         data.AttachedImage.Asset = new Sprite(title + "_image");
         return data;
     }
@@ -249,16 +255,21 @@ public static partial class Scenes
             .Set("plantPotMarkerPrefab", marker)
             .Set("plantPotMarkerOffset", new Vector3(0f, 0.5f, 0f));
 
+        Add<RepairMode>("RepairMode", root);
         Transform farm = Object("Farm", root).transform;
         for (int i = 0; i < 2; i++)
         {
             GameObject pot = Object("PlantPot" + i, farm);
             pot.transform.position = new Vector3(i, 1f, 3f);
-            pot.AddComponent<PlantPotBoosters>();
+            // A booster is put on the pot's soil, a spot that takes boosters only.
+            var boosterSpot = Slot<DummySpawnPoint>("BoosterSlot", pot.transform, 70 + i, MovableDestination.UniqueID);
+            boosterSpot.transform.localPosition = new Vector3(0f, 0.15f, 0f);
+            boosterSpot.uniqueId = new List<int> { 601 };
+            pot.AddComponent<PlantPotBoosters>().Set("boosterSpawnPoint", boosterSpot);
             pot.AddComponent<PlantPot>().Set("seedling", Add<Seedling>("Seedling", pot.transform));
         }
 
-        Add<Booster>("Booster", farm);
+        Movable<Booster>("Booster", 72, 601, MovableDestination.Any).transform.position = new Vector3(2f, 1f, 3f);
     }
 
     private static ScrollRect ScrollView(string name, Transform parent)
@@ -317,9 +328,9 @@ public static partial class Scenes
             .Set("recipeIconImage", Add<Image>("Icon", p))
             .Set("detailsButton", AddButton("Details", p))
             .Set("pinButton", AddButton("Pin", p))
-            .Set("unpinButton", AddButton("Unpin", p))
+            .Set("unpinButton", Add<Button>("Unpin", p, false))
             .Set("targetSelectable", prefab.AddComponent<Selectable>())
-            .Set("pinnedActiveGameObjects", new List<GameObject> { Object("PinnedMark", p) })
+            .Set("pinnedActiveGameObjects", new List<GameObject> { Object("PinnedMark", p, false) })
             .Set("unpinnedActiveGameObjects", new List<GameObject>());
 
         ScrollRect right = ScrollView("Right", g);

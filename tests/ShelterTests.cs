@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
+using BC.GamingPlatforms;
 using CS.GUI;
+using CS.GUI.GameModes;
 using Shelter;
 using Shelter.Farm;
 using Shelter.GUI;
@@ -14,21 +16,26 @@ using Xunit;
 public class ShelterTests
 {
     /// <summary>
-    /// Boots the game and starts the shelter kitchen as the shelter mode does once past its purchase
-    /// check (which the platform stand-in never lets through), then opens the handbook.
+    /// Boots the game and plays the shelter mode from the main menu's panel, its tutorial on as for
+    /// a new player, past the purchase check (the add-on owned, as only tests may), then opens the
+    /// handbook.
     /// </summary>
     private static GUIHandbook StartShelterAndOpenHandbook()
     {
         Engine.Reset();
         Engine.RethrowExceptions = true;
         Scenes.Register();
+        GamingPlatformManager.OwnedAddOnsForTests.Add("shelter");
         SceneManager.LoadScene(Scenes.Boot);
-        for (int frame = 0; frame < 10 && GUIMenu.Me == null; frame++)
+        for (int frame = 0; frame < 10 && GUIMenu.Me?.GameModesUI.CurrentGameMode == null; frame++)
         {
             Engine.Step(0.1f);
         }
 
-        GameManager.Me.StartShelter(Scenes.ShelterKitchen, false, true, false, true);
+        var mode = GUIMenu.Me.GameModesUI.transform.Find("Shelter").GetComponent<GUIGameMode>();
+        mode.SelectionButton.GetComponent<Button>().onClick.Invoke();
+        Steps(1);
+        Click(mode, "Play");
         Steps(2);
         Press(KeyCode.H);
         Assert.True(GUIHandbook.Me.IsOpen);
@@ -55,6 +62,15 @@ public class ShelterTests
         }
     }
 
+    /// <summary>The player faces the thing from a step away and clicks it.</summary>
+    private static void ClickOn(Component target)
+    {
+        Camera.main.transform.position = target.transform.position + new Vector3(0f, 0f, -1f);
+        Camera.main.transform.rotation = Quaternion.identity;
+        Steps(1);
+        Press(KeyCode.Mouse0);
+    }
+
     private static T Find<T>(Component parent, string path) where T : Component => parent.transform.Find(path).GetComponent<T>();
 
     private static void Click(Component parent, string path) => Find<Button>(parent, path).onClick.Invoke();
@@ -73,7 +89,8 @@ public class ShelterTests
         // Known recipes first, by radiation from highest (the default order), then the locked ones.
         Assert.Equal(new[] { "Glowing goulash", "Mutant stew", "Bunker bread" }, Names(left));
         Assert.Equal(2, right.childCount);
-        Assert.All(right.GetComponentsInChildren<GUIHandbookRecipesGridElement>(), e => Assert.False(e.IsUnlocked));
+        // Locked tiles show no pin, as a tile without one does.
+        Assert.All(right.GetComponentsInChildren<GUIHandbookRecipesGridElement>(), e => Assert.False(e.IsUnlocked || e.transform.Find("PinnedMark").gameObject.activeSelf || e.transform.Find("Unpin").gameObject.activeSelf));
         Assert.Equal("5", Find<TMP_Text>(left.GetChild(0), "Radiation").text);
 
         Click(view, "SortNameAscending");
@@ -148,25 +165,26 @@ public class ShelterTests
         Transform list = view.transform.Find("List/Content");
         Transform presentation = view.transform.Find("Presentation");
 
-        // The first entry is confirmed on open and its picture and text, with the key's icon, shown.
-        Assert.Equal(new[] { "Farming", "Boosters", "Factions" }, Names(list));
+        // With the tutorial on, only the tutorials it shows are listed; the first entry is confirmed
+        // on open and its picture and text, with the key's icon, shown.
+        Assert.Equal(new[] { "Farming", "Factions" }, Names(list));
         Assert.Equal("tutorial_farm_image", Find<Image>(presentation, "Image").sprite.name);
         Assert.Equal("Plant seeds with <size=100%><sprite name=\"Left Click\"></size>.", Find<TMP_Text>(presentation, "Text").text);
 
         Click(view, "SortNameAscending");
-        Assert.Equal(new[] { "Boosters", "Factions", "Farming" }, Names(list));
-        Assert.Same(Find<Selectable>(view, "Search"), list.GetChild(0).GetComponent<Selectable>().navigation.selectOnUp);
-        Find<TMP_InputField>(view, "Search").text = "FA";
         Assert.Equal(new[] { "Factions", "Farming" }, Names(list));
+        Assert.Same(Find<Selectable>(view, "Search"), list.GetChild(0).GetComponent<Selectable>().navigation.selectOnUp);
 
-        Click(list.GetChild(1), "View");
+        Click(list.GetChild(0), "View");
         Assert.Equal("tutorial_factions_image", Find<Image>(presentation, "Image").sprite.name);
         Assert.Equal("tutorial_factions_msg", Find<TMP_Text>(presentation, "Text").text);
-        Assert.True(list.GetChild(1).Find("Confirmed").gameObject.activeSelf);
-        Assert.False(list.GetChild(2).Find("Confirmed").gameObject.activeSelf);
+        Assert.True(list.GetChild(0).Find("Confirmed").gameObject.activeSelf);
+        Assert.False(list.GetChild(1).Find("Confirmed").gameObject.activeSelf);
+        Find<TMP_InputField>(view, "Search").text = "FARM";
+        Assert.Equal(new[] { "Farming" }, Names(list));
 
         Press(KeyCode.H, 2);
-        Assert.Equal(3, view.GetComponentsInChildren<GUIHandbookTutorialsGridElement>(true).Length);
+        Assert.Equal(2, view.GetComponentsInChildren<GUIHandbookTutorialsGridElement>(true).Length);
     }
 
     [Fact]
@@ -221,8 +239,17 @@ public class ShelterTests
     {
         StartShelterAndOpenHandbook();
         var popup = Object.FindObjectOfType<GUIShelterEndDayPopup>(true);
-        Game.CurrentGameService.DayFlow.EndDay();
+
+        // The day runs on the clock and ends at closing, and the day flow opens the popup.
+        var clock = (StandardTimeManager)Game.CurrentGameService.Time;
+        for (int frame = 0; frame < 700 && !popup.IsActive; frame++)
+        {
+            Engine.Step(1f);
+        }
+
         Assert.True(popup.IsActive);
+        Assert.Equal(20, clock.Day.Hour);
+        Assert.False(clock.timeRunning);
         Steps(5);
         Assert.Equal(1f, popup.CanvasGroup.alpha);
         Click(popup, "Skip");
@@ -247,13 +274,16 @@ public class ShelterTests
         Assert.False(Find<Image>(row, "Divider").enabled);
         Assert.Equal(0f, Find<CanvasGroup>(row, "Entry").alpha);
 
-        // Each pot has its marker, hidden until a booster cooks the seedling.
+        // Each pot has its marker, hidden until a booster the player puts into the pot cooks the seedling.
         PlantPot pot = Object.FindObjectsOfType<PlantPot>()[0];
         EGUIPlantPotMarker[] markers = EnviroGUI.Me.GetComponentsInChildren<EGUIPlantPotMarker>(true);
         Assert.Equal(2, markers.Length);
         EGUIPlantPotMarker marker = markers[0];
         Assert.False(marker.gameObject.activeSelf);
-        pot.PlantPotBoosters.AddBooster(Object.FindObjectOfType<Booster>());
+        ClickOn(Object.FindObjectOfType<Booster>());
+        Assert.IsType<Booster>(Player.Me.ActiveMovable);
+        ClickOn(pot.transform.Find("BoosterSlot"));
+        Assert.Null(Player.Me.ActiveMovable);
         Steps(50);
         Assert.True(marker.gameObject.activeSelf);
         Assert.InRange(Find<RectTransform>(marker, "GreenFill").anchorMax.x, 0.48f, 0.52f);

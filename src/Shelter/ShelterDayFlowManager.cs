@@ -13,6 +13,7 @@ namespace Shelter
 
         private void Start()
         {
+            PrepareDay();
             StartDay();
         }
 

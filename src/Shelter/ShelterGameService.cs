@@ -1,5 +1,6 @@
 /*
- * The shelter kitchen's service, with its tutorial and its factions.
+ * The shelter kitchen's service, with its tutorial and its factions. The tutorial is active when the
+ * shelter mode was started with it on.
  */
 using UnityEngine;
 
@@ -19,5 +20,11 @@ namespace Shelter
         public WeaponManager WeaponManager => GetComponent<WeaponManager>();
 
         public Checkout.CheckoutService CheckoutService { get; } = new Checkout.CheckoutService();
+
+        protected override void Awake()
+        {
+            base.Awake();
+            tutorial.IsActive = GameManager.Me.TutorialActive;
+        }
     }
 }

@@ -1,7 +1,7 @@
 /*
- * Cooks a pot's seedling on through the booster put in it. The progress runs from 0 to 1 over the
- * booster's seconds: a growing seedling then is grown and cooking starts over, and a grown one
- * left to the end turns into a monster, which ends the cooking.
+ * Cooks a pot's seedling on through the booster the player puts into the pot's booster spot. The
+ * progress runs from 0 to 1 over the booster's seconds: a growing seedling then is grown and
+ * cooking starts over, and a grown one left to the end turns into a monster, which ends the cooking.
  */
 using System;
 using UnityEngine;
@@ -13,6 +13,8 @@ namespace Shelter.Farm
         public event Action StartedCookingViaBooster;
         public event Action StoppedCookingViaBooster;
 
+        [SerializeField] private DummySpawnPoint boosterSpawnPoint;
+
         private PlantPot plantPot;
         private Booster booster;
 
@@ -23,6 +25,7 @@ namespace Shelter.Farm
         private void Awake()
         {
             plantPot = GetComponent<PlantPot>();
+            boosterSpawnPoint.MovableRegistered += movable => AddBooster((Booster)movable);
         }
 
         public void AddBooster(Booster booster)
