@@ -104,6 +104,7 @@ public static partial class Scenes
 
         var kitchenServices = Add<KitchenServicesComponent>("KitchenServices", root);
         kitchenServices.Set("kitchenInput", Add<KitchenInput>("KitchenInput", kitchenServices.transform));
+        BuildSkillSystem(root);
 
         BuildGUI(root);
         Transform canvas = root.GetComponentInChildren<GUIKitchen>(true).transform;

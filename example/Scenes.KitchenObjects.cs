@@ -30,7 +30,6 @@ public static partial class Scenes
     {
         Add<ContextStrategyController>("ContextStrategy", root);
         Add<RepairMode>("RepairMode", root);
-        Add<PaintManager>("PaintManager", root);
         var gui = root.GetComponentInChildren<CS.GUI.GUIKitchen>(true);
         gui.hoverWindow = Add<CS.GUI.GUIHoverWindow>("HoverWindow", gui.transform);
         BuildMistakesGrid(gui.transform);
@@ -90,7 +89,13 @@ public static partial class Scenes
         shield.SlowMoCamera = Object("SlowMoCamera", shield.transform, false);
         shield.SlowMoCamera.AddComponent<DartsShieldCamera>();
         BuildOrderBoard(root);
+        BuildFairyTouch(root);
+    }
 
+    /// <summary>The paint the wand resets, the wand's spawn spot, and the Fairy Touch perk that brings the wand, under the kitchen's skill system.</summary>
+    private static void BuildFairyTouch(Transform root)
+    {
+        Add<PaintManager>("PaintManager", root);
         var wandSpawn = Object("MagicWandSpawn", root);
         wandSpawn.tag = "MagicWandSpawnPosition";
         wandSpawn.transform.position = new Vector3(0f, 1f, 3f);

@@ -84,6 +84,9 @@ public static partial class Scenes
         camera.tag = "MainCamera";
         camera.transform.position = new Vector3(0f, 1.6f, 0f);
         camera.transform.rotation = Quaternion.LookRotation(new Vector3(0f, -0.7f, 1f));
+        Add<Player>("Player", root).HandSpawnPoint = Add<PlayerHandSpawnPoint>("Hand", camera.transform);
+        Add<ActionsManager>("ActionsManager", root);
+        Add<ContextStrategyController>("ContextStrategy", root);
 
         var kitchenServices = Add<KitchenServicesComponent>("KitchenServices", root);
         kitchenServices.Set("kitchenInput", Add<KitchenInput>("KitchenInput", kitchenServices.transform));
@@ -105,6 +108,7 @@ public static partial class Scenes
         BuildDecoration(root);
         BuildOven(root, ovenUI);
         BuildPizzaHovers(root);
+        BuildFairyTouch(root);
         root.gameObject.SetActive(true);
     }
 

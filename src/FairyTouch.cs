@@ -15,6 +15,13 @@ public class FairyTouch : BasicPerk
 
   private void Start() => GameManager.Me.OnLoadSceneComplete += new System.Action(this.SceneLoaded);
 
+  // The game manager outlives the kitchen, so a destroyed perk stops listening to its scene loads.
+  private void OnDestroy()
+  {
+    if ((Object) GameManager.Me != (Object) null)
+      GameManager.Me.OnLoadSceneComplete -= new System.Action(this.SceneLoaded);
+  }
+
   private void SceneLoaded()
   {
     // Writes the field, not IsUnlock, so no unlock or lock event is raised here.

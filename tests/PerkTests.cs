@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using BC.GamingPlatforms;
 using CS.GUI;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class PerkTests
@@ -26,14 +27,47 @@ public class PerkTests
         Assert.True(perk.IsUnlock);
     }
 
-    [Fact]
-    public void HeatProofGlovesAreOnInTheBakingKitchen()
+    private static void Click(Component parent, string button) => parent.transform.Find(button).GetComponent<Button>().onClick.Invoke();
+
+    /// <summary>Plays the career, quits it to the main menu through the pause menu, and plays the owned add-on's mode there.</summary>
+    private static void StartAddOnAfterTheCareer(string mode, string addOn)
     {
         KitchenRun.Start();
-        var gloves = SkillSystem.GetPerk<HeatProofGloves>();
-        Assert.False(gloves.IsUnlock);
-        GameManager.Me.GameState = GameState.Baking;
-        Assert.True(gloves.IsUnlock);
+        KitchenRun.Press(KeyCode.Escape);
+        Click(GUIKitchen.Me.pauseMenu, "BackToMenu");
+        Click(GUIKitchen.Me.defaultPopup, "Accept");
+        KitchenRun.RunUntil(() => GUIMenu.Me?.GameModesUI.CurrentGameMode != null, false);
+        GamingPlatformManager.OwnedAddOnsForTests.Add(addOn);
+        var gameMode = GUIMenu.Me.GameModesUI.transform.Find(mode).GetComponent<CS.GUI.GameModes.GUIGameMode>();
+        gameMode.SelectionButton.GetComponent<Button>().onClick.Invoke();
+        Engine.Step(0.1f);
+        Click(gameMode, "Play");
+        for (int frame = 0; frame < 5; frame++)
+        {
+            Engine.Step(0.1f);
+        }
+    }
+
+    [Fact]
+    public void EachAddOnKitchenAfterTheCareerReadsItsOwnPerks()
+    {
+        StartAddOnAfterTheCareer("Shelter", "shelter");
+        Assert.Equal(GameState.Shelter, GameManager.Me.GameState);
+
+        StartAddOnAfterTheCareer("Baking", "cakescookies");
+        Assert.True(SkillSystem.GetPerk<HeatProofGloves>().IsUnlock);
+
+        StartAddOnAfterTheCareer("Pizza", "pizza");
+        SkillSystem.GetPerk<FairyTouch>().Unlock();
+        Engine.Step(0.1f);
+        var log = new GameObject("Firewood").AddComponent<Firewood>();
+        Camera.main.transform.position = Object.FindObjectOfType<MagicWand>().transform.position + new Vector3(0f, 0f, -1f);
+        Camera.main.transform.rotation = Quaternion.identity;
+        Engine.Step(0.1f);
+        KitchenRun.Press(KeyCode.Mouse0);
+        Program.ConfirmOpenWindows();
+        KitchenRun.Press(KeyCode.F);
+        Assert.True(log == null);
     }
 
     [Fact]
