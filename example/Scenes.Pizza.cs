@@ -96,7 +96,9 @@ public static partial class Scenes
 
         BuildGUI(root);
         GUIKitchen gui = root.GetComponentInChildren<GUIKitchen>(true);
-        var cursor = Add<RectTransform>("DecorationCursor", gui.transform).gameObject.AddComponent<WorldSpaceVirtualCursor>();
+        var cursorRect = Add<RectTransform>("DecorationCursor", gui.transform);
+        cursorRect.anchorMin = cursorRect.anchorMax = new Vector2(0f, 1f);
+        var cursor = cursorRect.gameObject.AddComponent<WorldSpaceVirtualCursor>();
         cursor.screenSpace = true;
         cursor.Set("cursorImageTransform", Object("Image", cursor.transform).transform);
         gui.Set("worldSpaceVirtualCursor", cursor);

@@ -131,10 +131,15 @@ public class PizzaTests
         Assert.Equal("hologram_green", hologram.GetComponent<MeshRenderer>().material.name);
         Assert.Equal(0f, hologram.position.x, 3);
 
-        // Off the pizza's edge (still inside the cursor's circle) the preview turns red.
-        Point(Pizza.transform.position + new Vector3(0.14f, 0f, 0f));
+        // The mouse moves the cursor off the pizza's edge (still inside the cursor's circle), 7.5
+        // pixels a frame for each unit of the look axis: the preview turns red.
+        float edge = Camera.main.WorldToScreenPoint(Pizza.transform.position + new Vector3(0.14f, 0f, 0f)).x - Screen.width / 2f;
+        UnityEngine.Input.SetAxis("Mouse X", edge / 7.5f);
+        Run(1);
+        UnityEngine.Input.SetAxis("Mouse X", 0f);
         Run(1);
         Assert.Equal("hologram_red", hologram.GetComponent<MeshRenderer>().material.name);
+        Assert.Equal(0.14f, hologram.position.x, 2);
         Point();
         Run(1);
 

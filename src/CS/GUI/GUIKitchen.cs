@@ -6,6 +6,7 @@ using CS.GUI.Elements;
 using CS.GUI.Popups;
 using CS.GUI.Settings;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace CS.GUI
 {
@@ -64,6 +65,7 @@ namespace CS.GUI
         private void Start()
         {
             hintorialWindow.Init();
+            worldSpaceVirtualCursor?.Init(GetComponent<GraphicRaycaster>(), () => new Vector2(actualWidth, referenceHeight));
             pauseMenu.WindowClosed += () => pauseMenuClosedFrame = Time.frameCount;
         }
 
