@@ -3,8 +3,8 @@
  * each with the texts, images, rows and parts its fields point at, the pooled container windows
  * and the canvas group it fades. Panels are laid out 320 by 240 canvas units, so the window can
  * keep them on the 1920 by 1080 canvas. The pizza kitchen adds what its hovers describe: a tomato
- * for sale, stacks of plates and bowls, the sauce machine on the sauce pot, and the pizzaiolo's
- * eye among its perks.
+ * for sale and a slice of one, stacks of plates and bowls, the sauce machine on the sauce pot, and
+ * the pizzaiolo's eye among its perks.
  */
 using System;
 using System.Collections;
@@ -82,6 +82,11 @@ public static partial class Scenes
         }
 
         HoverThing<Product>("Tomato", shelf, new Vector3(-0.6f, 1f, 1.2f)).group = tomatoGroup;
+        Add<Player>("Player", root); // whom the slice, a movable, asks what is held
+        var slice = HoverThing<ProductPart>("TomatoSlice", shelf, new Vector3(-0.9f, 1f, 1.2f));
+        slice.stats.productID = 7;
+        slice.stats.takenFlavours[9] = 5f;
+        slice.stats.thermalGoodness.AddDoneness(GoodnesType.Baked, 40f);
 
         foreach (var (name, id, cost, x) in new[] { ("Plates", 70, 15f, -1.2f), ("Bowls", 71, 5f, -1.6f) })
         {

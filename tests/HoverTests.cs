@@ -71,6 +71,13 @@ public class HoverTests
         Assert.True(canvasGroup.alpha > 0f);
         Vector2 placed = Window.GetComponent<RectTransform>().anchoredPosition;
 
+        // A slice shows its tastes and how baked it is, and no price.
+        LookAt("TomatoSlice");
+        Assert.Same(productHover, Window.CurrentHover);
+        Assert.False(Find<Transform>("pricePanel", productHover).gameObject.activeSelf);
+        Assert.Equal("product_9 5", Find<TMP_Text>("tastesText", productHover).text);
+        Assert.Equal(0.4f, Find<Image>("greenFill", productHover).fillAmount, 3);
+
         // The player has 10: the plates at 15 are priced in another colour than the bowls at 5.
         LookAt("Plates");
         var stackHover = Find<StackHover>("stackWindow");
