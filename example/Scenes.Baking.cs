@@ -3,7 +3,7 @@
  * owned: its service and day, the kitchen screen with the tutorials window the pause menu opens,
  * the phone with its Sweetgram app and notification panel, the phone's camera (the photo-mode key
  * opens it) with its screenshot dialog, the photo of the day's manager with its mask camera and
- * colour-finding shader, and a few cakes. Also the baking
+ * colour-finding shader, a few cakes and the measuring cup. Also the baking
  * configuration and the pause menu's buttons in the baking mode.
  */
 using System.Collections.Generic;
@@ -121,7 +121,16 @@ public static partial class Scenes
         BuildPhotoOfTheDay(root);
         BuildCakes(root);
         BuildBakingHovers(root);
+        BuildMeasuringCup(root);
         root.gameObject.SetActive(true);
+    }
+
+    /// <summary>The measuring cup on the counter, which the player picks up to measure from the bowl.</summary>
+    private static void BuildMeasuringCup(Transform root)
+    {
+        Add<ContextStrategyController>("ContextStrategy", root);
+        Add<ActionsManager>("ActionsManager", root);
+        HoverThing<Baking.MeasuringCup>("MeasuringCup", root.Find("BakingCounter"), new Vector3(0f, 1f, 1.2f)).gameObject.AddComponent<ContextObjectData>();
     }
 
     /// <summary>

@@ -120,12 +120,18 @@ public static partial class Scenes
         Add<Constants>("Constants", root);
         var player = Add<Player>("Player", root);
         player.HandSpawnPoint = Add<PlayerHandSpawnPoint>("Hand", root.GetComponentInChildren<Camera>(true).transform);
+        player.HandSpawnPoint.transform.localPosition = new Vector3(0.3f, -0.3f, 0.5f); // out of the line the player points along
 
         Transform counter = Object("BakingCounter", root).transform;
         var bowl = HoverThing<Container>("MixingBowl", counter, new Vector3(-0.6f, 1f, 1.2f));
         bowl.id = 80;
+        bowl.gameObject.AddComponent<ContextObjectData>();
         foreach (var (id, mass) in new[] { (11, 0.2f), (11, 0.3f), (12, 0.1f) })
-            bowl.movables.Add(Piece(id, mass, bowl.transform));
+        {
+            var piece = Piece(id, mass, bowl.transform);
+            piece.stats.type = ProductType.LooseProduct;
+            bowl.movables.Add(piece);
+        }
 
         var tin = HoverThing<Baking.ContainerBakingForm>("CakeTin", counter, new Vector3(-1.2f, 1f, 1.2f));
         tin.DoughSlots.Add(DoughSlot("TinSlot", tin, "ChocolateCake", 600f, 8));

@@ -12,9 +12,14 @@ public class ContextStrategyController : Singleton<ContextStrategyController>
     /// <summary>The relation between the held thing and the target that runs now, if any.</summary>
     public ContextRelation CurrentContextRelation { get; set; }
 
-    /// <summary>Whether some action joins the held thing and the target.</summary>
+    /// <summary>
+    /// Whether some action joins the held thing and the target; those not named are what the player
+    /// holds and what the player points at.
+    /// </summary>
     public bool IsAvailableContext(ContextObjectData source, ContextObjectData target, GameObject where)
     {
+        source = source ?? Player.Me.ActiveMovable?.gameObject.GetComponent<ContextObjectData>();
+        target = target ?? Game.KitchenServices.KitchenInput.CurrentHovered?.GetComponent<ContextObjectData>();
         return source != null && target != null;
     }
 

@@ -192,6 +192,25 @@ public class HoverTests
         var figurineHover = Find<FigurineHover>("figurineHover");
         Assert.Equal("12", Find<TMP_Text>("figurineCost", figurineHover).text);
         Assert.Equal(new[] { "#cute 75%" }, Tags(Find<Transform>("specialTagsPanel.content", figurineHover)));
+
+        // With the measuring cup in hand the bowl's rows show which product it takes; the special
+        // action's key and pad button pick the next one.
+        LookAt("MeasuringCup");
+        Press(KeyCode.Mouse0);
+        Assert.IsType<Baking.MeasuringCup>(Player.Me.ActiveMovable);
+        LookAt("MixingBowl");
+        bool[] Selected() => containerHover.GetComponentsInChildren<ContainerHoverElement>().Select(r => Find<Image>("selectedFrame", r).enabled).ToArray();
+        Assert.Equal(new[] { true, false }, Selected());
+        Assert.Contains(GUIKitchen.Me.tutorial.GetComponentsInChildren<Text>(), t => t.text == "Next product");
+        Press(KeyCode.F);
+        Assert.Equal(new[] { false, true }, Selected());
+        var pad = Rewired.ReInput.AddJoystick("XInput Gamepad 1", new System.Guid(Scenes.XOneGuid));
+        pad.SetButton("Left Stick Button", true); // the pad takes over
+        Run(1);
+        pad.SetButton("Left Stick Button", false);
+        pad.SetButton("X", true);
+        Run(1);
+        Assert.Equal(new[] { true, false }, Selected());
     }
 
     [Fact]
