@@ -71,6 +71,13 @@ public class HoverTests
         Assert.True(canvasGroup.alpha > 0f);
         Vector2 placed = Window.GetComponent<RectTransform>().anchoredPosition;
 
+        // A slice shows its tastes and how baked it is, and no price.
+        LookAt("TomatoSlice");
+        Assert.Same(productHover, Window.CurrentHover);
+        Assert.False(Find<Transform>("pricePanel", productHover).gameObject.activeSelf);
+        Assert.Equal("product_9 5", Find<TMP_Text>("tastesText", productHover).text);
+        Assert.Equal(0.4f, Find<Image>("greenFill", productHover).fillAmount, 3);
+
         // The player has 10: the plates at 15 are priced in another colour than the bowls at 5.
         LookAt("Plates");
         var stackHover = Find<StackHover>("stackWindow");
@@ -185,6 +192,25 @@ public class HoverTests
         var figurineHover = Find<FigurineHover>("figurineHover");
         Assert.Equal("12", Find<TMP_Text>("figurineCost", figurineHover).text);
         Assert.Equal(new[] { "#cute 75%" }, Tags(Find<Transform>("specialTagsPanel.content", figurineHover)));
+
+        // With the measuring cup in hand the bowl's rows show which product it takes; the special
+        // action's key and pad button pick the next one.
+        LookAt("MeasuringCup");
+        Press(KeyCode.Mouse0);
+        Assert.IsType<Baking.MeasuringCup>(Player.Me.ActiveMovable);
+        LookAt("MixingBowl");
+        bool[] Selected() => containerHover.GetComponentsInChildren<ContainerHoverElement>().Select(r => Find<Image>("selectedFrame", r).enabled).ToArray();
+        Assert.Equal(new[] { true, false }, Selected());
+        Assert.Contains(GUIKitchen.Me.tutorial.GetComponentsInChildren<Text>(), t => t.text == "Next product");
+        Press(KeyCode.F);
+        Assert.Equal(new[] { false, true }, Selected());
+        var pad = Rewired.ReInput.AddJoystick("XInput Gamepad 1", new System.Guid(Scenes.XOneGuid));
+        pad.SetButton("Left Stick Button", true); // the pad takes over
+        Run(1);
+        pad.SetButton("Left Stick Button", false);
+        pad.SetButton("X", true);
+        Run(1);
+        Assert.Equal(new[] { true, false }, Selected());
     }
 
     [Fact]
