@@ -82,7 +82,6 @@ public static partial class Scenes
         }
 
         HoverThing<Product>("Tomato", shelf, new Vector3(-0.6f, 1f, 1.2f)).group = tomatoGroup;
-        Add<Player>("Player", root); // whom the slice, a movable, asks what is held
         var slice = HoverThing<ProductPart>("TomatoSlice", shelf, new Vector3(-0.9f, 1f, 1.2f));
         slice.stats.productID = 7;
         slice.stats.takenFlavours[9] = 5f;

@@ -84,7 +84,9 @@ public static partial class Scenes
         camera.tag = "MainCamera";
         camera.transform.position = new Vector3(0f, 1.6f, 0f);
         camera.transform.rotation = Quaternion.LookRotation(new Vector3(0f, -0.7f, 1f));
-        Add<Player>("Player", root).HandSpawnPoint = Add<PlayerHandSpawnPoint>("Hand", camera.transform);
+        var hand = Add<PlayerHandSpawnPoint>("Hand", camera.transform);
+        hand.transform.localPosition = new Vector3(0.3f, -0.3f, 0.5f); // out of the line the player points along
+        Add<Player>("Player", root).HandSpawnPoint = hand;
         Add<ActionsManager>("ActionsManager", root);
         Add<ContextStrategyController>("ContextStrategy", root);
 
