@@ -1,6 +1,7 @@
 /*
- * Writes and removes the game's save files; the player's progress (the stats, the clock and each
- * perk's save cell) is saved under a name (the quick save's is "quicksave") and loaded back.
+ * Writes and removes the game's save files; the player's progress (the stats, the clock, each
+ * perk's save cell and each registered thing's save pack) is saved under a name (the quick save's
+ * is "quicksave") and loaded back.
  */
 using System;
 using System.Collections.Generic;
@@ -62,11 +63,12 @@ public class SaveLoadManager
         {
             fame = stats.fame, fameLevel = stats.fameLevel, day = stats.currentDay.dayNum, experience = stats.experience, expLevel = stats.expLevel,
             time = new TimeManagerSave { Hours = time.Hour, Minutes = time.Minute }, perks = perks,
+            packs = saveables.Select(s => s.SaveYourself()).Where(pack => pack != null).ToList(),
         }, CellTypes));
         Saved?.Invoke();
     }
 
-    /// <summary>Each perk's save cell keeps its own kind.</summary>
+    /// <summary>Each perk's save cell and each save pack keeps its own kind.</summary>
     private static readonly JsonSerializerSettings CellTypes = new JsonSerializerSettings { TypeNameHandling = TypeNameHandling.Auto };
 
     /// <summary>Gives the player the progress saved under the name.</summary>
@@ -81,6 +83,7 @@ public class SaveLoadManager
         stats.currentDay = new PlayerStats.DayHistory { dayNum = progress.day, playerExperienceLevel = progress.expLevel };
         Game.CurrentGameService.Time.ApplySaveData(progress.time);
         progress.perks.ForEach(cell => cell.AfterLoad());
+        progress.packs.ForEach(pack => pack.AfterLoad());
     }
 
     private class Progress
@@ -92,6 +95,7 @@ public class SaveLoadManager
         public int expLevel;
         public TimeManagerSave time;
         public List<BasicPerk.BasicPerkSaveCell> perks;
+        public List<ISavePack> packs;
     }
 
     /// <summary>A picture saved under the reference (its path without ".png"), or null when there is none.</summary>

@@ -25,7 +25,7 @@ public class KitchenObjectsTests
     }
 
     /// <summary>Closes a tip still open, as the player would, then aims at the target and clicks.</summary>
-    private static void Click(Component target)
+    internal static void Click(Component target)
     {
         Program.ConfirmOpenWindows();
         LookAt(target);

@@ -33,6 +33,8 @@ public class SaveLoadTests
         namePopup.transform.Find("Input").GetComponent<InputField>().text = "day one";
         Press(namePopup.transform, "Accept");
         Press(menu, "Resume");
+        var extinguisher = Object.FindObjectsOfType<Extinguisher>().Single();
+        KitchenObjectsTests.Click(extinguisher);
         KitchenRun.RunUntil(() => KitchenRun.Clock.Hour == 10);
         daily.Use();
         SkillSystem.GetPerk<ThermalVision>().Unlock();
@@ -52,5 +54,7 @@ public class SaveLoadTests
         Assert.Equal((9, 0), (KitchenRun.Clock.Hour, KitchenRun.Clock.Minute));
         Assert.Equal(1, daily.UsageCounter);
         Assert.False(SkillSystem.GetPerk<ThermalVision>().IsUnlock);
+        Assert.Same(Object.FindObjectsOfType<ExtinguisherSpawnPoint>().Single(), extinguisher.OwnerSpawnPoint);
+        Assert.Null(Player.Me.ActiveMovable);
     }
 }
