@@ -1,7 +1,8 @@
 /*
  * The kitchen's objects: the player's hand, a counter, the extinguisher on its rack, the mop on its
- * wall slot, the mixer with its jug, a fan, a cabinet with a door and a drawer, the order card on
- * its board, the magic wand's spawn spot and the Fairy Touch perk that brings the wand.
+ * wall slot, the mixer with its jug, a fan, the spoon in its slot, a cabinet with a door and a
+ * drawer, the order card on its board, the magic wand's spawn spot and the Fairy Touch perk that
+ * brings the wand.
  */
 using System.Collections.Generic;
 using CS.Level;
@@ -77,6 +78,12 @@ public static partial class Scenes
             .Set("turnOnSound", "FanOn").Set("turnOffSound", "FanOff").Set("workingSound", "FanWorking")
             .Set("clickButtonSound", "FanClick").Set("workingSoundStartDelay", 0.5f);
         Place(placements, fanSlot, fan);
+
+        var spoonSlot = Slot<SpawnPoint>("SpoonSlot", root, 45, MovableDestination.Cutlery);
+        spoonSlot.transform.position = new Vector3(-6.5f, 1f, 0f);
+        var spoon = Movable<MovableTool>("Spoon", 46, 0, MovableDestination.Cutlery);
+        spoon.gameObject.AddComponent<SpoonController>();
+        Place(placements, spoonSlot, spoon);
 
         BuildCabinet(root);
 

@@ -33,7 +33,7 @@ public class KitchenObjectsTests
     }
 
     [Fact]
-    public void TheExtinguisherIsTakenFromItsRackAndHungBackKinematic()
+    public void ToolsAreTakenFromTheirSlotsAndTheExtinguisherIsHungBackKinematic()
     {
         KitchenRun.Start();
         var rack = Find<ExtinguisherSpawnPoint>();
@@ -61,6 +61,10 @@ public class KitchenObjectsTests
         Assert.Null(Player.Me.ActiveMovable);
         Assert.True(extinguisher.GetComponent<Rigidbody>().isKinematic);
         Assert.True(rack.IsBusy);
+
+        var spoon = Find<SpoonController>();
+        Click(spoon);
+        Assert.Same(spoon.gameObject, Player.Me.ActiveMovable.gameObject);
     }
 
     [Fact]
