@@ -26,8 +26,8 @@ public class Player : Singleton<Player>
 
     public SpawnPoint MainSpawnPoint => HandSpawnPoint;
 
-    /// <summary>What the player holds in the hand.</summary>
-    public IMovable ActiveMovable => HandSpawnPoint != null ? HandSpawnPoint.spawn : null;
+    /// <summary>What the player holds in the hand; nothing once that is destroyed.</summary>
+    public IMovable ActiveMovable => HandSpawnPoint != null && HandSpawnPoint.spawn as Object != null ? HandSpawnPoint.spawn : null;
 
     public Container ActiveContainer => ActiveMovable as Container;
 

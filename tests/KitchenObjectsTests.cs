@@ -275,6 +275,13 @@ public class KitchenObjectsTests
         perk.ForceSetUnlock(false);
         Engine.Step(0.1f);
         Assert.Empty(Object.FindObjectsOfType<MagicWand>());
+
+        // The wand that unlocking brings back is taken into the emptied hand.
+        perk.Unlock();
+        Engine.Step(0.1f);
+        wand = Object.FindObjectsOfType<MagicWand>().Single();
+        Click(wand);
+        Assert.Same(wand, Player.Me.ActiveMovable);
     }
 
     private static MovablePhysics Cup(Vector3 position)
