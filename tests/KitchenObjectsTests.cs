@@ -25,7 +25,7 @@ public class KitchenObjectsTests
     }
 
     /// <summary>Closes a tip still open, as the player would, then aims at the target and clicks.</summary>
-    private static void Click(Component target)
+    internal static void Click(Component target)
     {
         Program.ConfirmOpenWindows();
         LookAt(target);
@@ -33,7 +33,7 @@ public class KitchenObjectsTests
     }
 
     [Fact]
-    public void TheExtinguisherIsTakenFromItsRackAndHungBackKinematic()
+    public void ToolsAreTakenFromTheirSlotsAndTheExtinguisherIsHungBackKinematic()
     {
         KitchenRun.Start();
         var rack = Find<ExtinguisherSpawnPoint>();
@@ -61,6 +61,10 @@ public class KitchenObjectsTests
         Assert.Null(Player.Me.ActiveMovable);
         Assert.True(extinguisher.GetComponent<Rigidbody>().isKinematic);
         Assert.True(rack.IsBusy);
+
+        var spoon = Find<SpoonController>();
+        Click(spoon);
+        Assert.Same(spoon.gameObject, Player.Me.ActiveMovable.gameObject);
     }
 
     [Fact]
@@ -271,6 +275,13 @@ public class KitchenObjectsTests
         perk.ForceSetUnlock(false);
         Engine.Step(0.1f);
         Assert.Empty(Object.FindObjectsOfType<MagicWand>());
+
+        // The wand that unlocking brings back is taken into the emptied hand.
+        perk.Unlock();
+        Engine.Step(0.1f);
+        wand = Object.FindObjectsOfType<MagicWand>().Single();
+        Click(wand);
+        Assert.Same(wand, Player.Me.ActiveMovable);
     }
 
     private static MovablePhysics Cup(Vector3 position)
