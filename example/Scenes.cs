@@ -113,7 +113,7 @@ public static partial class Scenes
 
         Add<UnityEngine.EventSystems.EventSystem>("EventSystem", root);
         Add<PlayerStats>("PlayerStats", root);
-        Add<EventsManager>("EventsManager", root);
+        Add<EventsManager>("EventsManager", root).Set("contests", new List<Contest> { new Contest { ID = 7, day = 3, recipeIDs = { 2 } } });
         Add<ActionsManager>("ActionsManager", root);
         Add<ScreenGUI>("ScreenGUI", root);
         Add<CookSchoolManager>("CookSchool", root, false);
@@ -157,7 +157,7 @@ public static partial class Scenes
             .Set("time", service.AddComponent<StandardTimeManager>())
             .Set("dayFlow", service.AddComponent<StandardDayFlowManager>())
             .Set("products", products)
-            .Set("menuService", service.AddComponent<MenuService>());
+            .Set("menuService", service.AddComponent<MenuService>().Set("menuEnabled", true));
 
         BuildGUI(root);
         BuildTV(root);

@@ -27,7 +27,6 @@ public class RecipeScreensTests
     private static GUIRecipeMenuCreationView OpenMenuBuilder()
     {
         KitchenRun.Start();
-        Game.CurrentClassicGameService.MenuService.Set("menuEnabled", true);
         PlayerStats.Me.cookingPoints = 300;
         SkillSystem.GetPerk<ManagersTrust>().Unlock();
         Click(ScreenGUI.Me, "RecipesTab");
@@ -116,7 +115,6 @@ public class RecipeScreensTests
     public void APendingContestIsIntroducedAndAttendingItStartsTheDayWithoutAMenu()
     {
         GUIRecipeMenuCreationView view = OpenMenuBuilder();
-        Singleton<EventsManager>.Me.Set("contests", new List<Contest> { new Contest { ID = 7, day = 3, recipeIDs = { 2 } } });
         KitchenRun.RunUntil(() => Game.CurrentClassicGameService.MenuService.wasAlreadyIntroduced);
         Click(view, "AddAll");
         Click(view, "StartDay");

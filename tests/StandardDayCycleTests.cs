@@ -93,7 +93,6 @@ public class StandardDayCycleTests
     public void WithTheMenuOnButTooFewRecipesKnownTheNextDayStartsWithoutAPick()
     {
         KitchenRun.Start();
-        Game.CurrentClassicGameService.MenuService.Set("menuEnabled", true);
 
         Game.CurrentGameService.DayFlow.EndDay();
         KitchenRun.RunUntil(() => KitchenRun.Clock.timeRunning);
