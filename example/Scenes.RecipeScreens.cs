@@ -242,7 +242,7 @@ public static partial class Scenes
         var choice = buttonPrefab.AddComponent<TabletGUIRecipeChoiceButton>()
             .Set("button", AddButton("Choose", buttonPrefab.transform))
             .Set("recipeName", Add<AutoLocalizedText>("Name", buttonPrefab.transform));
-        Transform grid = Object("Grid", w).transform;
+        var grid = Add<RectTransform>("Grid", w);
         var fitter = grid.gameObject.AddComponent<ContentSizeFitter>();
         fitter.enabled = false;
         window.Set("buttonTemplate", choice)

@@ -207,6 +207,7 @@ public class RecipeScreensTests
         Click(tablet, "Open");
         Transform grid = tablet.transform.Find("StartRecipe/Grid");
         Assert.Equal(6, grid.childCount);
+        KitchenRun.RunUntil(() => !grid.GetComponent<ContentSizeFitter>().enabled, false, 20);
         Click(grid.GetChild(1), "Choose");
         Assert.Equal(2, RecipesManager.Me.currentRecipes.Last().ID);
         Click(tablet, "StartRecipe/Close");
