@@ -25,6 +25,9 @@ public static partial class Scenes
         menu.gameObject.AddComponent<Canvas>();
         Transform m = menu.transform;
         menu.MainMenuUI = Add<GUIMainMenu>("MainMenu", m, false);
+        menu.MainMenuUI.blockInput = true;
+        AddButton("Play", menu.MainMenuUI.transform).onClick.AddListener(menu.OpenGameModes);
+        Add<KitchenServicesComponent>("KitchenServices", m).Set("kitchenInput", Add<KitchenInput>("KitchenInput", m));
 
         GameObject buttonPrefab = Engine.CreatePrefab("GameModeButton", typeof(RectTransform));
         var modeButton = buttonPrefab.AddComponent<GUIGameModeButton>();

@@ -74,6 +74,15 @@ public class GameModesTests
             Assert.Same(mode.SelectionButton.gameObject, EventSystem.current.currentSelectedGameObject);
         }
 
+        KitchenRun.Press(KeyCode.Escape);
+        GUIMainMenu mainMenu = GUIMenu.Me.MainMenuUI;
+        Assert.False(window.gameObject.activeSelf);
+        Assert.True(mainMenu.gameObject.activeSelf);
+        Assert.True(Cursor.visible);
+        Press(mainMenu, "Play");
+        Assert.False(mainMenu.gameObject.activeSelf);
+        Assert.True(window.gameObject.activeSelf);
+
         Pick(career);
         Press(career, "Play");
         Assert.False(window.gameObject.activeSelf);
