@@ -18,6 +18,9 @@ public static partial class Scenes
 {
     private static readonly string[] OffOn = { "Off", "On" };
 
+    /// <summary>The scene Food Network's play loads by this name: the standard kitchen.</summary>
+    public const string FoodNetworkKitchen = "FoodNetworkKitchen";
+
     private static void BuildMenu()
     {
         Add<UnityEngine.EventSystems.EventSystem>("EventSystem");
@@ -186,23 +189,23 @@ public static partial class Scenes
     }
 
     /// <summary>
-    /// The kitchens with the modes each is played in (the standard one in the career and the
-    /// sandbox, each add-on's in its mode and its sandbox), and the Christmas dinner's settings.
+    /// The kitchens with the modes each is played in (the standard one in the career, the sandbox
+    /// and the Christmas dinner, each add-on's in its mode and its sandbox), and the Christmas
+    /// dinner's settings.
     /// </summary>
     private static void BuildGameModesConfiguration(Configurations configurations)
     {
         configurations.Common.Kitchens = new List<KitchenData>
         {
-            new KitchenData { ID = Kitchen, NameLocID = "kitchen_BaseKitchen", GameModes = { GameState.Career, GameState.Sandbox } },
+            new KitchenData { ID = Kitchen, NameLocID = "kitchen_BaseKitchen", GameModes = { GameState.Career, GameState.Sandbox, GameState.ChristmasDinner } },
             new KitchenData { ID = "BakingKitchen", NameLocID = "kitchen_BakingKitchen", GameModes = { GameState.Baking, GameState.BakingSandbox } },
             new KitchenData { ID = "PizzaKitchen", NameLocID = "kitchen_PizzaKitchen", GameModes = { GameState.Pizza, GameState.PizzaSandbox } },
             new KitchenData { ID = "ShelterKitchen", NameLocID = "kitchen_ShelterKitchen", GameModes = { GameState.Shelter, GameState.ShelterSandbox } },
-            new KitchenData { ID = "FoodNetworkKitchen", NameLocID = "kitchen_FoodNetworkKitchen", GameModes = { GameState.FoodNetwork } },
-            new KitchenData { ID = "ChristmasDinnerKitchen", NameLocID = "kitchen_ChristmasDinnerKitchen", GameModes = { GameState.ChristmasDinner } },
+            new KitchenData { ID = FoodNetworkKitchen, NameLocID = "kitchen_FoodNetworkKitchen", GameModes = { GameState.FoodNetwork } },
         };
 
         var christmas = ScriptableObject.CreateInstance<ChristmasDinnerConfigurationData>();
-        christmas.KitchenID = "ChristmasDinnerKitchen";
+        christmas.KitchenID = Kitchen;
         christmas.MinGameTime = 15;
         christmas.MaxGameTime = 60;
         christmas.DefaultGameTime = 6;

@@ -29,6 +29,7 @@ public static partial class Scenes
         SceneManager.RegisterScene(Boot, BuildBoot);
         SceneManager.RegisterScene(GameManager.MenuScene, BuildMenu);
         SceneManager.RegisterScene(Kitchen, BuildKitchen);
+        SceneManager.RegisterScene(FoodNetworkKitchen, BuildKitchen);
         SceneManager.RegisterScene(BakingKitchen, BuildBakingKitchen);
         SceneManager.RegisterScene(PizzaKitchen, BuildPizzaKitchen);
         RegisterShelter();

@@ -42,6 +42,8 @@ public class GameModesTests
 
     private static bool Shown(GUIGameMode mode) => mode.transform.Find("Content").gameObject.activeSelf;
 
+    private static void RunsAKitchen() => KitchenRun.RunUntil(() => Game.CurrentGameService != null && Game.CurrentGameService.Time.timeRunning, maxFrames: 50);
+
     [Fact]
     public void TheMenuListsEveryModeAndTheScreensItOpensReturnToTheSameMode()
     {
@@ -237,6 +239,7 @@ public class GameModesTests
         Assert.Equal(15, GameManager.Me.StarsTarget);
         Assert.False(GameManager.Me.UseClassicRecipes);
         Assert.True(GameManager.Me.TutorialActive);
+        RunsAKitchen();
 
         window = OpenMenu();
         var christmas = Mode<GUIChristmasDinnerGameMode>(window, "ChristmasDinner");
@@ -250,5 +253,6 @@ public class GameModesTests
         ChristmasDinnerData data = GameManager.Me.ChristmasDinnerData;
         Assert.Equal(GameState.ChristmasDinner, GameManager.Me.GameState);
         Assert.Equal((20, 12, false), (data.gameTime, data.cardboardsNumber, data.withTutorial));
+        RunsAKitchen();
     }
 }
