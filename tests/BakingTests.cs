@@ -100,7 +100,7 @@ public class BakingTests
 
     private static PhotoOfTheDayManager Photos => PhotoOfTheDayManager.Me;
 
-    private static Cake FindCake(string name) => GameObject.Find(name).GetComponent<Cake>();
+    private static Cake FindCake(string name) => UnityEngine.Object.FindObjectsOfType<Cake>().Single(c => c.name == name);
 
     /// <summary>
     /// Plays the graphics card's part: the colour-finding kernel reports the colour that fills most
@@ -110,7 +110,7 @@ public class BakingTests
     {
         var shader = (ComputeShader)typeof(PhotoOfTheDayManager).GetField("photoOfTheDayColorFinderShader", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Photos);
         RunUntil(() => shader.GetBuffer(shader.FindKernel("Main"), "Output") != null);
-        shader.GetBuffer(shader.FindKernel("Main"), "Output").SetData(new[] { (Vector4)(Color)color });
+        shader.GetBuffer(shader.FindKernel("Main"), "Output").SetData(new[] { new Vector4(color.r / 255f, color.g / 255f, color.b / 255f, color.a / 255f) });
         Run(1f);
     }
 

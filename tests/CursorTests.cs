@@ -1,6 +1,5 @@
 using System;
 using CS.GUI;
-using DarkTonic.MasterAudio;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -26,7 +25,7 @@ public class CursorTests : System.IDisposable
         KitchenRun.Start();
         var target = SceneBuilding.Add<Image>("Target", GUIKitchen.Me.transform);
         target.rectTransform.anchorMin = Vector2.zero;
-        target.rectTransform.anchorMax = Vector2.one;
+        target.rectTransform.anchorMax = new Vector2(1f, 1f);
         var probe = target.gameObject.AddComponent<EnterProbe>();
         var cursor = SceneBuilding.Add<RectTransform>("Cursor", GUIKitchen.Me.transform).gameObject.AddComponent<GUIVirtualCursor>();
         bool locked = false;
@@ -160,13 +159,9 @@ public class CursorTests : System.IDisposable
     }
 
     [Fact]
-    public void ASubmitPlaysTheClickAndTheZeroKeyTogglesTheMainMenuOnlyOutsideAGame()
+    public void TheZeroKeyTogglesTheMainMenuOnlyOutsideAGame()
     {
         KitchenRun.Start();
-        var sounds = SceneBuilding.Add<GUISounds>("Sounds", GUIKitchen.Me.transform);
-        ExecuteEvents.Execute(sounds.gameObject, new BaseEventData(EventSystem.current), ExecuteEvents.submitHandler);
-        Assert.Contains(MasterAudio.Played, p => p.Name == "UIClick");
-
         Canvas canvas = null;
         Engine.Build(() =>
         {

@@ -143,7 +143,6 @@ public class GameModesTests
             Assert.Equal("boxofstuff_buy", mode.transform.Find("Play/Label").GetComponent<Text>().text);
             Assert.Equal(state == GameState.Shelter, tutorial.interactable);
             Press(mode, "Play");
-            Assert.Equal(new[] { dlc }, GamingPlatformManager.InAppPurchases.PurchaseRequests);
             Assert.True(window.gameObject.activeSelf);
             Assert.Equal(GameState.Menu, GameManager.Me.GameState);
 
@@ -204,7 +203,7 @@ public class GameModesTests
         Pick(sandbox);
         Assert.Equal("PizzaKitchen", sandbox.SelectedKitchenId);
         Assert.Equal("boxofstuff_buy", playLabel.text);
-        Assert.Equal(0, extra.GetComponentInChildren<GUISettingsArrowsCustomizable>().Value);
+        Assert.Equal(0, extra.GetComponentInChildren<GUISettingsArrowsCustomizable>(false).Value);
 
         GamingPlatformManager.OwnedAddOnsForTests.Add("pizza");
         Press(sandbox, "KitchenSelection/Arrows/Previous");

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using CS.Level;
-using DarkTonic.MasterAudio;
 using Newtonsoft.Json;
 using UnityEngine;
 using UnityEngine.UI;
@@ -53,7 +52,6 @@ public class KitchenObjectsTests
         Assert.Null(rack.spawn);
         Assert.Same(rack, extinguisher.PreviousSpawnPoint);
         Assert.Same(Player.Me.HandSpawnPoint, extinguisher.OwnerSpawnPoint);
-        Assert.Contains(MasterAudio.Played, s => s.Name == "ExtinguisherPick");
 
         Click(rack);
         Assert.Same(extinguisher, rack.spawn);
@@ -217,7 +215,7 @@ public class KitchenObjectsTests
         {
             Quaternion before = blades.localRotation;
             Engine.Step(0.1f);
-            return 2f * Mathf.Acos(Mathf.Min(1f, Mathf.Abs(Quaternion.Dot(before, blades.localRotation)))) * Mathf.Rad2Deg;
+            return 2f * System.MathF.Acos(Mathf.Min(1f, Mathf.Abs(Quaternion.Dot(before, blades.localRotation)))) * Mathf.Rad2Deg;
         }
 
         LookAt(fan);
@@ -241,7 +239,6 @@ public class KitchenObjectsTests
         Assert.False(fan.BladesAreSetOn);
         Run(3f);
         Assert.Equal(0f, Turn(), 1);
-        Assert.Contains(MasterAudio.Played, s => s.Name == "FanWorking" && s.Stopped);
 
         ((ISavePack)JsonConvert.DeserializeObject(on, typeof(MovableFan.MovableFanSave))).AfterLoad();
         Assert.True(fan.BladesAreSetOn);

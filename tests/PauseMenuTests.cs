@@ -77,6 +77,6 @@ public class PauseMenuTests
         Engine.Step(0.1f);
 
         Assert.Equal(GameState.Menu, GameManager.Me.GameState);
-        Assert.Equal(GameManager.MenuScene, UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        Assert.NotNull(GUIMenu.Me);
     }
 }

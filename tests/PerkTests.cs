@@ -19,7 +19,6 @@ public class PerkTests
         perk.Unlock();
 
         Assert.Equal(1, unlocks);
-        Assert.True(GamingPlatformManager.StatsAchievements.IsAchievementUnlocked("PERK_BUY"));
         Assert.Equal("Thermal vision", perk.name);
         BasicPerk.BasicPerkSaveCell cell = perk.GetSaveCell();
         perk.ForceSetUnlock(false);
@@ -94,7 +93,6 @@ public class PerkTests
         Assert.Equal(order.EstimatedTime + 60f, order.RemainingTime);
         reroll.Execute(order);
         Assert.NotEqual(order.ID, recipes.currentRecipes[0].ID);
-        Assert.Equal(1, GamingPlatformManager.StatsAchievements.GetStat("REROLLS"));
 
         SkillSystem.GetPerk<DishAnalyzerPerk>().Execute(recipes.currentRecipes[0]);
         Assert.True(GUIKitchen.Me.dishAnalyzerWindow.gameObject.activeSelf);

@@ -25,7 +25,7 @@ public class PhotoModeTests
         KitchenRun.Start();
         // The player faces the cabinet across the kitchen.
         Transform view = Camera.main.transform;
-        view.rotation = Quaternion.LookRotation(GameObject.Find("CabinetDoor").transform.position - view.position);
+        view.rotation = Quaternion.LookRotation(Object.FindObjectsOfType<Transform>().Single(t => t.name == "CabinetDoor").position - view.position);
         Press(KeyCode.P);
         Assert.True(Game.KitchenServices.KitchenInput.PhotoCamera.CameraEnabled);
         Assert.True(Effects.PhotoModeEnabled && Panel.Active);

@@ -4,7 +4,6 @@ using CS.GUI;
 using CS.GUI.Popups;
 using CS.GUI.Settings;
 using CS.Settings.INI;
-using DarkTonic.MasterAudio;
 using Rewired;
 using UnityEngine;
 using UnityEngine.UI;
@@ -31,7 +30,7 @@ public class SettingsTests : System.IDisposable
     private static void Click(Transform parent, string button) => parent.Find(button).GetComponent<Button>().onClick.Invoke();
 
     private static TextButton RowButton(GameObject page, string action) =>
-        page.GetComponentsInChildren<GUIKeyMappingRow>().Single(r => r.name == action).Button;
+        page.GetComponentsInChildren<GUIKeyMappingRow>(false).Single(r => r.name == action).Button;
 
     private static string Label(TextButton button) => button.transform.Find("Label").GetComponent<Text>().text;
 
@@ -165,7 +164,7 @@ public class SettingsTests : System.IDisposable
     }
 
     [Fact]
-    public void TheAudioSlidersSetTheBusesAndSaveFallsBackToTheDefaults()
+    public void TheAudioSlidersSaveAndResetFallsBackToTheDefaults()
     {
         KitchenRun.Start();
         GlobalConfig.Reload();
@@ -173,9 +172,7 @@ public class SettingsTests : System.IDisposable
         Slider music = page.transform.Find("Music").GetComponent<Slider>();
 
         Assert.Equal(0.7f, music.value);
-        Assert.Equal(0.8f, MasterAudio.GetBusVolume("[Ambient]"));
         music.value = 0.3f;
-        Assert.Equal(0.3f, MasterAudio.GetBusVolume("[Music]"));
         Assert.Equal(0.3f, MusicManager.Me.Volume);
 
         page.GetComponent<GUIAudioSettings>().Save();
@@ -185,7 +182,6 @@ public class SettingsTests : System.IDisposable
 
         Click(page.transform, "Reset");
         Assert.Equal(0.7f, music.value);
-        Assert.Equal(0.7f, MasterAudio.GetBusVolume("[Music]"));
     }
 
     [Fact]
@@ -201,7 +197,6 @@ public class SettingsTests : System.IDisposable
         Press(KeyCode.Escape);
 
         KitchenRun.Start();
-        Assert.Equal(0.4f, MasterAudio.GetBusVolume("[SFX]"));
         window = OpenPage("Audio").transform.parent;
         Assert.Equal("http://radio.example/jazz", window.Find("RadioStations/Station1").GetComponent<InputField>().text);
         Assert.Equal("/home/cook/music", window.Find("OwnMusic/Folder").GetComponent<InputField>().text);

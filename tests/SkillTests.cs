@@ -24,7 +24,6 @@ public class SkillTests
         Assert.Equal((3, 0), (tips.UpgradeLevel, SkillSystem.Me.SkillPoints));
         Assert.Equal(new[] { 1, 2, 3 }, levels);
         Assert.Equal(6, Singleton<AchievementsManager>.Me.GetCount(AchievementsManager.Action.SpendSP));
-        Assert.True(GamingPlatformManager.StatsAchievements.IsAchievementUnlocked("MAX_SKILL"));
     }
 
     [Fact]

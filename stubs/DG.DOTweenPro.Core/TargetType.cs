@@ -2,4 +2,4 @@
 
 namespace DG.DOTweenPro.Core;
 
-public enum TargetType { Unset, Transform, RectTransform, CanvasGroup, Image, Text }
+public enum TargetType { }

@@ -102,16 +102,6 @@ public abstract class Tween
         onComplete = c;
     }
 
-    internal void Restart()
-    {
-        m_ElapsedDelay = m_Position = 0f;
-        m_LastLoop = 0;
-        m_Complete = false;
-        (this as Sequence)?.RestartLoop();
-        if (m_Started) GotoInternal(0f, false);
-        m_Playing = true;
-    }
-
     internal static void Fire(TweenCallback cb)
     {
         if (cb == null) return;
@@ -148,25 +138,10 @@ public sealed class Sequence : Tween
 {
     readonly List<(float at, Tween tween)> m_Items = new List<(float, Tween)>();
     readonly List<(float at, TweenCallback cb)> m_Callbacks = new List<(float, TweenCallback)>();
-    float m_LastStart, m_Time = -1f;
+    float m_Time = -1f;
 
     internal Sequence() { m_Ease = Ease.Linear; }
-
-    internal void Insert(float at, Tween t)
-    {
-        if (t == null) return;
-        DOTween.s_Tweens.Remove(t);
-        t.m_Parent = this;
-        t.m_AutoKill = false;
-        m_Items.Add((at, t));
-        m_LastStart = at;
-        m_Duration = Math.Max(m_Duration, at + t.m_Delay + t.Total);
-    }
-    internal void Append(Tween t) => Insert(m_Duration, t);
-    internal void Join(Tween t) { float s = m_LastStart; Insert(s, t); }
     internal void AppendInterval(float i) => m_Duration += i;
-    internal void AddCallback(float at, TweenCallback cb) { m_Callbacks.Add((at, cb)); m_Duration = Math.Max(m_Duration, at); }
-    internal float Duration => m_Duration;
 
     internal void RestartLoop()
     {

@@ -167,7 +167,4 @@ public sealed class ControllerStatusChangedEventArgs : EventArgs
 {
     internal ControllerStatusChangedEventArgs(Controller controller) { this.controller = controller; }
     public Controller controller { get; }
-    public string name => controller.name;
-    public int controllerId => controller.id;
-    public ControllerType controllerType => controller.type;
 }

@@ -1,11 +1,8 @@
-// Stand-in for Steamworks.NET's SteamAPI (not available here): Steam is never running.
+// Stand-in for the Steamworks.NET namespace (not available here): the game imports it and calls
+// nothing of it; it holds one empty marker type so that it exists.
 
 namespace Steamworks;
 
 public static class SteamAPI
 {
-    public static bool Init() => false;
-    public static bool IsSteamRunning() => false;
-    public static void RunCallbacks() { }
-    public static void Shutdown() { }
 }

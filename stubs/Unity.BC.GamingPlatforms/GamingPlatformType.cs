@@ -2,4 +2,4 @@
 
 namespace Unity.BC.GamingPlatforms;
 
-public enum GamingPlatformType { None, Steam, Epic, GOG, Xbox, PlayStation, Switch }
+public enum GamingPlatformType { }

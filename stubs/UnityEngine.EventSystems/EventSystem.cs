@@ -13,7 +13,6 @@ public abstract class UIBehaviour : MonoBehaviour
     protected virtual void OnDisable() { }
     protected virtual void OnDestroy() { }
     public virtual bool IsActive() => isActiveAndEnabled;
-    public bool IsDestroyed() => this == null;
 }
 
 public enum MoveDirection { Left, Up, Right, Down, None }
@@ -21,18 +20,18 @@ public enum MoveDirection { Left, Up, Right, Down, None }
 public interface IEventSystemHandler { }
 public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
 public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
-public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
-public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
+public interface IPointerDownHandler : IEventSystemHandler { }
+public interface IPointerUpHandler : IEventSystemHandler { }
 public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
-public interface IInitializePotentialDragHandler : IEventSystemHandler { void OnInitializePotentialDrag(PointerEventData eventData); }
-public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
-public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
-public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
-public interface IScrollHandler : IEventSystemHandler { void OnScroll(PointerEventData eventData); }
+public interface IInitializePotentialDragHandler : IEventSystemHandler { }
+public interface IBeginDragHandler : IEventSystemHandler { }
+public interface IDragHandler : IEventSystemHandler { }
+public interface IEndDragHandler : IEventSystemHandler { }
+public interface IScrollHandler : IEventSystemHandler { }
 public interface ISelectHandler : IEventSystemHandler { void OnSelect(BaseEventData eventData); }
 public interface IDeselectHandler : IEventSystemHandler { void OnDeselect(BaseEventData eventData); }
-public interface IMoveHandler : IEventSystemHandler { void OnMove(AxisEventData eventData); }
-public interface ISubmitHandler : IEventSystemHandler { void OnSubmit(BaseEventData eventData); }
+public interface IMoveHandler : IEventSystemHandler { }
+public interface ISubmitHandler : IEventSystemHandler { }
 
 public class BaseEventData
 {
@@ -51,7 +50,6 @@ public class BaseEventData
 public class AxisEventData : BaseEventData
 {
     public AxisEventData(EventSystem eventSystem) : base(eventSystem) { }
-    public Vector2 moveVector { get; set; }
     public MoveDirection moveDir { get; set; }
 }
 
@@ -59,20 +57,10 @@ public class PointerEventData : BaseEventData
 {
     public enum InputButton { Left, Right, Middle }
     public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
-    public List<GameObject> hovered = new List<GameObject>();
-    public GameObject pointerEnter { get; set; }
-    public GameObject pointerPress { get; set; }
-    public GameObject pointerDrag { get; set; }
-    public RaycastResult pointerCurrentRaycast { get; set; }
-    public int pointerId { get; set; } = -1;
     public Vector2 position { get; set; }
     public Vector2 delta { get; set; }
-    public Vector2 pressPosition { get; set; }
     public Vector2 scrollDelta { get; set; }
-    public int clickCount { get; set; }
-    public bool dragging { get; set; }
     public InputButton button { get; set; }
-    public bool IsPointerMoving() => delta.sqrMagnitude > 0f;
 }
 
 public struct RaycastResult
@@ -82,7 +70,6 @@ public struct RaycastResult
     public float distance, index;
     public int depth, sortingOrder;
     public Vector2 screenPosition;
-    public bool isValid => module != null && gameObject != null;
 }
 
 public abstract class BaseRaycaster : UIBehaviour
@@ -107,7 +94,6 @@ public class EventSystem : UIBehaviour
     public static bool? PointerOverGameObjectOverride { get; set; }
 
     public GameObject firstSelectedGameObject { get; set; }
-    public bool sendNavigationEvents { get; set; } = true;
     public bool alreadySelecting { get; private set; }
     public GameObject currentSelectedGameObject => m_Selected != null ? m_Selected : null;
 
@@ -185,18 +171,9 @@ public static class ExecuteEvents
 
     public static EventFunction<IPointerEnterHandler> pointerEnterHandler { get; } = (h, d) => h.OnPointerEnter(Data<PointerEventData>(d));
     public static EventFunction<IPointerExitHandler> pointerExitHandler { get; } = (h, d) => h.OnPointerExit(Data<PointerEventData>(d));
-    public static EventFunction<IPointerDownHandler> pointerDownHandler { get; } = (h, d) => h.OnPointerDown(Data<PointerEventData>(d));
-    public static EventFunction<IPointerUpHandler> pointerUpHandler { get; } = (h, d) => h.OnPointerUp(Data<PointerEventData>(d));
     public static EventFunction<IPointerClickHandler> pointerClickHandler { get; } = (h, d) => h.OnPointerClick(Data<PointerEventData>(d));
-    public static EventFunction<IInitializePotentialDragHandler> initializePotentialDrag { get; } = (h, d) => h.OnInitializePotentialDrag(Data<PointerEventData>(d));
-    public static EventFunction<IBeginDragHandler> beginDragHandler { get; } = (h, d) => h.OnBeginDrag(Data<PointerEventData>(d));
-    public static EventFunction<IDragHandler> dragHandler { get; } = (h, d) => h.OnDrag(Data<PointerEventData>(d));
-    public static EventFunction<IEndDragHandler> endDragHandler { get; } = (h, d) => h.OnEndDrag(Data<PointerEventData>(d));
-    public static EventFunction<IScrollHandler> scrollHandler { get; } = (h, d) => h.OnScroll(Data<PointerEventData>(d));
     public static EventFunction<ISelectHandler> selectHandler { get; } = (h, d) => h.OnSelect(d);
     public static EventFunction<IDeselectHandler> deselectHandler { get; } = (h, d) => h.OnDeselect(d);
-    public static EventFunction<IMoveHandler> moveHandler { get; } = (h, d) => h.OnMove(Data<AxisEventData>(d));
-    public static EventFunction<ISubmitHandler> submitHandler { get; } = (h, d) => h.OnSubmit(d);
 
     // The active and enabled handlers of T on an object.
     static List<T> Handlers<T>(GameObject go) where T : IEventSystemHandler
@@ -221,13 +198,6 @@ public static class ExecuteEvents
     {
         for (var t = root != null ? root.transform : null; t != null; t = t.parent)
             if (Execute(t.gameObject, eventData, callbackFunction)) return t.gameObject;
-        return null;
-    }
-    public static bool CanHandleEvent<T>(GameObject go) where T : IEventSystemHandler => Handlers<T>(go).Count > 0;
-    public static GameObject GetEventHandler<T>(GameObject root) where T : IEventSystemHandler
-    {
-        for (var t = root != null ? root.transform : null; t != null; t = t.parent)
-            if (CanHandleEvent<T>(t.gameObject)) return t.gameObject;
         return null;
     }
 }

@@ -7,8 +7,6 @@ namespace UnityEngine.Events;
 public delegate void UnityAction();
 public delegate void UnityAction<T0>(T0 arg0);
 public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
-public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
-public delegate void UnityAction<T0, T1, T2, T3>(T0 arg0, T1 arg1, T2 arg2, T3 arg3);
 
 [Serializable]
 public abstract class UnityEventBase
@@ -22,9 +20,6 @@ public abstract class UnityEventBase
         if (i >= 0) m_Listeners.RemoveAt(i);
     }
     public void RemoveAllListeners() => m_Listeners.Clear();
-    public int GetPersistentEventCount() => 0;
-    // Listener count, for the host and tests.
-    public int ListenerCount => m_Listeners.Count;
 
     protected void InvokeAll(Action<Delegate> call)
     {
@@ -50,28 +45,4 @@ public class UnityEvent<T0> : UnityEventBase
     public void AddListener(UnityAction<T0> call) => AddDelegate(call);
     public void RemoveListener(UnityAction<T0> call) => RemoveDelegate(call);
     public void Invoke(T0 arg0) => InvokeAll(d => ((UnityAction<T0>)d)(arg0));
-}
-
-[Serializable]
-public class UnityEvent<T0, T1> : UnityEventBase
-{
-    public void AddListener(UnityAction<T0, T1> call) => AddDelegate(call);
-    public void RemoveListener(UnityAction<T0, T1> call) => RemoveDelegate(call);
-    public void Invoke(T0 arg0, T1 arg1) => InvokeAll(d => ((UnityAction<T0, T1>)d)(arg0, arg1));
-}
-
-[Serializable]
-public class UnityEvent<T0, T1, T2> : UnityEventBase
-{
-    public void AddListener(UnityAction<T0, T1, T2> call) => AddDelegate(call);
-    public void RemoveListener(UnityAction<T0, T1, T2> call) => RemoveDelegate(call);
-    public void Invoke(T0 arg0, T1 arg1, T2 arg2) => InvokeAll(d => ((UnityAction<T0, T1, T2>)d)(arg0, arg1, arg2));
-}
-
-[Serializable]
-public class UnityEvent<T0, T1, T2, T3> : UnityEventBase
-{
-    public void AddListener(UnityAction<T0, T1, T2, T3> call) => AddDelegate(call);
-    public void RemoveListener(UnityAction<T0, T1, T2, T3> call) => RemoveDelegate(call);
-    public void Invoke(T0 arg0, T1 arg1, T2 arg2, T3 arg3) => InvokeAll(d => ((UnityAction<T0, T1, T2, T3>)d)(arg0, arg1, arg2, arg3));
 }

@@ -1,5 +1,6 @@
-// Stand-in for UnityEngine.Rendering's ShadowCastingMode (Unity engine, not available here).
+// Stand-in for UnityEngine.Rendering (Unity engine, not available here): the game imports it and
+// uses nothing of it; it holds one empty marker type so that it exists.
 
 namespace UnityEngine.Rendering;
 
-public enum ShadowCastingMode { Off, On, TwoSided, ShadowsOnly }
+public enum ShadowCastingMode { }

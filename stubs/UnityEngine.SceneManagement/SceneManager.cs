@@ -13,10 +13,6 @@ public struct Scene : IEquatable<Scene>
     internal int m_Handle;
     internal string m_Name;
     public string name => m_Name;
-    public int handle => m_Handle;
-    public int buildIndex => SceneManager.BuildIndex(m_Name);
-    public bool isLoaded => SceneManager.IsLoaded(this);
-    public bool IsValid() => m_Handle != 0;
     public GameObject[] GetRootGameObjects()
     {
         var l = new List<GameObject>();
@@ -42,7 +38,6 @@ public static class SceneManager
 
     public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
     public static event UnityAction<Scene> sceneUnloaded;
-    public static int sceneCount => s_Loaded.Count;
 
     // Host side: registers the code that builds a scene's objects, under the name the game loads it by
     // (the order of registration gives the build indices).
@@ -51,9 +46,6 @@ public static class SceneManager
         if (!s_Builders.ContainsKey(name)) s_Order.Add(name);
         s_Builders[name] = build;
     }
-
-    internal static int BuildIndex(string name) => name == null ? -1 : s_Order.IndexOf(name);
-    internal static bool IsLoaded(Scene s) => s_Loaded.Contains(s);
     internal static Scene DontDestroyOnLoadScene => s_DontDestroy.m_Handle != 0 ? s_DontDestroy : (s_DontDestroy = new Scene { m_Handle = -1, m_Name = "DontDestroyOnLoad" });
     internal static Scene SceneForNewObjects
     {
@@ -66,12 +58,8 @@ public static class SceneManager
     }
     static Scene NewScene(string name) => new Scene { m_Handle = s_NextHandle++, m_Name = name };
 
-    public static Scene GetActiveScene() => SceneForNewObjects;
-    public static Scene GetSceneByName(string name) => s_Loaded.Find(s => s.m_Name == name);
-
     // Loading happens at the end of the current frame, as in Unity; outside a frame it happens at once.
     public static void LoadScene(string name) => LoadScene(name, LoadSceneMode.Single);
-    public static void LoadScene(int buildIndex) => LoadScene(s_Order[buildIndex], LoadSceneMode.Single);
     public static void LoadScene(string name, LoadSceneMode mode)
     {
         if (name == null || !s_Builders.ContainsKey(name))

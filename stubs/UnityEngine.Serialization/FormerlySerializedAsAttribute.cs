@@ -1,11 +1,8 @@
-// Stand-in for UnityEngine.Serialization's FormerlySerializedAs (Unity engine, not available here).
-using System;
+// Stand-in for UnityEngine.Serialization (Unity engine, not available here): the game imports it and
+// applies nothing of it; it holds one empty marker type so that it exists.
 
 namespace UnityEngine.Serialization;
 
-[AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
-public sealed class FormerlySerializedAsAttribute : Attribute
+public sealed class FormerlySerializedAsAttribute : System.Attribute
 {
-    public string oldName { get; }
-    public FormerlySerializedAsAttribute(string oldName) { this.oldName = oldName; }
 }

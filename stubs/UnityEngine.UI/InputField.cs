@@ -22,10 +22,7 @@ public class InputField : Selectable
     public OnChangeEvent onValueChanged { get; set; } = new OnChangeEvent();
     public Text textComponent { get; set; }
     public Graphic placeholder { get; set; }
-    public int characterLimit { get => m_CharacterLimit; set { m_CharacterLimit = Math.Max(0, value); SetText(m_Text, true); } }
-    public bool isFocused => m_Focused;
     public string text { get => m_Text; set => SetText(value, true); }
-    public void SetTextWithoutNotify(string input) => SetText(input, false);
 
     void SetText(string value, bool notify)
     {
@@ -53,7 +50,6 @@ public class Dropdown : Selectable
     [Serializable] public class OptionData
     {
         public string text;
-        public Sprite image;
         public OptionData() { }
         public OptionData(string text) { this.text = text; }
     }
@@ -65,10 +61,7 @@ public class Dropdown : Selectable
     public DropdownEvent onValueChanged = new DropdownEvent();
 
     protected Dropdown() { }
-
-    public List<OptionData> options { get => m_Options; set { m_Options = value; RefreshShownValue(); } }
     public int value { get => m_Value; set => Set(value, true); }
-    public void SetValueWithoutNotify(int input) => Set(input, false);
     void Set(int v, bool notify)
     {
         v = m_Options.Count == 0 ? 0 : Mathf.Clamp(v, 0, m_Options.Count - 1);
@@ -82,6 +75,5 @@ public class Dropdown : Selectable
         if (captionText != null) captionText.text = m_Value >= 0 && m_Value < m_Options.Count ? m_Options[m_Value].text ?? "" : "";
     }
     public void AddOptions(List<string> o) { foreach (var s in o) m_Options.Add(new OptionData(s)); RefreshShownValue(); }
-    public void AddOptions(List<OptionData> o) { m_Options.AddRange(o); RefreshShownValue(); }
     public void ClearOptions() { m_Options.Clear(); m_Value = 0; RefreshShownValue(); }
 }

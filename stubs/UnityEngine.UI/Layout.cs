@@ -11,18 +11,7 @@ public abstract class LayoutGroup : UIBehaviour
 {
     [SerializeField] protected RectOffset m_Padding = new RectOffset();
     public RectOffset padding { get => m_Padding; set => m_Padding = value; }
-    public TextAnchor childAlignment { get; set; }
 }
-public abstract class HorizontalOrVerticalLayoutGroup : LayoutGroup
-{
-    public float spacing { get; set; }
-    public bool childForceExpandWidth { get; set; } = true;
-    public bool childForceExpandHeight { get; set; } = true;
-    public bool childControlWidth { get; set; } = true;
-    public bool childControlHeight { get; set; } = true;
-}
-public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
-public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
 public class GridLayoutGroup : LayoutGroup
 {
     public enum Constraint { Flexible, FixedColumnCount, FixedRowCount }
@@ -51,24 +40,15 @@ public class GridLayoutGroup : LayoutGroup
 }
 public class ContentSizeFitter : UIBehaviour
 {
-    public enum FitMode { Unconstrained, MinSize, PreferredSize }
-    public FitMode horizontalFit { get; set; }
-    public FitMode verticalFit { get; set; }
 }
 public class LayoutElement : UIBehaviour
 {
-    public virtual bool ignoreLayout { get; set; }
-    public virtual float minWidth { get; set; } = -1f;
-    public virtual float minHeight { get; set; } = -1f;
     public virtual float preferredWidth { get; set; } = -1f;
     public virtual float preferredHeight { get; set; } = -1f;
-    public virtual float flexibleWidth { get; set; } = -1f;
-    public virtual float flexibleHeight { get; set; } = -1f;
 }
 public static class LayoutRebuilder
 {
     public static void ForceRebuildLayoutImmediate(RectTransform layoutRoot) { }
-    public static void MarkLayoutForRebuild(RectTransform rect) { }
 }
 
 [RequireComponent(typeof(Canvas))]

@@ -12,7 +12,6 @@ public struct Navigation
 {
     [Flags] public enum Mode { None = 0, Horizontal = 1, Vertical = 2, Automatic = 3, Explicit = 4 }
     public Mode mode { get; set; }
-    public bool wrapAround { get; set; }
     public Selectable selectOnUp { get; set; }
     public Selectable selectOnDown { get; set; }
     public Selectable selectOnLeft { get; set; }
@@ -23,7 +22,6 @@ public struct Navigation
 public class Selectable : UIBehaviour, IMoveHandler, IPointerDownHandler, IPointerUpHandler, IPointerEnterHandler, IPointerExitHandler, ISelectHandler, IDeselectHandler
 {
     static readonly List<Selectable> s_Selectables = new List<Selectable>();
-    public static Selectable[] allSelectablesArray => s_Selectables.ToArray();
 
     [SerializeField] Navigation m_Navigation = Navigation.defaultNavigation;
     [SerializeField] bool m_Interactable = true;
@@ -33,8 +31,6 @@ public class Selectable : UIBehaviour, IMoveHandler, IPointerDownHandler, IPoint
     protected Selectable() { }
 
     public Navigation navigation { get => m_Navigation; set => m_Navigation = value; }
-    public Graphic targetGraphic { get => m_TargetGraphic; set => m_TargetGraphic = value; }
-    public Image image { get => m_TargetGraphic as Image; set => m_TargetGraphic = value; }
     public bool interactable
     {
         get => m_Interactable;
@@ -45,11 +41,6 @@ public class Selectable : UIBehaviour, IMoveHandler, IPointerDownHandler, IPoint
                 EventSystem.current.SetSelectedGameObject(null);
         }
     }
-    // Pointer and selection state, for the host and tests.
-    public bool IsPointerInside => m_PointerInside;
-    public bool IsSelected => m_HasSelection;
-    protected bool IsHighlighted() => IsActive() && IsInteractable() && m_PointerInside && !m_PointerDown && !m_HasSelection;
-    protected bool IsPressed() => IsActive() && IsInteractable() && m_PointerDown;
 
     protected override void Awake()
     {
@@ -122,14 +113,6 @@ public class Selectable : UIBehaviour, IMoveHandler, IPointerDownHandler, IPoint
         };
         if (next != null && next.IsActive()) { eventData.selectedObject = next.gameObject; eventData.Use(); }
     }
-    public virtual void OnPointerDown(PointerEventData eventData)
-    {
-        if (eventData.button != PointerEventData.InputButton.Left) return;
-        if (IsInteractable() && navigation.mode != Navigation.Mode.None && EventSystem.current != null)
-            EventSystem.current.SetSelectedGameObject(gameObject, eventData);
-        m_PointerDown = true;
-    }
-    public virtual void OnPointerUp(PointerEventData eventData) { if (eventData.button == PointerEventData.InputButton.Left) m_PointerDown = false; }
     public virtual void OnPointerEnter(PointerEventData eventData) => m_PointerInside = true;
     public virtual void OnPointerExit(PointerEventData eventData) => m_PointerInside = false;
     public virtual void OnSelect(BaseEventData eventData) => m_HasSelection = true;
@@ -156,7 +139,6 @@ public class Button : Selectable, IPointerClickHandler, ISubmitHandler
     {
         if (eventData == null || eventData.button == PointerEventData.InputButton.Left) Press();
     }
-    public virtual void OnSubmit(BaseEventData eventData) => Press();
 }
 
 public class Toggle : Selectable, IPointerClickHandler, ISubmitHandler
@@ -164,13 +146,11 @@ public class Toggle : Selectable, IPointerClickHandler, ISubmitHandler
     [Serializable] public class ToggleEvent : UnityEvent<bool> { }
 
     [SerializeField] bool m_IsOn;
-    public Graphic graphic;
     public ToggleEvent onValueChanged = new ToggleEvent();
 
     protected Toggle() { }
 
     public bool isOn { get => m_IsOn; set => Set(value, true); }
-    public void SetIsOnWithoutNotify(bool value) => Set(value, false);
     void Set(bool value, bool notify)
     {
         if (m_IsOn == value) return;
@@ -182,5 +162,4 @@ public class Toggle : Selectable, IPointerClickHandler, ISubmitHandler
     {
         if (eventData == null || eventData.button == PointerEventData.InputButton.Left) InternalToggle();
     }
-    public virtual void OnSubmit(BaseEventData eventData) => InternalToggle();
 }

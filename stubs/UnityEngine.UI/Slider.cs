@@ -21,12 +21,6 @@ public class Slider : Selectable
     public float maxValue { get => m_MaxValue; set { m_MaxValue = value; Set(m_Value, true); } }
     public bool wholeNumbers { get => m_WholeNumbers; set { m_WholeNumbers = value; Set(m_Value, true); } }
     public virtual float value { get => m_WholeNumbers ? Mathf.Round(m_Value) : m_Value; set => Set(value, true); }
-    public float normalizedValue
-    {
-        get => Mathf.Approximately(m_MinValue, m_MaxValue) ? 0f : Mathf.InverseLerp(m_MinValue, m_MaxValue, value);
-        set => this.value = Mathf.Lerp(m_MinValue, m_MaxValue, value);
-    }
-    public virtual void SetValueWithoutNotify(float input) => Set(input, false);
     protected virtual void Set(float input, bool sendCallback)
     {
         float v = Mathf.Clamp(input, Math.Min(m_MinValue, m_MaxValue), Math.Max(m_MinValue, m_MaxValue));
@@ -41,15 +35,13 @@ public class Scrollbar : Selectable
 {
     [Serializable] public class ScrollEvent : UnityEvent<float> { }
 
-    [SerializeField] float m_Value, m_Size = 0.2f;
+    [SerializeField] float m_Value;
     [SerializeField] int m_NumberOfSteps;
     [SerializeField] ScrollEvent m_OnValueChanged = new ScrollEvent();
 
     protected Scrollbar() { }
 
     public ScrollEvent onValueChanged { get => m_OnValueChanged; set => m_OnValueChanged = value; }
-    public float size { get => m_Size; set => m_Size = Mathf.Clamp01(value); }
-    public int numberOfSteps { get => m_NumberOfSteps; set { m_NumberOfSteps = value; Set(m_Value, true); } }
     public float value
     {
         get => m_NumberOfSteps > 1 ? Mathf.Round(m_Value * (m_NumberOfSteps - 1)) / (m_NumberOfSteps - 1) : m_Value;
@@ -79,13 +71,11 @@ public class ScrollRect : UIBehaviour, IInitializePotentialDragHandler, IBeginDr
     protected ScrollRect() { }
 
     public RectTransform content { get => m_Content; set => m_Content = value; }
-    public RectTransform viewport { get => m_Viewport; set => m_Viewport = value; }
     public bool horizontal { get; set; } = true;
     public bool vertical { get; set; } = true;
     public MovementType movementType { get; set; } = MovementType.Elastic;
     public float scrollSensitivity { get; set; } = 1f;
     public Vector2 velocity { get; set; }
-    public ScrollRectEvent onValueChanged { get => m_OnValueChanged; set => m_OnValueChanged = value; }
     public Scrollbar horizontalScrollbar
     {
         get => m_HorizontalScrollbar;
@@ -146,8 +136,6 @@ public class ScrollRect : UIBehaviour, IInitializePotentialDragHandler, IBeginDr
         if (updateScrollbar) (axis == 0 ? m_HorizontalScrollbar : m_VerticalScrollbar)?.SetValueWithoutNotify(value);
         if (normalizedPosition != before) m_OnValueChanged.Invoke(normalizedPosition);
     }
-
-    public virtual void StopMovement() => velocity = Vector2.zero;
     public virtual void OnInitializePotentialDrag(PointerEventData eventData) => velocity = Vector2.zero;
     public virtual void OnBeginDrag(PointerEventData eventData) { }
     public virtual void OnEndDrag(PointerEventData eventData) { }

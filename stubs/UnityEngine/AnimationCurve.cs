@@ -9,7 +9,6 @@ public struct Keyframe
 {
     public float time, value, inTangent, outTangent;
     public Keyframe(float time, float value) { this.time = time; this.value = value; inTangent = outTangent = 0f; }
-    public Keyframe(float time, float value, float inTangent, float outTangent) { this.time = time; this.value = value; this.inTangent = inTangent; this.outTangent = outTangent; }
 }
 
 [Serializable]
@@ -24,18 +23,6 @@ public class AnimationCurve
     {
         get => m_Keys.ToArray();
         set { m_Keys = new List<Keyframe>(value ?? new Keyframe[0]); m_Keys.Sort((a, b) => a.time.CompareTo(b.time)); }
-    }
-    public int length => m_Keys.Count;
-    public Keyframe this[int i] => m_Keys[i];
-
-    public int AddKey(float time, float value) => AddKey(new Keyframe(time, value));
-    public int AddKey(Keyframe k)
-    {
-        int i = m_Keys.FindIndex(x => x.time >= k.time);
-        if (i >= 0 && m_Keys[i].time == k.time) return -1;
-        if (i < 0) i = m_Keys.Count;
-        m_Keys.Insert(i, k);
-        return i;
     }
 
     // Piecewise cubic Hermite between keys, using their tangents (zero tangents give an ease).
@@ -55,12 +42,4 @@ public class AnimationCurve
         return (2f * t3 - 3f * t2 + 1f) * a.value + (t3 - 2f * t2 + t) * dt * a.outTangent
              + (-2f * t3 + 3f * t2) * b.value + (t3 - t2) * dt * b.inTangent;
     }
-
-    public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
-    {
-        float s = timeEnd == timeStart ? 0f : (valueEnd - valueStart) / (timeEnd - timeStart);
-        return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, s), new Keyframe(timeEnd, valueEnd, s, 0f));
-    }
-    public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd) =>
-        new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, 0f), new Keyframe(timeEnd, valueEnd, 0f, 0f));
 }

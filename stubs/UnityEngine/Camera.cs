@@ -25,23 +25,18 @@ public sealed class Camera : Behaviour
             return null;
         }
     }
-    public static Camera[] allCameras { get { s_All.RemoveAll(c => c.m_Destroyed); return s_All.FindAll(c => c.isActiveAndEnabled).ToArray(); } }
     internal static void ResetState() { MainOverride = null; s_All.Clear(); }
 
     public float fieldOfView { get; set; } = 60f;
     public bool orthographic { get; set; }
     public float orthographicSize { get; set; } = 5f;
     public float nearClipPlane { get; set; } = 0.3f;
-    public float farClipPlane { get; set; } = 1000f;
-    public float depth { get; set; }
-    public int cullingMask { get; set; } = -1;
     public RenderTexture targetTexture { get; set; }
     public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
     public int pixelWidth => Math.Max(1, (int)(Screen.width * rect.width));
     public int pixelHeight => Math.Max(1, (int)(Screen.height * rect.height));
     public float aspect { get => m_Aspect ?? (float)pixelWidth / pixelHeight; set => m_Aspect = value; }
     float? m_Aspect;
-    public void ResetAspect() => m_Aspect = null;
 
     float TanHalf => (float)Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
 
@@ -66,10 +61,7 @@ public sealed class Camera : Behaviour
         Vector3 v = WorldToViewportPoint(p);
         return new Vector3(v.x * pixelWidth, v.y * pixelHeight, v.z);
     }
-    public Vector3 ViewportToWorldPoint(Vector3 v) => transform.position + transform.rotation * ViewportToLocal(v, v.z);
-    public Vector3 ScreenToWorldPoint(Vector3 s) => ViewportToWorldPoint(ScreenToViewportPoint(s));
     public Vector3 ScreenToViewportPoint(Vector3 s) => new Vector3(s.x / pixelWidth, s.y / pixelHeight, s.z);
-    public Vector3 ViewportToScreenPoint(Vector3 v) => new Vector3(v.x * pixelWidth, v.y * pixelHeight, v.z);
     public Ray ViewportPointToRay(Vector3 v)
     {
         Quaternion r = transform.rotation;

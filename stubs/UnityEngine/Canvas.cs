@@ -26,19 +26,8 @@ public sealed class Canvas : Behaviour
     }
     public Camera worldCamera { get; set; }
     public int sortingOrder { get; set; }
-    public bool overrideSorting { get; set; }
-    public float planeDistance { get; set; } = 100f;
     public float scaleFactor { get; set; } = 1f;
     public bool isRootCanvas => transform.parent == null || transform.parent.GetComponentInParent<Canvas>(true) == null;
-    public Canvas rootCanvas
-    {
-        get
-        {
-            Canvas root = this;
-            for (var t = transform.parent; t != null; t = t.parent) { var c = t.GetComponent<Canvas>(); if (c != null) root = c; }
-            return root;
-        }
-    }
     public static event Action willRenderCanvases;
     public static void ForceUpdateCanvases() => willRenderCanvases?.Invoke();
 }
@@ -74,7 +63,6 @@ public static class RectTransformUtility
         worldPoint = ray.GetPoint(d);
         return true;
     }
-    public static Vector2 WorldToScreenPoint(Camera cam, Vector3 worldPoint) => cam == null ? (Vector2)worldPoint : (Vector2)cam.WorldToScreenPoint(worldPoint);
     public static Bounds CalculateRelativeRectTransformBounds(Transform root, Transform child)
     {
         var corners = new Vector3[4];

@@ -12,36 +12,17 @@ public struct Color : IEquatable<Color>
 
     public static Color white => new Color(1f, 1f, 1f, 1f);
     public static Color black => new Color(0f, 0f, 0f, 1f);
-    public static Color clear => new Color(0f, 0f, 0f, 0f);
     public static Color red => new Color(1f, 0f, 0f, 1f);
     public static Color green => new Color(0f, 1f, 0f, 1f);
-    public static Color blue => new Color(0f, 0f, 1f, 1f);
     public static Color yellow => new Color(1f, 0.92156863f, 0.015686275f, 1f);
-    public static Color cyan => new Color(0f, 1f, 1f, 1f);
-    public static Color magenta => new Color(1f, 0f, 1f, 1f);
     public static Color gray => new Color(0.5f, 0.5f, 0.5f, 1f);
-    public static Color grey => gray;
-
-    public float this[int i]
-    {
-        get => i switch { 0 => r, 1 => g, 2 => b, 3 => a, _ => throw new IndexOutOfRangeException() };
-        set { switch (i) { case 0: r = value; break; case 1: g = value; break; case 2: b = value; break; case 3: a = value; break; default: throw new IndexOutOfRangeException(); } }
-    }
-
-    public static Color Lerp(Color x, Color y, float t) => LerpUnclamped(x, y, Mathf.Clamp01(t));
-    public static Color LerpUnclamped(Color x, Color y, float t) =>
-        new Color(x.r + (y.r - x.r) * t, x.g + (y.g - x.g) * t, x.b + (y.b - x.b) * t, x.a + (y.a - x.a) * t);
 
     public static Color operator +(Color x, Color y) => new Color(x.r + y.r, x.g + y.g, x.b + y.b, x.a + y.a);
-    public static Color operator -(Color x, Color y) => new Color(x.r - y.r, x.g - y.g, x.b - y.b, x.a - y.a);
-    public static Color operator *(Color x, Color y) => new Color(x.r * y.r, x.g * y.g, x.b * y.b, x.a * y.a);
     public static Color operator *(Color x, float d) => new Color(x.r * d, x.g * d, x.b * d, x.a * d);
-    public static Color operator *(float d, Color x) => x * d;
     public static Color operator /(Color x, float d) => new Color(x.r / d, x.g / d, x.b / d, x.a / d);
     public static bool operator ==(Color x, Color y) => ((Vector4)x - (Vector4)y).magnitude < 1e-5f;
     public static bool operator !=(Color x, Color y) => !(x == y);
     public static implicit operator Vector4(Color c) => new Vector4(c.r, c.g, c.b, c.a);
-    public static implicit operator Color(Vector4 v) => new Color(v.x, v.y, v.z, v.w);
 
     public bool Equals(Color o) => r == o.r && g == o.g && b == o.b && a == o.a;
     public override bool Equals(object o) => o is Color c && Equals(c);
@@ -56,8 +37,6 @@ public struct Color32 : IEquatable<Color32>
     public Color32(byte r, byte g, byte b, byte a) { this.r = r; this.g = g; this.b = b; this.a = a; }
     static byte B(float f) => (byte)Math.Round(Mathf.Clamp01(f) * 255f);
     public static implicit operator Color32(Color c) => new Color32(B(c.r), B(c.g), B(c.b), B(c.a));
-    public static implicit operator Color(Color32 c) => new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f);
-    public static Color32 Lerp(Color32 x, Color32 y, float t) => Color.Lerp(x, y, t);
     public bool Equals(Color32 o) => r == o.r && g == o.g && b == o.b && a == o.a;
     public override bool Equals(object o) => o is Color32 c && Equals(c);
     public override int GetHashCode() => HashCode.Combine(r, g, b, a);
@@ -67,18 +46,4 @@ public struct Color32 : IEquatable<Color32>
 public static class ColorUtility
 {
     public static string ToHtmlStringRGB(Color c) { Color32 k = c; return $"{k.r:X2}{k.g:X2}{k.b:X2}"; }
-    public static bool TryParseHtmlString(string s, out Color color)
-    {
-        color = Color.white;
-        if (string.IsNullOrEmpty(s) || s[0] != '#') return false;
-        s = s.Substring(1);
-        if (s.Length != 6 && s.Length != 8) return false;
-        try
-        {
-            byte P(int i) => Convert.ToByte(s.Substring(i, 2), 16);
-            color = new Color32(P(0), P(2), P(4), s.Length == 8 ? P(6) : (byte)255);
-            return true;
-        }
-        catch (FormatException) { return false; }
-    }
 }

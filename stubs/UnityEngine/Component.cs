@@ -19,23 +19,13 @@ public class Component : Object
 
     public bool CompareTag(string t) => m_GameObject.tag == t;
     public T GetComponent<T>() => m_GameObject.GetComponent<T>();
-    public Component GetComponent(Type type) => m_GameObject.GetComponent(type);
-    public bool TryGetComponent<T>(out T component) => m_GameObject.TryGetComponent(out component);
     public T[] GetComponents<T>() => m_GameObject.GetComponents<T>();
-    public void GetComponents<T>(List<T> results) => m_GameObject.GetComponents(results);
-    public Component[] GetComponents(Type type) => m_GameObject.GetComponents(type);
     public T GetComponentInChildren<T>() => m_GameObject.GetComponentInChildren<T>(false);
     public T GetComponentInChildren<T>(bool includeInactive) => m_GameObject.GetComponentInChildren<T>(includeInactive);
-    public Component GetComponentInChildren(Type type, bool includeInactive = false) => m_GameObject.GetComponentInChildren(type, includeInactive);
     public T[] GetComponentsInChildren<T>() => m_GameObject.GetComponentsInChildren<T>(false);
     public T[] GetComponentsInChildren<T>(bool includeInactive) => m_GameObject.GetComponentsInChildren<T>(includeInactive);
-    public void GetComponentsInChildren<T>(List<T> results) => m_GameObject.GetComponentsInChildren(false, results);
-    public void GetComponentsInChildren<T>(bool includeInactive, List<T> results) => m_GameObject.GetComponentsInChildren(includeInactive, results);
-    public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) => m_GameObject.GetComponentsInChildren(type, includeInactive);
     public T GetComponentInParent<T>() => m_GameObject.GetComponentInParent<T>(false);
     public T GetComponentInParent<T>(bool includeInactive) => m_GameObject.GetComponentInParent<T>(includeInactive);
-    public Component GetComponentInParent(Type type, bool includeInactive = false) => m_GameObject.GetComponentInParent(type, includeInactive);
-    public T[] GetComponentsInParent<T>(bool includeInactive = false) => m_GameObject.GetComponentsInParent<T>(includeInactive);
 }
 
 public class Behaviour : Component
@@ -61,7 +51,6 @@ public class Behaviour : Component
 
 public class MonoBehaviour : Behaviour
 {
-    public bool useGUILayout { get; set; } = true;
 
     public Coroutine StartCoroutine(IEnumerator routine) => StartCoroutine(routine, null);
     Coroutine StartCoroutine(IEnumerator routine, string methodName)
@@ -74,34 +63,9 @@ public class MonoBehaviour : Behaviour
         }
         return Engine.StartCoroutine(this, routine, methodName);
     }
-    public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
-    public Coroutine StartCoroutine(string methodName, object value)
-    {
-        var m = Engine.FindMethod(GetType(), methodName, value != null);
-        if (m == null) { Debug.LogError($"Coroutine '{methodName}' couldn't be started!"); return null; }
-        var e = m.Invoke(this, value != null ? new[] { value } : null) as IEnumerator;
-        return e == null ? null : StartCoroutine(e, methodName);
-    }
     public void StopCoroutine(Coroutine routine) { if (routine != null && routine.m_Owner == this) routine.Stop(); }
-    public void StopCoroutine(IEnumerator routine)
-    {
-        if (routine == null) return;
-        foreach (var c in Engine.s_Coroutines.ToArray()) if (c.m_Owner == this && c.m_Root == routine) c.Stop();
-    }
-    public void StopCoroutine(string methodName)
-    {
-        foreach (var c in Engine.s_Coroutines.ToArray()) if (c.m_Owner == this && c.m_MethodName == methodName) c.Stop();
-    }
     public void StopAllCoroutines() => Engine.StopCoroutines(this);
-
-    public void Invoke(string methodName, float time) => Engine.AddInvoke(this, methodName, time, -1f);
     public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.AddInvoke(this, methodName, time, repeatRate);
-    public void CancelInvoke() => Engine.s_Invokes.RemoveAll(i => i.owner == this);
-    public void CancelInvoke(string methodName) => Engine.s_Invokes.RemoveAll(i => i.owner == this && i.method == methodName);
-    public bool IsInvoking() => Engine.s_Invokes.Exists(i => i.owner == this);
-    public bool IsInvoking(string methodName) => Engine.s_Invokes.Exists(i => i.owner == this && i.method == methodName);
-
-    public static void print(object message) => Debug.Log(message);
 }
 
 public class ScriptableObject : Object
@@ -115,14 +79,4 @@ public class ScriptableObject : Object
         Engine.RegisterScriptable(so);
         return so;
     }
-    public static ScriptableObject CreateInstance(string className)
-    {
-        foreach (var a in AppDomain.CurrentDomain.GetAssemblies())
-        {
-            var t = a.GetType(className);
-            if (t != null) return CreateInstance(t);
-        }
-        return null;
-    }
-    public void SetDirty() { }
 }

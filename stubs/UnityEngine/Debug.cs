@@ -11,7 +11,6 @@ public static class Debug
     public static event Action<string, string, LogType> logged;
     // When false, messages are only raised through `logged`, not written to the console.
     public static bool WriteToConsole { get; set; } = true;
-    public static bool isDebugBuild => true;
 
     static void Write(LogType type, object message, Exception e = null)
     {
@@ -24,18 +23,10 @@ public static class Debug
         logged?.Invoke(text, e?.StackTrace ?? "", type);
     }
     public static void Log(object message) => Write(LogType.Log, message);
-    public static void Log(object message, Object context) => Write(LogType.Log, message);
     public static void LogFormat(string format, params object[] args) => Write(LogType.Log, string.Format(format, args));
-    public static void LogFormat(Object context, string format, params object[] args) => Write(LogType.Log, string.Format(format, args));
     public static void LogWarning(object message) => Write(LogType.Warning, message);
-    public static void LogWarning(object message, Object context) => Write(LogType.Warning, message);
-    public static void LogWarningFormat(string format, params object[] args) => Write(LogType.Warning, string.Format(format, args));
     public static void LogError(object message) => Write(LogType.Error, message);
     public static void LogError(object message, Object context) => Write(LogType.Error, message);
     public static void LogErrorFormat(string format, params object[] args) => Write(LogType.Error, string.Format(format, args));
-    public static void LogErrorFormat(Object context, string format, params object[] args) => Write(LogType.Error, string.Format(format, args));
     public static void LogException(Exception e) => Write(LogType.Exception, e?.ToString() ?? "null exception", e);
-    public static void LogException(Exception e, Object context) => LogException(e);
-    public static void Assert(bool condition) { if (!condition) Write(LogType.Assert, "Assertion failed"); }
-    public static void Assert(bool condition, object message) { if (!condition) Write(LogType.Assert, message); }
 }

@@ -83,10 +83,8 @@ public static class Engine
         Camera.ResetState();
         Random.InitState(0);
         EventSystems.EventSystem.ResetState();
-        DarkTonic.MasterAudio.MasterAudio.ResetState();
         BC.GamingPlatforms.GamingPlatformManager.ResetState();
         Rewired.ReInput.Reset();
-        XInputDotNetPure.GamePad.ResetState();
         Physics.ResetState();
     }
 
@@ -103,7 +101,6 @@ public static class Engine
             foreach (var go in s_GameObjects.ToArray())
                 if (!go.m_Destroyed && go.transform.m_Parent == null && !go.m_IsAsset) Activate(go);
     }
-    public static bool IsBuilding => s_Defer > 0;
 
     // A prefab: a GameObject that lives outside the scene (never active, never found, no lifecycle)
     // and serves as the original for Object.Instantiate.
@@ -398,17 +395,6 @@ public static class Engine
             foreach (var c in go.m_Components.ToArray())
                 if (!c.m_Destroyed && type.IsInstanceOfType(c)) yield return c;
         }
-    }
-    internal static int RootIndex(Transform t)
-    {
-        int i = 0;
-        foreach (var go in s_GameObjects)
-        {
-            if (go.m_Destroyed || go.transform.m_Parent != null) continue;
-            if (go.transform == t) return i;
-            i++;
-        }
-        return 0;
     }
     internal static void ApplicationQuit()
     {

@@ -15,10 +15,6 @@ public sealed class GameObject : Object
 
     public GameObject() : this("New Game Object") { }
     public GameObject(string name) : this(name, true) { }
-    public GameObject(string name, params Type[] components) : this(name, true)
-    {
-        foreach (var t in components) AddComponent(t);
-    }
     internal GameObject(string name, bool register, bool rect = false)
     {
         this.name = name;
@@ -47,8 +43,6 @@ public sealed class GameObject : Object
         if (was == now) return;
         if (now) Engine.Activate(this); else Engine.Deactivate(this);
     }
-
-    public bool CompareTag(string t) => tag == t;
 
     internal void ReplaceTransform(Transform t)
     {
@@ -85,23 +79,13 @@ public sealed class GameObject : Object
         foreach (var c in m_Components) if (!c.m_Destroyed && type.IsInstanceOfType(c)) return c;
         return null;
     }
-    public bool TryGetComponent<T>(out T component) { component = GetComponent<T>(); return component != null; }
     public T[] GetComponents<T>() { var l = new List<T>(); GetComponents(l); return l.ToArray(); }
     public void GetComponents<T>(List<T> results)
     {
         results.Clear();
         foreach (var c in m_Components) if (!c.m_Destroyed && c is T t) results.Add(t);
     }
-    public Component[] GetComponents(Type type)
-    {
-        var l = new List<Component>();
-        foreach (var c in m_Components) if (!c.m_Destroyed && type.IsInstanceOfType(c)) l.Add(c);
-        return l.ToArray();
-    }
-
-    public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
     public T GetComponentInChildren<T>(bool includeInactive) => (T)(object)GetComponentInChildren(typeof(T), includeInactive);
-    public Component GetComponentInChildren(Type type) => GetComponentInChildren(type, false);
     public Component GetComponentInChildren(Type type, bool includeInactive)
     {
         if (!includeInactive && !activeInHierarchy) return null;
@@ -115,9 +99,7 @@ public sealed class GameObject : Object
         }
         return null;
     }
-    public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
     public T[] GetComponentsInChildren<T>(bool includeInactive) { var l = new List<T>(); GetComponentsInChildren(includeInactive, l); return l.ToArray(); }
-    public void GetComponentsInChildren<T>(List<T> results) => GetComponentsInChildren(false, results);
     public void GetComponentsInChildren<T>(bool includeInactive, List<T> results)
     {
         results.Clear();
@@ -129,16 +111,9 @@ public sealed class GameObject : Object
         foreach (var c in m_Components) if (!c.m_Destroyed && c is T t) results.Add(t);
         foreach (var child in m_Transform.m_Children.ToArray()) child.gameObject.CollectInChildren(includeInactive, results, false);
     }
-    public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
-    {
-        var l = new List<Component>();
-        CollectInChildren(includeInactive, l, true);
-        return l.FindAll(type.IsInstanceOfType).ToArray();
-    }
 
     public T GetComponentInParent<T>() => GetComponentInParent<T>(false);
     public T GetComponentInParent<T>(bool includeInactive) => (T)(object)GetComponentInParent(typeof(T), includeInactive);
-    public Component GetComponentInParent(Type type) => GetComponentInParent(type, false);
     public Component GetComponentInParent(Type type, bool includeInactive)
     {
         for (var t = m_Transform; t != null; t = t.m_Parent)
@@ -149,39 +124,10 @@ public sealed class GameObject : Object
         }
         return null;
     }
-    public T[] GetComponentsInParent<T>(bool includeInactive = false)
-    {
-        var l = new List<T>();
-        for (var t = m_Transform; t != null; t = t.m_Parent)
-        {
-            if (!includeInactive && !t.gameObject.activeInHierarchy) continue;
-            foreach (var c in t.gameObject.m_Components) if (!c.m_Destroyed && c is T x) l.Add(x);
-        }
-        return l.ToArray();
-    }
-
-    public static GameObject Find(string name)
-    {
-        if (name == null) return null;
-        int slash = name.IndexOf('/', 1);
-        string first = name.TrimStart('/');
-        if (slash > 0) first = name.Substring(0, slash).TrimStart('/');
-        foreach (var go in Engine.s_GameObjects.ToArray())
-        {
-            if (go.m_Destroyed || go.name != first || !go.activeInHierarchy) continue;
-            if (slash < 0) return go;
-            if (go.transform.m_Parent != null) continue;
-            var t = go.transform.Find(name.Substring(slash + 1));
-            if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
-        }
-        return null;
-    }
     public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
     public static GameObject FindGameObjectWithTag(string tag)
     {
         foreach (var go in Engine.s_GameObjects) if (!go.m_Destroyed && go.tag == tag && go.activeInHierarchy) return go;
         return null;
     }
-    public static GameObject[] FindGameObjectsWithTag(string tag) =>
-        Engine.s_GameObjects.FindAll(go => !go.m_Destroyed && go.tag == tag && go.activeInHierarchy).ToArray();
 }

@@ -14,8 +14,6 @@ public static class Input
     public static Vector3 mousePosition { get; private set; }
     public static Vector2 mouseScrollDelta { get; private set; }
     public static string inputString { get; private set; } = "";
-    public static bool mousePresent => true;
-    public static bool anyKey => s_Held.Count > 0 || s_ButtonsHeld.Count > 0;
     public static bool anyKeyDown => s_Down.Count > 0 || s_ButtonsDown.Count > 0;
 
     // ---- host side ----
@@ -27,14 +25,8 @@ public static class Input
     }
     public static void SetMouseButton(int button, bool held) => SetKey(KeyCode.Mouse0 + button, held);
     public static void SetAxis(string name, float value) => s_Axes[name] = value;
-    public static void SetButton(string name, bool held)
-    {
-        if (held) { if (s_ButtonsHeld.Add(name)) s_ButtonsDown.Add(name); }
-        else if (s_ButtonsHeld.Remove(name)) s_ButtonsUp.Add(name);
-    }
     public static void SetMousePosition(Vector3 position) => mousePosition = position;
     public static void SetMouseScrollDelta(Vector2 delta) => mouseScrollDelta = delta;
-    public static void SetInputString(string s) => inputString = s ?? "";
     internal static void EndFrame()
     {
         s_Down.Clear(); s_Up.Clear(); s_ButtonsDown.Clear(); s_ButtonsUp.Clear();
@@ -52,23 +44,6 @@ public static class Input
     public static bool GetKey(KeyCode key) => s_Held.Contains(key);
     public static bool GetKeyDown(KeyCode key) => s_Down.Contains(key);
     public static bool GetKeyUp(KeyCode key) => s_Up.Contains(key);
-    public static bool GetKey(string name) => GetKey(Parse(name));
-    public static bool GetKeyDown(string name) => GetKeyDown(Parse(name));
-    public static bool GetKeyUp(string name) => GetKeyUp(Parse(name));
-    public static bool GetMouseButton(int button) => GetKey(KeyCode.Mouse0 + button);
     public static bool GetMouseButtonDown(int button) => GetKeyDown(KeyCode.Mouse0 + button);
-    public static bool GetMouseButtonUp(int button) => GetKeyUp(KeyCode.Mouse0 + button);
     public static float GetAxis(string name) => s_Axes.TryGetValue(name, out var v) ? v : name == "Mouse ScrollWheel" ? mouseScrollDelta.y : 0f;
-    public static float GetAxisRaw(string name) => GetAxis(name);
-    public static bool GetButton(string name) => s_ButtonsHeld.Contains(name);
-    public static bool GetButtonDown(string name) => s_ButtonsDown.Contains(name);
-    public static bool GetButtonUp(string name) => s_ButtonsUp.Contains(name);
-
-    static KeyCode Parse(string name)
-    {
-        if (string.IsNullOrEmpty(name)) return KeyCode.None;
-        string n = name.Replace(" ", "");
-        if (n.Length == 1 && char.IsDigit(n[0])) return KeyCode.Alpha0 + (n[0] - '0');
-        return System.Enum.TryParse(n, true, out KeyCode k) ? k : KeyCode.None;
-    }
 }

@@ -4,9 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine;
 
-[Flags]
-public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61 }
-
 public class Object
 {
     static int s_NextId;
@@ -18,8 +15,6 @@ public class Object
     public string name { get => GetName(); set => SetName(value); }
     internal virtual string GetName() => m_Name;
     internal virtual void SetName(string value) => m_Name = value ?? "";
-    public HideFlags hideFlags { get; set; }
-    public int GetInstanceID() => m_InstanceID;
 
     internal virtual Object ShallowCopy()
     {
@@ -46,12 +41,6 @@ public class Object
     public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Cloner.Clone(original, parent, false, null, null);
     public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Cloner.Clone(original, parent, worldPositionStays, null, null);
     public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Cloner.Clone(original, null, true, position, rotation);
-    public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Cloner.Clone(original, parent, true, position, rotation);
-    public static Object Instantiate(Object original) => Cloner.Clone(original, null, false, null, null);
-    public static Object Instantiate(Object original, Transform parent) => Cloner.Clone(original, parent, false, null, null);
-    public static Object Instantiate(Object original, Transform parent, bool worldPositionStays) => Cloner.Clone(original, parent, worldPositionStays, null, null);
-    public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Cloner.Clone(original, null, true, position, rotation);
-    public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) => Cloner.Clone(original, parent, true, position, rotation);
 
     // Destruction
     public static void Destroy(Object obj) => Destroy(obj, 0f);
@@ -62,7 +51,6 @@ public class Object
         else if (!obj.m_PendingDestroy) { obj.m_PendingDestroy = true; Engine.s_DestroyQueue.Add(obj); }
     }
     public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
-    public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) => Engine.DestroyNow(obj);
     public static void DontDestroyOnLoad(Object target)
     {
         GameObject go = target as GameObject ?? (target as Component)?.gameObject;
@@ -77,11 +65,6 @@ public class Object
         foreach (var o in Engine.FindAll(typeof(T), includeInactive)) return (T)o;
         return null;
     }
-    public static Object FindObjectOfType(Type type, bool includeInactive = false)
-    {
-        foreach (var o in Engine.FindAll(type, includeInactive)) return o;
-        return null;
-    }
     public static T[] FindObjectsOfType<T>() where T : Object => FindObjectsOfType<T>(false);
     public static T[] FindObjectsOfType<T>(bool includeInactive) where T : Object
     {
@@ -89,5 +72,4 @@ public class Object
         foreach (var o in Engine.FindAll(typeof(T), includeInactive)) list.Add((T)o);
         return list.ToArray();
     }
-    public static Object[] FindObjectsOfType(Type type, bool includeInactive = false) => new List<Object>(Engine.FindAll(type, includeInactive)).ToArray();
 }

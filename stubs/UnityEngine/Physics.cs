@@ -12,7 +12,6 @@ public class Collider : Component
 {
     public bool enabled { get; set; } = true;
     public bool isTrigger { get; set; }
-    public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>(true);
     public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
 }
 public class BoxCollider : Collider
@@ -27,7 +26,6 @@ public class Rigidbody : Component
     public Vector3 velocity { get; set; }
     public Vector3 angularVelocity { get; set; }
     public float mass { get; set; } = 1f;
-    public bool useGravity { get; set; } = true;
     public bool isKinematic { get; set; }
     public Vector3 position { get => transform.position; set => transform.position = value; }
     public Quaternion rotation { get => transform.rotation; set => transform.rotation = value; }
@@ -43,22 +41,14 @@ public class Rigidbody : Component
 
 public struct ContactPoint
 {
-    public Vector3 point { get; set; }
-    public Vector3 normal { get; set; }
 }
 public class Collision
 {
-    public Collider collider { get; set; }
-    public GameObject gameObject => collider != null ? collider.gameObject : null;
-    public Transform transform => collider != null ? collider.transform : null;
-    public Vector3 relativeVelocity { get; set; }
-    public ContactPoint[] contacts { get; set; } = new ContactPoint[0];
 }
 
 public static class Physics
 {
     public const int DefaultRaycastLayers = -5;
-    public static bool Raycast(Ray ray, out RaycastHit hit) => Raycast(ray.origin, ray.direction, out hit);
     public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => Raycast(ray.origin, ray.direction, out hit, maxDistance, layerMask, q);
     // Casts against the bounds of the enabled colliders of active objects; the nearest one is hit. As in the
     // engine, a collider that holds the ray's start is not hit.
@@ -87,7 +77,6 @@ public static class Physics
         }
         return hit.collider != null;
     }
-    public static RaycastHit[] BoxCastAll(Vector3 center, Vector3 halfExtents, Vector3 direction) => new RaycastHit[0];
     public static RaycastHit[] BoxCastAll(Vector3 center, Vector3 halfExtents, Vector3 direction, Quaternion orientation, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => new RaycastHit[0];
     static readonly System.Collections.Generic.Dictionary<Collider, System.Collections.Generic.HashSet<Collider>> s_Overlaps = new System.Collections.Generic.Dictionary<Collider, System.Collections.Generic.HashSet<Collider>>();
 
@@ -119,18 +108,12 @@ public static class Physics
     }
 
     internal static void ResetState() => s_Overlaps.Clear();
-
-    public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = -1, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => new Collider[0];
 }
 
 [Serializable]
 public struct LayerMask
 {
     static readonly List<string> s_Names = new List<string> { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "" };
-    int m_Mask;
-    public int value { get => m_Mask; set => m_Mask = value; }
-    public static implicit operator int(LayerMask m) => m.m_Mask;
-    public static implicit operator LayerMask(int i) => new LayerMask { m_Mask = i };
     // Unknown names get the next free layer (from 8 up), so a name maps to the same layer for the whole run.
     public static int NameToLayer(string name)
     {
@@ -141,7 +124,6 @@ public struct LayerMask
         s_Names.Add(name);
         return s_Names.Count - 1;
     }
-    public static string LayerToName(int layer) => layer >= 0 && layer < s_Names.Count ? s_Names[layer] : "";
     public static int GetMask(params string[] names)
     {
         int m = 0;

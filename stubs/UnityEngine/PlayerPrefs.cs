@@ -12,7 +12,6 @@ public static class PlayerPrefs
     public static void SetString(string key, string value) => s_Values[key] = value ?? "";
     public static int GetInt(string key) => GetInt(key, 0);
     public static int GetInt(string key, int defaultValue) => s_Values.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
-    public static float GetFloat(string key) => GetFloat(key, 0f);
     public static float GetFloat(string key, float defaultValue) => s_Values.TryGetValue(key, out var v) && v is float f ? f : defaultValue;
     public static string GetString(string key) => GetString(key, "");
     public static string GetString(string key, string defaultValue) => s_Values.TryGetValue(key, out var v) && v is string s ? s : defaultValue;

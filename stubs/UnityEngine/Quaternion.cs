@@ -16,7 +16,6 @@ public struct Quaternion : IEquatable<Quaternion>
         get => ToEuler(this);
         set => this = Euler(value);
     }
-    public Quaternion normalized => Normalize(this);
 
     public static Quaternion Normalize(Quaternion q)
     {
@@ -135,7 +134,6 @@ public struct Quaternion : IEquatable<Quaternion>
         float wa = (float)Math.Sin((1f - t) * th) / s, wb = (float)Math.Sin(t * th) / s;
         return new Quaternion(a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb);
     }
-    public static Quaternion Lerp(Quaternion a, Quaternion b, float t) => LerpUnclamped(a, b, Mathf.Clamp01(t));
     public static Quaternion LerpUnclamped(Quaternion a, Quaternion b, float t)
     {
         if (Dot(a, b) < 0f) b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
@@ -170,13 +168,10 @@ public struct Quaternion : IEquatable<Quaternion>
 [Serializable]
 public struct Matrix4x4
 {
-    public float m00, m01, m02, m03, m10, m11, m12, m13, m20, m21, m22, m23, m30, m31, m32, m33;
-    public static Matrix4x4 identity => new Matrix4x4 { m00 = 1f, m11 = 1f, m22 = 1f, m33 = 1f };
+    public float m00, m01, m02, m03, m10, m11, m12, m13, m20, m21, m22, m23, m33;
     public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s)
     {
         Vector3 r = q * new Vector3(s.x, 0f, 0f), u = q * new Vector3(0f, s.y, 0f), f = q * new Vector3(0f, 0f, s.z);
         return new Matrix4x4 { m00 = r.x, m01 = u.x, m02 = f.x, m03 = pos.x, m10 = r.y, m11 = u.y, m12 = f.y, m13 = pos.y, m20 = r.z, m21 = u.z, m22 = f.z, m23 = pos.z, m33 = 1f };
     }
-    public Vector3 MultiplyPoint3x4(Vector3 p) => new Vector3(m00 * p.x + m01 * p.y + m02 * p.z + m03, m10 * p.x + m11 * p.y + m12 * p.z + m13, m20 * p.x + m21 * p.y + m22 * p.z + m23);
-    public Vector3 MultiplyVector(Vector3 v) => new Vector3(m00 * v.x + m01 * v.y + m02 * v.z, m10 * v.x + m11 * v.y + m12 * v.z, m20 * v.x + m21 * v.y + m22 * v.z);
 }

@@ -5,7 +5,6 @@ namespace UnityEngine;
 
 public sealed class RectTransform : Transform
 {
-    public enum Edge { Left, Right, Top, Bottom }
     public enum Axis { Horizontal, Vertical }
 
     internal Vector2 m_AnchorMin = new Vector2(0.5f, 0.5f), m_AnchorMax = new Vector2(0.5f, 0.5f);
@@ -43,11 +42,6 @@ public sealed class RectTransform : Transform
         get => (Vector2)localPosition - AnchorReference;
         set { Vector2 p = value + AnchorReference; localPosition = new Vector3(p.x, p.y, localPosition.z); }
     }
-    public Vector3 anchoredPosition3D
-    {
-        get { Vector2 a = anchoredPosition; return new Vector3(a.x, a.y, localPosition.z); }
-        set { anchoredPosition = value; localPosition = new Vector3(localPosition.x, localPosition.y, value.z); }
-    }
     public Vector2 anchorMin { get => m_AnchorMin; set { Vector2 a = anchoredPosition; m_AnchorMin = value; anchoredPosition = a; } }
     public Vector2 anchorMax { get => m_AnchorMax; set { Vector2 a = anchoredPosition; m_AnchorMax = value; anchoredPosition = a; } }
     public Vector2 pivot { get => m_Pivot; set { Vector2 a = anchoredPosition; m_Pivot = value; anchoredPosition = a; } }
@@ -62,45 +56,12 @@ public sealed class RectTransform : Transform
         }
     }
 
-    public Vector2 offsetMin
-    {
-        get => anchoredPosition - Vector2.Scale(m_SizeDelta, m_Pivot);
-        set
-        {
-            Vector2 d = value - offsetMin;
-            m_SizeDelta -= d;
-            anchoredPosition += Vector2.Scale(d, Vector2.one - m_Pivot);
-        }
-    }
-    public Vector2 offsetMax
-    {
-        get => anchoredPosition + Vector2.Scale(m_SizeDelta, Vector2.one - m_Pivot);
-        set
-        {
-            Vector2 d = value - offsetMax;
-            m_SizeDelta += d;
-            anchoredPosition += Vector2.Scale(d, m_Pivot);
-        }
-    }
-
     public void SetSizeWithCurrentAnchors(Axis axis, float size)
     {
         int i = (int)axis;
         Vector2 s = m_SizeDelta;
         s[i] = size - ParentRect.size[i] * (m_AnchorMax[i] - m_AnchorMin[i]);
         m_SizeDelta = s;
-    }
-    public void SetInsetAndSizeFromParentEdge(Edge edge, float inset, float size)
-    {
-        int axis = edge == Edge.Top || edge == Edge.Bottom ? 1 : 0;
-        bool end = edge == Edge.Top || edge == Edge.Right;
-        float anchor = end ? 1f : 0f;
-        Vector2 amin = m_AnchorMin, amax = m_AnchorMax, sd = m_SizeDelta;
-        amin[axis] = anchor; amax[axis] = anchor; sd[axis] = size;
-        m_AnchorMin = amin; m_AnchorMax = amax; m_SizeDelta = sd;
-        Vector2 ap = anchoredPosition;
-        ap[axis] = end ? -inset - size * (1f - m_Pivot[axis]) : inset + size * m_Pivot[axis];
-        anchoredPosition = ap;
     }
 
     public void GetLocalCorners(Vector3[] corners)
@@ -116,5 +77,4 @@ public sealed class RectTransform : Transform
         GetLocalCorners(corners);
         for (int i = 0; i < 4; i++) corners[i] = TransformPoint(corners[i]);
     }
-    public void ForceUpdateRectTransforms() { }
 }

@@ -8,12 +8,8 @@ namespace UnityEngine;
 public class Renderer : Component
 {
     Material[] m_Materials = new Material[0];
-    MaterialPropertyBlock m_Block;
-    public bool enabled { get; set; } = true;
-    public int sortingOrder { get; set; }
     public Bounds bounds { get; set; }
     public Material sharedMaterial { get => m_Materials.Length > 0 ? m_Materials[0] : null; set { if (m_Materials.Length == 0) m_Materials = new Material[1]; m_Materials[0] = value; } }
-    public Material[] sharedMaterials { get => (Material[])m_Materials.Clone(); set => m_Materials = (Material[])(value ?? new Material[0]).Clone(); }
     public Material material
     {
         get
@@ -23,16 +19,8 @@ public class Renderer : Component
         }
         set => sharedMaterial = value;
     }
-    public Material[] materials { get => sharedMaterials; set => sharedMaterials = value; }
-    public void SetPropertyBlock(MaterialPropertyBlock block) => m_Block = block;
-    public void GetPropertyBlock(MaterialPropertyBlock dest) { dest.Clear(); if (m_Block != null) dest.CopyFrom(m_Block); }
 }
 public class MeshRenderer : Renderer { }
-public class SpriteRenderer : Renderer
-{
-    public Sprite sprite { get; set; }
-    public Color color { get; set; } = Color.white;
-}
 public class MeshFilter : Component
 {
     public Mesh sharedMesh { get; set; }
@@ -40,9 +28,6 @@ public class MeshFilter : Component
 }
 public class Mesh : Object
 {
-    public Vector3[] vertices { get; set; } = new Vector3[0];
-    public int[] triangles { get; set; } = new int[0];
-    public Bounds bounds { get; set; }
 }
 
 public class Shader : Object
@@ -78,24 +63,13 @@ public class Material : Object
         return m;
     }
     public Shader shader { get; set; }
-    public int renderQueue { get; set; } = -1;
     public bool enableInstancing { get; set; }
     public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
-    public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
 
     T Get<T>(string n, T def) => m_Props.TryGetValue(n, out var v) && v is T t ? t : def;
-    public bool HasProperty(string n) => m_Props.ContainsKey(n);
-    public bool HasProperty(int id) => HasProperty(Shader.IdToName(id));
     public void SetFloat(string n, float v) => m_Props[n] = v;
-    public void SetFloat(int id, float v) => SetFloat(Shader.IdToName(id), v);
-    public float GetFloat(string n) => Get(n, 0f);
-    public float GetFloat(int id) => GetFloat(Shader.IdToName(id));
     public void SetColor(string n, Color v) => m_Props[n] = v;
-    public void SetColor(int id, Color v) => SetColor(Shader.IdToName(id), v);
     public Color GetColor(string n) => Get(n, n == "_Color" ? Color.white : default(Color));
-    public Color GetColor(int id) => GetColor(Shader.IdToName(id));
-    public void SetTexture(string n, Texture v) => m_Props[n] = v;
-    public Texture GetTexture(string n) => Get<Texture>(n, null);
     public void CopyPropertiesFromMaterial(Material m)
     {
         m_Props = new Dictionary<string, object>(m.m_Props);
@@ -105,16 +79,8 @@ public class Material : Object
 public sealed class MaterialPropertyBlock
 {
     readonly Dictionary<string, object> m_Props = new Dictionary<string, object>();
-    public bool isEmpty => m_Props.Count == 0;
-    public void Clear() => m_Props.Clear();
-    internal void CopyFrom(MaterialPropertyBlock b) { foreach (var kv in b.m_Props) m_Props[kv.Key] = kv.Value; }
-    public void SetFloat(string n, float v) => m_Props[n] = v;
-    public void SetFloat(int id, float v) => SetFloat(Shader.IdToName(id), v);
-    public float GetFloat(string n) => m_Props.TryGetValue(n, out var v) && v is float f ? f : 0f;
     public void SetColor(string n, Color v) => m_Props[n] = v;
     public void SetColor(int id, Color v) => SetColor(Shader.IdToName(id), v);
-    public Color GetColor(string n) => m_Props.TryGetValue(n, out var v) && v is Color c ? c : default;
-    public Color GetColor(int id) => GetColor(Shader.IdToName(id));
 }
 
 public class Texture : Object
@@ -178,8 +144,6 @@ public class RenderTexture : Texture
 {
     public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; }
     public bool enableRandomWrite { get; set; }
-    public bool Create() => true;
-    public void Release() { }
 }
 
 public class Sprite : Object
@@ -208,14 +172,11 @@ public class TextAsset : Object
     public TextAsset() : this("") { }
     public TextAsset(string text) { this.text = text ?? ""; }
     public string text { get; }
-    public byte[] bytes => System.Text.Encoding.UTF8.GetBytes(text);
     public override string ToString() => text;
 }
-public class Font : Object { }
 
 public static class Graphics
 {
-    public static void DrawMesh(Mesh mesh, Matrix4x4 matrix, Material material, int layer) { }
     public static void DrawMesh(Mesh mesh, Matrix4x4 matrix, Material material, int layer, Camera camera, int submeshIndex, MaterialPropertyBlock properties) { }
 }
 
@@ -228,12 +189,11 @@ public class ComputeShader : Object
     public ComputeBuffer GetBuffer(int kernel, string name) => m_Buffers.TryGetValue(kernel + "/" + name, out var b) ? b : null;
     public int FindKernel(string name) { int i = m_Kernels.IndexOf(name); if (i < 0) { m_Kernels.Add(name); i = m_Kernels.Count - 1; } return i; }
     public void SetInt(string name, int v) { }
-    public void SetFloat(string name, float v) { }
     public void SetTexture(int kernel, string name, Texture t) { }
     public void SetBuffer(int kernel, string name, ComputeBuffer b) => m_Buffers[kernel + "/" + name] = b;
     public void Dispatch(int kernel, int x, int y, int z) { }
 }
-public class ComputeBuffer : IDisposable
+public class ComputeBuffer
 {
     Array m_Data;
     public ComputeBuffer(int count, int stride) { this.count = count; this.stride = stride; }
@@ -241,8 +201,6 @@ public class ComputeBuffer : IDisposable
     public int stride { get; }
     public void SetData(Array data) => m_Data = (Array)data.Clone();
     public void GetData(Array data) { if (m_Data != null) Array.Copy(m_Data, data, Math.Min(m_Data.Length, data.Length)); }
-    public void Release() => m_Data = null;
-    public void Dispose() => Release();
 }
 
 // Immediate-mode GUI: OnGUI is never called by the stand-in, so these draw nothing.

@@ -13,8 +13,6 @@ public static class Time
     public static float deltaTime { get; private set; }
     public static float unscaledTime => (float)s_Unscaled;
     public static float unscaledDeltaTime { get; private set; }
-    public static float realtimeSinceStartup => (float)s_Realtime;
-    public static float timeSinceLevelLoad => (float)(s_Time - s_LevelLoad);
     public static float fixedDeltaTime { get; set; } = 0.02f;
     // Unity clamps deltaTime to this (default 1/3 s); here the default is no clamp, so Step(dt) advances exactly dt.
     public static float maximumDeltaTime { get; set; } = float.PositiveInfinity;
@@ -46,21 +44,14 @@ public static class Time
         maximumDeltaTime = float.PositiveInfinity;
     }
 }
-
-public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16, PS4 = 25, XboxOne = 27, Switch = 32, GameCoreXboxSeries = 36, GameCoreXboxOne = 37, PS5 = 38 }
 public enum SystemLanguage { Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian, Faroese, Finnish, French, German, Greek, Hebrew, Hungarian, Icelandic, Indonesian, Italian, Japanese, Korean, Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian, Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown }
 public enum CursorLockMode { None, Locked, Confined }
 
 public static class Application
 {
     static string s_DataPath;
-    public static bool isPlaying => true;
-    public static bool isEditor => false;
     public static bool isFocused { get; set; } = true;
-    public static RuntimePlatform platform { get; set; } = RuntimePlatform.WindowsPlayer;
     public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
-    public static string version { get; set; } = "1.0";
-    public static string productName { get; set; } = "Game";
     public static int targetFrameRate { get; set; } = -1;
     public static bool HasQuit { get; private set; }
     public static string persistentDataPath

@@ -78,7 +78,6 @@ public class Transform : Component, IEnumerable
     public void SetPositionAndRotation(Vector3 p, Quaternion r) { position = p; rotation = r; }
 
     public Transform GetChild(int index) => m_Children[index];
-    public int GetSiblingIndex() => m_Parent != null ? m_Parent.m_Children.IndexOf(this) : Engine.RootIndex(this);
     public void SetSiblingIndex(int index)
     {
         if (m_Parent == null) return;
@@ -88,8 +87,6 @@ public class Transform : Component, IEnumerable
     }
     public void SetAsFirstSibling() => SetSiblingIndex(0);
     public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-    public void DetachChildren() { foreach (var c in m_Children.ToArray()) c.SetParent(null, true); }
-    public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t.m_Parent) if (t == p) return true; return false; }
     public Transform Find(string n)
     {
         Transform cur = this;
@@ -125,7 +122,6 @@ public class Transform : Component, IEnumerable
     public Vector3 lossyScale => m_Parent != null ? Vector3.Scale(m_Parent.lossyScale, m_LocalScale) : m_LocalScale;
 
     public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
-    public Vector3 right { get => rotation * Vector3.right; set => rotation = Quaternion.FromToRotation(Vector3.right, value); }
     public Vector3 up { get => rotation * Vector3.up; set => rotation = Quaternion.FromToRotation(Vector3.up, value); }
 
     public Vector3 TransformPoint(Vector3 p)
@@ -139,31 +135,12 @@ public class Transform : Component, IEnumerable
         v = Quaternion.Inverse(m_LocalRotation) * (v - m_LocalPosition);
         return new Vector3(Div(v.x, m_LocalScale.x), Div(v.y, m_LocalScale.y), Div(v.z, m_LocalScale.z));
     }
-    public Vector3 TransformDirection(Vector3 d) => rotation * d;
-    public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
-    public void Translate(Vector3 t) => Translate(t, Space.Self);
-    public void Translate(Vector3 t, Space space) => position += space == Space.Self ? TransformDirection(t) : t;
-    public void Rotate(Vector3 euler, Space space = Space.Self)
-    {
-        Quaternion q = Quaternion.Euler(euler);
-        if (space == Space.Self) localRotation = m_LocalRotation * q;
-        else rotation = q * rotation;
-    }
-    public void Rotate(float x, float y, float z, Space space = Space.Self) => Rotate(new Vector3(x, y, z), space);
     public void Rotate(Vector3 axis, float angle, Space space = Space.Self)
     {
         if (space == Space.Self) localRotation = m_LocalRotation * Quaternion.AngleAxis(angle, axis);
         else rotation = Quaternion.AngleAxis(angle, axis) * rotation;
     }
-    public void RotateAround(Vector3 point, Vector3 axis, float angle)
-    {
-        Quaternion q = Quaternion.AngleAxis(angle, axis);
-        position = point + q * (position - point);
-        rotation = q * rotation;
-    }
     public void LookAt(Transform target) => LookAt(target.position, Vector3.up);
-    public void LookAt(Transform target, Vector3 worldUp) => LookAt(target.position, worldUp);
-    public void LookAt(Vector3 worldPosition) => LookAt(worldPosition, Vector3.up);
     public void LookAt(Vector3 worldPosition, Vector3 worldUp)
     {
         Vector3 d = worldPosition - position;

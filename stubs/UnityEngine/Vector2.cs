@@ -16,31 +16,14 @@ public struct Vector2 : IEquatable<Vector2>
     }
 
     public static Vector2 zero => new Vector2(0f, 0f);
-    public static Vector2 one => new Vector2(1f, 1f);
-    public static Vector2 up => new Vector2(0f, 1f);
     public static Vector2 down => new Vector2(0f, -1f);
-    public static Vector2 left => new Vector2(-1f, 0f);
-    public static Vector2 right => new Vector2(1f, 0f);
-
-    public float magnitude => (float)Math.Sqrt(x * x + y * y);
     public float sqrMagnitude => x * x + y * y;
-    public Vector2 normalized { get { float m = magnitude; return m > 1E-05f ? this / m : zero; } }
-    public void Normalize() => this = normalized;
-    public void Set(float nx, float ny) { x = nx; y = ny; }
-
-    public static float Dot(Vector2 a, Vector2 b) => a.x * b.x + a.y * b.y;
-    public static float Distance(Vector2 a, Vector2 b) => (a - b).magnitude;
     public static Vector2 Scale(Vector2 a, Vector2 b) => new Vector2(a.x * b.x, a.y * b.y);
-    public static Vector2 Lerp(Vector2 a, Vector2 b, float t) => LerpUnclamped(a, b, Mathf.Clamp01(t));
     public static Vector2 LerpUnclamped(Vector2 a, Vector2 b, float t) => new Vector2(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t);
     public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
     public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
-    public static Vector2 operator -(Vector2 a) => new Vector2(-a.x, -a.y);
     public static Vector2 operator *(Vector2 a, Vector2 b) => new Vector2(a.x * b.x, a.y * b.y);
-    public static Vector2 operator /(Vector2 a, Vector2 b) => new Vector2(a.x / b.x, a.y / b.y);
     public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
-    public static Vector2 operator *(float d, Vector2 a) => new Vector2(a.x * d, a.y * d);
-    public static Vector2 operator /(Vector2 a, float d) => new Vector2(a.x / d, a.y / d);
     public static bool operator ==(Vector2 a, Vector2 b) => (a - b).sqrMagnitude < 9.99999944E-11f;
     public static bool operator !=(Vector2 a, Vector2 b) => !(a == b);
 
@@ -55,14 +38,7 @@ public struct Vector2Int : IEquatable<Vector2Int>
 {
     public int x, y;
     public Vector2Int(int x, int y) { this.x = x; this.y = y; }
-    public static Vector2Int zero => new Vector2Int(0, 0);
-    public static Vector2Int one => new Vector2Int(1, 1);
-    public static Vector2Int operator +(Vector2Int a, Vector2Int b) => new Vector2Int(a.x + b.x, a.y + b.y);
-    public static Vector2Int operator -(Vector2Int a, Vector2Int b) => new Vector2Int(a.x - b.x, a.y - b.y);
-    public static bool operator ==(Vector2Int a, Vector2Int b) => a.x == b.x && a.y == b.y;
-    public static bool operator !=(Vector2Int a, Vector2Int b) => !(a == b);
-    public static implicit operator Vector2(Vector2Int v) => new Vector2(v.x, v.y);
-    public bool Equals(Vector2Int o) => this == o;
+    public bool Equals(Vector2Int o) => x == o.x && y == o.y;
     public override bool Equals(object o) => o is Vector2Int v && Equals(v);
     public override int GetHashCode() => HashCode.Combine(x, y);
     public override string ToString() => $"({x}, {y})";
@@ -73,17 +49,8 @@ public struct Vector4 : IEquatable<Vector4>
 {
     public float x, y, z, w;
     public Vector4(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
-    public static Vector4 zero => new Vector4(0f, 0f, 0f, 0f);
     public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z + w * w);
-    public static Vector4 operator +(Vector4 a, Vector4 b) => new Vector4(a.x + b.x, a.y + b.y, a.z + b.z, a.w + b.w);
     public static Vector4 operator -(Vector4 a, Vector4 b) => new Vector4(a.x - b.x, a.y - b.y, a.z - b.z, a.w - b.w);
-    public static Vector4 operator *(Vector4 a, float d) => new Vector4(a.x * d, a.y * d, a.z * d, a.w * d);
-    public static bool operator ==(Vector4 a, Vector4 b) => a.Equals(b);
-    public static bool operator !=(Vector4 a, Vector4 b) => !a.Equals(b);
-    public static implicit operator Vector4(Vector3 v) => new Vector4(v.x, v.y, v.z, 0f);
-    public static implicit operator Vector3(Vector4 v) => new Vector3(v.x, v.y, v.z);
-    public static implicit operator Vector4(Vector2 v) => new Vector4(v.x, v.y, 0f, 0f);
-    public static implicit operator Vector2(Vector4 v) => new Vector2(v.x, v.y);
     public bool Equals(Vector4 o) => x == o.x && y == o.y && z == o.z && w == o.w;
     public override bool Equals(object o) => o is Vector4 v && Equals(v);
     public override int GetHashCode() => HashCode.Combine(x, y, z, w);
