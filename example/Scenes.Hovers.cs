@@ -78,7 +78,7 @@ public static partial class Scenes
         if (!Prices.Exists(x => x.id == 7))
         {
             Prices.Add(new ItemPrice { type = AssetBundleType.PRODUCT, id = 7, price = 3f });
-            Game.Configurations.Pizza.SlicedProducts.SlicedProducts.Add(new SlicedProductData { ProductID = 7, Type = BemarInsidesType.Sliced, ResultProductID = 7 });
+            Game.Configurations.Pizza.SlicedProducts.SlicedProducts.Add(new SlicedProductData { ProductID = 7, Type = BemarInsidesType.Sliced });
         }
 
         HoverThing<Product>("Tomato", shelf, new Vector3(-0.6f, 1f, 1.2f)).group = tomatoGroup;

@@ -88,7 +88,7 @@ public static partial class Scenes
 
         var bottle = Add<InfiniteFluidProductWithFill>("OilBottle", root);
         bottle.transform.position = new Vector3(8f, 1f, 0f);
-        bottle.Set("mass", 200f).Set("pourRate", 50f).Set("Fill", Object("Fill", bottle.transform));
+        bottle.Set("mass", 200f).Set("Fill", Object("Fill", bottle.transform));
 
         var shield = Add<DartsShieldSlowMontion>("DartsShield", root);
         shield.transform.position = new Vector3(-8f, 1f, 0f);

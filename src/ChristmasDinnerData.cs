@@ -6,8 +6,6 @@ using System;
 [Serializable]
 public class ChristmasDinnerData
 {
-    public int guests;
-    public int courses;
     public int gameTime;
     public int cardboardsNumber;
     public bool newGame;

@@ -18,9 +18,6 @@ public class Clickable : MonoBehaviour, IClickable
 
     public bool IsHovered { get; private set; }
 
-    /// <summary>Whether the outline shows now.</summary>
-    public bool OutlineShown { get; private set; }
-
     public virtual void Awake()
     {
     }
@@ -51,9 +48,9 @@ public class Clickable : MonoBehaviour, IClickable
             CS.GUI.GUIKitchen.Me?.hoverWindow?.Hide(this);
     }
 
+    /// <summary>Shows or hides the outline, which the stand-in engine does not draw.</summary>
     public void ShowOutline(bool show, bool beforeClick)
     {
-        OutlineShown = show;
     }
 
     /// <summary>A rifle in the player's hands shoots; it clicks nothing.</summary>

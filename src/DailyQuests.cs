@@ -11,7 +11,6 @@ public class DailyQuests
     [Serializable]
     public class Quest
     {
-        public string id;
         public int experience;
         public bool done;
     }

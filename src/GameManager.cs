@@ -31,15 +31,8 @@ public class GameManager : Singleton<GameManager>
 
     private float timeScaleBeforePause = 1f;
 
-    /// <summary>What the started game was set to in the menu, for the kitchen to read.</summary>
-    public int LevelStart { get; private set; }
-    public int Difficulty { get; private set; } = -1;
+    /// <summary>Whether the started game was set in the menu to play its tutorial, for the kitchen to read.</summary>
     public bool TutorialActive { get; private set; }
-    public bool FastDeliveryActive { get; private set; }
-    public int TimeInMinutes { get; private set; }
-    public int StarsTarget { get; private set; }
-    public bool UseClassicRecipes { get; private set; }
-    public ChristmasDinnerData ChristmasDinnerData { get; private set; }
     /// <summary>Raised once a loaded scene has started (its objects ran Start).</summary>
     public event Action OnLoadSceneComplete;
 
@@ -75,24 +68,18 @@ public class GameManager : Singleton<GameManager>
 
     public void StartBaseCareer(string kitchenId, int levelStart = 0, int difficulty = -1, bool startTutorial = false, bool fadeOut = true, bool newGame = true)
     {
-        LevelStart = levelStart;
-        Difficulty = difficulty;
         TutorialActive = startTutorial;
         StartGame(GameState.Career, kitchenId);
     }
 
     public void StartFoodNetwork(string kitchenId, int timeInMinutes, int starsTarget, bool useClassicRecipes, bool tutorial, bool fadeOut)
     {
-        TimeInMinutes = timeInMinutes;
-        StarsTarget = starsTarget;
-        UseClassicRecipes = useClassicRecipes;
         TutorialActive = tutorial;
         StartGame(GameState.FoodNetwork, kitchenId);
     }
 
     public void StartChristmasDinner(string kitchenId, ChristmasDinnerData data, bool fadeOut)
     {
-        ChristmasDinnerData = data;
         TutorialActive = data.withTutorial;
         StartGame(GameState.ChristmasDinner, kitchenId);
     }
@@ -112,7 +99,6 @@ public class GameManager : Singleton<GameManager>
     public void StartShelter(string kitchenId, bool tutorialActive, bool fastDeliveryActive, bool fadeOut, bool newGame)
     {
         TutorialActive = tutorialActive;
-        FastDeliveryActive = fastDeliveryActive;
         StartGame(GameState.Shelter, kitchenId);
     }
 

@@ -3,5 +3,4 @@
 /// </summary>
 public interface IGUIInitializable
 {
-    bool Initialized { get; set; }
 }

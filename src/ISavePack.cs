@@ -6,7 +6,4 @@ using System.Collections.Generic;
 public interface ISavePack
 {
     void AfterLoad();
-    void BeforeSave();
-    bool BinaryData(out int id, out byte[] data);
-    void DeserializeBinary(Dictionary<int, byte[]> data);
 }

@@ -3,7 +3,5 @@
 /// </summary>
 public interface ISaveable
 {
-    bool SaveInDefaultSave { get; }
-    int SavePriority { get; }
     ISavePack SaveYourself();
 }

@@ -10,7 +10,6 @@ public class Initialization : MonoBehaviour
     /// <summary>A system that sets itself up and then calls back.</summary>
     public interface IInitializable
     {
-        void Initialize(Action initialized);
     }
 
     private void Awake()

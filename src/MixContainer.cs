@@ -4,8 +4,6 @@
  */
 public class MixContainer : Container
 {
-    public bool IsMixing { get; private set; }
-
     public void StartMix()
     {
         SetMixing(true);
@@ -18,7 +16,6 @@ public class MixContainer : Container
 
     private void SetMixing(bool mixing)
     {
-        IsMixing = mixing;
         foreach (SpawnPoint spawnPoint in spawnPoints)
         {
             if (spawnPoint is MixContainerSpawnPoint slot)

@@ -10,8 +10,6 @@ public static class MovableBackup
 {
     private static readonly List<GameObject> backups = new List<GameObject>();
 
-    public static IEnumerable<GameObject> Backups => backups.Where(x => x != null);
-
     public static void AddBackup(GameObject movable, bool replace)
     {
         if (replace || !backups.Contains(movable))

@@ -10,12 +10,9 @@ public class Player : Singleton<Player>
 {
     public List<PlayerActionAbility> schoolAbilities = new List<PlayerActionAbility>();
 
-    /// <summary>Whether the player runs rather than walks.</summary>
-    public bool IsRunning;
-
+    /// <summary>The player stops running; this code has no running.</summary>
     public void ClearIsRuning()
     {
-        IsRunning = false;
     }
 
     /// <summary>The slot in the player's hand.</summary>

@@ -6,7 +6,6 @@ using System;
 [Serializable]
 public class RecipeEvent
 {
-    public string eventName;
     public Recipe recipe;
 
     public void SetRecipe(RecipesManager.RecipeStart recipeStart)

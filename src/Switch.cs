@@ -15,10 +15,6 @@ public abstract class Switch : Tool, ISaveable
     /// <summary>The transform whose rotation the save keeps.</summary>
     public virtual Transform TransformRotateSaveFor => transform;
 
-    public bool SaveInDefaultSave => true;
-
-    public int SavePriority => 0;
-
     public abstract ISavePack SaveYourself();
 
     protected virtual void OnDestroy()

@@ -15,9 +15,4 @@ public class Tools
             tools[tool.id] = tool;
         }
     }
-
-    public T GetTool<T>(int id) where T : Tool
-    {
-        return tools.TryGetValue(id, out Tool tool) && tool != null ? tool as T : null;
-    }
 }

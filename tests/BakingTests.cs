@@ -85,7 +85,7 @@ public class BakingTests
         Assert.Equal("4", mainCount.text);
         Assert.Equal("icon_other", panel.Find("Main/Icon").GetComponent<Image>().sprite.name);
 
-        IPhoneNotificationPanel notifications = PhoneController.Me.NotificationPanel;
+        var notifications = (NotificationPanel)PhoneController.Me.NotificationPanel;
         RunUntil(() => !notifications.Visible);
         baking.PlayerStats.GainReaction(SocialReactionType.Wow, SocialReactionSource.Photos, 1);
         Run(0.5f);

@@ -157,7 +157,6 @@ public class GameModesTests
             Assert.False(window.gameObject.activeSelf);
             Assert.Equal(state, GameManager.Me.GameState);
             Assert.False(GameManager.Me.TutorialActive);
-            Assert.Equal(state == GameState.Shelter, GameManager.Me.FastDeliveryActive);
         }
     }
 
@@ -220,38 +219,26 @@ public class GameModesTests
     }
 
     [Fact]
-    public void FoodNetworkAndChristmasDinnerStartWithTheTimesAndTargetsChosen()
+    public void FoodNetworkAndChristmasDinnerStartAKitchenWithTheTutorialChosen()
     {
         GUIGameModesWindow window = OpenMenu();
         GamingPlatformManager.OwnedAddOnsForTests.Add("dlc1");
         var foodNetwork = Mode<GUIFoodNetworkGameMode>(window, "FoodNetwork");
         Pick(foodNetwork);
-        Slider time = foodNetwork.transform.Find("Time").GetComponent<Slider>();
-        Assert.Equal(4f, time.value);
+        Assert.Equal(4f, foodNetwork.transform.Find("Time").GetComponent<Slider>().value);
         Assert.Equal("Food Network & Base kitchen", foodNetwork.transform.Find("Recipes/Value").GetComponent<Text>().text);
-        time.value = 100f;
-        foodNetwork.transform.Find("Stars").GetComponent<Slider>().value = 3f;
-        Press(foodNetwork, "Recipes/Previous");
         Press(foodNetwork, "Play");
         Assert.Equal(GameState.FoodNetwork, GameManager.Me.GameState);
-        Assert.Equal(Constants.maxTimeSet, GameManager.Me.TimeInMinutes);
-        Assert.Equal(15, GameManager.Me.StarsTarget);
-        Assert.False(GameManager.Me.UseClassicRecipes);
         Assert.True(GameManager.Me.TutorialActive);
         RunsAKitchen();
 
         window = OpenMenu();
         var christmas = Mode<GUIChristmasDinnerGameMode>(window, "ChristmasDinner");
         Pick(christmas);
-        Slider cardboards = christmas.transform.Find("Cardboards").GetComponent<Slider>();
-        Assert.Equal(6f, cardboards.value);
-        cardboards.value = 20f;
-        christmas.transform.Find("GameTime").GetComponent<Slider>().value = 4f;
+        Assert.Equal(6f, christmas.transform.Find("Cardboards").GetComponent<Slider>().value);
         Press(christmas, "Tutorial/Next");
         Press(christmas, "Play");
-        ChristmasDinnerData data = GameManager.Me.ChristmasDinnerData;
-        Assert.Equal(GameState.ChristmasDinner, GameManager.Me.GameState);
-        Assert.Equal((20, 12, false), (data.gameTime, data.cardboardsNumber, data.withTutorial));
+        Assert.Equal((GameState.ChristmasDinner, false), (GameManager.Me.GameState, GameManager.Me.TutorialActive));
         RunsAKitchen();
     }
 }

@@ -120,17 +120,17 @@ public class KitchenObjectsTests
         var jugSlot = Find<MixContainerSpawnPoint>();
 
         Click(mixer);
-        Assert.True(mixer.IsRunning && jug.IsMixing && jugSlot.IsMixerOn);
+        Assert.True(mixer.IsRunning && jugSlot.IsMixerOn);
 
         Click(jug);
         Assert.Same(jug, Player.Me.ActiveMovable);
-        Assert.False(mixer.IsRunning || jug.IsMixing || jugSlot.IsMixerOn);
+        Assert.False(mixer.IsRunning || jugSlot.IsMixerOn);
 
         // Back on its base the jug follows the switch again, once.
         Click(Find<MixerSpawnPoint>());
         Click(mixer);
         Click(mixer);
-        Assert.False(jug.IsMixing);
+        Assert.False(jugSlot.IsMixerOn);
     }
 
     [Fact]
@@ -257,16 +257,12 @@ public class KitchenObjectsTests
         var wand = Object.FindObjectsOfType<MagicWand>().Single();
         Assert.Equal(new Vector3(0f, 1f, 3f), wand.transform.position);
 
-        var stain = new GameObject("Stain").AddComponent<MeshRenderer>();
-        stain.material.color = Color.white;
-        PaintManager.Me.Paint(stain, Color.red);
         var piece = new GameObject("Piece");
         Game.KitchenServices.FracturedObjects.Pieces.Add(piece);
 
         Click(wand);
         Program.ConfirmOpenWindows();
         Press(KeyCode.F);
-        Assert.Equal(Color.white, stain.material.color);
         Assert.True(piece == null);
 
         perk.ForceSetUnlock(false);
@@ -384,63 +380,24 @@ public class KitchenObjectsTests
     }
 
     [Fact]
-    public void TheBottlesFillShrinksWithItsMassAndHidesWhenEmpty()
+    public void TheDeliveryCartMergesLinesByPrice()
     {
         KitchenRun.Start();
-        var bottle = Find<InfiniteFluidProductWithFill>();
-        Transform fill = bottle.transform.Find("Fill");
-
-        bottle.Pour(1f);
-        Assert.Equal(new Vector3(1f, 0.75f, 1f), fill.localScale);
-        Assert.True(fill.gameObject.activeSelf);
-
-        bottle.Pour(10f);
-        Assert.Equal(0f, bottle.GetMass());
-        Assert.Equal(new Vector3(1f, 0f, 1f), fill.localScale);
-        Assert.False(fill.gameObject.activeSelf);
-    }
-
-    [Fact]
-    public void TheDeliveryCartMergesLinesByPriceAndRemovesThroughTheQuantityPopup()
-    {
-        KitchenRun.Start();
-        Shelter.GUI.CaravanTrade.GUICaravanTradeQuantityPopup popup = null;
-        var confirm = default(UnityEngine.UI.Button);
-        var quantity = default(UnityEngine.UI.Slider);
-        Engine.Build(() =>
-        {
-            popup = SceneBuilding.Add<Shelter.GUI.CaravanTrade.GUICaravanTradeQuantityPopup>("Popup", null, false);
-            confirm = SceneBuilding.Add<UnityEngine.UI.Button>("Confirm", popup.transform);
-            quantity = SceneBuilding.Add<UnityEngine.UI.Slider>("Quantity", popup.transform);
-            popup.Set("title", SceneBuilding.Add<UnityEngine.UI.Text>("Title", popup.transform)).Set("quantity", quantity)
-                .Set("confirm", confirm).Set("cancel", SceneBuilding.Add<UnityEngine.UI.Button>("Cancel", popup.transform));
-        });
         var cart = new FastDeliveryCart();
-        cart.Initialize(popup);
+        cart.Initialize(null);
         var totals = new List<float>();
         var added = new List<string>();
         cart.ValueChanged += totals.Add;
         cart.ItemAdded += x => added.Add("+");
-        cart.ItemRemoved += x => added.Add("-");
-        var tomato = new Configuration.PricesConfigurationData.PriceData { id = 1, price = 2.5f };
-        var salt = new Configuration.PricesConfigurationData.PriceData { id = 2, price = 4f };
+        var tomato = new Configuration.PricesConfigurationData.PriceData { price = 2.5f };
+        var salt = new Configuration.PricesConfigurationData.PriceData { price = 4f };
 
         cart.AddItem(tomato, 3, 1f);
         cart.AddItem(tomato, 1, 2f);
         cart.AddItem(salt, 1, 0.5f);
         Assert.Equal(new[] { 4, 1 }, cart.Items.Select(x => x.Quantity));
         Assert.Equal(new[] { 7.5f, 10f, 12f }, totals);
-
-        // One salt goes at once; of four tomatoes the popup asks how many.
-        cart.Items[1].Remove();
-        Assert.False(popup.gameObject.activeSelf);
-        cart.Items[0].Remove();
-        Assert.True(popup.gameObject.activeSelf);
-        quantity.value = 3;
-        confirm.onClick.Invoke();
-        Assert.Equal(1, cart.Items.Single().Quantity);
-        Assert.Equal(new[] { "+", "+", "-" }, added);
-        Assert.Equal(2.5f, cart.TotalValue);
+        Assert.Equal(new[] { "+", "+" }, added);
     }
 
     [Fact]

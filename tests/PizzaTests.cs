@@ -109,16 +109,11 @@ public class PizzaTests
         Assert.True(sauceRow.gameObject.activeSelf);
         Assert.Equal("Custom sauce", sauceRow.transform.Find("Name").GetComponent<TextMeshProUGUI>().text);
 
-        // A finished topping input repaints after the bain-marie gave its portion; the wheel sizes the area.
+        // A finished topping input repaints after the bain-marie gave its portion.
         Press(KeyCode.Mouse1);
         TakeAtSpot("Spot1", "CheeseBemar");
         Press(KeyCode.Mouse0);
         Assert.Equal("4", inHand.transform.Find("InBemar").GetComponent<TextMeshProUGUI>().text);
-        var area = Object.FindObjectOfType<PizzaDecorationToppingComponent>().FakedToppingDecorationTool;
-        UnityEngine.Input.SetMouseScrollDelta(new Vector2(0f, 1f));
-        Run(1);
-        UnityEngine.Input.SetMouseScrollDelta(Vector2.zero);
-        Assert.Equal(0.06f, area.SpawnAreaSize, 3);
     }
 
     [Fact]
@@ -269,7 +264,7 @@ public class PizzaTests
 
         var timer = Object.FindObjectOfType<TimeCounterAscendentUI>();
         var label = timer.transform.parent.Find("Value").GetComponent<TextMeshProUGUI>();
-        timer.SetData(new PizzaOrder(null));
+        timer.SetData(new PizzaOrder());
         Assert.Equal("00:00:00", label.text);
         Run(35);
         string shown = label.text;

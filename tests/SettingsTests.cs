@@ -164,42 +164,45 @@ public class SettingsTests : System.IDisposable
     }
 
     [Fact]
-    public void TheAudioSlidersSaveAndResetFallsBackToTheDefaults()
+    public void TheAudioSlidersResetToTheDefaultsAndAreWrittenOnBack()
     {
         KitchenRun.Start();
-        GlobalConfig.Reload();
         GameObject page = OpenPage("Audio");
         Slider music = page.transform.Find("Music").GetComponent<Slider>();
 
         Assert.Equal(0.7f, music.value);
         music.value = 0.3f;
-        Assert.Equal(0.3f, MusicManager.Me.Volume);
-
-        page.GetComponent<GUIAudioSettings>().Save();
-        GlobalConfig.Reload();
-        Assert.Equal(0.3f, GlobalConfig.GetFloat("audio", "music", 1f));
-        Assert.Equal(1f, Constants.DefaultSettings.GetFloat("audio", "voice", 1f));
-
         Click(page.transform, "Reset");
         Assert.Equal(0.7f, music.value);
+        Assert.Equal(1f, Constants.DefaultSettings.GetFloat("audio", "voice", 1f));
+
+        music.value = 0.3f;
+        Click(page.transform.parent, "Back");
+        Assert.Equal(0.3f, IniFile.Parse(System.IO.File.ReadAllText(GlobalConfig.FilePath)).GetFloat("audio", "music", 1f));
+        Click(GUIKitchen.Me.pauseMenu.transform, "Settings");
+        Click(page.transform, "Reset");
     }
 
     [Fact]
     public void TheNextSessionStartsWithTheSavedVolumesStationAndFolder()
     {
-        GlobalConfig.Reload();
         KitchenRun.Start();
         Transform window = OpenPage("Audio").transform.parent;
-        window.Find("RadioStations/Station1").GetComponent<InputField>().text = "http://radio.example/jazz";
-        window.Find("OwnMusic/Folder").GetComponent<InputField>().text = "/home/cook/music";
+        InputField station = window.Find("RadioStations/Station1").GetComponent<InputField>(), folder = window.Find("OwnMusic/Folder").GetComponent<InputField>();
+        (string station, string folder) before = (station.text, folder.text);
+        station.text = "http://radio.example/jazz";
+        folder.text = "/home/cook/music";
         window.Find("Audio/Sounds").GetComponent<Slider>().value = 0.4f;
         Click(window, "Back");
         Press(KeyCode.Escape);
 
         KitchenRun.Start();
         window = OpenPage("Audio").transform.parent;
-        Assert.Equal("http://radio.example/jazz", window.Find("RadioStations/Station1").GetComponent<InputField>().text);
-        Assert.Equal("/home/cook/music", window.Find("OwnMusic/Folder").GetComponent<InputField>().text);
-        GlobalConfig.Reload();
+        station = window.Find("RadioStations/Station1").GetComponent<InputField>();
+        folder = window.Find("OwnMusic/Folder").GetComponent<InputField>();
+        Assert.Equal(("http://radio.example/jazz", "/home/cook/music", 0.4f), (station.text, folder.text, window.Find("Audio/Sounds").GetComponent<Slider>().value));
+        (station.text, folder.text) = before;
+        Click(window.Find("Audio"), "Reset");
+        Click(window, "Back");
     }
 }

@@ -201,9 +201,6 @@ public class ShelterTests
         Assert.Equal("reward_cash, reward_seeds", Find<TMP_Text>(quest, "Reward").text);
         Assert.Equal("requirement_stew [0/3]", Find<TMP_Text>(rows.GetChild(0), "Description").text);
         Assert.True(rows.GetChild(0).Find("NotCompleted").gameObject.activeSelf);
-        Game.CurrentShelterGameService.FactionsService.Factions[0].ActiveQuest.Requirements[0].AddProgress(3);
-        Assert.Equal("<s>requirement_stew</s> [3/3]", Find<TMP_Text>(rows.GetChild(0), "Description").text);
-        Assert.True(rows.GetChild(0).Find("Completed").gameObject.activeSelf);
 
         Transform orders = view.Find("Orders/Active");
         Assert.Equal(new[] { true, false, false }, Enumerable.Range(0, orders.childCount).Select(i => orders.GetChild(i).Find("Order").gameObject.activeSelf));

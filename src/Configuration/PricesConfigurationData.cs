@@ -8,12 +8,10 @@ namespace Configuration
 {
     public class PricesConfigurationData : ScriptableObject
     {
-        public List<PriceData> prices = new List<PriceData>();
 
         [System.Serializable]
         public class PriceData
         {
-            public int id;
             public float price;
         }
     }

@@ -8,7 +8,6 @@ namespace Pizza
     public class PizzaDough : MonoBehaviour
     {
         public float RollProgress { get; private set; }
-        public bool IsRolled => RollProgress >= 1f;
 
         public void Roll(float amount)
         {

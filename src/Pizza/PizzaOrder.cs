@@ -9,13 +9,6 @@ namespace Pizza
     {
         private readonly float startTime = Time.time;
 
-        public PizzaRecipeBase Recipe { get; }
-
         public float TimeFromStartInSeconds => Time.time - startTime;
-
-        public PizzaOrder(PizzaRecipeBase recipe)
-        {
-            Recipe = recipe;
-        }
     }
 }

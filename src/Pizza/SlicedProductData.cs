@@ -1,5 +1,5 @@
 /*
- * A product that can go into a bain-marie in one way, and the product that way makes of it.
+ * A product that can go into a bain-marie in one way.
  */
 using System;
 
@@ -10,6 +10,5 @@ namespace Pizza
     {
         public int ProductID;
         public BemarInsidesType Type;
-        public int ResultProductID;
     }
 }

@@ -19,11 +19,5 @@ namespace Shelter
         public bool IsCompleted => Progress >= RequiredProgress;
 
         public string LocalizedDescription => Localization.Get(DescriptionLocalizationId);
-
-        public void AddProgress(int amount)
-        {
-            Progress = Mathf.Min(Progress + amount, RequiredProgress);
-            StateChanged?.Invoke(this);
-        }
     }
 }

@@ -15,8 +15,6 @@ public abstract class UIBehaviour : MonoBehaviour
     public virtual bool IsActive() => isActiveAndEnabled;
 }
 
-public enum MoveDirection { Left, Up, Right, Down, None }
-
 public interface IEventSystemHandler { }
 public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
 public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
@@ -38,19 +36,7 @@ public class BaseEventData
     readonly EventSystem m_EventSystem;
     public BaseEventData(EventSystem eventSystem) { m_EventSystem = eventSystem; }
     public bool used { get; private set; }
-    public void Use() => used = true;
     public void Reset() => used = false;
-    public GameObject selectedObject
-    {
-        get => m_EventSystem != null ? m_EventSystem.currentSelectedGameObject : null;
-        set => m_EventSystem?.SetSelectedGameObject(value, this);
-    }
-}
-
-public class AxisEventData : BaseEventData
-{
-    public AxisEventData(EventSystem eventSystem) : base(eventSystem) { }
-    public MoveDirection moveDir { get; set; }
 }
 
 public class PointerEventData : BaseEventData

@@ -75,44 +75,6 @@ public class Selectable : UIBehaviour, IMoveHandler, IPointerDownHandler, IPoint
         }
         return true;
     }
-
-    public virtual Selectable FindSelectableOnLeft() => Find(m_Navigation.selectOnLeft, Navigation.Mode.Horizontal, Vector3.left);
-    public virtual Selectable FindSelectableOnRight() => Find(m_Navigation.selectOnRight, Navigation.Mode.Horizontal, Vector3.right);
-    public virtual Selectable FindSelectableOnUp() => Find(m_Navigation.selectOnUp, Navigation.Mode.Vertical, Vector3.up);
-    public virtual Selectable FindSelectableOnDown() => Find(m_Navigation.selectOnDown, Navigation.Mode.Vertical, Vector3.down);
-    Selectable Find(Selectable explicitOne, Navigation.Mode axis, Vector3 dir)
-    {
-        if (m_Navigation.mode == Navigation.Mode.Explicit) return explicitOne;
-        return (m_Navigation.mode & axis) != 0 ? FindSelectable(transform.rotation * dir) : null;
-    }
-
-    // The nearest interactable selectable in a direction, scored as Unity does (dot / distance²).
-    public Selectable FindSelectable(Vector3 dir)
-    {
-        dir = dir.normalized;
-        float best = float.NegativeInfinity;
-        Selectable pick = null;
-        foreach (var s in s_Selectables)
-        {
-            if (s == this || s == null || !s.IsInteractable() || s.navigation.mode == Navigation.Mode.None) continue;
-            Vector3 v = s.transform.position - transform.position;
-            float dot = Vector3.Dot(dir, v);
-            if (dot <= 0f) continue;
-            float score = dot / v.sqrMagnitude;
-            if (score > best) { best = score; pick = s; }
-        }
-        return pick;
-    }
-
-    public virtual void OnMove(AxisEventData eventData)
-    {
-        Selectable next = eventData.moveDir switch
-        {
-            MoveDirection.Left => FindSelectableOnLeft(), MoveDirection.Right => FindSelectableOnRight(),
-            MoveDirection.Up => FindSelectableOnUp(), MoveDirection.Down => FindSelectableOnDown(), _ => null
-        };
-        if (next != null && next.IsActive()) { eventData.selectedObject = next.gameObject; eventData.Use(); }
-    }
     public virtual void OnPointerEnter(PointerEventData eventData) => m_PointerInside = true;
     public virtual void OnPointerExit(PointerEventData eventData) => m_PointerInside = false;
     public virtual void OnSelect(BaseEventData eventData) => m_HasSelection = true;

@@ -26,7 +26,6 @@ public static class Input
     public static void SetMouseButton(int button, bool held) => SetKey(KeyCode.Mouse0 + button, held);
     public static void SetAxis(string name, float value) => s_Axes[name] = value;
     public static void SetMousePosition(Vector3 position) => mousePosition = position;
-    public static void SetMouseScrollDelta(Vector2 delta) => mouseScrollDelta = delta;
     internal static void EndFrame()
     {
         s_Down.Clear(); s_Up.Clear(); s_ButtonsDown.Clear(); s_ButtonsUp.Clear();

@@ -13,17 +13,11 @@ namespace CS.GUI
     {
         [SerializeField] private List<Button> buttons = new List<Button>();
 
-        public GameObject Selected { get; private set; }
         public int SelectedIndex { get; private set; }
 
+        /// <summary>A group of buttons made at run time; nothing in this code reads which of them is selected.</summary>
         public void InitDynamically(List<GameObject> buttons, GameObject selected)
         {
-            foreach (GameObject button in buttons)
-            {
-                button.GetComponent<Button>().onClick.AddListener(() => Selected = button);
-            }
-
-            Selected = selected;
         }
 
         /// <summary>Clicking a button selects it, then runs the action.</summary>
@@ -43,7 +37,6 @@ namespace CS.GUI
         public void SelectIndex(int index)
         {
             SelectedIndex = index;
-            Selected = buttons[index].gameObject;
         }
 
         /// <summary>Steps to the next button, round to the first after the last.</summary>

@@ -59,18 +59,6 @@ namespace CS.GUI
             Step(-1);
         }
 
-        public override void OnMove(AxisEventData eventData)
-        {
-            if (eventData.moveDir == MoveDirection.Left || eventData.moveDir == MoveDirection.Right)
-            {
-                Step(eventData.moveDir == MoveDirection.Right ? 1 : -1);
-                eventData.Use();
-                return;
-            }
-
-            base.OnMove(eventData);
-        }
-
         protected virtual void ValueChanged(int newValue)
         {
             OnValueChanged?.Invoke(newValue);

@@ -5,7 +5,5 @@ namespace CS.GUI
     /// </summary>
     public interface IFrameCountingWindow
     {
-        int OpeningFrameNumber { get; }
-        int ClosingFrameNumber { get; }
     }
 }

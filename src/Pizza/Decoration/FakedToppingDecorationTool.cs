@@ -14,8 +14,6 @@ namespace Pizza.Decoration
         [SerializeField] private float maxSize = 0.1f;
         [SerializeField] private float spawnAreaSize = 0.05f;
 
-        public float SpawnAreaSize => spawnAreaSize;
-
         public event Action<float> SpawnAreaSizeChanged;
 
         public void ChangeSpawnAreaSize(float delta)

@@ -10,7 +10,6 @@ namespace Pizza.Decoration
     public interface IPizzaDecorationInputSystemComponent
     {
         bool CanUpdate { get; }
-        bool IsTriggered { get; }
 
         event Action<bool> Triggered;
 

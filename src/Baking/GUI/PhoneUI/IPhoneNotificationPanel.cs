@@ -5,10 +5,6 @@ namespace Baking.GUI.PhoneUI
 {
     public interface IPhoneNotificationPanel
     {
-        bool Visible { get; }
         void QueueNotification(NotificationData notification);
-        void UpdatePanel(float deltaTime);
-        void ResetPanel();
-        void ForceHide();
     }
 }

@@ -14,8 +14,6 @@ namespace Baking.GUI.PhoneUI
 
         public GameObject PinnedElement { get; private set; }
 
-        public bool Visible => phoneView.activeSelf;
-
         public IPhoneNotificationPanel NotificationPanel => notificationPanel;
 
         public TView GetView<TApp, TView>() where TApp : Component where TView : MobileAppView

@@ -25,7 +25,6 @@ namespace CS.GUI.Elements
         {
             public string text;
             public Speaker speaker;
-            public Attitude attitude;
         }
 
         [SerializeField] private Text messageText;
@@ -47,7 +46,7 @@ namespace CS.GUI.Elements
                 text = string.Format(text, System.Array.ConvertAll(args, a => (object)Localization.Get(a)));
             }
 
-            var message = new Message { text = text, speaker = speaker, attitude = attitude };
+            var message = new Message { text = text, speaker = speaker };
             if (important)
             {
                 queue.AddFirst(message);

@@ -1,9 +1,7 @@
 /*
  * The player's own music: the folder of music files the radio plays from.
  */
-using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using CS.Settings.INI;
 using UnityEngine;
 using UnityEngine.UI;
@@ -16,9 +14,6 @@ namespace CS.GUI.Settings
 
         public string DefaultFolder => Path.Combine(Application.persistentDataPath, "Music");
 
-        /// <summary>The music files found in the chosen folder at the last load.</summary>
-        public List<string> Tracks { get; private set; } = new List<string>();
-
         /// <summary>Shows the saved folder before the page first saves it.</summary>
         private void Awake()
         {
@@ -29,9 +24,6 @@ namespace CS.GUI.Settings
         {
             string folder = string.IsNullOrEmpty(folderField.text) ? DefaultFolder : folderField.text;
             GlobalConfig.SetString("music", "folder", folder);
-            Tracks = Directory.Exists(folder)
-                ? Directory.GetFiles(folder).Where(f => f.EndsWith(".mp3") || f.EndsWith(".ogg") || f.EndsWith(".wav")).ToList()
-                : new List<string>();
         }
 
         public void ReturnToDefault()

@@ -7,8 +7,5 @@ namespace CS.GUI.TV
     /// </summary>
     public interface ITVDisplayable
     {
-        GUIContentMover GetContentMover();
-        Transform GetTransform();
-        Recipe GetRecipe();
     }
 }

@@ -58,12 +58,5 @@ namespace CS.Settings.INI
                 changed = false;
             }
         }
-
-        /// <summary>Forgets what was read, so the file is read again on next use.</summary>
-        public static void Reload()
-        {
-            config = null;
-            changed = false;
-        }
     }
 }

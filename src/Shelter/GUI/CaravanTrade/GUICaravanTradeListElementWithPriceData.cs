@@ -4,13 +4,11 @@ using Configuration;
 namespace Shelter.GUI.CaravanTrade
 {
     /// <summary>
-    /// A line of the caravan trade window for a priced thing; its remove button hands it to the
-    /// owner's removal.
+    /// A line of the caravan trade window for a priced thing. The owner hands in its removal for a
+    /// remove button, which this code does not have.
     /// </summary>
     public class GUICaravanTradeListElementWithPriceData : GUICaravanTradeListElementData
     {
-        private readonly Action<GUICaravanTradeListElementWithPriceData> remove;
-
         public PricesConfigurationData.PriceData PriceData { get; }
 
         public float HiddenPriceMultiplier { get; set; } = 1f;
@@ -21,13 +19,6 @@ namespace Shelter.GUI.CaravanTrade
             Action<GUICaravanTradeListElementWithPriceData> remove, int quantity) : base(ownership, quantity)
         {
             PriceData = priceData;
-            this.remove = remove;
-        }
-
-        /// <summary>The row's remove button.</summary>
-        public void Remove()
-        {
-            remove?.Invoke(this);
         }
     }
 }

@@ -9,17 +9,13 @@ namespace Shelter.GUI.Hovers
 {
     public class GUIPipetteHover : GUIHoverNamePanel
     {
-        public Transform AdditiveTarget { get; private set; }
-
         public void Show(Pipette pipette)
         {
-            AdditiveTarget = null;
             ShowName("container_" + pipette.id);
         }
 
         public void ShowAdditive(Pipette pipette, Transform target)
         {
-            AdditiveTarget = target;
             ShowName("container_" + pipette.id);
         }
     }
