@@ -62,7 +62,6 @@ public static partial class Scenes
     private static void AddHoverInputMaps(InputManagerConfiguration configuration, List<ActionMapCategory> categories)
     {
         categories.AddRange(hoverActions.Select(a => new ActionMapCategory { ActionName = a, CategoryName = "Hover" }));
-        configuration.ActionMapsAsset.ActionMaps.OnAfterDeserialize();
         foreach (string layout in new[] { "QWERTY", "AZERTY" })
             configuration.DefaultKeyboardMaps.Add(Map("Hover", layout, (hoverActions[0], "keyCode=\"Y\"")));
         configuration.XoneJoystickMaps.Add(Map("Hover", "Default", (hoverActions[1], "elementName=\"Left Shoulder\"")));

@@ -88,7 +88,6 @@ public static partial class Scenes
         }
 
         actionMaps.Set("actionMapsDictionary", new ActionMapDictionary().Set("list", categories));
-        actionMaps.ActionMaps.OnAfterDeserialize();
 
         var keyboardIcons = ScriptableObject.CreateInstance<InputIcons>();
         keyboardIcons.controlType = ControllerType.Keyboard;
@@ -97,7 +96,6 @@ public static partial class Scenes
             {
                 new InputIcon { keyName = "E", keyIcon = new InputSpritePack { Normal = new Sprite("key_e"), Pressed = new Sprite("key_e_pressed") } },
             });
-        keyboardIcons.inputIcons.OnAfterDeserialize();
 
         var configuration = ScriptableObject.CreateInstance<InputManagerConfiguration>();
         configuration.ActionMapsAsset = actionMaps;

@@ -29,7 +29,9 @@ public static partial class Scenes
         Transform m = menu.transform;
         menu.MainMenuUI = Add<GUIMainMenu>("MainMenu", m, false);
         menu.MainMenuUI.blockInput = true;
+        menu.MainMenuUI.gameObject.AddComponent<Canvas>();
         AddButton("Play", menu.MainMenuUI.transform).onClick.AddListener(menu.OpenGameModes);
+        Add<GUIToggleOnOff>("Toggle", m).Set("_loadGUI", Object("LoadScreen", m, false));
         Add<KitchenServicesComponent>("KitchenServices", m).Set("kitchenInput", Add<KitchenInput>("KitchenInput", m));
 
         GameObject buttonPrefab = Engine.CreatePrefab("GameModeButton", typeof(RectTransform));

@@ -54,7 +54,6 @@ public static partial class Scenes
     private static void AddShelterInputMaps(InputManagerConfiguration configuration, List<ActionMapCategory> categories)
     {
         categories.AddRange(shelterActions.Select(a => new ActionMapCategory { ActionName = a.name, CategoryName = "Shelter" }));
-        configuration.ActionMapsAsset.ActionMaps.OnAfterDeserialize();
         foreach (string layout in new[] { "QWERTY", "AZERTY" })
         {
             configuration.DefaultKeyboardMaps.Add(Map("Shelter", layout, shelterActions.Select(a => (a.name, $"keyCode=\"{a.key}\"")).ToArray()));

@@ -162,24 +162,17 @@ public class CursorTests : System.IDisposable
     public void TheZeroKeyTogglesTheMainMenuOnlyOutsideAGame()
     {
         KitchenRun.Start();
-        Canvas canvas = null;
-        Engine.Build(() =>
-        {
-            var menu = SceneBuilding.Add<GUIMenu>("Menu");
-            menu.MainMenuUI = SceneBuilding.Add<GUIMainMenu>("MainMenu", menu.transform);
-            canvas = menu.MainMenuUI.gameObject.AddComponent<Canvas>();
-            SceneBuilding.Add<GUIToggleOnOff>("Toggle", menu.transform).Set("_loadGUI", SceneBuilding.Object("Load", menu.transform, false));
-        });
-        Engine.Step(0.1f);
+        KitchenRun.Press(KeyCode.Alpha0);
+        KitchenRun.Press(KeyCode.Escape);
+        GUIKitchen.Me.pauseMenu.transform.Find("BackToMenu").GetComponent<Button>().onClick.Invoke();
+        GUIKitchen.Me.defaultPopup.transform.Find("Accept").GetComponent<Button>().onClick.Invoke();
+        KitchenRun.RunUntil(() => GUIMenu.Me?.GameModesUI.CurrentGameMode != null, false);
+        Canvas canvas = GUIMenu.Me.MainMenuUI.GetComponent<Canvas>();
+        Assert.False(canvas.gameObject.activeSelf);
 
-        UnityEngine.Input.SetKey(KeyCode.Alpha0, true);
-        Engine.Step(0.1f);
-        Assert.True(canvas.enabled);
-        GameManager.Me.GameState = GameState.Menu;
-        UnityEngine.Input.SetKey(KeyCode.Alpha0, false);
-        Engine.Step(0.1f);
-        UnityEngine.Input.SetKey(KeyCode.Alpha0, true);
-        Engine.Step(0.1f);
+        KitchenRun.Press(KeyCode.Alpha0);
+        Assert.True(canvas.gameObject.activeSelf && canvas.enabled);
+        KitchenRun.Press(KeyCode.Alpha0);
         Assert.False(canvas.enabled);
     }
 }

@@ -100,12 +100,9 @@ public class InputTests
     [Fact]
     public void TheAssetDictionariesAreRebuiltFromTheirListsAfterLoading()
     {
-        var actions = new ActionMapDictionary().Set("list", new List<ActionMapCategory> { new ActionMapCategory { ActionName = "Accept", CategoryName = "Kitchen" } });
-        actions.OnAfterDeserialize();
-        var icons = new InputIconsDictionary().Set("inputIcons", new List<InputIcon> { new InputIcon { keyName = "E" }, new InputIcon { keyName = "E" } });
-        icons.OnAfterDeserialize();
+        KitchenRun.Start();
 
-        Assert.Equal("Kitchen", actions["Accept"]);
-        Assert.Equal(new[] { "E" }, icons.Keys.ToArray());
+        Assert.Equal("Kitchen", Game.Input.ActionMaps["Accept"]);
+        Assert.Equal(new[] { "E" }, Game.Configurations.Common.InputManager.KeyboardAndMouseIcons[0].inputIcons.Keys.ToArray());
     }
 }

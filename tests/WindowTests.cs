@@ -146,7 +146,7 @@ public class WindowTests
     {
         KitchenRun.Start();
         GUIHintorialWindow tips = GUIKitchen.Me.hintorialWindow;
-        Singleton<PhotoModeEffects>.Me.PhotoModeEnabled = true;
+        KitchenRun.Press(KeyCode.P);
 
         tips.ReceiveArgs(new HintorialArgs { title = "tip_one" });
 

@@ -106,6 +106,13 @@ internal static class Cloner
         return s_Fields[type] = list.ToArray();
     }
 
+    // Unity calls OnAfterDeserialize on each serialized field that takes the callback once it is loaded.
+    internal static void AfterDeserialize(object o)
+    {
+        foreach (var f in Fields(o.GetType()))
+            if (f.GetValue(o) is ISerializationCallbackReceiver r) r.OnAfterDeserialize();
+    }
+
     static void CopyFields(object src, object dst, Dictionary<object, object> map)
     {
         foreach (var f in Fields(src.GetType())) f.SetValue(dst, CopyValue(f.GetValue(src), map));

@@ -93,13 +93,16 @@ public static class Engine
     // added and their fields wired before any of them runs. SceneManager runs scene builders this way.
     public static void Build(Action build)
     {
+        int assets = s_Scriptables.Count;
         s_Defer++;
         try { build(); }
         catch (Exception e) { Report(e); }
         finally { s_Defer--; }
-        if (s_Defer == 0)
-            foreach (var go in s_GameObjects.ToArray())
-                if (!go.m_Destroyed && go.transform.m_Parent == null && !go.m_IsAsset) Activate(go);
+        if (s_Defer != 0) return;
+        // The assets built with the scene are loaded as Unity loads them: their serialized fields hear OnAfterDeserialize.
+        for (int i = assets; i < s_Scriptables.Count; i++) Cloner.AfterDeserialize(s_Scriptables[i]);
+        foreach (var go in s_GameObjects.ToArray())
+            if (!go.m_Destroyed && go.transform.m_Parent == null && !go.m_IsAsset) Activate(go);
     }
 
     // A prefab: a GameObject that lives outside the scene (never active, never found, no lifecycle)
