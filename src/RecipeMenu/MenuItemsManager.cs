@@ -10,13 +10,10 @@ namespace RecipeMenu
 {
     public class MenuItemsManager
     {
-        private readonly MenuService service;
         private readonly int recipeThreshold;
-        private bool pickingFinished;
 
-        public MenuItemsManager(MenuService service, int recipeThreshold)
+        public MenuItemsManager(int recipeThreshold)
         {
-            this.service = service;
             this.recipeThreshold = recipeThreshold;
         }
 
@@ -34,18 +31,7 @@ namespace RecipeMenu
         public List<int> SelectedMenu { get; private set; } = new List<int>();
         public int DishOfTheDay { get; private set; } = -1;
 
-        public bool IsPickingMenuFinished
-        {
-            get => pickingFinished;
-            set
-            {
-                pickingFinished = value;
-                if (value)
-                {
-                    service.OnPickingFinished();
-                }
-            }
-        }
+        public bool IsPickingMenuFinished { get; set; }
 
         /// <summary>Takes the picked menu for the new day, which may then begin.</summary>
         public void SetMenu(List<int> menu, int dishOfTheDay)

@@ -1,6 +1,6 @@
 /*
  * The custom menu of the standard kitchen: once the player knows enough recipes and the menu is
- * enabled, each new day begins only after the day's menu has been picked.
+ * enabled, the day's end has the day's menu picked before the new day begins.
  */
 using System;
 using System.Collections.Generic;
@@ -19,40 +19,23 @@ namespace RecipeMenu
 
         public bool wasAlreadyIntroduced;
 
-        private Action pendingDayStart;
-
         public bool IsMenuEnabled => menuEnabled;
 
         public MenuItemsManager MenuItemsManager { get; private set; }
 
         private void Awake()
         {
-            MenuItemsManager = new MenuItemsManager(this, recipeThreshold);
+            MenuItemsManager = new MenuItemsManager(recipeThreshold);
         }
 
-        /// <summary>Begins the day at once, or once the day's menu has been picked when the menu is on and enough recipes are known.</summary>
+        /// <summary>
+        /// Begins the day. The day's end decides, as it begins, whether the menu is picked, and
+        /// waits for the pick then, so a menu asked for has been picked by now.
+        /// </summary>
         public void NotifyDayStarted(Action startDay)
         {
-            if (IsMenuEnabled && MenuItemsManager.IsRecipeThresholdReached && !MenuItemsManager.IsPickingMenuFinished)
-            {
-                pendingDayStart = startDay;
-                return;
-            }
-
             MenuItemsManager.IsPickingMenuFinished = false;
             startDay();
-        }
-
-        public void OnPickingFinished()
-        {
-            if (pendingDayStart == null)
-            {
-                return;
-            }
-
-            Action startDay = pendingDayStart;
-            pendingDayStart = null;
-            NotifyDayStarted(startDay);
         }
 
         public void RequeueIntercomMessages()
