@@ -48,7 +48,7 @@ public class Clickable : MonoBehaviour, IClickable
             CS.GUI.GUIKitchen.Me?.hoverWindow?.Hide(this);
     }
 
-    /// <summary>Shows or hides the outline, which the stand-in engine does not draw.</summary>
+    /// <summary>Shows or hides the outline; nothing in this code reads whether it shows.</summary>
     public void ShowOutline(bool show, bool beforeClick)
     {
     }
