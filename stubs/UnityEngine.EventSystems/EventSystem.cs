@@ -33,10 +33,7 @@ public interface ISubmitHandler : IEventSystemHandler { }
 
 public class BaseEventData
 {
-    readonly EventSystem m_EventSystem;
-    public BaseEventData(EventSystem eventSystem) { m_EventSystem = eventSystem; }
-    public bool used { get; private set; }
-    public void Reset() => used = false;
+    public BaseEventData(EventSystem eventSystem) { }
 }
 
 public class PointerEventData : BaseEventData

@@ -36,7 +36,6 @@ public class Scrollbar : Selectable
     [Serializable] public class ScrollEvent : UnityEvent<float> { }
 
     [SerializeField] float m_Value;
-    [SerializeField] int m_NumberOfSteps;
     [SerializeField] ScrollEvent m_OnValueChanged = new ScrollEvent();
 
     protected Scrollbar() { }
@@ -44,7 +43,7 @@ public class Scrollbar : Selectable
     public ScrollEvent onValueChanged { get => m_OnValueChanged; set => m_OnValueChanged = value; }
     public float value
     {
-        get => m_NumberOfSteps > 1 ? Mathf.Round(m_Value * (m_NumberOfSteps - 1)) / (m_NumberOfSteps - 1) : m_Value;
+        get => m_Value;
         set => Set(value, true);
     }
     public virtual void SetValueWithoutNotify(float input) => Set(input, false);
@@ -61,11 +60,9 @@ public class Scrollbar : Selectable
 public class ScrollRect : UIBehaviour, IInitializePotentialDragHandler, IBeginDragHandler, IEndDragHandler, IDragHandler, IScrollHandler
 {
     public enum MovementType { Unrestricted, Elastic, Clamped }
-    [Serializable] public class ScrollRectEvent : UnityEvent<Vector2> { }
 
-    [SerializeField] RectTransform m_Content, m_Viewport;
+    [SerializeField] RectTransform m_Content;
     [SerializeField] Scrollbar m_HorizontalScrollbar, m_VerticalScrollbar;
-    [SerializeField] ScrollRectEvent m_OnValueChanged = new ScrollRectEvent();
     [SerializeField] Vector2 m_Fallback = new Vector2(0f, 1f);
 
     protected ScrollRect() { }
@@ -102,7 +99,7 @@ public class ScrollRect : UIBehaviour, IInitializePotentialDragHandler, IBeginDr
         base.OnDisable();
     }
 
-    RectTransform ViewRect => m_Viewport != null ? m_Viewport : (RectTransform)transform;
+    RectTransform ViewRect => (RectTransform)transform;
     Bounds ContentBounds => RectTransformUtility.CalculateRelativeRectTransformBounds(ViewRect, m_Content);
     Bounds ViewBounds { get { var r = ViewRect.rect; return new Bounds(r.center, r.size); } }
 
@@ -124,7 +121,6 @@ public class ScrollRect : UIBehaviour, IInitializePotentialDragHandler, IBeginDr
 
     protected virtual void SetNormalizedPosition(float value, int axis, bool updateScrollbar)
     {
-        Vector2 before = normalizedPosition;
         if (m_Content == null) m_Fallback[axis] = value;
         else
         {
@@ -134,7 +130,6 @@ public class ScrollRect : UIBehaviour, IInitializePotentialDragHandler, IBeginDr
             if (Mathf.Abs(delta) > 0.01f) { lp[axis] += delta; m_Content.localPosition = lp; }
         }
         if (updateScrollbar) (axis == 0 ? m_HorizontalScrollbar : m_VerticalScrollbar)?.SetValueWithoutNotify(value);
-        if (normalizedPosition != before) m_OnValueChanged.Invoke(normalizedPosition);
     }
     public virtual void OnInitializePotentialDrag(PointerEventData eventData) => velocity = Vector2.zero;
     public virtual void OnBeginDrag(PointerEventData eventData) { }
@@ -152,7 +147,6 @@ public class ScrollRect : UIBehaviour, IInitializePotentialDragHandler, IBeginDr
     void Move(Vector2 d)
     {
         if (m_Content == null) return;
-        Vector2 before = normalizedPosition;
         m_Content.localPosition += (Vector3)d;
         if (movementType != MovementType.Unrestricted)
             for (int axis = 0; axis < 2; axis++)
@@ -168,6 +162,5 @@ public class ScrollRect : UIBehaviour, IInitializePotentialDragHandler, IBeginDr
             }
         m_HorizontalScrollbar?.SetValueWithoutNotify(horizontalNormalizedPosition);
         m_VerticalScrollbar?.SetValueWithoutNotify(verticalNormalizedPosition);
-        if (normalizedPosition != before) m_OnValueChanged.Invoke(normalizedPosition);
     }
 }
