@@ -86,7 +86,8 @@ public static partial class Scenes
             gameState = GameState.Baking,
             buttons = new List<GUIPauseMenuButtonType>
             {
-                GUIPauseMenuButtonType.Resume, GUIPauseMenuButtonType.BakingTutorials, GUIPauseMenuButtonType.Settings,
+                GUIPauseMenuButtonType.Resume, GUIPauseMenuButtonType.SaveGame, GUIPauseMenuButtonType.LoadGame,
+                GUIPauseMenuButtonType.BakingTutorials, GUIPauseMenuButtonType.Settings,
                 GUIPauseMenuButtonType.BackToGameModes, GUIPauseMenuButtonType.BackToMenu, GUIPauseMenuButtonType.ExitGame,
             },
         });

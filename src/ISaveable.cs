@@ -3,5 +3,7 @@
 /// </summary>
 public interface ISaveable
 {
+    /// <summary>Things of a higher priority are saved, and so loaded, first.</summary>
+    int SavePriority { get; }
     ISavePack SaveYourself();
 }

@@ -55,15 +55,16 @@ public class SaveLoadManager
     /// <summary>Saves the player's progress under the name.</summary>
     public void SaveProgress(string saveName)
     {
+        // The add-on kitchens keep no career stats.
         PlayerStats stats = PlayerStats.Me;
         TimeManager time = Game.CurrentGameService.Time;
         List<BasicPerk.BasicPerkSaveCell> perks = SkillSystem.Me.Perks.Select(p => p.GetSaveCell()).ToList();
         perks.ForEach(cell => cell.OnSave());
         Save(saveName, JsonConvert.SerializeObject(new Progress
         {
-            fame = stats.fame, fameLevel = stats.fameLevel, day = stats.currentDay.dayNum, experience = stats.experience, expLevel = stats.expLevel,
+            fame = stats?.fame ?? 0, fameLevel = stats?.fameLevel ?? 0, day = stats?.currentDay.dayNum ?? 0, experience = stats?.experience ?? 0, expLevel = stats?.expLevel ?? 0,
             time = new TimeManagerSave { Hours = time.Hour, Minutes = time.Minute }, perks = perks,
-            packs = saveables.Select(s => s.SaveYourself()).Where(pack => pack != null).ToList(),
+            packs = saveables.OrderByDescending(s => s.SavePriority).Select(s => s.SaveYourself()).Where(pack => pack != null).ToList(),
         }, CellTypes));
         Saved?.Invoke();
     }
@@ -76,11 +77,15 @@ public class SaveLoadManager
     {
         var progress = JsonConvert.DeserializeObject<Progress>(File.ReadAllText(Path.Combine(Game.Saves.SavePath, saveName)), CellTypes);
         PlayerStats stats = PlayerStats.Me;
-        stats.fame = progress.fame;
-        stats.fameLevel = progress.fameLevel;
-        stats.experience = progress.experience;
-        stats.expLevel = progress.expLevel;
-        stats.currentDay = new PlayerStats.DayHistory { dayNum = progress.day, playerExperienceLevel = progress.expLevel };
+        if (stats != null)
+        {
+            stats.fame = progress.fame;
+            stats.fameLevel = progress.fameLevel;
+            stats.experience = progress.experience;
+            stats.expLevel = progress.expLevel;
+            stats.currentDay = new PlayerStats.DayHistory { dayNum = progress.day, playerExperienceLevel = progress.expLevel };
+        }
+
         Game.CurrentGameService.Time.ApplySaveData(progress.time);
         progress.perks.ForEach(cell => cell.AfterLoad());
         progress.packs.ForEach(pack => pack.AfterLoad());

@@ -15,6 +15,8 @@ public abstract class Switch : Tool, ISaveable
     /// <summary>The transform whose rotation the save keeps.</summary>
     public virtual Transform TransformRotateSaveFor => transform;
 
+    public int SavePriority => 0;
+
     public abstract ISavePack SaveYourself();
 
     protected virtual void OnDestroy()

@@ -199,17 +199,28 @@ public class BakingTests
         Press(KeyCode.Mouse0);
         ShootCake(chocolate);
         Press(KeyCode.Mouse0);
-        PhoneController.Me.GetView<SweetgramUploadView>().transform.Find("Publish").GetComponent<Button>().onClick.Invoke();
+        Transform pause = GUIKitchen.Me.pauseMenu.transform;
+        Press(KeyCode.Escape);
+        Assert.True(pause.Find("SaveGame").gameObject.activeSelf && pause.Find("LoadGame").gameObject.activeSelf);
+        pause.Find("SaveGame").GetComponent<Button>().onClick.Invoke();
+        Transform namePopup = GUIKitchen.Me.GetComponentInChildren<CS.GUI.Popups.GUINewSaveNamePopup>().transform;
+        namePopup.Find("Input").GetComponent<InputField>().text = "two photos";
+        namePopup.Find("Accept").GetComponent<Button>().onClick.Invoke();
+        pause.Find("Resume").GetComponent<Button>().onClick.Invoke();
+        Button publish = PhoneController.Me.GetView<SweetgramUploadView>().transform.Find("Publish").GetComponent<Button>();
+        publish.onClick.Invoke();
         PhotoOfTheDayDataComponent data = Photos.PhotoOfTheDayDataComponent;
-        Assert.Equal(1, published);
+        Assert.NotNull(data.CurrentPhotoOfTheDayData);
+
+        Press(KeyCode.Escape);
+        pause.Find("LoadGame").GetComponent<Button>().onClick.Invoke();
+        GUISaveLoad.Me.transform.Find("Saves").GetComponentInChildren<Button>().onClick.Invoke();
+        Assert.Null(data.CurrentPhotoOfTheDayData);
+        Assert.Equal(2, data.DataCollection.Count);
+        publish.onClick.Invoke();
+        Assert.Equal(2, published);
         Assert.Equal(chocolate.GlobalId, data.CurrentPhotoOfTheDayData.PhotoOfTheDayCakeId);
         Assert.Equal(new[] { false, true }, data.DataCollection.Select(x => x.IsPhotoOfTheDay));
-
-        ISavePack pack = data.SaveYourself();
-        data.DataCollection[1].Hashtags.Clear();
-        var loaded = JsonConvert.DeserializeObject<PhotoOfTheDayDataComponent.PhotoOfTheDayDataSave>(JsonConvert.SerializeObject(pack));
-        loaded.AfterLoad();
-        Assert.Same(loaded.DataCollection, data.DataCollection);
         Assert.Equal(new[] { "#chocolate", "#sweet", "#fluffy" }, data.CurrentPhotoOfTheDayData.Hashtags);
         Assert.Equal(512, data.CurrentPhotoOfTheDayData.Picture.width);
 

@@ -153,11 +153,17 @@ public class KitchenObjectsTests
         Assert.Equal(slot.transform.Find("MopPosHandle").position, handle.mop.transform.position);
         Assert.Same(slot.LookAtTarget, handle.mopStick.lookAtTarget);
 
-        ISavePack pinned = (ISavePack)JsonConvert.DeserializeObject(JsonConvert.SerializeObject(slot.SaveYourself()), slot.SaveYourself().GetType());
+        Game.SaveLoadManager.SaveProgress("pinned");
+        var counterSlot = Find<SpawnPoint>("CounterSlot");
         Click(slot);
+        Click(counterSlot);
         Assert.Null(slot.spawn);
-        pinned.AfterLoad();
+        Game.SaveLoadManager.LoadProgress("pinned");
         Assert.Same(handle, slot.spawn);
+        Assert.Same(slot.transform, handle.transform.parent);
+        Assert.Null(counterSlot.spawn);
+        Assert.True(counterSlot.GetComponent<Collider>().enabled);
+        Assert.DoesNotContain(handle, Find<WorkStand>("Counter").Tools);
         Assert.Contains("\"mopId\":-1", emptySlot);
     }
 
