@@ -240,6 +240,49 @@ public class BakingTests
     }
 
     [Fact]
+    public void AColourMatchingNoCakeLeavesNoCakeOutlinedInThePhonesCamera()
+    {
+        StartBaking();
+        Cake chocolate = FindCake("ChocolateCake");
+        Press(KeyCode.P);
+        MaskDominatedBy(ColorOf(chocolate));
+        Assert.True(chocolate.IsOutlined());
+
+        MaskDominatedBy(new Color32(40, 90, 7, 200));
+        Assert.Null(Photos.CurrentSelectedCake);
+        Assert.False(chocolate.IsOutlined());
+    }
+
+    /// <summary>Turns the player's view to the named thing and waits for its hover panel.</summary>
+    private static void LookAt(string name)
+    {
+        Transform camera = Camera.main.transform;
+        camera.rotation = Quaternion.LookRotation(UnityEngine.Object.FindObjectsOfType<Transform>().First(x => x.name == name).position - camera.position);
+        Run(6f);
+    }
+
+    private static TMPro.TMP_Text Label(Component hover, string name) => hover.GetComponentsInChildren<TMPro.TMP_Text>(true).First(x => x.name == name);
+
+    [Fact]
+    public void ACakeOfAnHourOrMoreShowsItsMinutesOnTheCakeTinAndTheDoughDispenser()
+    {
+        StartBaking();
+        // Recipes that bake for an hour: the cake in the tin, and the dough in the dispenser with half a minute more.
+        FindCake("ChocolateCake").BakingParameters.PreferredSecondsTime = 3600f;
+        Game.Configurations.Baking.Doughs.Single().BakingParameters.PreferredSecondsTime = 3690f;
+
+        LookAt("CakeTin");
+        var cakeInfo = GUIKitchen.Me.hoverWindow.BakingContainerHover.GetComponentInChildren<Baking.GUI.Hovers.ContainerHoverCakeInfo>();
+        Assert.True(Label(cakeInfo, "tmpMinutes").gameObject.activeSelf);
+        Assert.Equal("60", Label(cakeInfo, "tmpMinutes").text);
+        Assert.False(Label(cakeInfo, "tmpSeconds").gameObject.activeSelf);
+
+        LookAt("DoughDispenser");
+        var dispenser = UnityEngine.Object.FindObjectOfType<Baking.GUI.Hovers.DoughDispenserHover>();
+        Assert.Equal(("61", "30"), (Label(dispenser, "cakeBakingTimePropertiesCollection.timerMinutesLabel").text, Label(dispenser, "cakeBakingTimePropertiesCollection.timerSecondsLabel").text));
+    }
+
+    [Fact]
     public void OnlyTodaysPhotoCanBePublishedNothingIsPaidWithoutOneAndThePauseMenuOpensTheBakingTutorials()
     {
         BakingService baking = StartBaking();

@@ -201,6 +201,7 @@ public class ComputeBuffer
     public int stride { get; }
     public void SetData(Array data) => m_Data = (Array)data.Clone();
     public void GetData(Array data) { if (m_Data != null) Array.Copy(m_Data, data, Math.Min(m_Data.Length, data.Length)); }
+    public void Release() => m_Data = null;
 }
 
 // Immediate-mode GUI: OnGUI is never called by the stand-in, so these draw nothing.

@@ -222,7 +222,7 @@ namespace Baking.PhotoOfTheDay
         /// <summary>
         /// A dominant colour matching Black means no cake leads the view, so the outline is removed
         /// and the selection cleared. Otherwise the matched cake keeps or gains its outline and
-        /// every other outlined cake loses it.
+        /// every other outlined cake loses it; a colour that matches no cake leaves none outlined.
         /// </summary>
         private void HighlightCake()
         {
@@ -240,7 +240,7 @@ namespace Baking.PhotoOfTheDay
             SelectedInstancedObject = GetInstancedObjectDataByColor(dominantColor);
             foreach (Tuple<Cake, Color32, MeshRenderer[]> element in InstancedObjects)
             {
-                if (element.Item2.CompareRGB(SelectedInstancedObject.Item2))
+                if (SelectedInstancedObject != null && element.Item2.CompareRGB(SelectedInstancedObject.Item2))
                 {
                     continue;
                 }
@@ -329,6 +329,7 @@ namespace Baking.PhotoOfTheDay
         protected override void OnSingletonDestroy()
         {
             base.OnSingletonDestroy();
+            computeBuffer.Release();
             
             if (Game.CurrentBakingGameService?.DayFlow != null)
             {

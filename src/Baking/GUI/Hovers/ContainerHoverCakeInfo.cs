@@ -36,16 +36,16 @@ namespace Baking.GUI.Hovers
 
         private void SetTime(float seconds)
         {
-            // Only the Minutes and Seconds components are read, not totals. 90 gives 1 and 30, 60
-            // shows only the minutes, and 3600 has both components at 0, so both labels hide.
+            // Whole minutes, hours included, and the seconds left over: 90 gives 1 and 30, 60 shows
+            // only the minutes, and 3600 shows 60 minutes.
             var timeSpan = TimeSpan.FromSeconds(seconds);
 
-            if (timeSpan.Minutes < 1)
+            if (timeSpan.TotalMinutes < 1)
                 this.tmpMinutes.gameObject.SetActive(false);
             else
             {
                 this.tmpMinutes.gameObject.SetActive(true);
-                this.tmpMinutes.text = timeSpan.Minutes.ToString();
+                this.tmpMinutes.text = ((int)timeSpan.TotalMinutes).ToString();
             }
 
             if (timeSpan.Seconds < 1)

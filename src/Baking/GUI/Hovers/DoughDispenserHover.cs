@@ -284,22 +284,22 @@ namespace Baking.GUI.Hovers
 			private TextMeshProUGUI timerMinutesLabel = null;
 
 			/// <summary>
-			/// The time is split into TimeSpan's minute and second components. For example, 150 s
-			/// shows 2 and 30, and 120 s shows only the minutes label. Hours are not displayed, so
-			/// 3660 s shows a minute label of 1. The root is hidden when both components are 0,
-			/// which includes times under one second.
+			/// The time is split into whole minutes, hours included, and the seconds left over. For
+			/// example, 150 s shows 2 and 30, 120 s shows only the minutes label, and 3660 s shows a
+			/// minute label of 61. The root is hidden when both are 0, which includes times under
+			/// one second.
 			/// </summary>
 			public void UpdateBakingTimeLabel(float bakingSeconds)
 			{
 				var timeSpan = TimeSpan.FromSeconds(bakingSeconds);
 
-				controlRootObject.gameObject.SetActive(timeSpan.Seconds > 0 || timeSpan.Minutes > 0);
+				controlRootObject.gameObject.SetActive(timeSpan.Seconds > 0 || timeSpan.TotalMinutes >= 1);
 
 				timerSecondsLabel.gameObject.SetActive(timeSpan.Seconds > 0);
 				timerSecondsLabel.text = timeSpan.Seconds.ToString();
 
-				timerMinutesLabel.gameObject.SetActive(timeSpan.Minutes > 0);
-				timerMinutesLabel.text = timeSpan.Minutes.ToString();
+				timerMinutesLabel.gameObject.SetActive(timeSpan.TotalMinutes >= 1);
+				timerMinutesLabel.text = ((int)timeSpan.TotalMinutes).ToString();
 			}
 		}
 	}

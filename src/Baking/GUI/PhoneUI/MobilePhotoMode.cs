@@ -39,8 +39,8 @@ namespace Baking.GUI.PhoneUI
         }
 
         /// <summary>
-        /// Set when a screenshot is requested in Update; Hide reads it to decide whether to report
-        /// closing without a photo.
+        /// Cleared on each Show and set when a screenshot is requested in Update; Hide reads it to
+        /// decide whether to report closing without a photo.
         /// </summary>
         private bool PhotoTaken { get; set; }
 
@@ -53,6 +53,7 @@ namespace Baking.GUI.PhoneUI
         public override void Show()
         {
             PhoneController.Me.ToggleVisible(false);
+            PhotoTaken = false;
             PhotoOfTheDayManager.Me.CreateCakesInstances();
             PhotoOfTheDayManager.Me.HideOutlineOnAllCakes();
             PhotoOfTheDayManager.Me.SetCustomOutline();
