@@ -3,7 +3,8 @@
  * from behind the add-on's purchase check) and the add-on's configuration. The kitchen holds two
  * decoration spots (a pizza on one, dough on the other) with the bain-maries, sauce pot and rolling
  * pin beside them, the decoration tools, the oven, and the pizza GUI: the decoration window, the
- * oven panels, the order timer, the score stars and the phone's recipes app.
+ * oven panels, the order timer, the score stars and the phone's recipes app; beside the hover
+ * things, a stack of bowls that costs nothing.
  */
 using System.Collections.Generic;
 using Baking.GUI.PhoneUI;
@@ -31,7 +32,7 @@ public static partial class Scenes
         materials.RedHologramMaterial = new Material(Shader.Find("Hologram")) { name = "hologram_red" };
         configurations.Common.Materials = materials;
 
-        foreach (var (id, type) in new[] { (7, ProductType.Solid), (8, ProductType.Solid), (9, ProductType.Spice) })
+        foreach (var (id, type) in new[] { (7, ProductType.Solid), (8, ProductType.Solid), (9, ProductType.Spice), (10, ProductType.Liquid | ProductType.Spice) })
         {
             ProductGroup group = ProductGroupOf(id);
             group.type = type;
@@ -49,7 +50,7 @@ public static partial class Scenes
         recipes.Recipes = new List<PizzaRecipeBase>
         {
             PizzaRecipe(31, PizzaRecipeType.PizzaRecipe, new Dictionary<int, float> { { 7, 30f }, { 8, 20f } }),
-            PizzaRecipe(32, PizzaRecipeType.PizzaRecipe, new Dictionary<int, float> { { 8, 40f } }),
+            PizzaRecipe(32, PizzaRecipeType.PizzaRecipe, new Dictionary<int, float> { { 8, 40f }, { 10, 15f } }),
             PizzaRecipe(21, PizzaRecipeType.SauceRecipe, new Dictionary<int, float>()),
             PizzaRecipe(22, PizzaRecipeType.SauceRecipe, new Dictionary<int, float>()),
             PizzaRecipe(23, PizzaRecipeType.SauceRecipe, new Dictionary<int, float>()),
@@ -112,8 +113,17 @@ public static partial class Scenes
         BuildDecoration(root);
         BuildOven(root, ovenUI);
         BuildPizzaHovers(root);
+        BuildFreeStack(root);
         BuildFairyTouch(root);
         root.gameObject.SetActive(true);
+    }
+
+    /// <summary>A stack of bowls that costs nothing, for which the stack hover hides its price parts.</summary>
+    private static void BuildFreeStack(Transform root)
+    {
+        HoverThing<Stack>("FreeBowls", root.Find("HoverShelf"), new Vector3(-2f, 1f, 1.2f)).Set("idToCreate", 71).Set("cost", 0f);
+        var stackHover = root.GetComponentInChildren<StackHover>(true);
+        stackHover.Set("toTurnOffOnSandbox", new List<GameObject> { stackHover.transform.Find("priceText").gameObject, stackHover.transform.Find("currencyIcon").gameObject });
     }
 
     private static PizzaDecorationProductFactory BuildProductFactory(Transform parent)

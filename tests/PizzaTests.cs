@@ -235,6 +235,44 @@ public class PizzaTests
         Assert.Equal("30", pepperoni.transform.Find("Current").GetComponent<TextMeshProUGUI>().text);
         Press(KeyCode.Mouse0);
         Assert.Equal("tracked_over", State());
+
+        // Olive oil, a liquid that is also a spice, is counted in millilitres like its target.
+        pizzaTab.GetComponentsInChildren<RecipesListElement>(true)[1].DetailsButton.onClick.Invoke();
+        Run(1);
+        var oil = details.GetComponentsInChildren<TrackedIngredientsListElement>().Single(e => e.IngredientID == 10);
+        Assert.Equal("ml", oil.transform.Find("TargetUnit").GetComponent<TextMeshProUGUI>().text);
+        Assert.Equal("ml", oil.transform.Find("CurrentUnit").GetComponent<TextMeshProUGUI>().text);
+    }
+
+    [Fact]
+    public void TheHoversShowAProductBainMariesOwnIconAfterASauceAndAPaidStacksPriceAfterAFreeStack()
+    {
+        StartPizza();
+        void LookAt(string name)
+        {
+            Transform camera = Camera.main.transform;
+            camera.rotation = Quaternion.LookRotation(Find<Transform>(name).position - camera.position);
+            Run(6);
+        }
+
+        var bemarHover = Find<BemarHover>("pizzaBemarHover");
+        GameObject customIcon = bemarHover.transform.Find("customIcon.customIcon").gameObject;
+        GameObject standardIcon = bemarHover.transform.Find("customIcon.standardIcon").gameObject;
+        LookAt("SaucePot");
+        Assert.True(customIcon.activeSelf);
+        LookAt("PepperoniBemar");
+        Assert.Equal("product_7", bemarHover.transform.Find("productOrSauceText").GetComponent<TextMeshProUGUI>().text);
+        Assert.False(customIcon.activeSelf);
+        Assert.True(standardIcon.activeSelf);
+
+        var stackHover = Find<StackHover>("stackWindow");
+        GameObject currency = stackHover.transform.Find("currencyIcon").gameObject;
+        LookAt("FreeBowls");
+        Assert.Same(stackHover, GUIKitchen.Me.hoverWindow.CurrentHover);
+        Assert.False(currency.activeSelf);
+        LookAt("Plates");
+        Assert.Equal("15", stackHover.transform.Find("priceText").GetComponent<TextMeshProUGUI>().text);
+        Assert.True(currency.activeSelf);
     }
 
     [Fact]

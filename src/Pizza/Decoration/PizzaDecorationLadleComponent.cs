@@ -32,7 +32,7 @@ namespace Pizza.Decoration
 
         #endregion 
         #region Private attributes
-
+        private Material colorizeSauceMat;
         #endregion
         #region Public properties
         public GameObject PizzaSauceLadle => pizzaSauceLadle;
@@ -79,8 +79,10 @@ namespace Pizza.Decoration
             }
 
             // A tinted copy, so the bundle's material stays unchanged; every fill mesh shares this
-            // one instance.
-            Material colorizeSauceMat = new Material(sauceCollisionMat)
+            // one instance, and the copy it replaces is destroyed.
+            if (colorizeSauceMat != null)
+                Destroy(colorizeSauceMat);
+            colorizeSauceMat = new Material(sauceCollisionMat)
             {
                 color = pizzaSauceStats?.FluidColorData.EvaluateColor() ?? default(Color)
             };

@@ -28,6 +28,7 @@ namespace Pizza.GUI
         #region Private Fields
         PizzaDecorationSpot currentSpot;
         PizzaBase currentPizza;
+        PizzaBase listenedPizza;
         PizzaDough currentDough;
         IUIPizzaDecorateElement selectedDecorateElement;
         #endregion
@@ -110,11 +111,12 @@ namespace Pizza.GUI
         #region Event Method
         void FlowManager_DecorationSpotEntered(PizzaDecorationSpot spot)
         {
-            if (spot.CurrentPizza != null)
+            listenedPizza = spot.CurrentPizza;
+            if (listenedPizza != null)
             {
                 // Listens to the pizza on the spot at the moment of entering, so each added
                 // product repaints the window.
-                spot.CurrentPizza.PizzaIngredientsComponent.OnDecorationProductAdded += PizzaIngredientsComponent_OnDecorationProductAdded;
+                listenedPizza.PizzaIngredientsComponent.OnDecorationProductAdded += PizzaIngredientsComponent_OnDecorationProductAdded;
             }
  
             OpenWindow();
@@ -123,9 +125,10 @@ namespace Pizza.GUI
  
         void FlowManager_DecorationSpotExit(PizzaDecorationSpot spot)
         {
-            if (spot.CurrentPizza != null)
+            // Unhooks the pizza listened to since entering, which may have left the spot since.
+            if (listenedPizza != null)
             {
-                spot.CurrentPizza.PizzaIngredientsComponent.OnDecorationProductAdded -= PizzaIngredientsComponent_OnDecorationProductAdded;
+                listenedPizza.PizzaIngredientsComponent.OnDecorationProductAdded -= PizzaIngredientsComponent_OnDecorationProductAdded;
             }
  
             CloseWindow();

@@ -163,6 +163,7 @@ namespace Pizza.GUI.Hovers
             }
             else if(!bemar.BemarContains.IsEmpty)
             {
+                customIcon.SetActive(false, true);
                 productOrSauceText.text = $"product_{bemar.BemarContains.CurrentContainsIDToCreate}";
                 // A plain product takes its name from CurrentContainsIDToCreate, but its icon and
                 // quantities from the group for CurrentContainsID; if no group is found those keep

@@ -55,12 +55,13 @@ namespace Pizza.GUI.Hovers
         }
 
         /// <summary>
-        /// Sets no group, so the per-frame Refresh leaves a sauce row as set here. A known recipe
-        /// supplies the icon, and an unknown mix shows the custom icon tinted with the sauce
-        /// colour.
+        /// Clears the group, so the per-frame Refresh leaves a sauce row as set here. A known
+        /// recipe supplies the icon, and an unknown mix shows the custom icon tinted with the
+        /// sauce colour.
         /// </summary>
         public void Fill(PizzaSauceStats sauce)
         {
+            group = null;
             var recipe = Game.Services.GetService<PizzaService>().RecipesManager.GetRecipe(PizzaRecipeType.SauceRecipe, sauce.RecipeID);
             if (recipe != null)
             {

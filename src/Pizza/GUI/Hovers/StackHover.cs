@@ -68,6 +68,7 @@ namespace Pizza.GUI.Hovers
                 toTurnOffOnSandbox.ForEach(dataObj => dataObj.SetActive(false));
                 return;
             }
+            toTurnOffOnSandbox.ForEach(dataObj => dataObj.SetActive(true));
             var price = PresentationUtils.GetPrice(content);
             var canAfford = PresentationUtils.CanAfford(price);
             priceText.gameObject.SetActive(true);

@@ -155,9 +155,8 @@ namespace Pizza.GUI.Hovers
         
         protected virtual void UpdateContainerInfo(PizzaSauceMachine machine)
         {
-            // The header text is translated here from the machine's ID rather than assigned as a
-            // key.
-            headerText.text = Localization.Get(machine.LocalizationID);
+            // The header text is the machine's localization key, which the label translates.
+            headerText.text = machine.LocalizationID;
             bemarContainsInfo.ShowBemar(machine.CurrentAttachedBemar);
         }
 

@@ -67,7 +67,7 @@ namespace Pizza.GUI.PhoneUI
             var productGroup = ProductsManager.Me.GetProductGroup(IngredientID);
             
             // show tracked value for selected ingredient
-            var quantity = PresentationUtils.GetProductCountString(out var sulfix, trackedIngredientQuantity, productGroup.type == ProductType.Liquid, productGroup.type.Is(ProductType.Spice));
+            var quantity = PresentationUtils.GetProductCountString(out var sulfix, trackedIngredientQuantity, productGroup.type.Is(ProductType.Liquid), productGroup.type.Is(ProductType.Spice));
             ingredientCurrentQuantityLabel.text = quantity;
             ingredientCurrentQuantityTypeLabel.text = sulfix;
             
