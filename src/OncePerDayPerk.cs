@@ -1,9 +1,9 @@
 /*
  * Perk usable once per day: subclasses call PerkUsed to set WasUsed and raise OnPerkUsed, and
  * ResetUsage clears it at each DayFlow.DayStarted while the perk is unlocked. The day hook is
- * attached lazily: a coroutine waits for Game.SceneLoader, then every SceneLoaded re-subscribes
- * ResetUsage if a DayFlow exists. The save cell records WasUsed in GetSaveCell and replays it
- * after load.
+ * attached lazily: a coroutine waits for Game.SceneLoader, then every SceneLoaded until the perk
+ * is destroyed re-subscribes ResetUsage if a DayFlow exists. The save cell records WasUsed in
+ * GetSaveCell and replays it after load.
  */
 using System;
 using System.Collections;
@@ -25,6 +25,8 @@ public class OncePerDayPerk : BasicPerk
 
     public virtual void OnDestroy()
     {
+        // The scene loader outlives the kitchen, so a destroyed perk stops listening to its loads.
+        Game.SceneLoader.SceneLoaded -= TryAttachToDayFlowManager;
         if (Game.CurrentGameService?.DayFlow != null)
             Game.CurrentGameService.DayFlow.DayStarted -= this.ResetUsage;
     }

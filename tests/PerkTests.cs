@@ -112,6 +112,28 @@ public class PerkTests
     }
 
     [Fact]
+    public void ADailyPerkOfAKitchenLeftForTheMenuHearsNoDayOfTheNextKitchen()
+    {
+        KitchenRun.Start();
+        var left = SkillSystem.GetPerk<ResetDishTimePerk>();
+        left.ForceSetUnlock(true);
+        int resets = 0;
+        left.OnPerkReset += () => resets++;
+        KitchenRun.Press(KeyCode.Escape);
+        Click(GUIKitchen.Me.pauseMenu, "BackToMenu");
+        Click(GUIKitchen.Me.defaultPopup, "Accept");
+        KitchenRun.RunUntil(() => GUIMenu.Me?.GameModesUI.CurrentGameMode != null, false);
+
+        Program.PlayFromMenu();
+        KitchenRun.RunUntil(() => Game.CurrentClassicGameService?.StandardTime.timeRunning == true);
+        Game.CurrentGameService.DayFlow.EndDay();
+        KitchenRun.RunUntil(() => PlayerStats.Me.currentDay.dayNum == 2 && KitchenRun.Clock.timeRunning);
+
+        Assert.True(left == null);
+        Assert.Equal(0, resets);
+    }
+
+    [Fact]
     public void TheIconsBankFindsIconsByRangeAndTypeOrGivesNone()
     {
         KitchenRun.Start();
