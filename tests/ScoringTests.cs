@@ -76,6 +76,14 @@ public class ScoringTests
         Assert.Equal(new[] { ComponentDetailedScore.TasteFaultReason.AverageTooMuch, ComponentDetailedScore.TasteFaultReason.Unwanted }, mistakes.Select(m => m.Reason));
         Assert.Equal(0.675f * 0.9f * 100f, taste.Score, 2);
         Assert.Equal(-1f, taste.GetTasteValue(3));
+
+        // A flavour the requirement takes in place of its own is judged against its target.
+        DishComponentQualityRequirements alternative = Requirements();
+        alternative.tasteRequirements[0].alternativesProductIDs.Add(4);
+        part = Part(200f);
+        part.takenFlavours[4] = 20f;
+        taste = part.GetTasteScore(alternative, 1f, null, out mistakes, out _);
+        Assert.Equal(1f, taste.GetTasteValue(4));
     }
 
     [Fact]
@@ -87,6 +95,9 @@ public class ScoringTests
         ProductDetailedTemperatureScore hot = part.GetTemperatureScore(Requirements(), out var mistake, out _);
         Assert.Equal((50f, 100f, ProductScoreOutcomeType.Bad), (hot.Score, hot.ScoreWeight, hot.ScoreOutcomeType));
         Assert.Equal(ComponentDetailedScore.TemperatureFaultReason.TooHot, mistake.Reason);
+        part.temperature = 40f;
+        ProductDetailedTemperatureScore cold = part.GetTemperatureScore(Requirements(), out mistake, out _);
+        Assert.Equal((50f, ProductScoreOutcomeType.Bad, ComponentDetailedScore.TemperatureFaultReason.TooCold), (cold.Score, cold.ScoreOutcomeType, mistake?.Reason));
 
         DishComponentQualityRequirements hotDish = Requirements();
         hotDish.checkGoodOrGreater = true;

@@ -45,11 +45,9 @@ namespace Recipes.Scoring
                         }
                     };
                     cookingMistake.Score = productTermalScore;
-                    cookingMistake.ScoreWeight = dishRequirements.technicalWeight;
+                    cookingMistake.ScoreWeight = dishRequirements.thermalWeight;
                     thermalMistake = cookingMistake;
                 }
-
-                productThermalLog += productStats.thermalGoodness.ScoreValueLog;
             }
             else
             {
@@ -198,9 +196,10 @@ namespace Recipes.Scoring
                     }
                     else
                     {
-                        // Outside the range the score falls linearly from goodTemperature towards
-                        // 100. With goodTemperature 60, a temperature of 80 gives 1 - 20/40 = 0.5.
-                        totalScore = 1 - ((productStats.temperature - dishRequirements.goodTemperature) / (100 - dishRequirements.goodTemperature));
+                        // Outside the range the score falls linearly with the distance from
+                        // goodTemperature, over 100 - goodTemperature. With goodTemperature 60, a
+                        // temperature of 80 or of 40 gives 1 - 20/40 = 0.5.
+                        totalScore = 1 - (Mathf.Abs (productStats.temperature - dishRequirements.goodTemperature) / (100 - dishRequirements.goodTemperature));
                         productScoreOutcomeType = GetOutcomeTypeFromScore (totalScore);
                     }
                 }
@@ -345,7 +344,7 @@ namespace Recipes.Scoring
                 float subtaste = 0;
                 // An index of -1 means the flavour matched no requirement, so it goes to the
                 // unwanted check in the else branch.
-                int index = rqr.tasteRequirements.FindIndex (r => (r.productID == taste.Key) ^ (r.alternativesProductIDs.Contains (r.productID)));
+                int index = rqr.tasteRequirements.FindIndex (r => (r.productID == taste.Key) || (r.alternativesProductIDs.Contains (taste.Key)));
                 if (index != -1)
                 {
                     // A matched flavour with no product group is neither scored nor counted.
