@@ -20,10 +20,9 @@ public class ActionMapDictionary : Dictionary<string, string>, ISerializationCal
 
     public void OnAfterDeserialize()
     {
-        // The dictionary is rebuilt whenever the list is missing or its count differs from the
-        // dictionary's.
-        if (list == null || list.Count != this.Count)
-            OnBeforeSerialize();
+        // The dictionary is cleared and rebuilt from the list, so it holds what the list holds.
+        this.Clear();
+        OnBeforeSerialize();
     }
 
     public void OnBeforeSerialize()
@@ -31,8 +30,7 @@ public class ActionMapDictionary : Dictionary<string, string>, ISerializationCal
         if (list == null)
             list = new List<ActionMapCategory>();
 
-        // Entries are only ever added here and the dictionary is not cleared first, so the first
-        // entry for a duplicate action name wins.
+        // Entries are only ever added here, so the first entry for a duplicate action name wins.
         for(int i = 0; i < list.Count; i++)
         {
             if (!this.ContainsKey(list[i].ActionName))

@@ -206,12 +206,12 @@ public class Door : Switch
                 // The target is tweenTo taken relative to the parent's rotation, so the door
                 // rigidbody needs a parent.
                 if (!rotateUseQuaternion)
-                    doorRigidbody.DORotate((doorRigidbody.transform.parent.rotation * Quaternion.Euler(tweenTo)).eulerAngles, 0.5f, RotateMode.Fast).OnComplete(() =>
+                    currentTween = doorRigidbody.DORotate((doorRigidbody.transform.parent.rotation * Quaternion.Euler(tweenTo)).eulerAngles, 0.5f, RotateMode.Fast).OnComplete(() =>
                     {
                         callbackToInvoke?.Invoke();
                     });
                 else
-                    doorRigidbody.transform.DORotateQuaternion(doorRigidbody.transform.parent.rotation * Quaternion.Euler(tweenTo), 0.5f).OnComplete(() =>
+                    currentTween = doorRigidbody.transform.DORotateQuaternion(doorRigidbody.transform.parent.rotation * Quaternion.Euler(tweenTo), 0.5f).OnComplete(() =>
                     {
                         callbackToInvoke?.Invoke();
                     });
@@ -228,7 +228,7 @@ public class Door : Switch
         }
         else
         {
-            transform.DOLocalRotate(tweenTo, 0.2f);
+            currentTween = transform.DOLocalRotate(tweenTo, 0.2f);
         }
         // Fires as the motion starts, not when it ends.
         if (OnDoorOpen != null)
@@ -261,12 +261,12 @@ public class Door : Switch
             doorRigidbody.isKinematic = true;
 
             if (!rotateUseQuaternion)
-                doorRigidbody.DORotate((doorRigidbody.transform.parent.rotation * Quaternion.Euler(tweenFrom)).eulerAngles, CloseTime, RotateMode.Fast).OnComplete(() =>
+                currentTween = doorRigidbody.DORotate((doorRigidbody.transform.parent.rotation * Quaternion.Euler(tweenFrom)).eulerAngles, CloseTime, RotateMode.Fast).OnComplete(() =>
                 {
                     callbackToInvoke?.Invoke();
                 });
             else
-                doorRigidbody.transform.DORotateQuaternion(doorRigidbody.transform.parent.rotation * Quaternion.Euler(tweenFrom), CloseTime).OnComplete(() =>
+                currentTween = doorRigidbody.transform.DORotateQuaternion(doorRigidbody.transform.parent.rotation * Quaternion.Euler(tweenFrom), CloseTime).OnComplete(() =>
                 {
                     callbackToInvoke?.Invoke();
                 });
@@ -275,7 +275,7 @@ public class Door : Switch
         {
             // This 0.2 s rotation has no completion callback, so onRotateEnd is never called on
             // this path.
-            transform.DOLocalRotate(tweenFrom, 0.2f);
+            currentTween = transform.DOLocalRotate(tweenFrom, 0.2f);
         }
 
         if (OnDoorClose != null)

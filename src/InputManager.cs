@@ -849,7 +849,8 @@ public class InputManager : Initialization.IInitializable
 		{
 			// num stays 0, so every default map is added for controller id 0 of its type.
 			int num = 0;
-			bool flag = false;
+			// Marked loaded only when there are pad maps and every one of them loads.
+			bool flag = Game.Input.defaultJoystickMaps.Count > 0;
 			foreach (TextAsset defaultJoystickMap in Game.Input.defaultJoystickMaps)
 			{
 				flag &= Game.Input.PlayerInput.controllers.maps.AddMapFromXml(ControllerType.Joystick, num, defaultJoystickMap.text);
@@ -919,7 +920,7 @@ public class InputManager : Initialization.IInitializable
 		{
 			List<ActionElementMap> list = new List<ActionElementMap>();
 			List<Sprite> list2 = null;
-			ControllerType type = Game.Input.PlayerInput.controllers.GetLastActiveController().type;
+			ControllerType type = Game.Input.CurrentControllerType;
 			string targetName = "";
 			ControllerType currentControllerType = Game.Input.CurrentControllerType;
 			// Keyboard and mouse bindings are pooled, as are joystick and custom ones; for any
@@ -1123,8 +1124,8 @@ public class InputManager : Initialization.IInitializable
 			GUILayout.Label("Winter Tutorial Window");
 			GUILayout.EndVertical();
 			GUILayout.BeginVertical(debugInfoLayoutOptions);
-			GUILayout.Label(Game.Input.Accept.GetButton().ToString());
-			GUILayout.Label(Game.Input.Cancel.GetButton().ToString());
+			GUILayout.Label(Game.Input.UIAccept.GetButton().ToString());
+			GUILayout.Label(Game.Input.UICancel.GetButton().ToString());
 			GUILayout.Label(Game.Input.LeftClick.GetButton().ToString());
 			GUILayout.Label(Game.Input.RightClick.GetButton().ToString());
 			GUILayout.Label(Game.Input.Accept.GetButton().ToString());
@@ -1183,7 +1184,7 @@ public class InputManager : Initialization.IInitializable
 			GUILayout.Label(Game.Input.MoveHorizontal.GetAxis().ToString("F2"));
 			GUILayout.Label(Game.Input.MoveVertical.GetAxis().ToString("F2"));
 			GUILayout.Label(Game.Input.CameraHorizontal.GetAxis().ToString("F2") + "(" + Game.Input.CameraHorizontal.GetAxisRaw().ToString("F2") + ")");
-			GUILayout.Label(Game.Input.CameraVertical.GetAxis().ToString("F2") + "(" + Game.Input.CameraVertical.GetAxis().ToString("F2") + ")");
+			GUILayout.Label(Game.Input.CameraVertical.GetAxis().ToString("F2") + "(" + Game.Input.CameraVertical.GetAxisRaw().ToString("F2") + ")");
 			GUILayout.Label(Game.Input.StrategyHorizontal.GetAxis().ToString("F2"));
 			GUILayout.Label(Game.Input.StrategyVertical.GetAxis().ToString("F2"));
 			GUILayout.Label(Game.Input.StrategyRotateHorizontal.GetAxis().ToString("F2"));

@@ -140,12 +140,12 @@ public class MovableFan
             if (fan != null)
             {
                 // Restores the state through TurnOn or TurnOff, so loading also plays their click
-                // and switch sounds.
+                // and switch sounds; a fan stored off is switched off only if it is on.
                 if (this.bladesAreSetOn)
                 {
                     fan.TurnOn();
                 }
-                else
+                else if (fan.BladesAreSetOn)
                 {
                     fan.TurnOff();
                 }

@@ -362,7 +362,7 @@ public class SpawnPoint : Tool
 
             if (!string.IsNullOrEmpty(onUnregisterMovableSound))
             {
-                MasterAudio.PlaySound3DAtTransformAndForget(onUnregisterMovableSound, transform);
+                MasterAudio.PlaySound3DAtTransformAndForget(onUnregisterMovableSound, transform, 1f, null, onUnregisterMovableSoundDelay);
             }
         }
 
@@ -632,7 +632,7 @@ public class SpawnPoint : Tool
             if (movablesAboveContainer[i].PhysicsController.Renderers[0].bounds.max.y < movablesAboveContainer[i - 1].PhysicsController.Renderers[0].bounds.min.y - 0.05f)
             {
                 movablesAboveContainer.RemoveRange(0, i);
-                i--;
+                i = 0;
             }
         }
 
