@@ -121,6 +121,8 @@ public static partial class Scenes
         BuildHandbook(gui);
         BuildFarm(root, gui);
         BuildShelterHovers(root);
+        // A dish set at the checkout before the player has chosen the faction it goes to.
+        Add<Shelter.Checkout.ShelterCheckoutDish>("UnassignedDish", root).DishContainer = HoverThing<Container>("UnassignedDishPlate", root, new Vector3(2.4f, 1f, 1.2f));
 
         root.gameObject.SetActive(true);
     }

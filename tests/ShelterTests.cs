@@ -142,10 +142,14 @@ public class ShelterTests
         Click(left.GetChild(0), "Unpin");
         Assert.Null(handbook.PinnedRecipe);
 
+        Assert.True(view.transform.Find("BackHint").gameObject.activeSelf);
         Click(details, "Back");
         Steps(2);
         Assert.True(view.transform.Find("Grid").gameObject.activeSelf);
         Assert.False(view.IsDisplayingRecipeDetails);
+        // Back on the grid, the hints are the grid's again.
+        Assert.True(view.transform.Find("SelectHint").gameObject.activeSelf);
+        Assert.False(view.transform.Find("BackHint").gameObject.activeSelf);
 
         // Closed, the page no longer listens; opened again, it reuses the pooled elements.
         Press(KeyCode.H);
@@ -154,6 +158,25 @@ public class ShelterTests
         Press(KeyCode.H);
         Assert.Equal(5, view.GetComponentsInChildren<GUIHandbookRecipesGridElement>(true).Length);
         Assert.Equal(3, Names(left).Count);
+    }
+
+    [Fact]
+    public void HandbookLockedRecipesKeepTheirPlacesWhateverTheSort()
+    {
+        GUIHandbook handbook = StartShelterAndOpenHandbook();
+        // Early on the player knows one recipe, and two are still locked.
+        Press(KeyCode.H);
+        RecipesManager.Me.knownRecipes.RemoveRange(1, 2);
+        Press(KeyCode.H);
+        var view = (GUIHandbookRecipesView)handbook.ActiveView;
+        Transform left = view.transform.Find("Grid/LeftContent/LeftGrid");
+        int[] Order() => left.GetComponentsInChildren<GUIHandbookRecipesGridElement>().Select(e => e.Recipe.ID).ToArray();
+
+        Assert.Equal(new[] { 101, 104, 105 }, Order());
+        Click(view, "SortNameAscending");
+        Assert.Equal(new[] { 101, 104, 105 }, Order());
+        Click(view, "SortNameAscending");
+        Assert.Equal(new[] { 101, 104, 105 }, Order());
     }
 
     [Fact]
@@ -182,6 +205,11 @@ public class ShelterTests
         Assert.False(list.GetChild(1).Find("Confirmed").gameObject.activeSelf);
         Find<TMP_InputField>(view, "Search").text = "FARM";
         Assert.Equal(new[] { "Farming" }, Names(list));
+        // The entry the search hides drops out of the pad's way: search and the one left lead to each other.
+        var farming = list.GetChild(1).GetComponent<Selectable>();
+        Assert.Same(farming, Find<Selectable>(view, "Search").navigation.selectOnDown);
+        Assert.Same(Find<Selectable>(view, "Search"), farming.navigation.selectOnUp);
+        Assert.Same(farming, farming.navigation.selectOnDown);
 
         Press(KeyCode.H, 2);
         Assert.Equal(2, view.GetComponentsInChildren<GUIHandbookTutorialsGridElement>(true).Length);
@@ -227,6 +255,34 @@ public class ShelterTests
         Click(perks, "Perk0/Deactivate");
         Assert.False(SkillSystemPerk(200).IsUnlock);
         Assert.Equal(1, locks);
+    }
+
+    [Fact]
+    public void TheLooseBoosterShowsNoWarningAfterTheSpotAndADishWithNoFactionShowsItsPanel()
+    {
+        StartShelterAndOpenHandbook();
+        Press(KeyCode.H);
+        var window = GUIKitchen.Me.hoverWindow;
+        var boosterHover = window.GetComponentsInChildren<Shelter.GUI.Hovers.GUIHoverBooster>(true).Single();
+        LookAt(Object.FindObjectOfType<BoosterSpawnSpot>());
+        Assert.True(boosterHover.transform.Find("warningLayout").gameObject.activeSelf);
+        LookAt(Object.FindObjectOfType<Booster>());
+        Assert.Same(boosterHover, window.CurrentHover);
+        Assert.False(boosterHover.transform.Find("warningLayout").gameObject.activeSelf);
+
+        // A dish set at the checkout before the player chose the faction it goes to.
+        LookAt(Object.FindObjectsOfType<Container>().Single(c => c.name == "UnassignedDishPlate"));
+        var dishHover = window.GetComponentsInChildren<Shelter.GUI.Hovers.CheckoutDishHover>(true).Single();
+        Assert.Same(dishHover, window.CurrentHover);
+        Assert.True(dishHover.IsShown);
+    }
+
+    /// <summary>The player stands a step in front of the thing, facing it.</summary>
+    private static void LookAt(Component target)
+    {
+        Camera.main.transform.position = target.transform.position + new Vector3(0f, 0f, -1f);
+        Camera.main.transform.rotation = Quaternion.identity;
+        Steps(6);
     }
 
     private static BasicPerk SkillSystemPerk(int id) => ShelterSkillSystem.Me.GetShelterAvailablePerks().Find(p => p.ID == id);

@@ -37,6 +37,10 @@ namespace Shelter.GUI.Handbook
 
 		public void	Setup(FactionQuestRequirement factionQuestRequirement)
 		{
+			if (QuestRequirement != null)
+			{
+				QuestRequirement.StateChanged -= QuestRequirementHandleOnStateChanged;
+			}
 			QuestRequirement = factionQuestRequirement;
 			QuestRequirement.StateChanged += QuestRequirementHandleOnStateChanged;
 			RefreshPresentation();

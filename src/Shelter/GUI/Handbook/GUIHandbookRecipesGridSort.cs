@@ -9,11 +9,11 @@ namespace Shelter.GUI.Handbook
     {
         public static int RadiationHighestToLowestSort(GUIHandbookRecipesGridElement first, GUIHandbookRecipesGridElement second)
         {
-            // Returning 1 when the first tile is null or locked, and -1 when only the second is,
-            // keeps locked tiles after unlocked ones whatever the sort type.
+            // Returning 1 when only the first tile is null or locked, -1 when only the second is,
+            // and 0 when both are keeps locked tiles after unlocked ones whatever the sort type.
             if (first == null || !first.IsUnlocked)
             {
-                return 1;
+                return (second == null || !second.IsUnlocked) ? 0 : 1;
             }
             if (second == null || !second.IsUnlocked)
             {
@@ -29,7 +29,7 @@ namespace Shelter.GUI.Handbook
         {
             if (first == null || !first.IsUnlocked)
             {
-                return 1;
+                return (second == null || !second.IsUnlocked) ? 0 : 1;
             }
             if (second == null || !second.IsUnlocked)
             {
@@ -43,7 +43,7 @@ namespace Shelter.GUI.Handbook
         {
             if (first == null || !first.IsUnlocked)
             {
-                return 1;
+                return (second == null || !second.IsUnlocked) ? 0 : 1;
             }
             if (second == null || !second.IsUnlocked)
             {
@@ -59,7 +59,7 @@ namespace Shelter.GUI.Handbook
         {
             if (first == null || !first.IsUnlocked)
             {
-                return 1;
+                return (second == null || !second.IsUnlocked) ? 0 : 1;
             }
             if (second == null || !second.IsUnlocked)
             {

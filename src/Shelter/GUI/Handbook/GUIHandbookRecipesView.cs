@@ -204,8 +204,8 @@ namespace Shelter.GUI.Handbook
 
             // The flag is cleared one frame later, so IsUsingJoystickBackInput stays true for the
             // rest of the frame in which back was handled and the same press still counts as used
-            // by this view.
-            Game.Coroutines.StartWaitForNextFrame(() => IsDisplayingRecipeDetails = false);
+            // by this view; the hints follow the cleared flag.
+            Game.Coroutines.StartWaitForNextFrame(() => { IsDisplayingRecipeDetails = false; UpdateHintsState(); });
             recipeDetailsView.SetActive(false);
         }
         #endregion

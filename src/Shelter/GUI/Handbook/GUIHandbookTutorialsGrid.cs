@@ -289,27 +289,28 @@ namespace Shelter.GUI.Handbook
         }
 
         /// <summary>
-        /// Links every entry up and down with wraparound: with 3 entries, index 0 goes up to 2 and
-        /// down to 1, and index 2 goes down to 0. With one entry, both directions point to itself;
-        /// with none, the loop is skipped, so the modulo never divides by zero. Left and right are
-        /// cleared.
+        /// Links every entry the search leaves visible up and down with wraparound: with 3 entries,
+        /// index 0 goes up to 2 and down to 1, and index 2 goes down to 0. With one entry, both
+        /// directions point to itself; with none, the loop is skipped, so the modulo never divides
+        /// by zero. Left and right are cleared.
         /// </summary>
         private void SetupGridElementsNavigation()
         {
-            for (int i = 0; i < activeElements.Count; i++)
+            List<GUIHandbookTutorialsGridElement> visibleElements = activeElements.FindAll(x => x.gameObject.activeSelf);
+            for (int i = 0; i < visibleElements.Count; i++)
             {
-                int up = i - 1 < 0 ? activeElements.Count - 1 : i - 1;
-                int down = (i + 1) % activeElements.Count;
+                int up = i - 1 < 0 ? visibleElements.Count - 1 : i - 1;
+                int down = (i + 1) % visibleElements.Count;
 
-                Selectable upSelectable = (up >= 0 && up < activeElements.Count) ? activeElements[up].Selectable : null;
-                Selectable down0Selectable = (down >= 0 && down < activeElements.Count) ? activeElements[down].Selectable : null;
+                Selectable upSelectable = (up >= 0 && up < visibleElements.Count) ? visibleElements[up].Selectable : null;
+                Selectable down0Selectable = (down >= 0 && down < visibleElements.Count) ? visibleElements[down].Selectable : null;
 
                 // When any control above the list exists, the first entry leads up to the first of
                 // them instead of wrapping to the last entry.
                 upSelectable = (i == 0 && upSelectables.Count > 0) ? upSelectables[0] : upSelectable;
 
                 //Navigation.Mode.Automatic is not used because it does not seek the closest element for navigation
-                activeElements[i].Selectable.navigation = new Navigation()
+                visibleElements[i].Selectable.navigation = new Navigation()
                 {
                     mode = Navigation.Mode.Explicit,
                     selectOnUp = upSelectable,
@@ -322,12 +323,9 @@ namespace Shelter.GUI.Handbook
             for (int i = 0; i < upSelectables.Count; i++)
             {
                 // Navigation is a struct, so it is copied, changed and assigned back; with no
-                // active entries it is assigned back unchanged.
+                // visible entries it leads down to nothing.
                 Navigation navigation = upSelectables[i].navigation;
-                if (activeElements.Count > 0)
-                {
-                    navigation.selectOnDown = activeElements[0].Selectable;
-                }
+                navigation.selectOnDown = visibleElements.Count > 0 ? visibleElements[0].Selectable : null;
                 upSelectables[i].navigation = navigation;
             }
         }

@@ -97,7 +97,7 @@ namespace Shelter.GUI.Hovers
 				orderBorder.color = disabledColor;
 			}
 			assignedFaction.LocalizeFont = true;
-			assignedFaction.text = checkoutDish.CheckoutChoices.Faction.GetNameLocalizationdId();
+			assignedFaction.text = checkoutDish.CheckoutChoices.Faction?.GetNameLocalizationdId();
 			// The meter gets the faction, quest and special order, any of which may be null,
 			// together with the dish score's radiation.
 			guiRadiationMeter.Set(checkoutDish.CheckoutChoices.Faction, checkoutDish.CheckoutChoices.FactionQuest, checkoutDish.CheckoutChoices.SpecialOrder, checkoutDish.Score.Radiation);

@@ -152,6 +152,7 @@ namespace Shelter.GUI.Hovers
 			{
 				return;
 			}
+			fold.Refreshing -= Fold_Refreshing;
 			fold.Refreshing += Fold_Refreshing;
 			// Each newly shown object starts folded.
 			fold.Fold = true;
@@ -181,13 +182,14 @@ namespace Shelter.GUI.Hovers
 				return;
 			}
 			HoveredContainer = null;
+			fold.Refreshing -= Fold_Refreshing;
 			fold.Refreshing += Fold_Refreshing;
 			fold.Fold = true;
 			fold.Refresh();
 			base.gameObject.SetActive(true);
 			hoveredSkewer = skewer;
 			ClearWindow();
-			headerText.text = Localization.Get("tool_" + skewer.id);
+			headerText.text = "tool_" + skewer.id;
 			headerIcon.sprite = PresentationUtils.GetIcon(skewer);
 			PrepareProductsOnSkewer();
 			fold.Refresh();

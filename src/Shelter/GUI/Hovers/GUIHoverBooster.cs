@@ -43,11 +43,12 @@ namespace Shelter.GUI.Hovers
 			}
 			base.gameObject.SetActive(true);
 			displayed = booster;
-			// A loose booster has no stock, so the count, separator and description are hidden and
-			// the count text is cleared.
+			// A loose booster has no stock, so the count, separator, description and warning are
+			// hidden and the count text is cleared.
 			countBackground.SetActive(value: false);
 			separatorGameObject.SetActive(value: false);
 			descriptionGameObject.SetActive(value: false);
+			warningLayout.SetActive(value: false);
 			spawnerCount.text = "";
 			Configuration.ShelterFarmConfigurationNode.BoosterData boosterData = Game.Configurations.Shelter.Farm.BoostersData.FirstOrDefault((Configuration.ShelterFarmConfigurationNode.BoosterData x) => x.type == booster.CurrentType);
 			boosterName.text = Localization.Get(boosterData.nameLocalizationKey);
