@@ -210,7 +210,7 @@ public static partial class Scenes
         christmas.KitchenID = Kitchen;
         christmas.MinGameTime = 15;
         christmas.MaxGameTime = 60;
-        christmas.DefaultGameTime = 6;
+        christmas.DefaultGameTime = 30;
         christmas.MinCardboardsNumber = 3;
         christmas.MaxCardboardsNumber = 12;
         christmas.DefaultCardboardsNumber = 6;

@@ -35,11 +35,11 @@ public static partial class Scenes
         });
         effects.Set("frameDataCollection", new List<PhotomodeFrameData>
         {
-            Asset<PhotomodeFrameData>("NoFrame", "frameName", "none"), postcard, Asset<PhotomodeFrameData>("Film", "frameName", "photomode_frame_film").Set("baseFrameSprite", new Sprite("frame_film")),
+            null, postcard, Asset<PhotomodeFrameData>("Film", "frameName", "photomode_frame_film").Set("baseFrameSprite", new Sprite("frame_film")),
         });
         effects.Set("logoDataCollection", new List<PhotomodeLogoData>
         {
-            Asset<PhotomodeLogoData>("NoLogo", "logoName", "none"), Asset<PhotomodeLogoData>("Logo", "logoName", "photomode_logo_game").Set("baseLogoSprite", new Sprite("logo_game")),
+            null, Asset<PhotomodeLogoData>("Logo", "logoName", "photomode_logo_game").Set("baseLogoSprite", new Sprite("logo_game")),
         });
     }
 

@@ -70,7 +70,7 @@ public static partial class Scenes
         Add<TMPCreator>("TMPCreator", root);
         Add<Hintorial>("Hintorial", root);
         Add<UnlockRecipeAtEndDayManager>("UnlockRecipeAtEndDay", root);
-        Add<SpecialOrderIcon>("SpecialOrderIcon", root);
+        Add<SpecialOrderIcon>("SpecialOrderIcon", root).Set("jurorIcon", new Sprite("icon_juror")).Set("modifiedIcon", new Sprite("icon_modified"));
 
         var summary = Add<GuiExperienceSummary>("ExperienceSummary", gui.transform, false);
         summary.fadeInTime = 0.5f;

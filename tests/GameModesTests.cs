@@ -236,6 +236,8 @@ public class GameModesTests
         var christmas = Mode<GUIChristmasDinnerGameMode>(window, "ChristmasDinner");
         Pick(christmas);
         Assert.Equal(6f, christmas.transform.Find("Cardboards").GetComponent<Slider>().value);
+        // The default game time of 30 shows in the slider's steps of five.
+        Assert.Equal(6f, christmas.transform.Find("GameTime").GetComponent<Slider>().value);
         Press(christmas, "Tutorial/Next");
         Press(christmas, "Play");
         Assert.Equal((GameState.ChristmasDinner, false), (GameManager.Me.GameState, GameManager.Me.TutorialActive));

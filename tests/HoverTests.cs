@@ -150,6 +150,14 @@ public class HoverTests
     {
         StartAddOn("Baking", "cakescookies");
 
+        // The oven's panel sits at its snap point without the panels' offset, also when it was already shown.
+        var oven = new GameObject("Oven").AddComponent<Baking.BakingOvenController>();
+        Window.Show(oven, Find<Transform>("MixingBowl"));
+        Vector2 atSnap = Window.GetComponent<RectTransform>().anchoredPosition;
+        Window.Show(oven, Find<Transform>("MixingBowl"));
+        Assert.Equal(atSnap, Window.GetComponent<RectTransform>().anchoredPosition);
+        Window.HideImmediate();
+
         // One row per product in the bowl, the pieces' masses summed.
         LookAt("MixingBowl");
         var containerHover = Find<Baking.GUI.Hovers.ContainerHover>("bakingContainerHover");

@@ -65,8 +65,15 @@ public class PhotoModeTests
         Click(p, "Overlay/PrevFrame");
         Click(p, "Overlay/PrevFrame");
         Assert.Equal("frame_film", panel.frame.sprite.name);
+        // Past the last frame and logo comes the empty entry, which takes them off.
+        Click(p, "Overlay/NextFrame");
+        Assert.Equal((false, "None"), (panel.frame.gameObject.activeSelf, panel.frameName.text));
+        Click(p, "Overlay/PrevFrame");
         Click(p, "Overlay/PrevLogo");
         Assert.True(panel.logo.gameObject.activeSelf);
+        Click(p, "Overlay/NextLogo");
+        Assert.Equal((false, "None"), (panel.logo.gameObject.activeSelf, panel.logoName.text));
+        Click(p, "Overlay/PrevLogo");
         Click(p, "Overlay/PrevLogoPosition");
         panel.logoSize.value = 1.5f;
         Assert.Equal(("photomode_logo_topright", new Vector2(760f, 440f), new Vector2(300f, 150f)),

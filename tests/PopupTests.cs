@@ -53,6 +53,10 @@ public class PopupTests : System.IDisposable
         Click(popup, "Accept");
 
         Assert.Equal("Soup", typed);
+        // Escape cancels it as it cancels any popup.
+        popup.Show(new Sprite("photo"));
+        PressEscape();
+        Assert.False(popup.IsActive);
     }
 
     [Fact]
@@ -72,6 +76,8 @@ public class PopupTests : System.IDisposable
         Field(popup).text = string.Empty;
         Engine.Step(0.1f);
         Assert.False(accept.interactable);
+        PressEscape();
+        Assert.False(popup.IsActive);
     }
 
     [Fact]

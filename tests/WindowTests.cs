@@ -49,6 +49,22 @@ public class WindowTests
     }
 
     [Fact]
+    public void AWindowThatOnlyMovesInClosesOnceItHasArrived()
+    {
+        KitchenRun.Start();
+        GUIHintorialWindow window = GUIKitchen.Me.hintorialWindow;
+        window.MoveFadeIn = true;
+        window.moveInOffset = new Vector3(0f, -200f, 0f);
+        window.fadeInTime = 0.5f;
+
+        window.OpenWindow();
+        Run(10);
+        window.CloseWindow();
+
+        Assert.False(window.IsActive);
+    }
+
+    [Fact]
     public void AnOrderIconShowsItsTimerBarAndRibbonAsTheOrderRunsOut()
     {
         KitchenRun.Start();
@@ -67,6 +83,15 @@ public class WindowTests
         Assert.Equal("ribbon_orange", icon.transform.Find("TimerBackground").GetComponent<Image>().sprite.name);
         icon.CancelRecipe();
         Assert.DoesNotContain(order, TemporalSingleton<RecipesManager>.Me.currentRecipes);
+
+        // An order with changes asked gets the modified background and mask.
+        Recipe changed = Scenes.RecipeAsset(2, 0).CreateOrder();
+        changed.recipeModifiers = new List<string> { "no_salt" };
+        TemporalSingleton<RecipesManager>.Me.StartRecipe(changed);
+        Engine.Step(0.1f);
+        icon = TVUI.GetTVs()[0].orders.GetComponentsInChildren<TVUIOrderIcon>().Single(i => i.recipe == changed);
+        Assert.Equal(("tv_background_modified", "tv_mask_modified"),
+            (icon.transform.Find("Background").GetComponent<Image>().sprite.name, icon.transform.Find("Mask").GetComponent<Image>().sprite.name));
     }
 
     [Fact]

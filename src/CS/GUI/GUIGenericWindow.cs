@@ -321,13 +321,14 @@ namespace CS.GUI
         {
             // Input is blocked for the whole transition and restored at the end.
             CanvasGroup.interactable = false;
+            Tweener tw = null;
 
             if (MoveFadeIn)
             {
                 // Jumps by moveInOffset, then tweens back to the recorded resting position over
                 // fadeInTime.
                 transform.localPosition = transform.localPosition + moveInOffset;
-                transform.DOLocalMove(windowStartingPosition, fadeInTime);
+                tw = transform.DOLocalMove(windowStartingPosition, fadeInTime);
             }
 
             if (FadeIn)
@@ -339,6 +340,12 @@ namespace CS.GUI
                     CanvasGroup.alpha += Time.unscaledDeltaTime / fadeInTime;
                     yield return null;
                 }
+            }
+            else if (tw != null)
+            {
+                // Without a fade the move is the transition, so the routine never ends before
+                // StartNewShowHideCoroutine has stored its handle.
+                yield return tw.WaitForCompletion();
             }
 
             CanvasGroup.interactable = true;
@@ -368,9 +375,14 @@ namespace CS.GUI
                     yield return null;
                 }
             }
+            else if (tw != null)
+            {
+                yield return tw.WaitForCompletion();
+            }
 
-            // The move tween is stopped once the alpha loop is done. The transform is then put
-            // back at the resting position, so the next open starts from there.
+            // The move tween is stopped once the alpha loop, or without one the move, is done.
+            // The transform is then put back at the resting position, so the next open starts
+            // from there.
             if (tw != null) tw.Kill();
 
             yield return null;

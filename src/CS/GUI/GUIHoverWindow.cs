@@ -1030,11 +1030,12 @@ namespace CS.GUI
         {
             // Becomes the panel whose size UpdatePosition keeps on screen from now on.
             CurrentHover = guiObjectHover;
-            this.ignorePositionOffset = ignorePositionOffset;
 
             // Hides every panel first so that only one is ever visible. Callers must fill the
             // panel after this call, or HideImmediate would hide it.
             HideImmediate();
+            // Set after HideImmediate, which clears it while a panel is shown.
+            this.ignorePositionOffset = ignorePositionOffset;
             pos = worldPosition;
             // Placing at once, before activation, keeps the panel from drawing a frame at its
             // previous spot.

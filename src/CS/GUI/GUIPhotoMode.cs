@@ -239,6 +239,10 @@ namespace CS.GUI
 				// The language-specific sprite is tried first, falling back to the base sprite.
 				frame.sprite = currentFrameData.GetFrameForLangauge(Localization.language) ?? currentFrameData.BaseFrameSprite;
 			}
+			else
+			{
+				frame.sprite = null;
+			}
 
 			// The frame image is hidden whenever it has no sprite, and the label then reads
 			// "none".
@@ -275,6 +279,10 @@ namespace CS.GUI
 			if (currentLogoData != null)
 			{
 				logo.sprite = currentLogoData?.GetLogoForLangauge(Localization.language) ?? currentLogoData?.BaseLogoSprite;
+			}
+			else
+			{
+				logo.sprite = null;
 			}
 			logo.gameObject.SetActive(logo.sprite != null);
 			logoName.text = currentLogoData != null && logo.sprite!=null? Localization.Get(currentLogoData.LogoName) : Localization.Get("none");

@@ -62,8 +62,9 @@ namespace CS.GUI.GameModes
             base.Show();
 
             this.cardboardsNumberSelection.value = PlayerPrefs.GetInt(CardboardNumberPrefID, this.configurationData.DefaultCardboardsNumber);
-            // Hide saves the raw slider value, so it comes back in the same slider units.
-            this.gameTimeSelection.value = PlayerPrefs.GetFloat(GameTimeSelectionPrefID, this.configurationData.DefaultGameTime);
+            // Hide saves the raw slider value, so it comes back in the same slider units; the
+            // default game time is in time units, so it is divided like the range.
+            this.gameTimeSelection.value = PlayerPrefs.GetFloat(GameTimeSelectionPrefID, this.configurationData.DefaultGameTime / SettingsValueMultiplier);
             this.tutorialSelection.Value = PlayerPrefs.GetInt(TutorialSelectionPrefID, 1);
         }
 

@@ -20,8 +20,9 @@ namespace CS.GUI.Popups
 			InputFieldObj.text = GenerateSaveName();
 		}
 
-		private void Update ()
+		protected override void Update ()
 		{
+			base.Update();
 			bool enabled = (InputFieldObj.text.Length != 0 && (
 				                InputFieldObj.text.Length <= 0 ||
 				                InputFieldObj.text[0] != '.'));

@@ -65,7 +65,7 @@ namespace CS.GUI.Popups
             }
         }
 
-        private void Update()
+        protected virtual void Update()
         {
             // With a joystick the gameplay Cancel button closes the popup, otherwise UI cancel
             // does. Either one works only while cancelling is allowed.

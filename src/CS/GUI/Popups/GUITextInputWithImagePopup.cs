@@ -33,8 +33,9 @@ namespace CS.GUI.Popups
             image.sprite = sprite;
         }
 
-        private void Update()
+        protected override void Update()
         {
+            base.Update();
             // Recomputed every frame while the popup is active, showing the current text length
             // over a fixed 280, for example "12/280".
             counter.text = InputFieldObj.text.Length.ToString() + "/" + 280;

@@ -88,6 +88,7 @@ namespace CS.GUI.TV
         {
             TemporalSingleton<SpecialOrderIcon>.Me.SetSpecialIcon(r, specialIcon, highlighted);
             Modified = specialIcon.sprite != null;
+            SetGraphics(highlighted, Modified);
         }
 
         public void SetHighlight(bool highlight)
