@@ -112,6 +112,41 @@ public class RecipeScreensTests
     }
 
     [Fact]
+    public void TheLockedAddAllKeyAddsNothingAndAFilterLeftOnIsClearedWhenTheMenuOpensAgain()
+    {
+        GUIRecipeMenuCreationView view = OpenMenuBuilder();
+        KitchenRun.RunUntil(() => Game.CurrentClassicGameService.MenuService.wasAlreadyIntroduced);
+        List<RecipeMenuSelectionButton> buttons = view.AvailableRecipesPanel.SpawnedRecipes.ToList();
+
+        // With adding locked, as a tutorial locks it, the pad's add-all button adds nothing.
+        view.SetInteractabilityOfAddingToMenuButtons(false);
+        Rewired.Joystick pad = Rewired.ReInput.AddJoystick("XInput Gamepad 1", new System.Guid(Scenes.XOneGuid));
+        Engine.Step(0.1f);
+        foreach (string button in new[] { "Left Stick Button", "Back" }) // the pad takes over, then adds all
+        {
+            pad.SetButton(button, true);
+            Engine.Step(0.1f);
+            pad.SetButton(button, false);
+            Engine.Step(0.1f);
+        }
+
+        Assert.Empty(view.SelectedRecipesPanel.CurrentlySelectedRecipes);
+        view.SetInteractabilityOfAddingToMenuButtons(true);
+
+        Click(view, "AddAll");
+        view.PromotedProductsInfoGroups[0].transform.Find("Filter").GetComponent<Button>().onClick.Invoke();
+        Assert.Contains(buttons, b => !b.gameObject.activeSelf);
+        Click(view, "StartDay");
+        KitchenRun.RunUntil(() => KitchenRun.Clock.timeRunning && !GUIKitchen.Me.PauseMenuBlocked);
+
+        // The next day's end offers the contest; picking a menu instead opens the menu builder again.
+        Game.CurrentGameService.DayFlow.EndDay();
+        KitchenRun.RunUntil(() => view.IsActive);
+        Assert.All(buttons, b => Assert.True(b.gameObject.activeSelf));
+        Assert.False(view.transform.Find("AvailableSide/AvailableRecipes/FilteringInfo").gameObject.activeSelf);
+    }
+
+    [Fact]
     public void APendingContestIsIntroducedAndAttendingItStartsTheDayWithoutAMenu()
     {
         GUIRecipeMenuCreationView view = OpenMenuBuilder();

@@ -105,6 +105,9 @@ namespace CS.GUI.RecipeMenu
       {
         var spawnedRecipe = spawnedRecipes[i];
         var recipe = spawnedRecipe.Recipe;
+        // A filter left on at the last close hid some buttons; with the filters cleared below
+        // every button shows again.
+        spawnedRecipe.gameObject.SetActive(true);
         spawnedRecipe.SetData(spawnedRecipe.Recipe, ShowRecipeDetails, spawnedRecipe.BasicBuyAction,
             spawnedRecipe.BasicUpgradeAction, performOnRecipeSelection, () => SelectedRecipesChanged?.Invoke(),
             selected.Contains(recipe.ID),
@@ -121,6 +124,7 @@ namespace CS.GUI.RecipeMenu
         group.SetFilterValue(false);
       }
 
+      filteringInfo.SetActive(false);
       activeRecipes = spawnedRecipes;
       UpdateFirstActiveButtonInteractabilityHandler();
       recipeDetailsWrapper.Hide();
@@ -327,6 +331,9 @@ namespace CS.GUI.RecipeMenu
         RecipeMenuSelectionButton button)
     {
       int index = recipeButtons.IndexOf(button);
+      // A filter may have hidden the button before its delayed call came.
+      if (index < 0)
+        return;
       Selectable up = index >= 3 ? recipeButtons[index - 3].Selectable : recipeButtons[recipeButtons.Count - 1].Selectable;
       Selectable down = recipeButtons[0].Selectable;
 

@@ -175,7 +175,7 @@ namespace CS.GUI.RecipeMenu
 			
 			if (Game.Input.RecipeMenuAddAllRecipes.GetButtonDown())
 			{
-				if (addAllButton.enabled)
+				if (addAllButton.interactable)
 				{
 					OnAddAllButtonClicked();
 				}
