@@ -696,7 +696,8 @@ namespace CS.GUI
                     }
                     else
                     {
-                        technicalReasons[x] = null;
+                        // Without details the info panel lists the product alone.
+                        technicalReasons[x] = new ComponentDetailedScore.BadTechnicDetails {};
                     }
 
                     technicalProducts[x] = technical[t].Id.ToString();

@@ -168,7 +168,9 @@ namespace CS.GUI
 		{
 			// With a joystick the first cached button gets focus, so at least one button must
 			// exist; with any other controller the selection is cleared.
-			EventSystem.current.SetSelectedGameObject(controllerType == ControllerType.Joystick ? pauseMenuButtons[0].Button.gameObject : null);
+			// Not while a window opened from the menu hides it: that window keeps the focus.
+			if (gameObject.activeSelf)
+				EventSystem.current.SetSelectedGameObject(controllerType == ControllerType.Joystick ? pauseMenuButtons[0].Button.gameObject : null);
 			CheckCursor(true);
 		}
 
@@ -315,7 +317,7 @@ namespace CS.GUI
 			if (!GameSavedDuringThisSession)
 			{
 				Blocked = true;
-				GUIKitchen.Me.defaultPopup.Show("", Localization.Get("back_to_menu_sure"), Localization.Get("menu_yes"),
+				GUIKitchen.Me.defaultPopup.Show("", Localization.Get(GetCorrectBackToMenuQuestion()), Localization.Get("menu_yes"),
 					Localization.Get("menu_no"),
 					() => {
 						Blocked = false;

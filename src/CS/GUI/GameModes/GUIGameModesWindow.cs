@@ -269,7 +269,7 @@ namespace CS.GUI.GameModes
             EventSystem.current.SetSelectedGameObject(null);
 
             Singleton<AnalyticsManager>.Me?.OnGameModeSelected(GameState.FoodNetwork);
-            GameManager.Me.StartFoodNetwork("FoodNetworkKitchen", timeInMinutes, starsTarget, useClassicRecipes, tutorial, true);
+            GameManager.Me.StartFoodNetwork(kitchenId, timeInMinutes, starsTarget, useClassicRecipes, tutorial, true);
         }
 
         public void ChristmasDinner(string kitchenID,  ChristmasDinnerData christmasDinnerData)

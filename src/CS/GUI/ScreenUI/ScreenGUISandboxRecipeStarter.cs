@@ -1,8 +1,9 @@
 /*
  * Lists every recipe from RecipesManager in sandbox mode as pooled buttons, each opening that
  * recipe's details in ScreenGUISandbox. The buttons are created once, spread over frames by a
- * coroutine, in an order set by the configured content IDs. On each Show the content size fitter
- * is enabled for one frame. The size it computes is then kept and the fitter switched off again.
+ * coroutine, in an order set by the configured content IDs. On each Show, and once more when the
+ * last button is in, the content size fitter is enabled for one frame. The size it computes is
+ * then kept and the fitter switched off again.
  */
 using System.Collections;
 using System.Collections.Generic;
@@ -90,6 +91,10 @@ namespace CS.GUI.ScreenUI
                     yield return null;
                 }
             }
+
+            // The fitter sized the list on Show while buttons were still coming; it sizes it
+            // again now that all are in.
+            this.ContentFitterActive = true;
         }
 
         private List<Recipe> GetSortedRecipes()

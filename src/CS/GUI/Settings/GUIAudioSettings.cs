@@ -93,6 +93,7 @@ namespace CS.GUI.Settings
         private void SaveMusicVolume(float vol)
         {
             GlobalConfig.SetFloat("audio", "music", vol);
+            MusicManager.Me.UpdateVolume(vol);
             MasterAudio.SetBusVolumeByName("[Music]", vol);
         }
 

@@ -133,10 +133,11 @@ namespace CS.GUI.Settings
         private void InitializeUI()
         {
             // OnEnable calls this each time, so rows are cleared before they are gathered again.
-            // The reset button's listeners are replaced rather than added.
+            // The layout and reset listeners are replaced rather than added.
             rows.Clear();
             layoutDropdown.ClearOptions();
             layoutDropdown.AddOptions(keyboardLayouts);
+            layoutDropdown.onValueChanged.RemoveListener(OnLayoutChanged);
             layoutDropdown.onValueChanged.AddListener(OnLayoutChanged);
             btnReset.onClick.RemoveAllListeners();
             btnReset.onClick.AddListener(ActionResetToDefaults);

@@ -205,7 +205,7 @@ namespace CS.GUI.TV
 
             if (CurrentMode != TVUIMode.IconGrid && !TemporalSingleton<RecipesManager>.Me.currentRecipes.Contains(recipeInfo.Recipe) 
                 && !TemporalSingleton<RecipesManager>.Me.pinnedRecipeTemplates.Contains(recipeInfo.Recipe.ID))
-                SetMode(TVUIMode.IconGrid);
+                ShowGrid();
 
             lockVideo = false;
 
