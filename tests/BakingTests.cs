@@ -253,14 +253,6 @@ public class BakingTests
         Assert.False(chocolate.IsOutlined());
     }
 
-    /// <summary>Turns the player's view to the named thing and waits for its hover panel.</summary>
-    private static void LookAt(string name)
-    {
-        Transform camera = Camera.main.transform;
-        camera.rotation = Quaternion.LookRotation(UnityEngine.Object.FindObjectsOfType<Transform>().First(x => x.name == name).position - camera.position);
-        Run(6f);
-    }
-
     private static TMPro.TMP_Text Label(Component hover, string name) => hover.GetComponentsInChildren<TMPro.TMP_Text>(true).First(x => x.name == name);
 
     [Fact]

@@ -40,14 +40,6 @@ public class HoverTests
             Engine.Step(0.1f);
     }
 
-    /// <summary>Turns the player's view onto the thing and lets the hover settle.</summary>
-    private static void LookAt(string name)
-    {
-        Transform camera = Camera.main.transform;
-        camera.rotation = Quaternion.LookRotation(Find<Transform>(name).position - camera.position);
-        Run(6);
-    }
-
     private static T Find<T>(string name) where T : Component => Object.FindObjectsOfType<T>(true).First(c => c.name == name);
 
     private static T Find<T>(string name, Component under) where T : Component =>

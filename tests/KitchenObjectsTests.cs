@@ -14,15 +14,6 @@ public class KitchenObjectsTests
         return Object.FindObjectsOfType<T>().Single(x => name == null || x.name == name);
     }
 
-    /// <summary>The player turns to face the thing from a step away.</summary>
-    private static void LookAt(Component target)
-    {
-        Transform view = Camera.main.transform;
-        view.position = target.transform.position + new Vector3(0f, 0f, -1f);
-        view.rotation = Quaternion.identity;
-        Engine.Step(0.1f);
-    }
-
     /// <summary>Closes a tip still open, as the player would, then aims at the target and clicks.</summary>
     internal static void Click(Component target)
     {

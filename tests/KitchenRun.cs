@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using CS.GUI;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -37,6 +38,31 @@ public static class KitchenRun
         Engine.Step(0.1f);
         UnityEngine.Input.SetKey(key, false);
         Engine.Step(0.1f);
+    }
+
+    /// <summary>Turns the player's view onto the named thing and lets its hover settle.</summary>
+    public static void LookAt(string name)
+    {
+        Transform camera = Camera.main.transform;
+        camera.rotation = Quaternion.LookRotation(UnityEngine.Object.FindObjectsOfType<Transform>(true).First(x => x.name == name).position - camera.position);
+        Steps(6);
+    }
+
+    /// <summary>The player stands a step in front of the thing, facing it, and its hover settles.</summary>
+    public static void LookAt(Component target)
+    {
+        Transform camera = Camera.main.transform;
+        camera.position = target.transform.position + new Vector3(0f, 0f, -1f);
+        camera.rotation = Quaternion.identity;
+        Steps(6);
+    }
+
+    private static void Steps(int frames)
+    {
+        for (int frame = 0; frame < frames; frame++)
+        {
+            Engine.Step(0.1f);
+        }
     }
 
     /// <summary>Runs frames until the condition holds, confirming end-of-day windows when asked.</summary>

@@ -248,13 +248,6 @@ public class PizzaTests
     public void TheHoversShowAProductBainMariesOwnIconAfterASauceAndAPaidStacksPriceAfterAFreeStack()
     {
         StartPizza();
-        void LookAt(string name)
-        {
-            Transform camera = Camera.main.transform;
-            camera.rotation = Quaternion.LookRotation(Find<Transform>(name).position - camera.position);
-            Run(6);
-        }
-
         var bemarHover = Find<BemarHover>("pizzaBemarHover");
         GameObject customIcon = bemarHover.transform.Find("customIcon.customIcon").gameObject;
         GameObject standardIcon = bemarHover.transform.Find("customIcon.standardIcon").gameObject;

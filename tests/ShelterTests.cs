@@ -264,25 +264,17 @@ public class ShelterTests
         Press(KeyCode.H);
         var window = GUIKitchen.Me.hoverWindow;
         var boosterHover = window.GetComponentsInChildren<Shelter.GUI.Hovers.GUIHoverBooster>(true).Single();
-        LookAt(Object.FindObjectOfType<BoosterSpawnSpot>());
+        KitchenRun.LookAt(Object.FindObjectOfType<BoosterSpawnSpot>());
         Assert.True(boosterHover.transform.Find("warningLayout").gameObject.activeSelf);
-        LookAt(Object.FindObjectOfType<Booster>());
+        KitchenRun.LookAt(Object.FindObjectOfType<Booster>());
         Assert.Same(boosterHover, window.CurrentHover);
         Assert.False(boosterHover.transform.Find("warningLayout").gameObject.activeSelf);
 
         // A dish set at the checkout before the player chose the faction it goes to.
-        LookAt(Object.FindObjectsOfType<Container>().Single(c => c.name == "UnassignedDishPlate"));
+        KitchenRun.LookAt(Object.FindObjectsOfType<Container>().Single(c => c.name == "UnassignedDishPlate"));
         var dishHover = window.GetComponentsInChildren<Shelter.GUI.Hovers.CheckoutDishHover>(true).Single();
         Assert.Same(dishHover, window.CurrentHover);
         Assert.True(dishHover.IsShown);
-    }
-
-    /// <summary>The player stands a step in front of the thing, facing it.</summary>
-    private static void LookAt(Component target)
-    {
-        Camera.main.transform.position = target.transform.position + new Vector3(0f, 0f, -1f);
-        Camera.main.transform.rotation = Quaternion.identity;
-        Steps(6);
     }
 
     private static BasicPerk SkillSystemPerk(int id) => ShelterSkillSystem.Me.GetShelterAvailablePerks().Find(p => p.ID == id);
