@@ -520,10 +520,10 @@ public class InputManager : Initialization.IInitializable
 		if (lastControllerType != CurrentControllerType)
 		{
 			ControllerType currentControllerType = CurrentControllerType;
-			bool flag = lastControllerType == ControllerType.Keyboard || lastControllerType == ControllerType.Mouse;
-			bool flag2 = currentControllerType == ControllerType.Keyboard || currentControllerType == ControllerType.Mouse;
-			bool flag3 = flag ^ flag2;
-			if (flag3 && this.OnControllerChanged != null)
+			bool wasKeyboardAndMouse = lastControllerType == ControllerType.Keyboard || lastControllerType == ControllerType.Mouse;
+			bool isKeyboardAndMouse = currentControllerType == ControllerType.Keyboard || currentControllerType == ControllerType.Mouse;
+			bool groupChanged = wasKeyboardAndMouse ^ isKeyboardAndMouse;
+			if (groupChanged && this.OnControllerChanged != null)
 			{
 				this.OnControllerChanged(CurrentControllerType);
 			}
@@ -561,12 +561,12 @@ public class InputManager : Initialization.IInitializable
 	/// </summary>
 	public ControllerMap GetMapForAction(ControllerType controllerType, string action)
 	{
-		string value = string.Empty;
-		if (!ActionMaps.TryGetValue(action, out value))
+		string categoryName = string.Empty;
+		if (!ActionMaps.TryGetValue(action, out categoryName))
 		{
 			throw new Exception("Map name not found for action: " + action);
 		}
-		return PlayerInput.controllers.maps.GetMapsInCategory(controllerType, 0, value).ToList().FirstOrDefault((ControllerMap x) => x.layoutId == Layout.GetCurrentLayoutID(controllerType));
+		return PlayerInput.controllers.maps.GetMapsInCategory(controllerType, 0, categoryName).ToList().FirstOrDefault((ControllerMap x) => x.layoutId == Layout.GetCurrentLayoutID(controllerType));
 	}
 
 	/// <summary>
@@ -580,12 +580,12 @@ public class InputManager : Initialization.IInitializable
 		{
 			return InputLibrary.KeyboardAndMouse;
 		}
-		Guid x = ((CurrentController != null) ? CurrentController.hardwareTypeGuid : default(Guid));
-		if (x == new Guid(xOneJoystickGUID))
+		Guid hardwareTypeGuid = ((CurrentController != null) ? CurrentController.hardwareTypeGuid : default(Guid));
+		if (hardwareTypeGuid == new Guid(xOneJoystickGUID))
 		{
 			return InputLibrary.XOneController;
 		}
-		if (x == new Guid(dualShockJoystickGUID))
+		if (hardwareTypeGuid == new Guid(dualShockJoystickGUID))
 		{
 			return InputLibrary.DualShockController;
 		}
@@ -607,9 +607,9 @@ public class InputManager : Initialization.IInitializable
 	[ContextMenu("Save maps")]
 	public void SaveMap()
 	{
-		foreach (ControllerMap allMap in PlayerInput.controllers.maps.GetAllMaps())
+		foreach (ControllerMap map in PlayerInput.controllers.maps.GetAllMaps())
 		{
-			InputDataSave.SaveControllerToXml(allMap);
+			InputDataSave.SaveControllerToXml(map);
 		}
 	}
 
@@ -649,11 +649,11 @@ public class InputManager : Initialization.IInitializable
 
 		internal void EnableAndSaveLayout(ControllerType controllerType, int layoutID)
 		{
-			foreach (ControllerMap allMap in Game.Input.PlayerInput.controllers.maps.GetAllMaps(controllerType))
+			foreach (ControllerMap map in Game.Input.PlayerInput.controllers.maps.GetAllMaps(controllerType))
 			{
 				// Every map of the type is toggled, so only the chosen layout's maps stay enabled
 				// and all others are switched off.
-				allMap.enabled = allMap.layoutId == layoutID;
+				map.enabled = map.layoutId == layoutID;
 			}
 			PlayerPrefs.SetInt(LayoutPrefsID(controllerType), layoutID);
 		}
@@ -689,9 +689,9 @@ public class InputManager : Initialization.IInitializable
 		/// </summary>
 		internal void ReloadMapsWithCurrentLayout(ControllerType controllerType)
 		{
-			foreach (ControllerMap allMap in Game.Input.PlayerInput.controllers.maps.GetAllMaps(controllerType))
+			foreach (ControllerMap map in Game.Input.PlayerInput.controllers.maps.GetAllMaps(controllerType))
 			{
-				allMap.enabled = allMap.layoutId == GetCurrentLayoutID(controllerType);
+				map.enabled = map.layoutId == GetCurrentLayoutID(controllerType);
 			}
 		}
 	}
@@ -786,7 +786,7 @@ public class InputManager : Initialization.IInitializable
 			// Chooses the joystick XML set by the last active joystick's hardware GUID: the
 			// dualshock set only on an exact match, and the xone set for its own match, for
 			// unknown pads and when no joystick exists.
-			Func<List<TextAsset>> func = delegate
+			Func<List<TextAsset>> getJoystickMaps = delegate
 			{
 				Rewired.Joystick joystick = Game.Input.PlayerInput.controllers.GetLastActiveController<Rewired.Joystick>();
 				Guid guid = ((joystick != null) ? joystick.hardwareTypeGuid : default(Guid));
@@ -807,8 +807,8 @@ public class InputManager : Initialization.IInitializable
 				{
 					// Each asset goes to controller id 0 and its result is logged on its own; one
 					// failure does not stop the rest.
-					bool flag3 = Game.Input.PlayerInput.controllers.maps.AddMapFromXml(ControllerType.Keyboard, 0, defaultKeyboardMap.text);
-					Debug.LogFormat("Reset of keyboard maps ended with {0}", flag3 ? "success" : "failure");
+					bool added = Game.Input.PlayerInput.controllers.maps.AddMapFromXml(ControllerType.Keyboard, 0, defaultKeyboardMap.text);
+					Debug.LogFormat("Reset of keyboard maps ended with {0}", added ? "success" : "failure");
 				}
 				// Every layout's maps were loaded; only the chosen layout's stay on.
 				Game.Input.Layout.ReloadMapsWithCurrentLayout(ControllerType.Keyboard);
@@ -816,15 +816,15 @@ public class InputManager : Initialization.IInitializable
 			case ControllerType.Mouse:
 				foreach (TextAsset defaultMouseMap in Game.Input.defaultMouseMaps)
 				{
-					bool flag2 = Game.Input.PlayerInput.controllers.maps.AddMapFromXml(ControllerType.Mouse, 0, defaultMouseMap.text);
-					Debug.LogFormat("Reset of mouse maps ended with {0}", flag2 ? "success" : "failure");
+					bool added = Game.Input.PlayerInput.controllers.maps.AddMapFromXml(ControllerType.Mouse, 0, defaultMouseMap.text);
+					Debug.LogFormat("Reset of mouse maps ended with {0}", added ? "success" : "failure");
 				}
 				break;
 			case ControllerType.Joystick:
-				foreach (TextAsset item in func())
+				foreach (TextAsset joystickMap in getJoystickMaps())
 				{
-					bool flag = Game.Input.PlayerInput.controllers.maps.AddMapFromXml(ControllerType.Joystick, 0, item.text);
-					Debug.LogFormat("Reset of joystick maps ended with {0}", flag ? "success" : "failure");
+					bool added = Game.Input.PlayerInput.controllers.maps.AddMapFromXml(ControllerType.Joystick, 0, joystickMap.text);
+					Debug.LogFormat("Reset of joystick maps ended with {0}", added ? "success" : "failure");
 				}
 				break;
 			}
@@ -838,31 +838,31 @@ public class InputManager : Initialization.IInitializable
 		internal void RemoveAllInputMaps()
 		{
 			Debug.Log("Removing maps:");
-			foreach (ControllerMap allMap in Game.Input.PlayerInput.controllers.maps.GetAllMaps())
+			foreach (ControllerMap map in Game.Input.PlayerInput.controllers.maps.GetAllMaps())
 			{
-				Debug.Log(allMap.sourceMapId + " " + allMap.controllerType + " " + allMap.layoutId + " " + allMap.categoryId);
+				Debug.Log(map.sourceMapId + " " + map.controllerType + " " + map.layoutId + " " + map.categoryId);
 			}
 			Game.Input.PlayerInput.controllers.maps.ClearAllMaps(true);
 		}
 
 		internal void LoadDefaultMapsFromXml()
 		{
-			// num stays 0, so every default map is added for controller id 0 of its type.
-			int num = 0;
+			// controllerId stays 0, so every default map is added for controller id 0 of its type.
+			int controllerId = 0;
 			// Marked loaded only when there are pad maps and every one of them loads.
-			bool flag = Game.Input.defaultJoystickMaps.Count > 0;
+			bool joystickMapsLoaded = Game.Input.defaultJoystickMaps.Count > 0;
 			foreach (TextAsset defaultJoystickMap in Game.Input.defaultJoystickMaps)
 			{
-				flag &= Game.Input.PlayerInput.controllers.maps.AddMapFromXml(ControllerType.Joystick, num, defaultJoystickMap.text);
-				Debug.LogFormat("Loading joystick map: {0}", flag ? "success" : "failure");
-				if (!flag)
+				joystickMapsLoaded &= Game.Input.PlayerInput.controllers.maps.AddMapFromXml(ControllerType.Joystick, controllerId, defaultJoystickMap.text);
+				Debug.LogFormat("Loading joystick map: {0}", joystickMapsLoaded ? "success" : "failure");
+				if (!joystickMapsLoaded)
 				{
 					Debug.Log("Failed to load joystick map. Joystick not connected. Will try to load maps when connecting joystick.");
 				}
 			}
 			// When the joystick maps are marked loaded, the pad is recorded as done; otherwise
 			// CheckForFirstJoystickConnection waits for the first switch to a pad.
-			if (flag)
+			if (joystickMapsLoaded)
 			{
 				joystickInitialized = true;
 				PlayerPrefs.SetInt("JoystickInitialized_v20", 1);
@@ -874,11 +874,11 @@ public class InputManager : Initialization.IInitializable
 			// Keyboard and mouse defaults load whatever the joystick outcome was.
 			foreach (TextAsset defaultKeyboardMap in Game.Input.defaultKeyboardMaps)
 			{
-				Debug.LogFormat("Loading keyboard map: {0}", Game.Input.PlayerInput.controllers.maps.AddMapFromXml(ControllerType.Keyboard, num, defaultKeyboardMap.text) ? "success" : "failure");
+				Debug.LogFormat("Loading keyboard map: {0}", Game.Input.PlayerInput.controllers.maps.AddMapFromXml(ControllerType.Keyboard, controllerId, defaultKeyboardMap.text) ? "success" : "failure");
 			}
 			foreach (TextAsset defaultMouseMap in Game.Input.defaultMouseMaps)
 			{
-				Debug.LogFormat("Loading mouse map: {0}", Game.Input.PlayerInput.controllers.maps.AddMapFromXml(ControllerType.Mouse, num, defaultMouseMap.text) ? "success" : "failure");
+				Debug.LogFormat("Loading mouse map: {0}", Game.Input.PlayerInput.controllers.maps.AddMapFromXml(ControllerType.Mouse, controllerId, defaultMouseMap.text) ? "success" : "failure");
 			}
 		}
 
@@ -886,9 +886,9 @@ public class InputManager : Initialization.IInitializable
 		{
 			// ToList copies the matches before any removal, so the map collection is not changed
 			// while it is being enumerated.
-			foreach (ControllerMap item in Game.Input.PlayerInput.controllers.maps.GetAllMaps().Where((ControllerMap x) => x.categoryId == 0).ToList())
+			foreach (ControllerMap map in Game.Input.PlayerInput.controllers.maps.GetAllMaps().Where((ControllerMap x) => x.categoryId == 0).ToList())
 			{
-				Game.Input.PlayerInput.controllers.maps.RemoveMap(item.controllerType, item.categoryId, item.layoutId);
+				Game.Input.PlayerInput.controllers.maps.RemoveMap(map.controllerType, map.categoryId, map.layoutId);
 			}
 		}
 
@@ -903,9 +903,9 @@ public class InputManager : Initialization.IInitializable
 		private void SetupDefaultUIMaps()
 		{
 			// Adds each snapshot map back to its own controller; an empty snapshot adds nothing.
-			foreach (ControllerMap uIMap in UIMaps)
+			foreach (ControllerMap uiMap in UIMaps)
 			{
-				Game.Input.PlayerInput.controllers.maps.AddMap(uIMap.controller, uIMap);
+				Game.Input.PlayerInput.controllers.maps.AddMap(uiMap.controller, uiMap);
 			}
 		}
 	}
@@ -918,8 +918,8 @@ public class InputManager : Initialization.IInitializable
 	{
 		public void ShowUIForAction(string actionName, string labelLocID, bool pressed, AxisRange targetRange = AxisRange.Full, GUIInputTutorial customPrefab = null, GameObject customParent = null)
 		{
-			List<ActionElementMap> list = new List<ActionElementMap>();
-			List<Sprite> list2 = null;
+			List<ActionElementMap> elementMaps = new List<ActionElementMap>();
+			List<Sprite> icons = null;
 			ControllerType type = Game.Input.CurrentControllerType;
 			string targetName = "";
 			ControllerType currentControllerType = Game.Input.CurrentControllerType;
@@ -927,16 +927,16 @@ public class InputManager : Initialization.IInitializable
 			// other type the list stays empty and no icons are found.
 			if (currentControllerType == ControllerType.Keyboard || currentControllerType == ControllerType.Mouse)
 			{
-				list = GetActionMapsForControllerTypes(actionName, targetRange, ControllerType.Keyboard, ControllerType.Mouse);
+				elementMaps = GetActionMapsForControllerTypes(actionName, targetRange, ControllerType.Keyboard, ControllerType.Mouse);
 			}
 			else if (Game.Input.JoystickControl)
 			{
-				list = GetActionMapsForControllerTypes(actionName, targetRange, ControllerType.Joystick, ControllerType.Custom);
+				elementMaps = GetActionMapsForControllerTypes(actionName, targetRange, ControllerType.Joystick, ControllerType.Custom);
 			}
 			// The same name list feeds both the sprite lookup and the tutorial call, so sprites
 			// and names come from one set of bindings.
-			list2 = GetIconForAction(ActionNames(list), pressed, targetRange, out targetName);
-			GUIKitchen.Me.tutorial.ShowActionTutorial(ActionNames(list), labelLocID, list2, pressed, targetRange, customPrefab, customParent);
+			icons = GetIconForAction(ActionNames(elementMaps), pressed, targetRange, out targetName);
+			GUIKitchen.Me.tutorial.ShowActionTutorial(ActionNames(elementMaps), labelLocID, icons, pressed, targetRange, customPrefab, customParent);
 		}
 
 		/// <summary>
@@ -946,36 +946,36 @@ public class InputManager : Initialization.IInitializable
 		/// </summary>
 		private List<ActionElementMap> GetActionMapsForControllerTypes(string actionName, AxisRange targetRange, params ControllerType[] types)
 		{
-			List<ActionElementMap> list = new List<ActionElementMap>();
+			List<ActionElementMap> elementMaps = new List<ActionElementMap>();
 			ControllerType[] array = types;
 			for (int i = 0; i < array.Length; i++)
 			{
 				ControllerType controllerType = array[i];
-				foreach (Rewired.Controller item in Game.Input.PlayerInput.controllers.Controllers.Where((Rewired.Controller x) => x.type == controllerType))
+				foreach (Rewired.Controller controller in Game.Input.PlayerInput.controllers.Controllers.Where((Rewired.Controller x) => x.type == controllerType))
 				{
-					foreach (ControllerMap item2 in (from x in Game.Input.PlayerInput.controllers.maps.GetMaps(item)
+					foreach (ControllerMap map in (from x in Game.Input.PlayerInput.controllers.maps.GetMaps(controller)
 						where x.enabled
 						select x).ToList())
 					{
-						foreach (ActionElementMap item3 in item2.ElementMapsWithAction(actionName))
+						foreach (ActionElementMap elementMap in map.ElementMapsWithAction(actionName))
 						{
 							if (targetRange == AxisRange.Full)
 							{
-								list.Add(item3);
+								elementMaps.Add(elementMap);
 							}
-							else if (targetRange == AxisRange.Positive && item3.axisContribution == Pole.Positive)
+							else if (targetRange == AxisRange.Positive && elementMap.axisContribution == Pole.Positive)
 							{
-								list.Add(item3);
+								elementMaps.Add(elementMap);
 							}
-							else if (targetRange == AxisRange.Negative && item3.axisContribution == Pole.Negative)
+							else if (targetRange == AxisRange.Negative && elementMap.axisContribution == Pole.Negative)
 							{
-								list.Add(item3);
+								elementMaps.Add(elementMap);
 							}
 						}
 					}
 				}
 			}
-			return list;
+			return elementMaps;
 		}
 
 		/// <summary>
@@ -985,20 +985,20 @@ public class InputManager : Initialization.IInitializable
 		/// </summary>
 		private List<Sprite> GetIconForAction(IEnumerable<string> allActions, bool pressed, AxisRange targetRange, out string targetName)
 		{
-			List<Sprite> list = new List<Sprite>();
+			List<Sprite> icons = new List<Sprite>();
 			targetName = ((allActions.Count() > 0) ? allActions.First() : "");
 			foreach (InputIcons targetIcon in Game.Input.TargetIcons)
 			{
-				foreach (string allAction in allActions)
+				foreach (string action in allActions)
 				{
-					if (targetIcon.inputIcons.ContainsKey(allAction))
+					if (targetIcon.inputIcons.ContainsKey(action))
 					{
-						list.Add(pressed ? targetIcon.inputIcons[allAction].Pressed : targetIcon.inputIcons[allAction].Normal);
-						targetName = allAction;
+						icons.Add(pressed ? targetIcon.inputIcons[action].Pressed : targetIcon.inputIcons[action].Normal);
+						targetName = action;
 					}
 				}
 			}
-			return list;
+			return icons;
 		}
 
 		/// <summary>
@@ -1007,34 +1007,34 @@ public class InputManager : Initialization.IInitializable
 		/// </summary>
 		public Sprite GetIconForAction(string actionName, Pole axisContribution, out string targetName, params ControllerType[] types)
 		{
-			List<ActionElementMap> list = new List<ActionElementMap>();
+			List<ActionElementMap> elementMaps = new List<ActionElementMap>();
 			foreach (ControllerType controllerType in types)
 			{
-				foreach (Rewired.Controller item in Game.Input.PlayerInput.controllers.Controllers.Where((Rewired.Controller x) => x.type == controllerType))
+				foreach (Rewired.Controller controller in Game.Input.PlayerInput.controllers.Controllers.Where((Rewired.Controller x) => x.type == controllerType))
 				{
-					foreach (ControllerMap item2 in Game.Input.PlayerInput.controllers.maps.GetMaps(item).Where((ControllerMap x) => x.enabled))
+					foreach (ControllerMap map in Game.Input.PlayerInput.controllers.maps.GetMaps(controller).Where((ControllerMap x) => x.enabled))
 					{
-						foreach (ActionElementMap item3 in item2.ElementMapsWithAction(actionName))
+						foreach (ActionElementMap elementMap in map.ElementMapsWithAction(actionName))
 						{
-							list.Add(item3);
+							elementMaps.Add(elementMap);
 						}
 					}
 				}
 			}
 			// Deferred query, re-evaluated for every icon set in the loop below.
-			IEnumerable<string> enumerable = from x in list
+			IEnumerable<string> elementNames = from x in elementMaps
 				where x.axisContribution == axisContribution
 				select x.elementIdentifierName;
 			Sprite result = null;
-			targetName = enumerable.FirstOrDefault();
+			targetName = elementNames.FirstOrDefault();
 			foreach (InputIcons targetIcon in Game.Input.TargetIcons)
 			{
-				foreach (string item4 in enumerable)
+				foreach (string elementName in elementNames)
 				{
-					if (targetIcon.inputIcons.ContainsKey(item4))
+					if (targetIcon.inputIcons.ContainsKey(elementName))
 					{
-						result = targetIcon.inputIcons[item4].Normal;
-						targetName = item4;
+						result = targetIcon.inputIcons[elementName].Normal;
+						targetName = elementName;
 						// Leaves only the inner loop, so a match in a later icon set overwrites
 						// the result and targetName.
 						break;
@@ -1051,19 +1051,19 @@ public class InputManager : Initialization.IInitializable
 		/// </summary>
 		private List<string> ActionNames(List<ActionElementMap> actions)
 		{
-			List<string> list = new List<string>(actions.Count);
+			List<string> names = new List<string>(actions.Count);
 			foreach (ActionElementMap action in actions)
 			{
 				if (action.elementType == ControllerElementType.Axis && action.axisRange == AxisRange.Full)
 				{
-					list.Add(action.actionDescriptiveName);
+					names.Add(action.actionDescriptiveName);
 				}
 				else
 				{
-					list.Add(action.elementIdentifierName);
+					names.Add(action.elementIdentifierName);
 				}
 			}
-			return list;
+			return names;
 		}
 	}
 
@@ -1227,14 +1227,14 @@ public class InputManager : Initialization.IInitializable
 			try
 			{
 				XDocument xDocument = XDocument.Parse(controllerMap.ToXmlString());
-				string text = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments) + "\\Maps\\";
-				if (!Directory.Exists(text))
+				string folder = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments) + "\\Maps\\";
+				if (!Directory.Exists(folder))
 				{
-					Directory.CreateDirectory(text);
+					Directory.CreateDirectory(folder);
 				}
 				// Example: a Keyboard map with layout 0 and category 1 goes to "Keyboard 0 1.xml";
 				// maps sharing these three values overwrite one another.
-				File.WriteAllText(text + controllerMap.controllerType + " " + controllerMap.layoutId + " " + controllerMap.categoryId + ".xml", xDocument.ToString());
+				File.WriteAllText(folder + controllerMap.controllerType + " " + controllerMap.layoutId + " " + controllerMap.categoryId + ".xml", xDocument.ToString());
 			}
 			catch (Exception exception)
 			{
