@@ -9,6 +9,8 @@ using UnityEngine;
 
 using CS.GUI;
 
+using Rewired;
+
 public class InputButtonCustomHintParent : InputButton
 {
 	/// <summary>
@@ -36,7 +38,7 @@ public class InputButtonCustomHintParent : InputButton
 	public bool GetButton(bool showLabel, string labelLocID = "", GUIInputTutorial customPrefab = null, GameObject customParent = null)
 	{
 		if (showLabel)
-			Game.Input.Icons.ShowUIForAction(ActionName, labelLocID, getButton, 0, customPrefab, customParent);
+			Game.Input.Icons.ShowUIForAction(ActionName, labelLocID, getButton, AxisRange.Full, customPrefab, customParent);
 
 		return getButton;
 	}
@@ -44,7 +46,7 @@ public class InputButtonCustomHintParent : InputButton
 	public bool GetButtonDown(bool showLabel, string labelLocID = "", GUIInputTutorial customPrefab = null, GameObject customParent = null)
 	{
         if (showLabel)
-            Game.Input.Icons.ShowUIForAction(ActionName, labelLocID, getButton, 0, customPrefab, customParent);
+            Game.Input.Icons.ShowUIForAction(ActionName, labelLocID, getButton, AxisRange.Full, customPrefab, customParent);
 
         return getButtonDown;
 	}
@@ -52,13 +54,13 @@ public class InputButtonCustomHintParent : InputButton
 	public bool GetButtonUp(bool showLabel, string labelLocID = "", GUIInputTutorial customPrefab = null, GameObject customParent = null)
 	{
 		if (showLabel)
-            Game.Input.Icons.ShowUIForAction(ActionName, labelLocID, getButton, 0, customPrefab, customParent);
+            Game.Input.Icons.ShowUIForAction(ActionName, labelLocID, getButton, AxisRange.Full, customPrefab, customParent);
 
         return getButtonUp;
 	}
 
 	public void ShowUIHint(string labelLocID, GUIInputTutorial customPrefab = null, GameObject customParent = null)
     {
-        Game.Input.Icons.ShowUIForAction(ActionName, labelLocID, getButton, 0, customPrefab, customParent);
+        Game.Input.Icons.ShowUIForAction(ActionName, labelLocID, getButton, AxisRange.Full, customPrefab, customParent);
     }
 }
