@@ -70,11 +70,11 @@ public abstract class BasicPerk : MonoBehaviour
   {
     if (this.IsUnlock)
     {
-      Debug.LogError((object)("Perk with ID: " + this.ID.ToString() + " is already unlocked"));
+      Debug.LogError("Perk with ID: " + this.ID.ToString() + " is already unlocked");
     }
     else
     {
-      if (!GameManager.Me.GameState.HasFlag((Enum)GameState.Sandbox))
+      if (!GameManager.Me.GameState.HasFlag(GameState.Sandbox))
         GamingPlatformManager.StatsAchievements.UnlockAchievement("PERK_BUY");
       this.IsUnlock = true;
     }
