@@ -45,7 +45,7 @@ public class BasicSkill : BasicPerk
     if (this.upgradeLevel == 3 || (double) SkillSystem.Me.SkillPoints < (double) this.SkillPointsCost[this.upgradeLevel] || PlayerStats.Me.fameLevel < this.MinimalFameLevel)
       return;
     SkillSystem.Me.SkillPoints -= (int) this.SkillPointsCost[this.upgradeLevel];
-    AchievementsManager.Me.ExecuteEvent(AchievementsManager.Action.SpendSP, (object) (int) this.SkillPointsCost[this.upgradeLevel]);
+    AchievementsManager.Me.ExecuteEvent(AchievementsManager.Action.SpendSP, (int) this.SkillPointsCost[this.upgradeLevel]);
     ++this.upgradeLevel;
     if (this.upgradeLevel == 3)
       GamingPlatformManager.StatsAchievements.UnlockAchievement("MAX_SKILL");
@@ -55,7 +55,7 @@ public class BasicSkill : BasicPerk
     onLevelUpgrade(this.upgradeLevel);
   }
 
-  public void ClearUpgradeEvent() => this.OnLevelUpgrade = (BasicSkill.levelUpgrade) null;
+  public void ClearUpgradeEvent() => this.OnLevelUpgrade = null;
 
   /// <summary>
   /// Restores a level without spending points or raising OnLevelUpgrade; values above 3 are
@@ -83,30 +83,30 @@ public class BasicSkill : BasicPerk
     BasicSkill.FloatToStringFormatOption formatOption)
   {
     string description = Localization.Get(this.LocalizationDescriptionKey);
-    string[] strArray = new string[3];
+    string[] levelValues = new string[3];
     for (int index = 1; index <= 3; ++index)
     {
       switch (formatOption)
       {
         case BasicSkill.FloatToStringFormatOption.None:
-          strArray[index - 1] = this.MainValues[index].ToString();
+          levelValues[index - 1] = this.MainValues[index].ToString();
           break;
         case BasicSkill.FloatToStringFormatOption.Percent:
-          strArray[index - 1] = string.Format("{0:0%}", (object) this.MainValues[index]);
+          levelValues[index - 1] = string.Format("{0:0%}", this.MainValues[index]);
           break;
         case BasicSkill.FloatToStringFormatOption.Multiplication:
-          strArray[index - 1] = string.Format("{0:0x}", (object) this.MainValues[index]);
+          levelValues[index - 1] = string.Format("{0:0x}", this.MainValues[index]);
           break;
       }
       if (index == this.upgradeLevel)
       {
-        strArray[index - 1] = strArray[index - 1].FormatColor(RecipesComponentData.RecipeDescription.Colors[RecipesComponentData.TextColor.Green]);
+        levelValues[index - 1] = levelValues[index - 1].FormatColor(RecipesComponentData.RecipeDescription.Colors[RecipesComponentData.TextColor.Green]);
         if (inScreenGUI)
-          strArray[index - 1] = strArray[index - 1].FormatUnderline();
+          levelValues[index - 1] = levelValues[index - 1].FormatUnderline();
       }
     }
-    string str = string.Format("{0}/{1}/{2}", (object) strArray[0], (object) strArray[1], (object) strArray[2]);
-    description = string.Format(description, (object) str);
+    string joinedValues = string.Format("{0}/{1}/{2}", levelValues[0], levelValues[1], levelValues[2]);
+    description = string.Format(description, joinedValues);
     return description;
   }
 

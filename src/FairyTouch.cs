@@ -18,7 +18,7 @@ public class FairyTouch : BasicPerk
   // The game manager outlives the kitchen, so a destroyed perk stops listening to its scene loads.
   private void OnDestroy()
   {
-    if ((Object) GameManager.Me != (Object) null)
+    if (GameManager.Me != null)
       GameManager.Me.OnLoadSceneComplete -= new System.Action(this.SceneLoaded);
   }
 
@@ -56,34 +56,34 @@ public class FairyTouch : BasicPerk
   public void CreateMagicWand()
   {
     // Unity's Object equality also treats a destroyed wand as missing.
-    if ((Object) this.spawnedWand != (Object) null || !this.isUnlock)
+    if (this.spawnedWand != null || !this.isUnlock)
       return;
-    System.Collections.Generic.List<global::MagicWand> list = Object.FindObjectsOfType<global::MagicWand>().ToList<global::MagicWand>();
-    this.spawnedWand = list.FirstOrDefault<global::MagicWand>();
-    if ((Object) this.spawnedWand != (Object) null)
+    System.Collections.Generic.List<global::MagicWand> wands = Object.FindObjectsOfType<global::MagicWand>().ToList<global::MagicWand>();
+    this.spawnedWand = wands.FirstOrDefault<global::MagicWand>();
+    if (this.spawnedWand != null)
     {
       // If the player is not holding a wand, the found wand is moved into place.
-      if ((Object) (Player.Me.ActiveMovable as global::MagicWand) == (Object) null)
+      if ((Player.Me.ActiveMovable as global::MagicWand) == null)
       {
         this.spawnedWand.SetProperPosition();
       }
 
-      list.Remove(this.spawnedWand);
-      this.DestroyMultipleWand(list);
+      wands.Remove(this.spawnedWand);
+      this.DestroyMultipleWand(wands);
     }
     else
     {
-      GameObject original = Object.Instantiate<GameObject>(this.MagicWand.LoadAsset<GameObject>());
-      this.spawnedWand = original.GetComponent<global::MagicWand>();
+      GameObject wandObject = Object.Instantiate<GameObject>(this.MagicWand.LoadAsset<GameObject>());
+      this.spawnedWand = wandObject.GetComponent<global::MagicWand>();
       this.spawnedWand.SetProperPosition();
     }
   }
 
-  private void DestroyMultipleWand(System.Collections.Generic.List<global::MagicWand> magicWand)
+  private void DestroyMultipleWand(System.Collections.Generic.List<global::MagicWand> wands)
   {
-    if (magicWand.Count == 0)
+    if (wands.Count == 0)
       return;
-    for (int index = 0; index < magicWand.Count; ++index)
-      Object.Destroy((Object) magicWand[index].gameObject);
+    for (int index = 0; index < wands.Count; ++index)
+      Object.Destroy(wands[index].gameObject);
   }
 }
