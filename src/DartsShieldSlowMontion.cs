@@ -21,30 +21,30 @@ public class DartsShieldSlowMontion : MonoBehaviour
 
     private float orginalScale;
 
-    public void StartSlowMontion(GameObject k)
+    public void StartSlowMontion(GameObject dart)
     {
-        StartCoroutine(StartSlowMontionIE(k));
+        StartCoroutine(StartSlowMontionIE(dart));
     }
 
-    IEnumerator StartSlowMontionIE(GameObject k)
+    IEnumerator StartSlowMontionIE(GameObject dart)
     {
         isInSlowMotion = true;
-        lastThrowedKnife = k;
+        lastThrowedKnife = dart;
 
         // Saved before halving so EndOfSlowMotion can restore it.
         orginalScale = Time.timeScale;
         Time.timeScale = 0.5f;
-        SlowMoCamera.GetComponent<DartsShieldCamera>().Target = k;
+        SlowMoCamera.GetComponent<DartsShieldCamera>().Target = dart;
         SlowMoCamera.SetActive(true);
 
         var dir = Player.transform.position - transform.position;
         dir.Normalize();
 
-        lastHitPosition = k.transform.position;
-        lastHitRotation = k.transform.rotation;
+        lastHitPosition = dart.transform.position;
+        lastHitRotation = dart.transform.rotation;
         // Moves the dart one unit toward the player; the loop then pulls it back at half a unit
         // per scaled second.
-        k.transform.position += dir;
+        dart.transform.position += dir;
 
         float distance = 0;
 
@@ -59,8 +59,8 @@ public class DartsShieldSlowMontion : MonoBehaviour
         {
             distance += dir.x * Time.deltaTime / 7;
             flytime += Time.deltaTime;
-            k.transform.position -= dir * Time.deltaTime / 2;
-            k.transform.rotation = Quaternion.Euler(startRotation + new Vector3(rotateOffset + (-0.224f + distance) * rotateMultipler, 0, 180));
+            dart.transform.position -= dir * Time.deltaTime / 2;
+            dart.transform.rotation = Quaternion.Euler(startRotation + new Vector3(rotateOffset + (-0.224f + distance) * rotateMultipler, 0, 180));
             yield return new WaitForEndOfFrame();
         }
         yield return new WaitForSeconds(0.5f);

@@ -5,9 +5,9 @@ using CS.GUI;
 
 public class DishAnalyzerPerk : OncePerDayPerk
 {
-  public void Execute(Recipe r)
+  public void Execute(Recipe recipe)
   {
-    GUIKitchen.Me.dishAnalyzerWindow.OpenWindow(r);
+    GUIKitchen.Me.dishAnalyzerWindow.OpenWindow(recipe);
     this.PerkUsed();
   }
 }

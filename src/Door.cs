@@ -178,11 +178,11 @@ public class Door : Switch
         StartCoroutine(Opening(-0.15f, onComplete));
     }
 
-    IEnumerator Opening(float distance, Action callback = null)
+    IEnumerator Opening(float delay, Action callback = null)
     {
-        // Waits distance + 0.15 real seconds; Open passes -0.15, so the delay is zero and
+        // Waits delay + 0.15 real seconds; Open passes -0.15, so the wait is zero and
         // doorOpenedCorutine becomes true 0.1 s later.
-        yield return new WaitForSecondsRealtime(distance + 0.15f);
+        yield return new WaitForSecondsRealtime(delay + 0.15f);
         StartCoroutine(DoorOpeningCorutine());
 
         if (!string.IsNullOrEmpty(openSound))
