@@ -1,7 +1,8 @@
 using System;
 
 /// <summary>
-/// What a Christmas dinner game is set to: how many guests and courses.
+/// What a Christmas dinner game is set to: its game time and number of cardboards, whether it is
+/// a new game and whether it plays its tutorial.
 /// </summary>
 [Serializable]
 public class ChristmasDinnerData

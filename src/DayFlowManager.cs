@@ -32,8 +32,8 @@ public abstract class DayFlowManager : MonoBehaviour
 
     // The kitchen objects that the steps below without a body act on (the box of stuff, the tool
     // strategies, the player's stand, infinite products, switches, microwaves, phones, perks with an
-    // end-of-day effect and objects the player moved) are not part of this code yet; each step
-    // stays empty until its objects join.
+    // end-of-day effect and objects the player moved) are not part of this code, so each of these
+    // steps is empty.
     protected IEnumerator CloseBoxOfStuff()
     {
         yield break;

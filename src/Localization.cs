@@ -36,7 +36,7 @@ public static class Localization
         return key != null && table.TryGetValue(key, out var text) ? text : key;
     }
 
-    /// <summary>The recipe's name.</summary>
+    /// <summary>The key's text with the arguments put into its placeholders.</summary>
     public static string Format(string key, params object[] args)
     {
         return string.Format(Get(key), args);
