@@ -920,7 +920,6 @@ public class InputManager : Initialization.IInitializable
 		{
 			List<ActionElementMap> elementMaps = new List<ActionElementMap>();
 			List<Sprite> icons = null;
-			ControllerType type = Game.Input.CurrentControllerType;
 			string targetName = "";
 			ControllerType currentControllerType = Game.Input.CurrentControllerType;
 			// Keyboard and mouse bindings are pooled, as are joystick and custom ones; for any
