@@ -165,8 +165,7 @@ namespace CS.GUI
         if(!closeButton.interactable)
             return;
 
-        bool x = Game.Input.RightClick.GetButtonDown();
-        if(x)
+        if(Game.Input.RightClick.GetButtonDown())
         {
             CloseWindow();
         }

@@ -607,7 +607,7 @@ namespace CS.GUI
                 foreach (Collider c in tool.PhysicsController.colliders)
                     pos += c.bounds.center;
 
-                pos /= (float)tool.PhysicsController.colliders.Count;
+                pos /= tool.PhysicsController.colliders.Count;
             }
             else
             {

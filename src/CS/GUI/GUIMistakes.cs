@@ -495,8 +495,8 @@ namespace CS.GUI
         {
             TastesHaveBeenSet = true;
 
-            tasteReasons = new ComponentDetailedScore.TasteFaultReason[3];
-            tasteProducts = new string[3];
+            tasteReasons = new ComponentDetailedScore.TasteFaultReason[mistakesColumnsCount];
+            tasteProducts = new string[mistakesColumnsCount];
             // The header is set from the component id only when the row has at least one entry.
             if (taste.Length != 0)
             {

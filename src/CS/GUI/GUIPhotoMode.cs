@@ -313,7 +313,7 @@ namespace CS.GUI
 				// focus point.
 				if (Game.Input.LeftClick.GetButtonDown() && currentCategory == 1 &&
 				    CurrentDof == PhotoModeEffects.DofMode.OnClick && !EventSystem.current.IsPointerOverGameObject()) {
-					if (Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out RaycastHit hit, Mathf.Infinity, -5, QueryTriggerInteraction.Ignore)) {
+					if (Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out RaycastHit hit, Mathf.Infinity, Physics.DefaultRaycastLayers, QueryTriggerInteraction.Ignore)) {
 						Singleton<PhotoModeEffects>.Me.SetDofPoint(hit.point);
 					}
 				}
