@@ -236,13 +236,13 @@ namespace CS.GUI
         /// Rows are filled in the order taste, technical, temperature. None of the arrays may be
         /// null, because each fill method reads its Length.
         /// </summary>
-        public void SetMistakeGUI(string comp1, ComponentDetailedScore.WorstTaste[] taste, string comp2,
+        public void SetMistakeGUI(string tasteComponentID, ComponentDetailedScore.WorstTaste[] taste, string technicalComponentID,
             ComponentDetailedScore.WorstTechnic[] technical,
-            string comp3, ComponentDetailedScore.WorstTemperature[] temperature, int[] unwantedProductsIDs)
+            string temperatureComponentID, ComponentDetailedScore.WorstTemperature[] temperature, int[] unwantedProductsIDs)
         {
-            SetTasteMistakes(comp1, taste);
-            SetTechnicalMistakes(comp2, technical, unwantedProductsIDs);
-            SetTemperatureMistakes(comp3, temperature);
+            SetTasteMistakes(tasteComponentID, taste);
+            SetTechnicalMistakes(technicalComponentID, technical, unwantedProductsIDs);
+            SetTemperatureMistakes(temperatureComponentID, temperature);
         }
 
         public void Toggle(bool state)
@@ -557,18 +557,18 @@ namespace CS.GUI
         /// The argument is a slot index from 0 to 2. The text is the coloured product name, a line
         /// break and one reason line.
         /// </summary>
-        public void ShowTasteInfo(int taste)
+        public void ShowTasteInfo(int slot)
         {
             if (!TastesHaveBeenSet) Debug.LogWarning("Show before set");
 
             // The key is built from the stored product id, so an empty slot gives "product_-1".
-            var value = Localization.Get($"product_{tasteProducts[taste]}").FormatColor(ProductNameInPanelInfoColor) +
+            var value = Localization.Get($"product_{tasteProducts[slot]}").FormatColor(ProductNameInPanelInfoColor) +
                         "\n";
 
             // Severity levels are merged: the four too-much levels share one text and the four
             // too-low levels share another. Reasons not listed here add nothing after the line
             // break.
-            switch (tasteReasons[taste])
+            switch (tasteReasons[slot])
             {
                 case ComponentDetailedScore.TasteFaultReason.CompletelyTooMuch:
                 case ComponentDetailedScore.TasteFaultReason.HighlyTooMuch:
@@ -737,37 +737,37 @@ namespace CS.GUI
         /// value that counts as a mistake adds its own line, in this fixed order, so one icon can
         /// list several faults.
         /// </summary>
-        public void ShowTechnicalInfo(int technical)
+        public void ShowTechnicalInfo(int slot)
         {
             if (!TechnicalHaveBeenSet) Debug.LogWarning("Show before set");
 
-            var value = Localization.Get($"product_{technicalProducts[technical]}").FormatColor(ProductNameInPanelInfoColor);
+            var value = Localization.Get($"product_{technicalProducts[slot]}").FormatColor(ProductNameInPanelInfoColor);
 
-            if (ShouldConsiderMistakeValue(technicalReasons[technical].BadlyChoopedPortionsValue))
+            if (ShouldConsiderMistakeValue(technicalReasons[slot].BadlyChoopedPortionsValue))
             {
                 value += "\n";
                 value += Localization.Get("BAD_CUT");
             }
 
-            if (ShouldConsiderMistakeValue(technicalReasons[technical].UsedBadAmoutOfProductValue))
+            if (ShouldConsiderMistakeValue(technicalReasons[slot].UsedBadAmoutOfProductValue))
             {
                 value += "\n";
                 value += Localization.Get("BAD_AMOUNT");
             }
 
-            if (ShouldConsiderMistakeValue(technicalReasons[technical].BadKitchenApplianceValue))
+            if (ShouldConsiderMistakeValue(technicalReasons[slot].BadKitchenApplianceValue))
             {
                 value += "\n";
                 value += Localization.Get("WR_KITCHEN_APP");
             }
 
-            if (ShouldConsiderMistakeValue(technicalReasons[technical].UnwantedProductValue))
+            if (ShouldConsiderMistakeValue(technicalReasons[slot].UnwantedProductValue))
             {
                 value += "\n";
                 value += Localization.Get("UNWANTED");
             }
 
-            if (ShouldConsiderMistakeValue(technicalReasons[technical].MissingProductValue))
+            if (ShouldConsiderMistakeValue(technicalReasons[slot].MissingProductValue))
             {
                 value += "\n";
                 value += Localization.Get("MISSING_PRDCT");
@@ -842,16 +842,16 @@ namespace CS.GUI
         /// The text is the coloured product name, a line break and at most one temperature line for
         /// the slot.
         /// </summary>
-        public void ShowTemperaturInfo(int temperature)
+        public void ShowTemperaturInfo(int slot)
         {
             if (!TemperatureHaveBeenSet) Debug.LogWarning("Show before set");
 
-            var value = Localization.Get($"product_{temperatureProducts[temperature]}").FormatColor(ProductNameInPanelInfoColor) +
+            var value = Localization.Get($"product_{temperatureProducts[slot]}").FormatColor(ProductNameInPanelInfoColor) +
                         "\n";
 
             // Only TooHot and TooCold give a specific text. Reasons not listed here add nothing
             // after the line break.
-            switch (temperatureReasons[temperature])
+            switch (temperatureReasons[slot])
             {
                 case ComponentDetailedScore.TemperatureFaultReason.None:
                     value += Localization.Get("");
