@@ -113,9 +113,9 @@ namespace CS.GUI
         return false;
     }
 
-    public bool PutAt(MonoBehaviour go)
+    public bool PutAt(MonoBehaviour behaviour)
     {
-        return PutAt(go.gameObject);
+        return PutAt(behaviour.gameObject);
     }
 
     public bool PutAt(Transform t)

@@ -196,13 +196,13 @@ public class GUITutorial : MonoBehaviour
     class TutorialLabelInfo
     {
         public GUIInputTutorial label;
-        public string           text;
+        public string           actionName;
         public bool             visible;
 
-        public TutorialLabelInfo(GUIInputTutorial label, string text)
+        public TutorialLabelInfo(GUIInputTutorial label, string actionName)
         {
             this.label = label;
-            this.text  = text;
+            this.actionName = actionName;
         }
     }
 }

@@ -123,7 +123,7 @@ public class GUIUnlockRecipeAtEndDayManager : GUIGenericWindow
 
         // Both callbacks capture r and ignore their own arguments: the info callback always shows
         // r, and the unlock callback just ends unlocking.
-        void showRecipeTower(Recipe recipe, bool showUpgraded)
+        void showRecipeInfo(Recipe recipe, bool showUpgraded)
         {
             RecipesInfo.SetData(r);
             RecipesInfo.gameObject.SetActive(true);
@@ -134,7 +134,7 @@ public class GUIUnlockRecipeAtEndDayManager : GUIGenericWindow
             EndUnlocking();
         }
 
-        button.SetData(r, showRecipeTower, unlockRecipe);
+        button.SetData(r, showRecipeInfo, unlockRecipe);
     }
 
     void CalculateRecipeButtonPosition()

@@ -277,7 +277,7 @@ namespace CS.GUI
             int startLevel = this.thisDayHistory.playerExperienceLevel;
             int endLevel = PlayerStats.Me.expLevel;
             float duration = 0;
-            float exp = prevExp, tempXP = prevExp;
+            float exp = prevExp, fromXP = prevExp;
             float startTime;
             for (int i = startLevel; i < endLevel; i++)
             {
@@ -295,7 +295,7 @@ namespace CS.GUI
                     // The first update comes one frame after the start. Mathf.Lerp clamps its
                     // fraction, so overshooting the time on the last frame still lands on
                     // targetXP.
-                    exp = Mathf.Lerp(tempXP, targetXP, (Time.time - startTime) / duration);
+                    exp = Mathf.Lerp(fromXP, targetXP, (Time.time - startTime) / duration);
                     SetCurrentXP(exp);
                 }
 
@@ -303,7 +303,7 @@ namespace CS.GUI
                 exp = targetXP;
                 // The next level counts up from this exact minimum rather than from the last
                 // displayed frame value.
-                tempXP = exp;
+                fromXP = exp;
             }
 
             //At every increment the XP is set to the level min XP, at the end set to the current exp
@@ -313,7 +313,7 @@ namespace CS.GUI
             while (Time.time < startTime + duration)
             {
                 yield return null;
-                exp = Mathf.Lerp(tempXP, currentExp, (Time.time - startTime) / duration);
+                exp = Mathf.Lerp(fromXP, currentExp, (Time.time - startTime) / duration);
                 SetCurrentXP(exp);
             }
 
