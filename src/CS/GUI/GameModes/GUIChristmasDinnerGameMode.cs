@@ -39,12 +39,12 @@ namespace CS.GUI.GameModes
         {
             // Example: a slider value of 6 gives a game time of 30.
             int gameTime = (int)this.gameTimeSelection.value * SettingsValueMultiplier;
-            int cardbodardNumbder = (int)this.cardboardsNumberSelection.value;
+            int cardboardNumber = (int)this.cardboardsNumberSelection.value;
             // Arrow index 1 means the tutorial is on; the saved default is 1, so it is on for a
             // first visit.
             bool withTutorial = this.tutorialSelection.Value == 1;
 
-            ChristmasDinnerData data = new ChristmasDinnerData(gameTime, cardbodardNumbder, true, withTutorial);
+            ChristmasDinnerData data = new ChristmasDinnerData(gameTime, cardboardNumber, true, withTutorial);
 
             GUIMenu.Me.GameModesUI.ChristmasDinner(this.configurationData.KitchenID, data);
         }

@@ -94,10 +94,10 @@ namespace CS.GUI.GameModes
             // mode later reports back through OnGameModeChanged.
             foreach(var mode in gameModes)
             {
-                var b = Instantiate(btnPrefab, contentParent);
-                spawnedElements.Add(b);
+                var button = Instantiate(btnPrefab, contentParent);
+                spawnedElements.Add(button);
 
-                mode.Init(b, OnGameModeChanged);
+                mode.Init(button, OnGameModeChanged);
             }
 
             // Makes the first spawned button the group's default, so gameModes needs at least one
