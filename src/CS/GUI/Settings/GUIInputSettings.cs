@@ -40,7 +40,7 @@ namespace CS.GUI.Settings
         /// </summary>
         private List<string> keyboardLayouts = new List<string>() { "QWERTY", "AZERTY" };
         private InputMapper inputMapper = new InputMapper();
-        private GUISettings GUISettings;
+        private GUISettings settingsWindow;
         private ControllerType selectedControllerType;
         /// <summary>
         /// -1 when a joystick is selected but none is assigned to the player, and 0 for keyboard
@@ -63,7 +63,7 @@ namespace CS.GUI.Settings
 
         private void Awake()
         {
-            this.GUISettings = GetComponentInParent<GUISettings>();
+            this.settingsWindow = GetComponentInParent<GUISettings>();
         }
 
         private void OnEnable()
@@ -119,11 +119,11 @@ namespace CS.GUI.Settings
             {
                 if (Game.Input.UICancel3.GetButtonDown())
                 {
-                    foreach (GUIKeyMappingRow GUIKeyMappingRow in this.rows)
+                    foreach (GUIKeyMappingRow row in this.rows)
                     {
-                        if (!(GUIKeyMappingRow.Button == null) && EventSystem.current.currentSelectedGameObject == GUIKeyMappingRow.Button.gameObject)
+                        if (!(row.Button == null) && EventSystem.current.currentSelectedGameObject == row.Button.gameObject)
                         {
-                            GUIKeyMappingRow.Button.GetComponent<RightClickHandler>().onRight.Invoke();
+                            row.Button.GetComponent<RightClickHandler>().onRight.Invoke();
                         }
                     }
                 }
@@ -366,11 +366,10 @@ namespace CS.GUI.Settings
                 return;
             }
 
-            var conflictData = data;
             // Yes replaces the conflicting bindings with the new one. No cancels the new binding.
             conflictPopup.Show("", ConflictInfo(data), Localization.Get("menu_yes"), Localization.Get("menu_no"), 
-                () => conflictData.responseCallback(InputMapper.ConflictResponse.Replace), 
-                () => conflictData.responseCallback(InputMapper.ConflictResponse.Cancel));
+                () => data.responseCallback(InputMapper.ConflictResponse.Replace), 
+                () => data.responseCallback(InputMapper.ConflictResponse.Cancel));
         }
 
         private void OnLayoutChanged(int value)
@@ -387,7 +386,7 @@ namespace CS.GUI.Settings
             // The message names the selected controller type through the key "input_" plus the
             // lower-cased enum name, for example "input_keyboard". Only that type is reset, and
             // only after Yes.
-            GUISettings.ResetSettingsPopup.Show("GUIPopup_ResetInput", "", string.Format(Localization.Get("input_mod_reset"), Localization.Get("input_" + selectedControllerType.ToString().ToLower())), Localization.Get("menu_yes"), Localization.Get("menu_no"), ApplyDefaultSettings);
+            settingsWindow.ResetSettingsPopup.Show("GUIPopup_ResetInput", "", string.Format(Localization.Get("input_mod_reset"), Localization.Get("input_" + selectedControllerType.ToString().ToLower())), Localization.Get("menu_yes"), Localization.Get("menu_no"), ApplyDefaultSettings);
         }
 
         private void ApplyDefaultSettings()
