@@ -358,21 +358,21 @@ namespace CS.GUI.RecipeMenu
       recipeButtons[index].SetupNavigation(up, down, left, right);
     }
 
-    private void RecipeMenuSelectionButton_ButtonDeselected(RecipeMenuSelectionButton obj)
+    private void RecipeMenuSelectionButton_ButtonDeselected(RecipeMenuSelectionButton button)
     {
-      obj.SetupNavigation(null, null, null, null);
+      button.SetupNavigation(null, null, null, null);
     }
 
     /// <summary>
     /// Navigation is set after navigationDelay and reads activeRecipes at that moment, so a filter
     /// change during the delay is taken into account.
     /// </summary>
-    private void RecipeMenuSelectionButton_ButtonSelected(RecipeMenuSelectionButton obj)
+    private void RecipeMenuSelectionButton_ButtonSelected(RecipeMenuSelectionButton button)
     {
-      lastSelected = obj;
+      lastSelected = button;
       DOTween.Sequence().AppendInterval(navigationDelay).OnComplete(() =>
       {
-        SetNavigationForButton(activeRecipes, obj);
+        SetNavigationForButton(activeRecipes, button);
       });
     }
   }

@@ -81,7 +81,7 @@ namespace CS.GUI.RecipeMenu
 			Game.Input.OnControllerChanged += OnControllerChanged;
 		}
 
-		private void OnControllerChanged(ControllerType obj)
+		private void OnControllerChanged(ControllerType controllerType)
 		{
 			// The row is only selectable under joystick control, so switching devices updates it
 			// immediately.
