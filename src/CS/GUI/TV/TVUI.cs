@@ -176,11 +176,11 @@ namespace CS.GUI.TV
         {
             get
             {
-                Vector3 maxPos = transform.InverseTransformPoint(cursorSprite.position);
+                Vector3 cursorPos = transform.InverseTransformPoint(cursorSprite.position);
                 Vector3 leftPos = transform.InverseTransformPoint(left.position);
                 Vector3 topPos = transform.InverseTransformPoint(top.position);
                 return cursorSprite.gameObject.activeInHierarchy && Vector3.Dot(Camera.main.transform.forward, top.transform.position - topForward.transform.position) > 0f
-                    && maxPos.x > leftPos.x && maxPos.x < -leftPos.x && maxPos.y < topPos.y && maxPos.y > -topPos.y;
+                    && cursorPos.x > leftPos.x && cursorPos.x < -leftPos.x && cursorPos.y < topPos.y && cursorPos.y > -topPos.y;
             }
         }
 

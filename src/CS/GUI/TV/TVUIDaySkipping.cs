@@ -111,9 +111,8 @@ namespace CS.GUI.TV
             givenCleanTime -= Game.CurrentClassicGameService.StandardTime.Second / Game.CurrentClassicGameService.StandardTime.TimeAcceleration;
 
             TimeSpan t = TimeSpan.FromSeconds(float.IsInfinity(givenCleanTime) ? 0 : givenCleanTime);
-            string answer = string.Format("{0:D2}:{1:D2}", t.Minutes, t.Seconds);
             
-            time.text = answer;
+            time.text = string.Format("{0:D2}:{1:D2}", t.Minutes, t.Seconds);
         }
     }
 }

@@ -191,18 +191,18 @@ namespace CS.GUI.TV
 
         private void Update()
         {
-            float r = (recipe.EstimatedTime - recipe.currentTime) / recipe.EstimatedTime;
+            float progressValue = (recipe.EstimatedTime - recipe.currentTime) / recipe.EstimatedTime;
             int currentIntTime = (int)recipe.RemainingTime;
 
             if (currentIntTime != lastTime)
             {
                 timer.text = Recipe.TimeToMinuteString(recipe.RemainingTime);
-                SetBordersByProgress(r);
-                SetProgress(r);
+                SetBordersByProgress(progressValue);
+                SetProgress(progressValue);
                 lastTime = currentIntTime;
             }
 
-            UpdateSubzeroSprite(recipe.RemainingTime, r);
+            UpdateSubzeroSprite(recipe.RemainingTime, progressValue);
 
             if (GUIGenericWindow.AnyWindowActive) return;
             HandleInput();
