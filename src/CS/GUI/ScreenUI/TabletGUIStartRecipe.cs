@@ -57,10 +57,8 @@ namespace CS.GUI.ScreenUI
       // existing ones.
       Clear();
       gameObject.SetActive(true);
-      foreach (var recipe1 in WIUtils.TemporalSingleton<RecipesManager>.Me.GetRecipes())
+      foreach (var recipe in WIUtils.TemporalSingleton<RecipesManager>.Me.GetRecipes())
       {
-        // The copy gives each button's lambda its own recipe to pass to Assign.
-        Recipe recipe = recipe1;
         var newButton = Instantiate(buttonTemplate, gridParent);
         newButton.SetData(recipe);
         newButton.Action = () =>
