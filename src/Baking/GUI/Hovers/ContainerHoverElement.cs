@@ -84,11 +84,11 @@ namespace Baking.GUI.Hovers
 			Refresh();
 		}
 
-		public void Fill(ProductGroup p)
+		public void Fill(ProductGroup productGroup)
 		{
 			IsFree = false;
-			group = p;
-			ProductID = p.id;
+			group = productGroup;
+			ProductID = productGroup.id;
 			Refresh();
 		}
 
@@ -118,12 +118,12 @@ namespace Baking.GUI.Hovers
 			}
 			float totalGoodness = 0f;
 			float totalMass = 0f;
-			foreach (ProductPart item in ProductParts)
+			foreach (ProductPart part in ProductParts)
 			{
-				float mass = item.GetMass();
+				float mass = part.GetMass();
 				foreach (GoodnesType goodnesType in Enum.GetValues(typeof(GoodnesType)))
 				{
-					totalGoodness += item.stats.thermalGoodness.GetAverageVisualValue(goodnesType) * mass;
+					totalGoodness += part.stats.thermalGoodness.GetAverageVisualValue(goodnesType) * mass;
 				}
 				totalMass += mass;
 			}
@@ -153,9 +153,9 @@ namespace Baking.GUI.Hovers
 				// bar. For example, 130 gives green 1.0 and red 0.3, and anything outside 0 to 200
 				// is clamped.
 				float greenFillAmount = Mathf.Clamp(thermalGoodness, 0f, 100f) * 0.01f;
-				float fillAmount = Mathf.Clamp(thermalGoodness - 100f, 0f, 100f) * 0.01f;
+				float redFillAmount = Mathf.Clamp(thermalGoodness - 100f, 0f, 100f) * 0.01f;
 				greenFill.fillAmount = greenFillAmount;
-				redFill.fillAmount = fillAmount;
+				redFill.fillAmount = redFillAmount;
 			}
 		}
 
@@ -198,7 +198,7 @@ namespace Baking.GUI.Hovers
 				{
 					thermalSlider.SetActive(!group.type.Is(ProductType.Spice));
 				}
-				if ((bool)icon)
+				if (icon)
 				{
 					icon.sprite = group.icon;
 					icon.enabled = icon.sprite != null;

@@ -81,15 +81,15 @@ namespace Baking.GUI.Hovers
 
 		private void ShowTags()
 		{
-			List<BakingHashtag> list = Game.Configurations.Baking.DecorationItems.FindFigurinesHashtags(HoveredDecoration.ID).ToList();
+			List<BakingHashtag> hashtags = Game.Configurations.Baking.DecorationItems.FindFigurinesHashtags(HoveredDecoration.ID).ToList();
 			// With no hashtags, the tag content is hidden and the header shadow is shown instead,
 			// and tagView is filled only when there are tags.
-			bool flag = list.Count != 0;
-			productInfoContent.SetActive(flag);
-			headerShadow.SetActive(!flag);
-			if (flag)
+			bool hasHashtags = hashtags.Count != 0;
+			productInfoContent.SetActive(hasHashtags);
+			headerShadow.SetActive(!hasHashtags);
+			if (hasHashtags)
 			{
-				tagView.Show(list);
+				tagView.Show(hashtags);
 			}
 		}
 	}
