@@ -75,24 +75,24 @@ namespace Baking.GUI.Hovers
 			foreach (var tag in allTags)
 				tag.SetIntensity(tag.HashtagIntensity / sumOfIntensity * 100f);
 
-			var takeFirstHealthySorted = 2;
+			var tagsPerPanel = 2;
 			// Texture has no panel of its own: its tags compete with taste tags for the taste
 			// panel's two slots, ordered by the percent just set.
-			var tasteTexturePairs = taste
+			var tasteAndTexture = taste
 				.Union(texture)
 				.OrderByDescending(elem => elem.HashtagIntensity);
 
 			// Ingredients and special are not re-sorted; they keep the order in which the top
 			// hashtags were enumerated.
-			var ingredientsSubList = ingredients.Take(takeFirstHealthySorted).ToList();
+			var ingredientsSubList = ingredients.Take(tagsPerPanel).ToList();
 			ingredientsTagsPanel.UpdateView(ingredientsSubList);
 			ingredientsContent.SetActive(ingredientsSubList.Count > 0);
 
-			var tasteSubList = tasteTexturePairs.Take(takeFirstHealthySorted).ToList();
+			var tasteSubList = tasteAndTexture.Take(tagsPerPanel).ToList();
 			tasteTagsPanel.UpdateView(tasteSubList);
 			tasteContent.SetActive(tasteSubList.Count > 0);
 
-			var specialSubList = special.Take(takeFirstHealthySorted).ToList();
+			var specialSubList = special.Take(tagsPerPanel).ToList();
 			specialTagsPanel.UpdateView(specialSubList);
 			specialContent.SetActive(specialSubList.Count > 0);
 		}

@@ -176,14 +176,14 @@ namespace Baking.GUI.Hovers
 		/// </summary>
 		private List<BakingHashtag> GetHashtags()
 		{
-			var ret = DoughStats.CalculateHashtags(BakingProductStats.GetBakingProductStats(HoveredDispenser.CurrentRawDoughIngredients)).Select(x => new BakingHashtag(x.Key, x.Value)).ToList();
-			var intensitySum = ret.Sum(element => element.HashtagIntensity);
-			foreach (var hashtag in ret)
+			var hashtags = DoughStats.CalculateHashtags(BakingProductStats.GetBakingProductStats(HoveredDispenser.CurrentRawDoughIngredients)).Select(x => new BakingHashtag(x.Key, x.Value)).ToList();
+			var intensitySum = hashtags.Sum(element => element.HashtagIntensity);
+			foreach (var hashtag in hashtags)
 			{
 				hashtag.SetIntensity(hashtag.HashtagIntensity / intensitySum * 100f);
 			}
-			ret.Sort(BakingHashtag.IntensityBasedDescendingComparer);
-			return ret;
+			hashtags.Sort(BakingHashtag.IntensityBasedDescendingComparer);
+			return hashtags;
 		}
 
 		/// <summary>
