@@ -35,7 +35,7 @@ namespace Baking.GUI.PhoneUI
 
         public override void Save()
         {
-            string photoPath = PhotoOfTheDayManager.Me.CakesCookiesScreensPrefix;
+            string fileNamePrefix = PhotoOfTheDayManager.Me.CakesCookiesScreensPrefix;
             
             Cake currentCake = PhotoOfTheDayManager.Me.CurrentSelectedCake;
 
@@ -46,15 +46,15 @@ namespace Baking.GUI.PhoneUI
             }
             
             // Only the dictionary's keys are kept, as hashtag strings.
-            List<string> srcList = new List<string>(currentCake.GetTopHashtags().Keys);
-            lastSavedFilePath = PhotoModeEffects.SaveScreenshot(texture, photoPath);
+            List<string> topHashtags = new List<string>(currentCake.GetTopHashtags().Keys);
+            lastSavedFilePath = PhotoModeEffects.SaveScreenshot(texture, fileNamePrefix);
                        
             // ReferenceToPicture drops the trailing ".png" length from the saved path, so
             // "shots/cake_3.png" becomes "shots/cake_3".
             var data = new PhotoOfTheDayDataComponent.PhotoOfTheDayPictureData()
             {
                 ReferenceToPicture = lastSavedFilePath.Substring(0, lastSavedFilePath.Length - ".png".Length),
-                Hashtags = new List<string>(srcList),
+                Hashtags = new List<string>(topHashtags),
                 Picture = texture,
                 IsPhotoOfTheDay = false,
                 PhotoOfTheDayCakeId = currentCake.GlobalId,

@@ -70,9 +70,9 @@ namespace Baking.GUI.PhoneUI
                 }
                 // NotificationData is a value type, so the node's value is copied, its count
                 // changed and written back; its sprite and visible flag keep their queued values.
-                NotificationData dta = node.Value;
-                dta.count = notification.count;
-                node.Value = dta;
+                NotificationData queuedNotification = node.Value;
+                queuedNotification.count = notification.count;
+                node.Value = queuedNotification;
                 return;
             }
             // Reached only when the app is not already queued; the current notification is redrawn
