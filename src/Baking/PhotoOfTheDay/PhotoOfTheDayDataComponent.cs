@@ -189,12 +189,12 @@ namespace Baking.PhotoOfTheDay
                 return null;
             }
 
-            var data = TemporalSingleton<PhotoOfTheDayManager>.Me.PhotoOfTheDayHelperProcessComponent.GetReactionsAmount(currentCake);
+            var reactions = TemporalSingleton<PhotoOfTheDayManager>.Me.PhotoOfTheDayHelperProcessComponent.GetReactionsAmount(currentCake);
 
             int reactionPoints = 0;
             // Adds each reaction type's configured points once per reaction; for example, 3 likes
             // worth 2 points each and 1 heart worth 5 give 11.
-            foreach (KeyValuePair<SocialReactionType,int> element in data)
+            foreach (KeyValuePair<SocialReactionType,int> element in reactions)
             {
                 for (int i = 0; i < element.Value; i++)
                 {
@@ -205,7 +205,7 @@ namespace Baking.PhotoOfTheDay
             int perkPoints = TemporalSingleton<PhotoOfTheDayManager>.Me.PhotoOfTheDayHelperProcessComponent.GetPerkPointsAmonut();
              
             // The caller gets its own copy of the counts dictionary.
-            return new Tuple<Dictionary<SocialReactionType, int>, int, int>(new Dictionary<SocialReactionType, int>(data), reactionPoints, perkPoints);
+            return new Tuple<Dictionary<SocialReactionType, int>, int, int>(new Dictionary<SocialReactionType, int>(reactions), reactionPoints, perkPoints);
         }
 
         private bool IsDayCorrect(int dayNumber)
@@ -229,9 +229,9 @@ namespace Baking.PhotoOfTheDay
 
         public ISavePack SaveYourself()
         {
-            PhotoOfTheDayDataSave p = new PhotoOfTheDayDataSave();
-            p.Set(DataCollection);
-            return p;
+            PhotoOfTheDayDataSave savePack = new PhotoOfTheDayDataSave();
+            savePack.Set(DataCollection);
+            return savePack;
         }
     }
 }

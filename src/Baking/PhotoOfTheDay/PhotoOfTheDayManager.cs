@@ -201,7 +201,6 @@ namespace Baking.PhotoOfTheDay
             {
                 foreach (MeshRenderer meshRenderer in element.Item3)
                 {
-                    Component component = meshRenderer;
                     float red = element.Item2.r / 255.0f;
                     float green = element.Item2.g / 255.0f;
                     float blue = element.Item2.b / 255.0f;
@@ -210,8 +209,8 @@ namespace Baking.PhotoOfTheDay
                     // material instance while drawing in its own colour.
                     properties.SetColor(Color, new Color(red, green, blue, alpha));
 
-                    Mesh mesh = component.GetComponent<MeshFilter>().mesh;
-                    Transform transform = component.transform;
+                    Mesh mesh = meshRenderer.GetComponent<MeshFilter>().mesh;
+                    Transform transform = meshRenderer.transform;
                     Matrix4x4 matrix = Matrix4x4.TRS(transform.position, transform.rotation, transform.lossyScale);
                     // Drawn on layer 2 and only for the photo mode camera, using submesh 0.
                     Graphics.DrawMesh(mesh, matrix, instanceOfMaterial, 2, photoOfTheDayCamera, 0, properties);
