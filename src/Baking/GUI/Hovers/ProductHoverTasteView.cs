@@ -16,8 +16,8 @@ namespace Baking.GUI.Hovers
             var parts = new List<ProductPart> { part };
             if (others != null)
                 parts.AddRange(others.Where(x => x != part));
-            var tastes = parts.SelectMany(x => x.stats.takenFlavours).GroupBy(x => x.Key).Select(x => (x.Key, x.Sum(t => t.Value)));
-            tastesText.text = string.Join("\n", tastes.Select(x => Localization.Get("product_" + x.Key) + " " + x.Item2.ToString("0")));
+            var tastes = parts.SelectMany(x => x.stats.takenFlavours).GroupBy(x => x.Key).Select(x => (x.Key, Amount: x.Sum(t => t.Value)));
+            tastesText.text = string.Join("\n", tastes.Select(x => Localization.Get("product_" + x.Key) + " " + x.Amount.ToString("0")));
         }
     }
 }
