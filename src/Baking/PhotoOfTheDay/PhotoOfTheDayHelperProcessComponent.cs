@@ -84,15 +84,13 @@ namespace Baking.PhotoOfTheDay
             ReactionsQualityData heartsComplexityData =
                 configuration.ReactionsQualityData[tier, SocialReactionType.Heart, cakeComplexity];
 
-            Dictionary<SocialReactionType, float> data = new Dictionary<SocialReactionType, float>
+            return new Dictionary<SocialReactionType, float>
             {
                 { SocialReactionType.Like, likesComplexityData.ComplexityValue / 100.0f },
                 { SocialReactionType.Wow, wowsComplexityData.ComplexityValue / 100.0f },
                 { SocialReactionType.Haha, hahasComplexityData.ComplexityValue / 100.0f },
                 { SocialReactionType.Heart, heartsComplexityData.ComplexityValue / 100.0f }
             };
-
-            return data;
         }
 
         private BakeryRankingTier GetCurrentBakeryRankingTier()
