@@ -65,10 +65,10 @@ namespace Pizza.GUI.Hovers
         private void Awake()
         {
             // Runs the preview refresh every 0.1 s after a 0.1 s delay, separately from Update.
-            InvokeRepeating(nameof(UpdateDoughContainer), 0.1f, 0.1f);
+            InvokeRepeating(nameof(UpdateSauceOutput), 0.1f, 0.1f);
         }
 
-        private void UpdateDoughContainer()
+        private void UpdateSauceOutput()
         {
             // The preview stays hidden unless the perk exists and is unlocked.
             var targetVisible = false;
