@@ -50,7 +50,7 @@ namespace Pizza.Decoration
         /// <summary>
         /// Yaw of the preview when it was set; the applied rotation is this value plus _rotY.
         /// </summary>
-        private float _startPosY;
+        private float _startRotY;
         /// <summary>
         /// Scales the rotate axis per unscaled second before it is turned into degrees.
         /// </summary>
@@ -72,8 +72,7 @@ namespace Pizza.Decoration
         {
             get
             {
-                PizzaService service = Game.Services.GetService<PizzaService>();
-                return service.DecorationProductFactory;
+                return Game.Services.GetService<PizzaService>().DecorationProductFactory;
             }
         }
 
@@ -154,7 +153,7 @@ namespace Pizza.Decoration
             if (hologramCollider != null)
             {
                 //Save the initial rotation
-                _startPosY = hologramDecorationProduct.ProductGameObject.transform.rotation.eulerAngles.y;
+                _startRotY = hologramDecorationProduct.ProductGameObject.transform.rotation.eulerAngles.y;
             }
             else
             {
@@ -226,7 +225,7 @@ namespace Pizza.Decoration
 
                 var transform = hologramDecorationProduct.ProductGameObject.transform;
                 // Only the yaw is replaced; the current X and Z angles are kept.
-                Quaternion newRotation = Quaternion.Euler(transform.rotation.eulerAngles.x, _rotY + _startPosY, transform.rotation.eulerAngles.z);
+                Quaternion newRotation = Quaternion.Euler(transform.rotation.eulerAngles.x, _rotY + _startRotY, transform.rotation.eulerAngles.z);
 
                 transform.rotation = newRotation;
 
@@ -243,7 +242,7 @@ namespace Pizza.Decoration
             // pizza's clamp distance scaled from a 1080-pixel-high reference: a clamp of 300 on a
             // 720-pixel-high screen gives 200 pixels. If the centre ray hits no pizza, the radius
             // stays 0 and the cursor snaps to the centre.
-            Vector3 originalPos = new Vector3(Screen.width / 2f, Screen.height / 2f);
+            Vector3 screenCenter = new Vector3(Screen.width / 2f, Screen.height / 2f);
             Vector3 wsCursorPos = wsCursor.transform.position;
 
             float distance = 0;
@@ -259,9 +258,9 @@ namespace Pizza.Decoration
                 distance = hitPizza.PizzaIngredientsComponent.PizzaSizeClampDistance * Screen.height / 1080f;
             }
 
-            if (Vector3.Distance(wsCursorPos, originalPos) > distance)
+            if (Vector3.Distance(wsCursorPos, screenCenter) > distance)
             {
-                wsCursorPos = originalPos + Vector3.Normalize(wsCursorPos - originalPos) * distance;
+                wsCursorPos = screenCenter + Vector3.Normalize(wsCursorPos - screenCenter) * distance;
             }
 
             wsCursor.SetPosition(wsCursorPos);
@@ -323,11 +322,11 @@ namespace Pizza.Decoration
             // Lifts the preview so the bottom of its collider sits on the hit point. Example:
             // pivot at y 1.0 with bounds min 0.8 gives a lift of 0.2, so a hit at y 0.5 puts the
             // pivot at 0.7.
-            float minBoundsExtends = hologramCollider.bounds.min.y;
-            float colliderY = hologramCollider.transform.position.y - minBoundsExtends;
+            float colliderBottom = hologramCollider.bounds.min.y;
+            float lift = hologramCollider.transform.position.y - colliderBottom;
 
             Vector3 toPosition = hitposition;
-            toPosition.y += colliderY;
+            toPosition.y += lift;
 
             hologramDecorationProduct.ProductGameObject.transform.position = toPosition;
 
