@@ -71,9 +71,9 @@ namespace Pizza.Decoration
                 return;
             }
 
-            Material sauceCollisionMat = Game.AssetBundles.LoadAsset<Material>(sauceResourcesData.AssetBundlePath, sauceResourcesData.AssetBundleMaterialForSauceInLadleName);
+            Material ladleSauceMat = Game.AssetBundles.LoadAsset<Material>(sauceResourcesData.AssetBundlePath, sauceResourcesData.AssetBundleMaterialForSauceInLadleName);
 
-            if(sauceCollisionMat == null)
+            if(ladleSauceMat == null)
             {
                 return;
             }
@@ -82,7 +82,7 @@ namespace Pizza.Decoration
             // one instance, and the copy it replaces is destroyed.
             if (colorizeSauceMat != null)
                 Destroy(colorizeSauceMat);
-            colorizeSauceMat = new Material(sauceCollisionMat)
+            colorizeSauceMat = new Material(ladleSauceMat)
             {
                 color = pizzaSauceStats?.FluidColorData.EvaluateColor() ?? default(Color)
             };
@@ -147,14 +147,14 @@ namespace Pizza.Decoration
             // Keeps the later entry on ties, because the comparison is strict: with capacities 100
             // and 150, a weight of 125 picks 150. Aggregate throws on an empty collection, so at
             // least one state must exist.
-            var closestWeight = ladleStatesDatas.DataCollection.Aggregate((x, y) => Mathf.Abs(x.VolumeCapacity - gramsWeight) < Mathf.Abs(y.VolumeCapacity - gramsWeight) ? x : y);
+            var closestState = ladleStatesDatas.DataCollection.Aggregate((x, y) => Mathf.Abs(x.VolumeCapacity - gramsWeight) < Mathf.Abs(y.VolumeCapacity - gramsWeight) ? x : y);
 
             foreach (var ladleStateData in ladleStatesDatas.DataCollection)
             {
                 ladleStateData.FillMeshObject.SetActive(false);
             }
 
-            ladleStatesDatas.GetFillMeshObjectByGramsWeight(closestWeight.VolumeCapacity)?.SetActive(true);
+            ladleStatesDatas.GetFillMeshObjectByGramsWeight(closestState.VolumeCapacity)?.SetActive(true);
         }
 
         /// <summary>
@@ -170,16 +170,16 @@ namespace Pizza.Decoration
             }
         }
 
-        public void MoveTo(Transform transform)
+        public void MoveTo(Transform target)
         {
             // A null target leaves the ladle where it is.
-            if(transform == null)
+            if(target == null)
             {
                 return;
             }
 
-            PizzaSauceLadle.transform.position = transform.position;
-            PizzaSauceLadle.transform.rotation = transform.rotation;
+            PizzaSauceLadle.transform.position = target.position;
+            PizzaSauceLadle.transform.rotation = target.rotation;
         }
 
         public void SmoothRotateTo(Vector3 target, float interpolationRatio = 10f, float updateRotationThreshold = 0.0001f, bool instantRotation = false)
@@ -232,14 +232,14 @@ namespace Pizza.Decoration
         public GameObject GetFillMeshObjectByPizzaSize(PizzaSize pizzaSize)
         {
             // Find returns the first matching state, or null when none matches.
-            return dataCollection.Find(value => value.PizzaSize == pizzaSize)?.FillMeshObject ?? null;
+            return dataCollection.Find(value => value.PizzaSize == pizzaSize)?.FillMeshObject;
         }
 
         public GameObject GetFillMeshObjectByGramsWeight(float gramsWeight)
         {
             // Uses Mathf.Approximately, so capacities that differ only by float rounding still
             // match.
-            return dataCollection.Find(value => Mathf.Approximately(value.VolumeCapacity, gramsWeight))?.FillMeshObject ?? null;
+            return dataCollection.Find(value => Mathf.Approximately(value.VolumeCapacity, gramsWeight))?.FillMeshObject;
         }
 
         public float GetGramsWeightByPizzaSize(PizzaSize pizzaSize)
