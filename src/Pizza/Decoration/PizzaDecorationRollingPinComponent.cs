@@ -83,16 +83,16 @@ namespace Pizza.Decoration
                 return 0f;
             }
 
-            Vector3 vec = mainCamera.transform.position;
-            Vector3 vec2 = mainCamera.transform.forward;
+            Vector3 origin = mainCamera.transform.position;
+            Vector3 direction = mainCamera.transform.forward;
 
             float maxDist = 100f;
-            int layermasks = LayerMask.GetMask("Ingredient");
+            int layerMask = LayerMask.GetMask("Ingredient");
 
             // Tries dough first, then a pizza base, both within 100 units on the Ingredient mask.
             // Dough is rolled on every frame the button is held and the pin can roll, after a
             // zero-time move to the hit point.
-            if (RaycastHelpers.TryHitFromPosition(vec, vec2, maxDist, layermasks, null, out PizzaDough pizaDough, out Vector3 hitPosition))
+            if (RaycastHelpers.TryHitFromPosition(origin, direction, maxDist, layerMask, null, out PizzaDough pizzaDough, out Vector3 hitPosition))
             {
                 rollingPin.transform.position = hitPosition + new Vector3(0, rollingPinHeightOffset, 0);
 
@@ -100,10 +100,10 @@ namespace Pizza.Decoration
                     Game.Input.LeftClick.GetButton(true, "DLC_Pizza_rolling_pin_use"))
                 {
                     rollingPin.MoveToPosition(hitPosition + new Vector3(0, rollingPinHeightOffset, 0), 0f, null);
-                    rollingPin.RollPizzaDough(pizaDough);
+                    rollingPin.RollPizzaDough(pizzaDough);
                 }
             }
-            else if (RaycastHelpers.TryHitFromPosition(vec, vec2, maxDist, layermasks, null, out PizzaBase pizzaBase, out hitPosition))
+            else if (RaycastHelpers.TryHitFromPosition(origin, direction, maxDist, layerMask, null, out PizzaBase pizzaBase, out hitPosition))
             {
                 rollingPin.transform.position = hitPosition + new Vector3(0, rollingPinHeightOffset, 0);
             }
@@ -122,15 +122,15 @@ namespace Pizza.Decoration
                 mainCamera = Camera.main;
 
                 float maxDist = 100f;
-                int layermasks = LayerMask.GetMask("Ingredient");
+                int layerMask = LayerMask.GetMask("Ingredient");
 
                 // Casts from the given position along the main camera's forward direction, not
                 // from the camera itself.
-                if (RaycastHelpers.TryHitFromPosition(position, Camera.main.transform.forward, maxDist, layermasks, null, out PizzaDough _, out Vector3 hitPosition))
+                if (RaycastHelpers.TryHitFromPosition(position, Camera.main.transform.forward, maxDist, layerMask, null, out PizzaDough _, out Vector3 hitPosition))
                 {
                     moveToPosition = hitPosition + new Vector3(0, rollingPinHeightOffset, 0);
                 }
-                else if (RaycastHelpers.TryHitFromPosition(position, Camera.main.transform.forward, maxDist, layermasks, null, out PizzaBase _, out hitPosition))
+                else if (RaycastHelpers.TryHitFromPosition(position, Camera.main.transform.forward, maxDist, layerMask, null, out PizzaBase _, out hitPosition))
                 {
                     moveToPosition = hitPosition + new Vector3(0, rollingPinHeightOffset, 0);
                 }
