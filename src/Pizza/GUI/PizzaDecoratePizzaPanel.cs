@@ -191,7 +191,7 @@ namespace Pizza.GUI
             }
         }
  
-        void PrepareRow(ProductGroup productGroup, float quantity, List<IPizzaDecorationProduct> list)
+        void PrepareRow(ProductGroup productGroup, float quantity, List<IPizzaDecorationProduct> products)
         {
             // A row that showed this product before is reused, so a product keeps its row between
             // refreshes. Otherwise a free row is taken.
@@ -199,7 +199,7 @@ namespace Pizza.GUI
             row.IsFree = false;
             row.Count = quantity;
             row.Fill(productGroup);
-            row.Products = list;
+            row.Products = products;
         }
     }
 }

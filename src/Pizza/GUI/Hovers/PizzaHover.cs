@@ -99,17 +99,17 @@ namespace Pizza.GUI.Hovers
             PizzaDoughHoverDetails?.Show(pizza != null, pizza?.PizzaSize ?? PizzaSize.Big);
         }
 
-        public virtual void Show(PizzaBase container)
+        public virtual void Show(PizzaBase pizza)
         {
             fold.Refreshing += Fold_Refreshing;
             gameObject.SetActive(true);
-            HoveredPizza = container;
+            HoveredPizza = pizza;
 
             // The pool is freed before rows are taken again, and the fold is refreshed only after
             // the rows exist. This way the panel toggle below counts only this pizza's rows.
             ClearWindow();
-            UpdatePizzaInfo(container);
-            PrepareProductsToShow(container);
+            UpdatePizzaInfo(pizza);
+            PrepareProductsToShow(pizza);
             fold.Refresh();
 
             tooglePanel.SetActive(visibleProducts.Count > 0);
@@ -202,7 +202,7 @@ namespace Pizza.GUI.Hovers
             }
         }
 
-        private void PrepareRow(ProductGroup productGroup, float quantity, List<IPizzaDecorationProduct> list)
+        private void PrepareRow(ProductGroup productGroup, float quantity, List<IPizzaDecorationProduct> products)
         {
             PizzaHoverElement row = FreeRow;
             row.IsFree = false;
@@ -210,7 +210,7 @@ namespace Pizza.GUI.Hovers
             // it finds.
             row.Count = quantity;
             row.Fill(productGroup);
-            row.Products = list;
+            row.Products = products;
         }
 
         /// <summary>

@@ -46,11 +46,11 @@ namespace Pizza.GUI.Hovers
             Refresh();
         }
 
-        public void Fill(ProductGroup p)
+        public void Fill(ProductGroup productGroup)
         {
             IsFree = false;
-            group = p;
-            ProductID = p.id;
+            group = productGroup;
+            ProductID = productGroup.id;
             Refresh();
         }
 

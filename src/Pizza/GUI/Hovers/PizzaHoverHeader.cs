@@ -41,9 +41,9 @@ namespace Pizza.GUI.Hovers
         {
             // Above 0.01 heat, the name background appears and the texts switch to the light
             // colour.
-            bool value = heat > 0.01f;
-            nameBackground.gameObject.SetActive(value);
-            tmpName.color = tmpQuantity.color = value ? colorLight : colorDark;
+            bool heated = heat > 0.01f;
+            nameBackground.gameObject.SetActive(heated);
+            tmpName.color = tmpQuantity.color = heated ? colorLight : colorDark;
 
             // Green covers 0 to 100 heat and red the next 100. Heat 150 gives 1.5 and 0.5, which
             // Image clamps to full green and half red.

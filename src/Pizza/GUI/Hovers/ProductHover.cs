@@ -71,14 +71,14 @@ namespace Pizza.GUI.Hovers
         /// A part carries no price but does show the thermal view, and both the thermal view and
         /// the header also receive the other parts.
         /// </summary>
-        public void Show(ProductPart pp, List<ProductPart> others)
+        public void Show(ProductPart part, List<ProductPart> others)
         {
-            HoveredPart = pp;
+            HoveredPart = part;
             HoveredProduct = null;
             OtherParts = others;
             thermal.gameObject.SetActive(true);
-            thermal.SetTrackedProductPart(pp, others);
-            header.SetTrackedProductPart(pp, others);
+            thermal.SetTrackedProductPart(part, others);
+            header.SetTrackedProductPart(part, others);
             spiceSizeSelector.SetActive(false);
             pricePanel.SetActive(false);
             Show();
