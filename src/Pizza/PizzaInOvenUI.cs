@@ -178,10 +178,10 @@ namespace Pizza
         {
             for (int i = 0; i < 30f; i++)
             {
-                Vector2 WorldObject_ScreenPosition = camera.WorldToViewportPoint(pizza.transform.position);
+                Vector2 viewportPosition = camera.WorldToViewportPoint(pizza.transform.position);
                 // Viewport coordinates run from 0 to 1 and are scaled to the canvas size. On a
                 // 1920x1080 canvas, (0.5, 0.5) becomes (960, 540).
-                Vector2 proportionalPosition = new Vector2(WorldObject_ScreenPosition.x * canvasRect.sizeDelta.x, WorldObject_ScreenPosition.y * canvasRect.sizeDelta.y);
+                Vector2 proportionalPosition = new Vector2(viewportPosition.x * canvasRect.sizeDelta.x, viewportPosition.y * canvasRect.sizeDelta.y);
 
                 // Continuing the example, (960, 540) minus uiOffset (960, 540) gives the centre
                 // (0, 0), and then the spot offset is added.

@@ -134,12 +134,12 @@ namespace Pizza.GUI
             CloseWindow();
         }
  
-        void PizzaIngredientsComponent_OnDecorationProductAdded(IPizzaDecorationProduct obj)
+        void PizzaIngredientsComponent_OnDecorationProductAdded(IPizzaDecorationProduct product)
         {
             Refresh();
         }
  
-        void FakedToppingDecorationTool_SpawnAreaSizeChanged(float obj)
+        void FakedToppingDecorationTool_SpawnAreaSizeChanged(float size)
         {
             Refresh();
         }
@@ -159,11 +159,11 @@ namespace Pizza.GUI
             }
         }
  
-        void InputSystem_Triggered(bool obj)
+        void InputSystem_Triggered(bool state)
         {
             // Refreshes only on false, so the panels update once when the trigger ends and not at
             // its start.
-            if (!obj)
+            if (!state)
             {
                 Refresh();
             }

@@ -88,11 +88,11 @@ namespace Pizza.GUI.PhoneUI
 
         #region Event handlers
         
-        private void MeOnOnControllerChanged(ControllerType obj)
+        private void MeOnOnControllerChanged(ControllerType controllerType)
         {
             // Only a switch to a joystick reselects the first row; other controller types leave
             // the selection unchanged.
-            if (obj == ControllerType.Joystick && recipesList.DisplayedElements.Any())
+            if (controllerType == ControllerType.Joystick && recipesList.DisplayedElements.Any())
                 EventSystem.current.SetSelectedGameObject(recipesList.DisplayedElements.First().DetailsButton.gameObject);
         }
 
