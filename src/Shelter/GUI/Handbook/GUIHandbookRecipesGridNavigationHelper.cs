@@ -88,13 +88,13 @@ namespace Shelter.GUI.Handbook
         {
             // There is no wrap downward; anything past the end of the list gives null.
             int downElementIndex = elementIndex + columnCount;
-            GUIHandbookRecipesGridElement leftElement = downElementIndex < 0 || downElementIndex >= elements.Count ? null : elements[downElementIndex];
-            if (leftElement == null || !leftElement.IsUnlocked)
+            GUIHandbookRecipesGridElement downElement = downElementIndex < 0 || downElementIndex >= elements.Count ? null : elements[downElementIndex];
+            if (downElement == null || !downElement.IsUnlocked)
             {
                 return null;
             }
 
-            return leftElement.Selectable;
+            return downElement.Selectable;
         }
 
         private static Selectable GetLeftSelectable(List<GUIHandbookRecipesGridElement> elements, int elementIndex)

@@ -235,8 +235,8 @@ namespace Shelter.GUI.Handbook
         /// Delegates to the grid; the bool result and the out Transform are whatever the grid
         /// returns.
         /// </summary>
-        public bool GetRecipePosition(int recipe, out Transform pos) {
-            return handbookRecipesGrid.GetRecipePosition(recipe, out pos);
+        public bool GetRecipePosition(int recipeID, out Transform pos) {
+            return handbookRecipesGrid.GetRecipePosition(recipeID, out pos);
         }
     }
 }

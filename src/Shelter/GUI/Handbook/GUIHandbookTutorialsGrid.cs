@@ -303,7 +303,7 @@ namespace Shelter.GUI.Handbook
                 int down = (i + 1) % visibleElements.Count;
 
                 Selectable upSelectable = (up >= 0 && up < visibleElements.Count) ? visibleElements[up].Selectable : null;
-                Selectable down0Selectable = (down >= 0 && down < visibleElements.Count) ? visibleElements[down].Selectable : null;
+                Selectable downSelectable = (down >= 0 && down < visibleElements.Count) ? visibleElements[down].Selectable : null;
 
                 // When any control above the list exists, the first entry leads up to the first of
                 // them instead of wrapping to the last entry.
@@ -315,7 +315,7 @@ namespace Shelter.GUI.Handbook
                     mode = Navigation.Mode.Explicit,
                     selectOnUp = upSelectable,
                     selectOnRight = null,
-                    selectOnDown = down0Selectable,
+                    selectOnDown = downSelectable,
                     selectOnLeft = null,
                 };
             }
