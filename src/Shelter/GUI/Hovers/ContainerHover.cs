@@ -63,7 +63,7 @@ namespace Shelter.GUI.Hovers
 				// The panel stays visible while the current context relation runs a pipette
 				// strategy for containers or for skewers. TryStartHiding checks this before
 				// hiding.
-				if ((UnityEngine.Object)ContextStrategyController.Me.CurrentContextRelation != (UnityEngine.Object)null && ContextStrategyController.Me.CurrentContextRelation.UpdateStrategies.Where((ContextStrategies x) => x.Name.Equals("PipetteContextStrategy") || x.Name.Equals("PipetteSkewerStrategy")).FirstOrDefault() != null)
+				if (ContextStrategyController.Me.CurrentContextRelation != null && ContextStrategyController.Me.CurrentContextRelation.UpdateStrategies.Where((ContextStrategies x) => x.Name.Equals("PipetteContextStrategy") || x.Name.Equals("PipetteSkewerStrategy")).FirstOrDefault() != null)
 				{
 					return true;
 				}
@@ -78,7 +78,7 @@ namespace Shelter.GUI.Hovers
 				// Reuses the first free row. A new row is only instantiated when every pooled row
 				// is in use, and it is parented without keeping its world position.
 				GUIHoverWindowElement row = spawnedProducts.FirstOrDefault((GUIHoverWindowElement x) => x.IsFree);
-				if ((UnityEngine.Object)row != (UnityEngine.Object)null)
+				if (row != null)
 				{
 					return row;
 				}
@@ -124,7 +124,7 @@ namespace Shelter.GUI.Hovers
 			{
 				return false;
 			}
-			if ((UnityEngine.Object)HoveredContainer == (UnityEngine.Object)null && (UnityEngine.Object)hoveredSkewer == (UnityEngine.Object)null)
+			if (HoveredContainer == null && hoveredSkewer == null)
 			{
 				return true;
 			}
@@ -270,11 +270,11 @@ namespace Shelter.GUI.Hovers
 				if (!atShow)
 				{
 					ClearWindow();
-					if ((UnityEngine.Object)HoveredContainer != (UnityEngine.Object)null)
+					if (HoveredContainer != null)
 					{
 						PrepareProductsToShow(HoveredContainer);
 					}
-					else if ((UnityEngine.Object)hoveredSkewer != (UnityEngine.Object)null)
+					else if (hoveredSkewer != null)
 					{
 						PrepareProductsOnSkewer();
 					}

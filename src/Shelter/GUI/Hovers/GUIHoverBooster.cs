@@ -98,7 +98,7 @@ namespace Shelter.GUI.Hovers
 				Game.Input.LeftClick.ShowUIHint("tut_pickup");
 			}
 			// Unity's null comparison also catches a destroyed booster or spot.
-			if ((UnityEngine.Object)displayed == (UnityEngine.Object)null)
+			if (displayed == null)
 			{
 				Hide();
 			}

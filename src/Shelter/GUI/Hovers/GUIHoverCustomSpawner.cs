@@ -49,7 +49,7 @@ namespace Shelter.GUI.Hovers
 		/// </summary>
 		private void Update()
 		{
-			if ((UnityEngine.Object)displayed == (UnityEngine.Object)null)
+			if (displayed == null)
 			{
 				Hide();
 			}

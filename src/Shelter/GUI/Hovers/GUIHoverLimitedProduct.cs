@@ -38,7 +38,7 @@ namespace Shelter.GUI.Hovers
 			{
 				// Only the container pipette strategy keeps this panel visible; the skewer
 				// strategy does not.
-				if ((UnityEngine.Object)ContextStrategyController.Me.CurrentContextRelation != (UnityEngine.Object)null && ContextStrategyController.Me.CurrentContextRelation.UpdateStrategies.Where((ContextStrategies x) => x.Name.Equals("PipetteContextStrategy")).FirstOrDefault() != null)
+				if (ContextStrategyController.Me.CurrentContextRelation != null && ContextStrategyController.Me.CurrentContextRelation.UpdateStrategies.Where((ContextStrategies x) => x.Name.Equals("PipetteContextStrategy")).FirstOrDefault() != null)
 				{
 					return true;
 				}

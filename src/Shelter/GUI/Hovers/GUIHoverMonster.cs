@@ -36,7 +36,7 @@ namespace Shelter.GUI.Hovers
 			}
 			base.Update();
 			// Hides the panel when the monster has been destroyed or has died since it was shown.
-			if ((UnityEngine.Object)displayed == (UnityEngine.Object)null || displayed.IsDead)
+			if (displayed == null || displayed.IsDead)
 			{
 				Hide();
 			}
