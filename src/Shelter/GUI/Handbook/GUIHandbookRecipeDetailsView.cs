@@ -158,8 +158,7 @@ namespace Shelter.GUI.Handbook
 		List<ProductGroup> GetRecipeProducts(Recipe recipe)
 		{
 			var result = new List<ProductGroup>();
-			var needed = recipe.GetRecipeNeededProducts(true);
-			foreach (var p in needed)
+			foreach (var p in recipe.GetRecipeNeededProducts(true))
 			{
 				// Skips the mixture product and any product that is a melted version of another,
 				// so only the remaining needed products reach the ingredients grid.

@@ -189,8 +189,7 @@ namespace Shelter.GUI.Handbook
         {
             if (Game.Input.JoystickControl)
             {
-                IEnumerable<GameObject> activeSelectionsGameObjects = activeElements.Select(x => x.gameObject);
-                gridJoystickScrollUpdater.Update(activeSelectionsGameObjects, false);
+                gridJoystickScrollUpdater.Update(activeElements.Select(x => x.gameObject), false);
             }
             else if (scrollEnabled)
             {

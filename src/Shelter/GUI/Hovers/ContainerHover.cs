@@ -230,11 +230,9 @@ namespace Shelter.GUI.Hovers
 			Dictionary<int, float> massesById = new Dictionary<int, float>();
 			foreach (ProductPart product in hoveredSkewer.AttachedProducts)
 			{
-				KeyValuePair<int, float> massEntry;
 				if (!massesById.Any((KeyValuePair<int, float> x) => x.Key == product.ID))
 				{
-					massEntry = new KeyValuePair<int, float>(product.ID, product.GetMass());
-					massesById.Add(massEntry.Key, massEntry.Value);
+					massesById.Add(product.ID, product.GetMass());
 				}
 				else
 				{
@@ -335,8 +333,7 @@ namespace Shelter.GUI.Hovers
 				else
 				{
 					ProductGroup productGroup = WIUtils.TemporalSingleton<ProductsManager>.Me.GetProductGroup(key);
-					float extraMass = 0f;
-					PrepareRow(productGroup, entry.Value[0].mass + extraMass, productParts.Where((ProductPart x) => x.stats.productID == key).ToList());
+					PrepareRow(productGroup, entry.Value[0].mass, productParts.Where((ProductPart x) => x.stats.productID == key).ToList());
 				}
 			}
 			int radiation = RadiationCalculator.Calculate(container);

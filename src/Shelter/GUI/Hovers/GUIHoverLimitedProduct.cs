@@ -61,8 +61,7 @@ namespace Shelter.GUI.Hovers
 			itemRadiation.text = limitedProduct.Radiation.ToString();
 			// The radiation row appears only for a positive value.
 			radiation.SetActive(limitedProduct.Radiation > 0);
-			string desiredUnit = GetDesiredUnit(limitedProduct);
-			productUnit.text = desiredUnit;
+			productUnit.text = GetDesiredUnit(limitedProduct);
 			base.gameObject.SetActive(true);
 		}
 
@@ -71,8 +70,7 @@ namespace Shelter.GUI.Hovers
 		/// </summary>
 		private string GetDesiredUnit(LimitedProduct limitedProduct)
 		{
-			float quantity = limitedProduct.group.stats.quantity;
-			productWeight.text = quantity.ToString();
+			productWeight.text = limitedProduct.group.stats.quantity.ToString();
 			if (limitedProduct.group.type == ProductType.Liquid)
 			{
 				return Localization.Get("quantity_ml");
