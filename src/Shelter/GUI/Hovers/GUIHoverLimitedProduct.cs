@@ -38,7 +38,7 @@ namespace Shelter.GUI.Hovers
 			{
 				// Only the container pipette strategy keeps this panel visible; the skewer
 				// strategy does not.
-				if ((UnityEngine.Object)ContextStrategyController.Me.CurrentContextRelation != (UnityEngine.Object)null && ContextStrategyController.Me.CurrentContextRelation.UpdateStrategies.Where((ContextStrategies x) => x.Name.Equals("PipetteContextStrategy")).FirstOrDefault() != null)
+				if (ContextStrategyController.Me.CurrentContextRelation != null && ContextStrategyController.Me.CurrentContextRelation.UpdateStrategies.Where((ContextStrategies x) => x.Name.Equals("PipetteContextStrategy")).FirstOrDefault() != null)
 				{
 					return true;
 				}
@@ -61,8 +61,7 @@ namespace Shelter.GUI.Hovers
 			itemRadiation.text = limitedProduct.Radiation.ToString();
 			// The radiation row appears only for a positive value.
 			radiation.SetActive(limitedProduct.Radiation > 0);
-			string desiredUnit = GetDesiredUnit(limitedProduct);
-			productUnit.text = desiredUnit;
+			productUnit.text = GetDesiredUnit(limitedProduct);
 			base.gameObject.SetActive(true);
 		}
 
@@ -71,8 +70,7 @@ namespace Shelter.GUI.Hovers
 		/// </summary>
 		private string GetDesiredUnit(LimitedProduct limitedProduct)
 		{
-			float quantity = limitedProduct.group.stats.quantity;
-			productWeight.text = quantity.ToString();
+			productWeight.text = limitedProduct.group.stats.quantity.ToString();
 			if (limitedProduct.group.type == ProductType.Liquid)
 			{
 				return Localization.Get("quantity_ml");
