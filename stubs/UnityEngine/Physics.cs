@@ -49,10 +49,10 @@ public class Collision
 public static class Physics
 {
     public const int DefaultRaycastLayers = -5;
-    public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => Raycast(ray.origin, ray.direction, out hit, maxDistance, layerMask, q);
+    public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) => Raycast(ray.origin, ray.direction, out hit, maxDistance, layerMask, queryTriggerInteraction);
     // Casts against the bounds of the enabled colliders of active objects; the nearest one is hit. As in the
     // engine, a collider that holds the ray's start is not hit.
-    public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
+    public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
     {
         hit = default;
         Vector3 dir = direction.normalized;
@@ -60,7 +60,7 @@ public static class Physics
         foreach (Collider c in Object.FindObjectsOfType<Collider>())
         {
             Bounds b = c.bounds;
-            if (!c.enabled || b.size == Vector3.zero || b.Contains(origin) || (layerMask & (1 << c.gameObject.layer)) == 0 || (c.isTrigger && q == QueryTriggerInteraction.Ignore)) continue;
+            if (!c.enabled || b.size == Vector3.zero || b.Contains(origin) || (layerMask & (1 << c.gameObject.layer)) == 0 || (c.isTrigger && queryTriggerInteraction == QueryTriggerInteraction.Ignore)) continue;
             float near = 0f, far = float.MaxValue;
             bool missed = false;
             for (int i = 0; i < 3 && !missed; i++)
@@ -77,20 +77,20 @@ public static class Physics
         }
         return hit.collider != null;
     }
-    public static RaycastHit[] BoxCastAll(Vector3 center, Vector3 halfExtents, Vector3 direction, Quaternion orientation, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => new RaycastHit[0];
-    static readonly System.Collections.Generic.Dictionary<Collider, System.Collections.Generic.HashSet<Collider>> s_Overlaps = new System.Collections.Generic.Dictionary<Collider, System.Collections.Generic.HashSet<Collider>>();
+    public static RaycastHit[] BoxCastAll(Vector3 center, Vector3 halfExtents, Vector3 direction, Quaternion orientation, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) => new RaycastHit[0];
+    static readonly Dictionary<Collider, HashSet<Collider>> s_Overlaps = new Dictionary<Collider, HashSet<Collider>>();
 
     // Once a frame: the trigger colliders (with a size) tell the behaviours on their object which
     // solid colliders began or ceased to overlap their bounds (OnTriggerEnter, OnTriggerExit).
     internal static void StepTriggers()
     {
         Collider[] all = Object.FindObjectsOfType<Collider>();
-        var seen = new System.Collections.Generic.HashSet<Collider>();
+        var seen = new HashSet<Collider>();
         foreach (Collider trigger in all)
         {
             if (!trigger.isTrigger || !trigger.enabled || trigger.bounds.size == Vector3.zero) continue;
             seen.Add(trigger);
-            var now = new System.Collections.Generic.HashSet<Collider>();
+            var now = new HashSet<Collider>();
             foreach (Collider c in all)
                 if (c != trigger && c.enabled && !c.isTrigger && c.bounds.size != Vector3.zero && trigger.bounds.Intersects(c.bounds)) now.Add(c);
             s_Overlaps.TryGetValue(trigger, out var before);
@@ -98,7 +98,7 @@ public static class Physics
             if (before != null) foreach (Collider c in before) if (!now.Contains(c) && c != null) SendTrigger(trigger, "OnTriggerExit", c);
             s_Overlaps[trigger] = now;
         }
-        foreach (Collider gone in new System.Collections.Generic.List<Collider>(s_Overlaps.Keys)) if (!seen.Contains(gone)) s_Overlaps.Remove(gone);
+        foreach (Collider gone in new List<Collider>(s_Overlaps.Keys)) if (!seen.Contains(gone)) s_Overlaps.Remove(gone);
     }
 
     static void SendTrigger(Collider trigger, string message, Collider other)
