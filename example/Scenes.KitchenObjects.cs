@@ -194,7 +194,7 @@ public static partial class Scenes
         drawer.transform.localPosition = new Vector3(1f, 0f, 0f);
         drawer.gameObject.AddComponent<BoxCollider>().size = new Vector3(0.6f, 0.05f, 0.5f);
         drawer.Set("_doors", new List<Door> { door }).Set("_checkDoors", true)
-            .Set("_direction", System.Enum.ToObject(typeof(Drawer).GetNestedType("direction", System.Reflection.BindingFlags.NonPublic), 2)).Set("_distance", 0.4f).Set("_duration", 0.3f).Set("canHoldMovableItems", true)
+            .Set("_direction", System.Enum.Parse(typeof(Drawer).GetNestedType("direction", System.Reflection.BindingFlags.NonPublic), "z")).Set("_distance", 0.4f).Set("_duration", 0.3f).Set("canHoldMovableItems", true)
             .Set("_playerBlockCollider", Object("PlayerBlock", drawer.transform, false));
         Collector<DrawerValidItemCollector>("Inside", drawer, new Vector3(0f, 0.15f, 0f), new Vector3(0.5f, 0.2f, 0.4f));
         Collector<DrawerInvalidItemCollector>("AboveRim", drawer, new Vector3(0f, 0.4f, 0f), new Vector3(0.5f, 0.2f, 0.4f));
