@@ -5,14 +5,6 @@ using Xunit;
 
 public class PauseMenuTests
 {
-    private static void PressEscape()
-    {
-        UnityEngine.Input.SetKey(KeyCode.Escape, true);
-        Engine.Step(0.1f);
-        UnityEngine.Input.SetKey(KeyCode.Escape, false);
-        Engine.Step(0.1f);
-    }
-
     private static GameObject Button(GUIPauseMenu menu, GUIPauseMenuButtonType type) => menu.transform.Find(type.ToString()).gameObject;
 
     [Fact]
@@ -21,7 +13,7 @@ public class PauseMenuTests
         KitchenRun.Start();
         GUIPauseMenu menu = GUIKitchen.Me.pauseMenu;
 
-        PressEscape();
+        KitchenRun.Press(KeyCode.Escape);
         Assert.True(menu.IsActive);
         Assert.Equal(0f, Time.timeScale);
         Assert.True(Button(menu, GUIPauseMenuButtonType.SaveGame).activeSelf);
@@ -29,15 +21,15 @@ public class PauseMenuTests
         Assert.False(Button(menu, GUIPauseMenuButtonType.BakingTutorials).activeSelf);
 
         menu.Blocked = true;
-        PressEscape();
+        KitchenRun.Press(KeyCode.Escape);
         Assert.True(menu.IsActive);
         menu.Blocked = false;
         GUIKitchen.Me.defaultPopup.Show("popup", canCancel: false);
-        PressEscape();
+        KitchenRun.Press(KeyCode.Escape);
         Assert.True(menu.IsActive);
         GUIKitchen.Me.defaultPopup.Hide();
 
-        PressEscape();
+        KitchenRun.Press(KeyCode.Escape);
         Assert.False(menu.IsActive);
         Assert.Equal(1f, Time.timeScale);
     }

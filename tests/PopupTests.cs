@@ -14,14 +14,6 @@ public class PopupTests : System.IDisposable
 
     private static void Click(Component parent, string button) => parent.transform.Find(button).GetComponent<Button>().onClick.Invoke();
 
-    private static void PressEscape()
-    {
-        UnityEngine.Input.SetKey(KeyCode.Escape, true);
-        Engine.Step(0.1f);
-        UnityEngine.Input.SetKey(KeyCode.Escape, false);
-        Engine.Step(0.1f);
-    }
-
     private static InputField Field(GUIPopup popup) => popup.transform.Find("Input").GetComponent<InputField>();
 
     [Fact]
@@ -55,7 +47,7 @@ public class PopupTests : System.IDisposable
         Assert.Equal("Soup", typed);
         // Escape cancels it as it cancels any popup.
         popup.Show(new Sprite("photo"));
-        PressEscape();
+        KitchenRun.Press(KeyCode.Escape);
         Assert.False(popup.IsActive);
     }
 
@@ -76,7 +68,7 @@ public class PopupTests : System.IDisposable
         Field(popup).text = string.Empty;
         Engine.Step(0.1f);
         Assert.False(accept.interactable);
-        PressEscape();
+        KitchenRun.Press(KeyCode.Escape);
         Assert.False(popup.IsActive);
     }
 
@@ -105,19 +97,19 @@ public class PopupTests : System.IDisposable
         GUIPauseMenu menu = GUIKitchen.Me.pauseMenu;
 
         popup.Show("question");
-        PressEscape();
+        KitchenRun.Press(KeyCode.Escape);
         Assert.False(popup.IsActive);
         Assert.False(menu.IsActive);
 
         popup.Show("question", canCancel: false);
-        PressEscape();
+        KitchenRun.Press(KeyCode.Escape);
         Assert.True(popup.IsActive);
         Assert.False(menu.IsActive);
         popup.Hide();
 
-        PressEscape();
+        KitchenRun.Press(KeyCode.Escape);
         Click(menu, "BackToMenu");
-        PressEscape();
+        KitchenRun.Press(KeyCode.Escape);
         Assert.False(popup.IsActive);
         Assert.True(menu.IsActive);
     }

@@ -8,14 +8,6 @@ public class SaveLoadTests
 {
     private static void Press(Transform window, string button) => window.Find(button).GetComponent<Button>().onClick.Invoke();
 
-    private static void Escape()
-    {
-        UnityEngine.Input.SetKey(KeyCode.Escape, true);
-        Engine.Step(0.1f);
-        UnityEngine.Input.SetKey(KeyCode.Escape, false);
-        Engine.Step(0.1f);
-    }
-
     [Fact]
     public void ASaveFromThePauseMenuKeepsTheClockAndPerksAndTheLoadListOffersEachSaveToLoadOrGoesBack()
     {
@@ -27,7 +19,7 @@ public class SaveLoadTests
         daily.Use();
         KitchenRun.RunUntil(() => KitchenRun.Clock.Hour == 9);
 
-        Escape();
+        KitchenRun.Press(KeyCode.Escape);
         Press(menu, "SaveGame");
         var namePopup = GUIKitchen.Me.GetComponentInChildren<CS.GUI.Popups.GUINewSaveNamePopup>();
         namePopup.transform.Find("Input").GetComponent<InputField>().text = "day one";
@@ -40,7 +32,7 @@ public class SaveLoadTests
         SkillSystem.GetPerk<ThermalVision>().Unlock();
         Game.SaveLoadManager.Save("EnableCustomMenu", string.Empty);
 
-        Escape();
+        KitchenRun.Press(KeyCode.Escape);
         Press(menu, "LoadGame");
         Assert.Equal(new[] { "day one" }, saveLoad.Find("Saves").GetComponentsInChildren<Text>().Select(t => t.text));
         Press(saveLoad, "Back");
