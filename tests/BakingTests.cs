@@ -60,7 +60,6 @@ public class BakingTests
         Transform panel = PhoneController.Me.transform.Find("Notifications");
         GameObject main = panel.Find("Main").gameObject, secondary = panel.Find("Secondary").gameObject;
         Text mainCount = panel.Find("Main/Counter").GetComponent<Text>();
-        Component sweetgram = PhoneController.Me.GetComponentInChildren<Baking.GUI.PhoneUI.Sweetgram.SweetgramApp>();
         var other = new GameObject("OtherApp").AddComponent<Image>();
         var otherIcon = new Sprite("icon_other");
 

@@ -183,10 +183,9 @@ public class WindowTests
     public void TheHintPanelShowsOnlyTheHintsAskedForThisFrame()
     {
         KitchenRun.Start();
-        GameObject hint = null;
         Game.Input.Accept.ShowUIHint("tut_accept");
         Engine.Step(0.1f);
-        hint = GUIKitchen.Me.tutorial.GetComponentInChildren<GUIInputTutorial>(true).gameObject;
+        GameObject hint = GUIKitchen.Me.tutorial.GetComponentInChildren<GUIInputTutorial>(true).gameObject;
         Assert.True(hint.activeSelf);
 
         Engine.Step(0.1f);
