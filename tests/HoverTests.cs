@@ -34,12 +34,6 @@ public class HoverTests
         Run(1);
     }
 
-    private static void Run(int frames)
-    {
-        for (int i = 0; i < frames; i++)
-            Engine.Step(0.1f);
-    }
-
     private static T Find<T>(string name) where T : Component => Object.FindObjectsOfType<T>(true).First(c => c.name == name);
 
     private static T Find<T>(string name, Component under) where T : Component =>

@@ -45,7 +45,7 @@ public static class KitchenRun
     {
         Transform camera = Camera.main.transform;
         camera.rotation = Quaternion.LookRotation(UnityEngine.Object.FindObjectsOfType<Transform>(true).First(x => x.name == name).position - camera.position);
-        Steps(6);
+        Run(6);
     }
 
     /// <summary>The player stands a step in front of the thing, facing it, and its hover settles.</summary>
@@ -54,10 +54,11 @@ public static class KitchenRun
         Transform camera = Camera.main.transform;
         camera.position = target.transform.position + new Vector3(0f, 0f, -1f);
         camera.rotation = Quaternion.identity;
-        Steps(6);
+        Run(6);
     }
 
-    private static void Steps(int frames)
+    /// <summary>Runs the given number of frames.</summary>
+    public static void Run(int frames)
     {
         for (int frame = 0; frame < frames; frame++)
         {

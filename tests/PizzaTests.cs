@@ -27,14 +27,6 @@ public class PizzaTests
         Program.ConfirmOpenWindows();
     }
 
-    private static void Run(int frames)
-    {
-        for (int i = 0; i < frames; i++)
-        {
-            Engine.Step(0.1f);
-        }
-    }
-
     private static T Find<T>(string name) where T : Component
     {
         return Object.FindObjectsOfType<T>(true).First(c => c.name == name);

@@ -12,6 +12,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static KitchenRun;
 
 public class ShelterTests
 {
@@ -34,9 +35,9 @@ public class ShelterTests
 
         var mode = GUIMenu.Me.GameModesUI.transform.Find("Shelter").GetComponent<GUIGameMode>();
         mode.SelectionButton.GetComponent<Button>().onClick.Invoke();
-        Steps(1);
+        Run(1);
         Click(mode, "Play");
-        Steps(2);
+        Run(2);
         Press(KeyCode.H);
         Assert.True(GUIHandbook.Me.IsOpen);
         return GUIHandbook.Me;
@@ -48,17 +49,9 @@ public class ShelterTests
         for (int i = 0; i < times; i++)
         {
             UnityEngine.Input.SetKey(key, true);
-            Steps(1);
+            Run(1);
             UnityEngine.Input.SetKey(key, false);
-            Steps(1);
-        }
-    }
-
-    private static void Steps(int frames)
-    {
-        for (int i = 0; i < frames; i++)
-        {
-            Engine.Step(0.1f);
+            Run(1);
         }
     }
 
@@ -67,7 +60,7 @@ public class ShelterTests
     {
         Camera.main.transform.position = target.transform.position + new Vector3(0f, 0f, -1f);
         Camera.main.transform.rotation = Quaternion.identity;
-        Steps(1);
+        Run(1);
         Press(KeyCode.Mouse0);
     }
 
@@ -114,11 +107,11 @@ public class ShelterTests
         var stewElement = stew.GetComponent<GUIHandbookRecipesGridElement>();
         Assert.Same(left.GetChild(2).GetComponent<Selectable>(), stewElement.Selectable.navigation.selectOnRight);
         stewElement.OnPointerEnter(null);
-        Steps(3);
+        Run(3);
         Assert.Equal(1f, Find<CanvasGroup>(stew, "Hover").alpha);
 
         Click(stew, "Details");
-        Steps(1);
+        Run(1);
         var details = view.transform.Find("Details");
         Assert.True(details.gameObject.activeSelf);
         Assert.False(view.transform.Find("Grid").gameObject.activeSelf);
@@ -144,7 +137,7 @@ public class ShelterTests
 
         Assert.True(view.transform.Find("BackHint").gameObject.activeSelf);
         Click(details, "Back");
-        Steps(2);
+        Run(2);
         Assert.True(view.transform.Find("Grid").gameObject.activeSelf);
         Assert.False(view.IsDisplayingRecipeDetails);
         // Back on the grid, the hints are the grid's again.
@@ -239,7 +232,7 @@ public class ShelterTests
         // The next day brings the second order, and the open page rebuilds its cards from the pool.
         Game.CurrentGameService.DayFlow.EndDay();
         Click(Object.FindObjectOfType<GUIShelterEndDayPopup>(), "Skip");
-        Steps(5);
+        Run(5);
         Assert.Equal(new[] { true, true, false }, Enumerable.Range(0, orders.childCount).Select(i => orders.GetChild(i).Find("Order").gameObject.activeSelf));
         Assert.Equal("2", Find<TMP_Text>(orders.GetChild(1), "DaysLeft").text);
         Assert.Equal(3, view.GetComponentsInChildren<GUIHandbookFactionOrdersGridElement>(true).Length);
@@ -295,11 +288,11 @@ public class ShelterTests
         Assert.True(popup.IsActive);
         Assert.Equal(20, clock.Day.Hour);
         Assert.False(clock.timeRunning);
-        Steps(5);
+        Run(5);
         Assert.Equal(1f, popup.CanvasGroup.alpha);
         Click(popup, "Skip");
         Assert.True(popup.IsActive);
-        Steps(5);
+        Run(5);
         Assert.False(popup.IsActive);
         Assert.False(popup.gameObject.activeSelf);
 
@@ -329,16 +322,16 @@ public class ShelterTests
         Assert.IsType<Booster>(Player.Me.ActiveMovable);
         ClickOn(pot.transform.Find("BoosterSlot"));
         Assert.Null(Player.Me.ActiveMovable);
-        Steps(50);
+        Run(50);
         Assert.True(marker.gameObject.activeSelf);
         Assert.InRange(Find<RectTransform>(marker, "GreenFill").anchorMax.x, 0.48f, 0.52f);
         Assert.True(marker.transform.Find("ThermometerIcon").gameObject.activeSelf);
-        Steps(75);
+        Run(75);
         Assert.Equal(Seedling.SeedlingState.Grown, pot.Seedling.CurrentState);
         Assert.True(marker.transform.Find("TimerIcon").gameObject.activeSelf);
         Assert.InRange(Find<RectTransform>(marker, "OrangeFill").anchorMin.x, 0.11f, 0.14f);
         Assert.InRange(Find<RectTransform>(marker, "OrangeFill").anchorMax.x, 0.86f, 0.89f);
-        Steps(80);
+        Run(80);
         Assert.Equal(Seedling.SeedlingState.Monster, pot.Seedling.CurrentState);
         Assert.False(marker.gameObject.activeSelf);
     }

@@ -7,17 +7,10 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static KitchenRun;
 
 public class WindowTests
 {
-    private static void Run(int frames)
-    {
-        for (int i = 0; i < frames; i++)
-        {
-            Engine.Step(0.1f);
-        }
-    }
-
     [Fact]
     public void AFadingWindowOpensAndClosesThroughItsEventsAndIgnoresCloseWhileFading()
     {
