@@ -3,7 +3,6 @@
  * career's play button there starts the standard kitchen. It runs the frame loop through a whole day and its end-of-day windows (confirming each as
  * a player would) into the next day's start, printing the game's log, and exits.
  */
-using System;
 using CS.GUI;
 using UnityEngine;
 using UnityEngine.SceneManagement;

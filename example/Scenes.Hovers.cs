@@ -16,7 +16,6 @@ using Shelter;
 using Pizza;
 using Rewired;
 using UnityEngine;
-using UnityEngine.UI;
 using static SceneBuilding;
 
 public static partial class Scenes

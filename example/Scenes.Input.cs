@@ -5,7 +5,6 @@
 using System.Collections.Generic;
 using Rewired;
 using UnityEngine;
-using static SceneBuilding;
 
 public static partial class Scenes
 {

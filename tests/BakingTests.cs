@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using BC.GamingPlatforms;
@@ -7,7 +6,6 @@ using Baking.GUI.PhoneUI;
 using Baking.GUI.PhoneUI.Sweetgram;
 using Baking.PhotoOfTheDay;
 using CS.GUI;
-using Newtonsoft.Json;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;

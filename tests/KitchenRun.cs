@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using CS.GUI;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;

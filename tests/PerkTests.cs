@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using BC.GamingPlatforms;
 using CS.GUI;
 using UnityEngine;

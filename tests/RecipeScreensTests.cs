@@ -6,7 +6,6 @@ using CS.GUI.ScreenUI;
 using RecipeMenu;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 using static KitchenRun;

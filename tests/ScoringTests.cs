@@ -3,7 +3,6 @@ using System.Linq;
 using CS.GUI;
 using Recipes.Scoring;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 public class ScoringTests

@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using BC.GamingPlatforms;
-using UnityEngine;
 using Xunit;
 
 public class SkillTests

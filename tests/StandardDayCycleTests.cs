@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using CS.GUI;
-using RecipeMenu;
-using UnityEngine;
 using Xunit;
 
 public class StandardDayCycleTests

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using CS.GUI;
-using CS.GUI.ScreenUI;
 using CS.GUI.TV;
 using TMPro;
 using UnityEngine;

@@ -1,5 +1,4 @@
 // Stand-in for DOTween's static API and its settings/control extensions (DG.Tweening; not available here).
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 

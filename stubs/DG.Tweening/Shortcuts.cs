@@ -1,7 +1,6 @@
 // Stand-in for DOTween's shortcut extensions (DG.Tweening ShortcutExtensions and its UI module; not
 // available here): each builds a DOTween.To on the member it animates, with the object as target.
 using UnityEngine;
-using UnityEngine.UI;
 
 namespace DG.Tweening;
 

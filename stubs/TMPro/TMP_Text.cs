@@ -1,10 +1,6 @@
 // Stand-in for TextMesh Pro (TMPro; Unity package, not available here): text components that keep their text
 // and settings; no glyphs are drawn.
 using System;
-using System.Collections.Generic;
-using System.Globalization;
-using System.Text;
-using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine.UI's Graphic, MaskableGraphic, Text and Image (Unity UI package, not available
 // here): they keep their state and draw nothing.
-using System;
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI;

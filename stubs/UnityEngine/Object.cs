@@ -1,5 +1,4 @@
 // Stand-in for UnityEngine's Object (Unity engine, not available here).
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine;

@@ -1,5 +1,4 @@
 // Stand-in for UnityEngine's RectTransform (Unity engine, not available here).
-using System;
 
 namespace UnityEngine;
 
