@@ -9,9 +9,8 @@ namespace TMPro;
 public abstract class TMP_Text : MaskableGraphic
 {
     [SerializeField] protected string m_text = "";
-    bool m_InfoDirty = true;
 
-    public virtual string text { get => m_text; set { m_text = value ?? ""; m_InfoDirty = true; } }
+    public virtual string text { get => m_text; set => m_text = value ?? ""; }
 
     public void SetText(string sourceText) => text = sourceText;
 }
