@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using BC.GamingPlatforms;
@@ -7,7 +6,6 @@ using Baking.GUI.PhoneUI;
 using Baking.GUI.PhoneUI.Sweetgram;
 using Baking.PhotoOfTheDay;
 using CS.GUI;
-using Newtonsoft.Json;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -60,7 +58,6 @@ public class BakingTests
         Transform panel = PhoneController.Me.transform.Find("Notifications");
         GameObject main = panel.Find("Main").gameObject, secondary = panel.Find("Secondary").gameObject;
         Text mainCount = panel.Find("Main/Counter").GetComponent<Text>();
-        Component sweetgram = PhoneController.Me.GetComponentInChildren<Baking.GUI.PhoneUI.Sweetgram.SweetgramApp>();
         var other = new GameObject("OtherApp").AddComponent<Image>();
         var otherIcon = new Sprite("icon_other");
 

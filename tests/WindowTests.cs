@@ -1,23 +1,15 @@
 using System.Collections.Generic;
 using System.Linq;
 using CS.GUI;
-using CS.GUI.ScreenUI;
 using CS.GUI.TV;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static KitchenRun;
 
 public class WindowTests
 {
-    private static void Run(int frames)
-    {
-        for (int i = 0; i < frames; i++)
-        {
-            Engine.Step(0.1f);
-        }
-    }
-
     [Fact]
     public void AFadingWindowOpensAndClosesThroughItsEventsAndIgnoresCloseWhileFading()
     {
@@ -183,10 +175,9 @@ public class WindowTests
     public void TheHintPanelShowsOnlyTheHintsAskedForThisFrame()
     {
         KitchenRun.Start();
-        GameObject hint = null;
         Game.Input.Accept.ShowUIHint("tut_accept");
         Engine.Step(0.1f);
-        hint = GUIKitchen.Me.tutorial.GetComponentInChildren<GUIInputTutorial>(true).gameObject;
+        GameObject hint = GUIKitchen.Me.tutorial.GetComponentInChildren<GUIInputTutorial>(true).gameObject;
         Assert.True(hint.activeSelf);
 
         Engine.Step(0.1f);

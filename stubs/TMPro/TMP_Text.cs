@@ -1,10 +1,6 @@
 // Stand-in for TextMesh Pro (TMPro; Unity package, not available here): text components that keep their text
 // and settings; no glyphs are drawn.
 using System;
-using System.Collections.Generic;
-using System.Globalization;
-using System.Text;
-using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -13,9 +9,8 @@ namespace TMPro;
 public abstract class TMP_Text : MaskableGraphic
 {
     [SerializeField] protected string m_text = "";
-    bool m_InfoDirty = true;
 
-    public virtual string text { get => m_text; set { m_text = value ?? ""; m_InfoDirty = true; } }
+    public virtual string text { get => m_text; set => m_text = value ?? ""; }
 
     public void SetText(string sourceText) => text = sourceText;
 }
