@@ -22,11 +22,11 @@ public class MultiplePerDayPerk : BasicPerk
 
   public int UsageLeft => this.maxUsesPerDay - this.usageCounter;
 
-  public virtual void Start() => Game.CurrentGameService.DayFlow.DayStarted += new Action(this.ResetUsage);
+  public virtual void Start() => Game.CurrentGameService.DayFlow.DayStarted += this.ResetUsage;
 
   public virtual void OnDestroy()
   {
-    Game.CurrentGameService.DayFlow.DayStarted -= new Action(this.ResetUsage);
+    Game.CurrentGameService.DayFlow.DayStarted -= this.ResetUsage;
   }
 
   protected virtual void ResetUsage()
@@ -60,7 +60,7 @@ public class MultiplePerDayPerk : BasicPerk
 
   public override BasicPerk.BasicPerkSaveCell GetSaveCell()
   {
-    return (BasicPerk.BasicPerkSaveCell) new MultiplePerDayPerk.MultiplePerDayPerkSaveCell()
+    return new MultiplePerDayPerk.MultiplePerDayPerkSaveCell()
     {
       ID = this.ID,
       IsUnlock = this.IsUnlock,

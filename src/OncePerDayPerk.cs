@@ -64,7 +64,7 @@ public class OncePerDayPerk : BasicPerk
 
     public override BasicPerk.BasicPerkSaveCell GetSaveCell()
     {
-        return (BasicPerk.BasicPerkSaveCell) new OncePerDayPerk.OncePerDayPerkSaveCell()
+        return new OncePerDayPerk.OncePerDayPerkSaveCell()
         {
             ID = this.ID,
             IsUnlock = this.IsUnlock,

@@ -44,7 +44,7 @@ public class OrderCardComponentNote
             }
             if (this._score != value && value >= 0f)
             {
-                this.score.text = ((float)value).ToString("F0");
+                this.score.text = value.ToString("F0");
                 // The stars get the score scaled by 10.5; for example, 7 shows as "7" and sets
                 // 73.5.
                 this.stars.SetScore(value * 10.5f);

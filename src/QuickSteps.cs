@@ -22,11 +22,11 @@ public class QuickSteps : BasicPerk
   /// </summary>
   public bool CanUsePerk()
   {
-    return !Mop.IsActive && Game.KitchenServices.KitchenInput.PlayerMovementEnabled && ((Object) CheckoutStand.Me == (Object) null || !CheckoutStand.Me.isActive);
+    return !Mop.IsActive && Game.KitchenServices.KitchenInput.PlayerMovementEnabled && (CheckoutStand.Me == null || !CheckoutStand.Me.isActive);
   }
 
   public override string GetDescription()
   {
-      return string.Format(base.GetDescription (), (object) LanleTix.Singleton<TextIconsBank>.Me.GetButtonSprite ("Space", 1f));
+      return string.Format(base.GetDescription (), LanleTix.Singleton<TextIconsBank>.Me.GetButtonSprite ("Space", 1f));
   }
 }

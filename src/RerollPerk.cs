@@ -11,11 +11,11 @@ public class RerollPerk : OncePerDayPerk
   {
     if (!this.IsUnlock)
     {
-      Debug.Log((object) "Perk not unlocked");
+      Debug.Log("Perk not unlocked");
     }
     else
     {
-      if ((Object) toReroll != (Object) null)
+      if (toReroll != null)
       {
         RecipesManager.RecipeStart recipeStart =
           LanleTix.TemporalSingleton<RecipesManager>.Me.TryDrawRecipe(

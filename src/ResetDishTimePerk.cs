@@ -10,11 +10,11 @@ public class ResetDishTimePerk : OncePerDayPerk
   {
     if (!this.IsUnlock)
     {
-      Debug.Log((object) "Perk not unlocked");
+      Debug.Log("Perk not unlocked");
     }
     else
     {
-      if ((Object) toReset != (Object) null)
+      if (toReset != null)
         LanleTix.TemporalSingleton<RecipesManager>.Me.ResetRecipeTime(toReset);
       this.PerkUsed();
     }

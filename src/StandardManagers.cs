@@ -219,7 +219,7 @@ public class StandardDayFlowManager : DayFlowManager
 
         if (PlayerStats.Me.jurorToAppear)
         {
-            Singleton<EventsManager>.Me.CreateIntercomCustomEvent ("EVENT_FAME_EXAM_TOMORROW", Intercom.Speaker.Manager, Intercom.Attitude.Positive, (string[]) null, true);
+            Singleton<EventsManager>.Me.CreateIntercomCustomEvent ("EVENT_FAME_EXAM_TOMORROW", Intercom.Speaker.Manager, Intercom.Attitude.Positive, null, true);
             // Waits half a second before polling, then waits until the intercom has nothing queued
             // or displayed.
             yield return new WaitForSeconds (0.5f);

@@ -5,6 +5,6 @@ public class SteadyHand : BasicPerk
 {
   public override string GetDescription()
   {
-      return string.Format(base.GetDescription (), (object) LanleTix.Singleton<TextIconsBank>.Me.GetButtonSprite ("Shift", 1f));
+      return string.Format(base.GetDescription (), LanleTix.Singleton<TextIconsBank>.Me.GetButtonSprite ("Shift", 1f));
   }
 }

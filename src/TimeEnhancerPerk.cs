@@ -11,7 +11,7 @@ public class TimeEnhancerPerk : OncePerDayPerk
   {
     if (!this.IsUnlock)
     {
-      Debug.Log((object) "Perk not unlocked");
+      Debug.Log("Perk not unlocked");
     }
     else
     {
