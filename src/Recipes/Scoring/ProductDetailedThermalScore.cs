@@ -61,7 +61,7 @@ namespace Recipes.Scoring
 
         public bool HasEqualThermalAction (GoodnesType type, float value)
         {
-            ThermalsReceivedScore thermalToCheck = thermals.FirstOrDefault (taste => taste.Key == type);
+            ThermalsReceivedScore thermalToCheck = thermals.FirstOrDefault (thermal => thermal.Key == type);
             return thermalToCheck != null && thermalToCheck.Value == value;
         }
 

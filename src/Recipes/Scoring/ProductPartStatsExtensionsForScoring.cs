@@ -58,8 +58,8 @@ namespace Recipes.Scoring
 
             // Example: quantity 200 with thermal weight 0.5 gives 100, so a raw score of 0.8 is
             // stored as 80 out of 100.
-            float totalScore = productStats.quantity * dishRequirements.thermalWeight;
-            detailedThermalScore.SetScore (productTermalScore * totalScore, totalScore);
+            float totalWeight = productStats.quantity * dishRequirements.thermalWeight;
+            detailedThermalScore.SetScore (productTermalScore * totalWeight, totalWeight);
             return detailedThermalScore;
         }
 
@@ -100,11 +100,11 @@ namespace Recipes.Scoring
                 productTechnicalScore.SetData (productStats.quantity, productStats.quantity, ProductScoreOutcomeType.Perfect, dishRequirements.targetQuantity);
             }
 
-            float totalScore = productStats.quantity * dishRequirements.technicalWeight;
-            productTechnicalScore.SetScore (technicalScore * totalScore, totalScore);
+            float totalWeight = productStats.quantity * dishRequirements.technicalWeight;
+            productTechnicalScore.SetScore (technicalScore * totalWeight, totalWeight);
             // When the weight is 0, productTechnicalLog is still null here, and C# string
             // concatenation treats null as empty.
-            productTechnicalLog += " Weight: " + totalScore + "\n";
+            productTechnicalLog += " Weight: " + totalWeight + "\n";
             return productTechnicalScore;
         }
 
@@ -144,8 +144,8 @@ namespace Recipes.Scoring
 
             // Scales the raw score by quantity × tasteWeight; with zero taste weight both values
             // passed to SetScore are multiplied by 0.
-            float totalScore = productStats.quantity * dishRequirements.tasteWeight;
-            productTastePartScore.SetScore (productTastePartScore.Score * totalScore, totalScore);
+            float totalWeight = productStats.quantity * dishRequirements.tasteWeight;
+            productTastePartScore.SetScore (productTastePartScore.Score * totalWeight, totalWeight);
             return productTastePartScore;
         }
 
@@ -278,19 +278,19 @@ namespace Recipes.Scoring
         /// subscores are averaged, and that sum is scaled by a multiplier chosen from the unwanted
         /// flavours' share of all flavour. The result is stored with weight 1, and callers apply
         /// their own weighting. Each flavour's value and outcome go into the returned object, and
-        /// each imperfect or unwanted flavour goes into WT.
+        /// each imperfect or unwanted flavour goes into worstTastes.
         /// </summary>
         public static ProductDetailedTasteScore TasteGoodness(
             DishComponentQualityRequirements rqr,
             Dictionary<int, float> takenFlavours,
             float quantity,
             List<int> ignoredTastes,
-            out List<ComponentDetailedScore.WorstTaste> WT,
+            out List<ComponentDetailedScore.WorstTaste> worstTastes,
             out string TasteLog)
         {
             TasteLog = "";
             ProductDetailedTasteScore tasteScore = new ProductDetailedTasteScore ();
-            WT = new List<ComponentDetailedScore.WorstTaste> ();
+            worstTastes = new List<ComponentDetailedScore.WorstTaste> ();
             // Null inputs return an empty score with no log and no mistakes.
             if (rqr == null || takenFlavours == null)
             {
@@ -328,12 +328,12 @@ namespace Recipes.Scoring
 
             TasteLog += "Product weight: " + quantity + " Taken flavours: \n\n";
             // mistakesScore sums the subscores of scored flavours and taken counts them.
-            // flavourSum totals every taken value, ignored ones included, while score adds up only
-            // unwanted values.
+            // flavourSum totals every taken value, ignored ones included, while
+            // unwantedFlavourSum adds up only unwanted values.
             float mistakesScore = 0; //every taste mistake
             int taken = 0; //only taken flavours
             float flavourSum = takenFlavours.Values.Sum ();
-            float score = 0;
+            float unwantedFlavourSum = 0;
             foreach (KeyValuePair<int, float> taste in takenFlavours)
             {
                 if (ignoredTastes != null && ignoredTastes.Contains (taste.Key))
@@ -444,7 +444,7 @@ namespace Recipes.Scoring
                                 Score = subtaste,
                                 ScoreWeight = 1
                             };
-                            WT.Add (worstTaste);
+                            worstTastes.Add (worstTaste);
                         }
 
                         mistakesScore += subtaste;
@@ -470,12 +470,12 @@ namespace Recipes.Scoring
                             Score = - 0.01f,
                             ScoreWeight = 1
                         };
-                        WT.Add (worstTaste);
+                        worstTastes.Add (worstTaste);
 
-                        score += taste.Value;
+                        unwantedFlavourSum += taste.Value;
                         // The logged ratio is a running one, built from the unwanted values seen
                         // so far.
-                        TasteLog += "\nUnwanted tastes found in component.\nUsing ratio: " + (score / flavourSum);
+                        TasteLog += "\nUnwanted tastes found in component.\nUsing ratio: " + (unwantedFlavourSum / flavourSum);
                         TasteLog += ("\nid: " + taste.Key + " value: " + taste.Value);
                         TasteLog += "\n";
                     }
@@ -495,9 +495,9 @@ namespace Recipes.Scoring
             // unwanted out of 10 total gives 0.1, which is compared first with the insignificant
             // ratio and then with the noticeable one. At or above the noticeable ratio the
             // unacceptable multiplier applies.
-            if (score > 0)
+            if (unwantedFlavourSum > 0)
             {
-                float unwantedRatio = score / flavourSum;
+                float unwantedRatio = unwantedFlavourSum / flavourSum;
                 if (unwantedRatio < Constants.Me.dishCompInfos.unwantedInsignificantRatio)
                 {
                     TasteLog += Constants.Me.dishCompInfos.unwantedInsignificantRatio.ToString ();
