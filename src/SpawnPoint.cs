@@ -667,11 +667,11 @@ public class SpawnPoint : Tool
 
         var hits = Physics.BoxCastAll(center, extents, up, rotation, 1f, mask)?.Select(x => MovableBackup.TryGetComponent<IMovable>(x.transform.gameObject)).Distinct().ToList();
         
-        hits.RemoveAll(x => x == null || x != null && (IsVeloctiyCorrect(x) || IsMovableEqualContainer(x, container)));
+        hits.RemoveAll(x => x == null || x != null && (IsStillMoving(x) || IsMovableEqualContainer(x, container)));
         return hits;
     }
 
-    private bool IsVeloctiyCorrect(IMovable movable)
+    private bool IsStillMoving(IMovable movable)
     {
         // The threshold 0.01 on the squared speed corresponds to a speed of 0.1; faster items
         // count as moving and are excluded from the stack.
