@@ -120,12 +120,12 @@ public class StandardDayFlowManager : DayFlowManager
         var introSaveKey = "EnableCustomMenu";
         // Evaluated before the day is closed, so the menu step near the end uses whether the
         // recipe threshold was reached and the menu enabled at this moment.
-        var fadeOutTute = menuService?.MenuItemsManager?.IsRecipeThresholdReached == true && menuService.IsMenuEnabled;
+        var offerMenu = menuService?.MenuItemsManager?.IsRecipeThresholdReached == true && menuService.IsMenuEnabled;
         
         // The first time the menu is offered before its introduction, a save entry under
         // introSaveKey is written; it is removed again further down if the player goes to a
         // contest instead.
-        if (fadeOutTute && !menuService.wasAlreadyIntroduced)
+        if (offerMenu && !menuService.wasAlreadyIntroduced)
         {
             Game.SaveLoadManager.Save(introSaveKey, string.Empty);
         }
@@ -288,7 +288,7 @@ public class StandardDayFlowManager : DayFlowManager
 
         #region MENU
         
-        if (fadeOutTute)
+        if (offerMenu)
         {
             #region CHOOSE MENU
 
