@@ -48,10 +48,7 @@ public class ShelterTests
     {
         for (int i = 0; i < times; i++)
         {
-            UnityEngine.Input.SetKey(key, true);
-            Run(1);
-            UnityEngine.Input.SetKey(key, false);
-            Run(1);
+            KitchenRun.Press(key);
         }
     }
 
